@@ -1,0 +1,398 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.ServiceProcess;
+using System.Text;
+using System.Threading;
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
+using JALVEMEX.BPD;
+using JALVEMEX.BPD.Feedback;
+using JALVEMEX.UIClasses;
+using JALVEMEX.ViewModel.Dialog;
+using JALVEMEX.ViewModel.UC;
+using JALVEMEX.ViewModel.Upgrader;
+using JALVEMEX.ViewModel.Utils;
+using JALVEMEX.Views;
+using JALVEMEX.Views.UC;
+using BrileDor.Base;
+using BrileDor.COCO;
+using BrileDor.DAO;
+using BrileDor.Servtask;
+using BrileDor.Static_Classes;
+using BrileDor.Upgrader;
+using BrileDor.Utility;
+
+namespace JALVEMEX.ViewModel.FRMS
+{
+    public partial class MainWindowViewModel : cBaseWindowModel
+    {
+        #region Private Functions
+
+        private void LoadApplication()
+        {
+            try
+            {
+                // Settings are read and applied before texts load, so later startup steps see the
+                // applied settings.
+                GlobalObjects.GENERAL_SETTINGS.GetAllSettings();
+                ApplySettings();
+                StringLoader oStrLoader = new StringLoader();
+                oStrLoader.GetStringsFromDb();
+
+                // When no interface texts came from the database, the language is set to index 0
+                // so the window still has texts to show.
+                if (GlobalObjects.LOCAL_STRINGS.Count() <= 0)
+                {
+                    SetLanguage(0);
+                }
+                // The tutorial flag defaults to false when the registry value is absent.
+                GlobalObjects.IsShowTotorial = GlobalObjects.GetCommonRegValue<bool>(cRegConstants.SHOW_TOTORIAL, false);
+
+                GlobalObjects.AppActivationFlow = GetAppActivationFlow();
+                GlobalObjects.TrialCleanFlow = GetTrialCleanFlow();
+            }
+            catch (Exception ex)
+            {
+                // Startup errors are logged and swallowed. Later steps after a failing one are
+                // skipped, and those globals keep their previous values.
+                GlobalObjects.AppLogger.LogException("Error in LoadApplication()", ex);
+            }
+        }
+
+        /// <summary>
+        /// Check to Open Pop to Enable System Restore OPtion
+        /// </summary>
+        public bool IsOpenSystemRestoreSetting()
+        {
+            bool isRestoreEnabled = false;
+            try
+            {
+                // The flag becomes true only when the app has not yet made its own restore point,
+                // which means the prompt to enable restore should be shown.
+                if (!SysRestore.IsAppCreatedSystemRestorePoint())
+                {
+                    // The flag is set through the UI dispatcher call. The returned value relies on
+                    // that call having run before the return below.
+                    cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
+                        {
+                            isRestoreEnabled = true;
+
+                        });
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any error leaves the result false, so the enable-restore prompt is not shown.
+                GlobalObjects.AppLogger.LogException("Error in ValidateSystemRestorePoint()", ex);
+            }
+            return isRestoreEnabled;
+        }
+        /// <summary>
+        /// Create System Restore Point
+        /// </summary>
+        /// <param name="bIsTakeRegBackup">Take a registry backup even when not registered</param>
+        public void CreateSystemRestorePoint(bool bIsTakeRegBackup = false)
+        {
+            try
+            {
+                // A restore point is created only once per app, not on every clean. Protection is
+                // enabled first, because the creation call follows it directly.
+                if (!SysRestore.IsAppCreatedSystemRestorePoint())
+                {
+                    SysRestore.EnableSystemResoreProtectionTime();
+                    SysRestore.CreateSystemRestorePoint(GlobalObjects.GetAppRestorePointName());
+                    // Waits one second after the restore point request before moving on to the
+                    // registry backup.
+                    System.Threading.Thread.Sleep(1000);
+                }
+
+                // A registry backup runs for registered users, or when the caller forces it. In
+                // either case it also needs the 24-hour check to pass.
+                if ((GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered) || bIsTakeRegBackup)
+                {
+                    if (IsBackupRequired())
+                    {
+                        GlobalObjects.oRegBackup.TakeRegistryBackup();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Failures are only logged, so a failed restore point still lets the caller go on
+                // with cleaning.
+                GlobalObjects.AppLogger.LogException("Error in CreateSystemRestorePoint()", ex);
+            }
+        }
+        /// <summary>
+        /// Check Is required to Take new Backup
+        /// </summary>
+        private bool IsBackupRequired()
+        {
+            bool result = false;
+            try
+            {
+                List<RegBackupDetails> lstRegList = GlobalObjects.oRegBackup.GetEsixtingBackupDetails();
+                // With no backups at all, one is always required.
+                if (lstRegList.Count > 0)
+                {
+                    // Only the newest backup matters, so older entries in the list never trigger a
+                    // new one.
+                    DateTime LastBackupTime = lstRegList.Max(x => x.CreatedDateTime);
+                    TimeSpan ts = DateTime.Now - LastBackupTime;
+                    // A new backup is taken only when the newest existing one is older than 24
+                    // hours. If the last backup was yesterday at 09:00 and it is now 10:00, the
+                    // gap is 25 hours and a backup is due. A gap of exactly 24 hours is not
+                    // enough.
+                    if (ts.TotalHours > 24)
+                    {
+                        result = true;
+                    }
+                }
+                else
+                {
+                    result = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                // On any failure the result stays false, so an error in reading the backup list
+                // skips the backup rather than repeating it.
+                GlobalObjects.AppLogger.LogException(@"Error  in IsBackupRequired()", ex);
+            }
+
+            return result;
+        }
+        #endregion
+
+        #region Events
+        private bool IsBusy
+        {
+            get
+            {
+                return XRaZwr5aIp;
+            }
+            set
+            {
+                XRaZwr5aIp = value;
+            }
+        }
+        private void UpdateCleanProgress(eClProgType eProgType)
+        {
+            try
+            {
+                // Every case reads from this object, so when it is null no progress is shown at
+                // all and the call returns without effect.
+                if (lCpZtfchMi != null)
+                {
+                    // The stop flag is read once at entry, so all later checks in this call see
+                    // the same value even if it changes meanwhile.
+                    bool IsStopped = oMainScanner.StopClean;
+
+                    // This is set first for every progress type. The restore-point cases then
+                    // overwrite it with their own text.
+                    DdLgqTlaDi.MainScanSectionText = StringLoader.GetString(lCpZtfchMi.SuperScanSection.GetTitle());
+
+                    switch (eProgType)
+                    {
+                        case eClProgType.SysRest_Start:
+                            DdLgqTlaDi.ScanSectionText = string.Empty;
+                            DdLgqTlaDi.MainScanSectionText = StringLoader.GetString("");
+                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                            break;
+                        case eClProgType.SysRest_Complete:
+                            DdLgqTlaDi.MainScanSectionText = StringLoader.GetString("");
+                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                            // When cleaning was stopped, the texts just set are replaced with the
+                            // stopped-state text.
+                            if (IsStopped)
+                            {
+                                DdLgqTlaDi.MainScanSectionText = DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
+                                DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                            }
+                            break;
+                        case eClProgType.SecClean_Start:
+                            DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
+                            DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            // The figure shown is what is still left to clean, not what was found.
+                            // With a total of 40 and 15 already cleaned, 25 is shown, and it drops
+                            // to 0 as cleaning reaches the total.
+                            DdLgqTlaDi.SecurityTotalValue = lCpZtfchMi.SecurityTotalValue - lCpZtfchMi.SecurityCurrentValue;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
+                            DdLgqTlaDi.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oMalware.IsScanRunning = true;
+                            break;
+                        case eClProgType.SecClean_Progress:
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.SecurityTotalValue = lCpZtfchMi.SecurityTotalValue - lCpZtfchMi.SecurityCurrentValue;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
+                            break;
+                        case eClProgType.SecClean_Complete:
+                            // On completion, the security count is reset to how many scanner rows
+                            // are still selected. The count covers every module, not just security
+                            // rows, so any selected row from another stage keeps it above zero.
+                            DdLgqTlaDi.SecurityTotalValue = oMainScanner.Data.Count(x => x.IsSelected);
+                            // The finished state and clean level are applied only when that count
+                            // is zero. If it is not zero, nothing in this case runs beyond the
+                            // count itself, and the malware row stays marked as running.
+                            if (DdLgqTlaDi.SecurityTotalValue == 0)
+                            {
+                                DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                DdLgqTlaDi.CurrentScanPath = UIGlobalObjects.SetResolution(lCpZtfchMi.CurrentScanPath);
+                                // The clean level depends on licence state. Registered users get
+                                // the registered-completed level, and every other status gets the
+                                // trial level.
+                                DdLgqTlaDi.SecurityScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                                DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                                DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
+                                DdLgqTlaDi.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
+                                DdLgqTlaDi.oCleaningModel.oMalware.IsScanRunning = false;
+                            }
+                            break;
+                        case eClProgType.DiskClean_Start:
+                            DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
+                            DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            // Same remaining-work rule as the security stage, but in bytes. A 500
+                            // MB total with 120 MB cleaned shows 380 MB left.
+                            DdLgqTlaDi.JunkTotalSize = lCpZtfchMi.JunkTotaltSize - lCpZtfchMi.JunkCurrentSize;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.IsScanRunning = true;
+                            break;
+                        case eClProgType.DiskClean_Progress:
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.JunkTotalSize = lCpZtfchMi.JunkTotaltSize - lCpZtfchMi.JunkCurrentSize;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
+                            Trace.WriteLine(string.Format("{0} {1}", NativeWin32Calls.GetFormattedSize(DdLgqTlaDi.JunkTotalSize), DdLgqTlaDi.JunkFoundPercent));
+                            break;
+                        case eClProgType.DiskClean_Complete:
+                            // On completion the junk figure is rebuilt from the scanner's selected
+                            // rows, not from the running counters. It is the sum of junk-module
+                            // sizes plus privacy-module sizes, so both modules share one total.
+                            // For example, 300 MB of selected junk plus 50 MB of selected privacy
+                            // gives 350 MB.
+                            long IsSelRegSize = oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_JUNKCLEAN.ModuleName).Sum(x => x.TotalSize);
+                            DdLgqTlaDi.JunkTotalSize = IsSelRegSize + oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_PRIVACYCLEAN.ModuleName).Sum(x => x.TotalSize);
+                            // Item counts are summed the same way and cast to int. A sum above int
+                            // range would wrap, so the zero test below depends on counts staying
+                            // within int.
+                            int IsSelRegValue = (int)oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_JUNKCLEAN.ModuleName).Sum(x => x.ItemsCount);
+                            DdLgqTlaDi.JunkTotalValue = IsSelRegValue + (int)oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_PRIVACYCLEAN.ModuleName).Sum(x => x.ItemsCount);
+                            // The completed-state texts, status and clean level are set only when
+                            // no selected junk or privacy items remain. Otherwise the earlier
+                            // state stays, while the cleaning model fields below are still updated
+                            // either way.
+                            if (DdLgqTlaDi.JunkTotalValue == 0)
+                            {
+                                DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
+                                DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
+                                DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                                Trace.WriteLine(string.Format("{0} {1}", DdLgqTlaDi.JunkTotalSize, DdLgqTlaDi.JunkFoundPercent));
+                                DdLgqTlaDi.JunkPrivacyScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                            }
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.IsScanRunning = false;
+                            break;
+                        case eClProgType.RegClean_Start:
+                            DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            // Remaining registry items are total minus current. With 200 found and
+                            // 50 cleaned, 150 is shown.
+                            DdLgqTlaDi.RegTotalValue = lCpZtfchMi.RegTotaltValue - lCpZtfchMi.RegCurrentValue;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
+                            DdLgqTlaDi.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oRegistry.IsScanRunning = true;
+                            break;
+                        case eClProgType.RegClean_Progress:
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.RegTotalValue = lCpZtfchMi.RegTotaltValue - lCpZtfchMi.RegCurrentValue;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
+                            break;
+                        case eClProgType.RegClean_Complete:
+                            // The registry count also counts every selected row across modules.
+                            // Only a zero count switches the section to its completed state. The
+                            // cleaning model fields after the if block are updated regardless.
+                            DdLgqTlaDi.RegTotalValue = oMainScanner.Data.Count(x => x.IsSelected);
+                            if (DdLgqTlaDi.RegTotalValue == 0)
+                            {
+                                DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                DdLgqTlaDi.RegistryScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                            }
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
+                            DdLgqTlaDi.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oRegistry.IsScanRunning = false;
+                            break;
+                        case eClProgType.DriverUpdate_Start:
+                            DdLgqTlaDi.WebProtectionStatusText = StringLoader.GetString("");
+                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
+                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
+                            DdLgqTlaDi.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oDriver.IsScanRunning = true;
+                            break;
+                        case eClProgType.DriverUpdate_Progress:
+                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
+                            break;
+                        case eClProgType.DriverUpdate_Complete:
+                            DdLgqTlaDi.WebProtectionStatusText = StringLoader.GetString("");
+                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
+                            // Unlike the other stages, the driver stage always reports the
+                            // registered-completed level, whatever the licence state.
+                            DdLgqTlaDi.WebProtectionScanCleanLevel = cUIEnum.eScanCleanLevel.RegisterCleanCompleted;
+                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
+                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
+                            DdLgqTlaDi.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
+                            DdLgqTlaDi.oCleaningModel.oDriver.IsScanRunning = false;
+                            break;
+                        default: break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("Error in UpdateCleanProgress()", ex);
+            }
+        }
+
+        #endregion        
+    }
+}

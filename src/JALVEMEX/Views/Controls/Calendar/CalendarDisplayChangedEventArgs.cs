@@ -1,0 +1,16 @@
+using System.Windows;
+
+namespace JALVEMEX.Views.Controls.Calendar
+{
+	public delegate void DisplayModeChangedEventHandler(object sender, DisplayModeChangedEventArgs e);
+
+	/// <summary>
+	/// Ordered from finest to coarsest view, with Month as the default 0.
+	/// </summary>
+	public enum DisplayType
+	{
+		Month,
+		Year,
+		Decade,
+	}
+}

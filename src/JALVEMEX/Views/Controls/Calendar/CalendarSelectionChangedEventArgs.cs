@@ -1,0 +1,19 @@
+using System;
+using System.Windows;
+
+namespace JALVEMEX.Views.Controls.Calendar
+{
+	public delegate void SelectedDateChangedEventHandler(object sender, SelectedDateChangedEventArgs e);
+
+	public delegate void SelectedDatesChangedEventHandler(object sender, SelectedDatesChangedEventArgs e);
+
+	/// <summary>
+	/// Single is 0, the default; Week is a third mode besides single and multiple selection.
+	/// </summary>
+	public enum SelectionType
+	{
+		Single,
+		Multiple,
+		Week
+	}
+}

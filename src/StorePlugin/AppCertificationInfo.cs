@@ -11,12 +11,8 @@ using System.Windows.Controls;
 using System.Windows.Shell;
 using System.Windows.Controls.Primitives;
 
-using BrileDor.Base.ExeApi;
 using BrileDor.Base.AppEstmApi;
-using BrileDor.Base.GUIApi;
 using System.Media;
-using BrileDor.Base.PackageManager;
-using BrileDor.Base.Downloader;
 using BrileDor.Base;
 
 namespace StorePlugin

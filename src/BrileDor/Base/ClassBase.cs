@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Security.Principal;
 using System.Windows.Forms;
 using System.Management;
-using dranoTec;
 
 namespace BrileDor.Base
 {
@@ -50,6 +49,11 @@ namespace BrileDor.Base
 		Web_Protection_Firewall,
 		[Description("IDS_DRIVER_DESC"), Title("IDS_DRIVER_SUBTITLE")]
 		Driver_Scan_System,
+		Item_Disk_Speedup,
+		Item_Driver_Integration,
+		Item_Malware_Protection,
+		Item_System_Boost,
+		Security_ScheduledTask
 	}
 	/// <summary>
 	/// Values start at 1, so a default of 0 is not a valid state.

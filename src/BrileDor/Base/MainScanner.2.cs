@@ -6,16 +6,12 @@ using System.Threading.Tasks;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.Security.Permissions;
-using MiscellaneousTools;
 using System.Windows;
 using System.Threading;
 using BrileDor.Utility;
-using BrileDor.Superspeed;
-using BrileDor.Utility.SearchHighlightUC;
 
 using BrileDor.Settings;
 using Delimon.Win32.IO;
-using static BrileDor.cRegMainLight;
 
 namespace BrileDor.Base
 {

@@ -8,11 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using BrileDor;
 using BrileDor.Base;
-using BrileDor.Core;
-using BrileDor.Presentation;
 using BrileDor.Settings;
 using BrileDor.Utility;
-using WUtils;
 
 namespace BrileDor.Base
 {

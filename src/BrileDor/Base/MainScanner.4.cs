@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
-using BrileDor.Common;
 using BrileDor.Settings;
 using BrileDor.Utility;
 

@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Security.Permissions;
 using System.Text.RegularExpressions;
-using BrileDor.PCHealth;
 using BrileDor.SecBase;
 using BrileDor.DriverEngine;
-using BrileDor.HelperClass;
 
 namespace BrileDor.Base
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using BrileDor.Common;
 
 namespace BrileDor.Base
 {
@@ -150,7 +149,8 @@ namespace BrileDor.Base
         {
             X64,
             X86,
-            Unknown
+            Unknown,
+            AMD64
         }
 
         /// <summary>
@@ -252,7 +252,11 @@ namespace BrileDor.Base
             [Description("unlokng")] From_SystemUnlockNag = 26,
             [Description("tncmnall")] From_TrayNotifierCommon = 27,
             [Description("drvstngupgrd")] From_DriverSettingUpgrade = 28,
-            [Description("tnpnp")] From_PNPDetectNag = 29
+            [Description("tnpnp")] From_PNPDetectNag = 29,
+            Default,
+            NAG,
+            PPINAG,
+            Unknown
         }
 
         public enum eAppScanSection
@@ -261,7 +265,8 @@ namespace BrileDor.Base
             DriverUpdater,
             Malware,
             JunkPrivacy,
-            InvalidRegistry
+            InvalidRegistry,
+            DownloadUpdate
         }
 
         public enum eAppSectionAction
@@ -445,7 +450,11 @@ namespace BrileDor.Base
             NA,
             InstalledEnabled,
             InstalledDisabled,
-            NotInstalled
+            NotInstalled,
+            Installed,
+            Off,
+            On,
+            Optimised
         }
 
         /// <summary>
@@ -458,7 +467,9 @@ namespace BrileDor.Base
             Overview,
             Scan,
             BackupRestore,
-            StartupManager
+            StartupManager,
+            Customize,
+            Notifier
         }
 
         /// <summary>
@@ -536,7 +547,8 @@ namespace BrileDor.Base
             /// 49 and then 50 and collide with it, since adding one after ShowCart lands on 49 and
             /// a second lands on 50.
             /// </summary>
-            Trial_Finish = 50
+            Trial_Finish = 50,
+            NotifierScreen
         }
 
         public enum ePCNetworkSC
@@ -546,7 +558,8 @@ namespace BrileDor.Base
             GuestAccount,
             RemoteDesktop,
             RemoteAssistance,
-            WinSharedResource
+            WinSharedResource,
+            Unknown
         }
 
         public enum ePPINagType
@@ -619,7 +632,8 @@ namespace BrileDor.Base
             Startup,
             Services,
             BrowserSettings,
-            BrowserSearch
+            BrowserSearch,
+            Task
         }
 
         public enum eScanSection
@@ -630,7 +644,11 @@ namespace BrileDor.Base
             [Description("IDS_REGISTRY_THREATS")] RegistryThreat,
             [Description("IDS_STARTUP_THREATS")] StartupThreat,
             [Description("IDS_WINDOW_SETTING")] InvalidWindowSetting,
-            [Description("IDS_BROWSER_SECURITY")] BrowserSecurity
+            [Description("IDS_BROWSER_SECURITY")] BrowserSecurity,
+            BrowserConfig,
+            CommonDirs,
+            ScheduledTask,
+            Service
         }
 
         [Obfuscation(Feature = "properties renaming", ApplyToMembers = true)]
@@ -675,7 +693,10 @@ namespace BrileDor.Base
             Low,
             Medium,
             High,
-            Severe
+            Severe,
+            Critical,
+            OK,
+            Unknown
         }
 
         /// <summary>
@@ -740,14 +761,15 @@ namespace BrileDor.Base
         }
 
         /// <summary>
-        /// These are bit flags: both steps together give ShowTrialLimit | ShowPricePlan = 3. There
-        /// is no named zero member.
+        /// These are bit flags: both steps together give ShowTrialLimit | ShowPricePlan = 3; None is
+        /// the empty zero value.
         /// </summary>
         [Flags]
         public enum eTrialCleanFlow
         {
             ShowTrialLimit = 1,
-            ShowPricePlan = 2
+            ShowPricePlan = 2,
+            None = 0
         }
 
         public enum eUserManualAction

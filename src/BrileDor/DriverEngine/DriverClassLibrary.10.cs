@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Threading;
 using BrileDor.Base;
 using Microsoft.Win32;
-using BrileDor.DriverEngine.ViewModles;
 using BrileDor.Upgrader;
 using BrileDor.Utility;
 using System.Web;

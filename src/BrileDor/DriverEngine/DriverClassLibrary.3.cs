@@ -11,7 +11,6 @@ using BrileDor.Base;
 using BrileDor.Settings;
 using System.Xml;
 using System.Collections.Concurrent;
-using static BrileDor.Base.Constants;
 
 
 namespace BrileDor.DriverEngine

@@ -1,4 +1,3 @@
-using DotNetCommonTasks;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,7 +12,6 @@ using System.Windows;
 using BrileDor.Upgrader;
 using BrileDor.Base;
 using BrileDor.DriverEngine.Helper;
-using BrileDor.ServiceMonitor;
 using BrileDor.Settings;
 using BrileDor.Utility;
 using Microsoft.Win32;

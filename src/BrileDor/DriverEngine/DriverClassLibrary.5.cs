@@ -16,7 +16,6 @@ using BrileDor.Utility;
 using Microsoft.Win32;
 using System.IO.Compression;
 using System.Web;
-using DriverBackup;
 using Newtonsoft.Json;
 
 namespace BrileDor.DriverEngine

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrileDor.Base.Interface;
 using BrileDor.Base;
 using BrileDor.DriverEngine.Helper;
 using System.Security.Principal;
@@ -15,9 +14,7 @@ using System.Security.Cryptography;
 using Microsoft.Win32;
 using System.Threading;
 using System.Xml.Serialization;
-using BrileDor.Base.Helper;
 using FileSystem = Microsoft.VisualBasic.FileSystem;
-using static BrileDor.Base.CommonLibrary;
 
 namespace BrileDor.DriverEngine
 {

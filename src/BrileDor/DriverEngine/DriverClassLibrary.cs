@@ -9,15 +9,10 @@ using System.Diagnostics;
 using System.Security.Permissions;
 using System.Timers;
 using System.Linq;
-using ICSharpCode.SharpZipLib.Zip;
 using BrileDor.Upgrader;
 using Newtonsoft.Json;
 using BrileDor.Base;
-using BrileDor.WebToolkit;
 using BrileDor.DriverEngine.Helper;
-using BrileDor.AssemblyUtil;
-using Utility;
-using BrileDor.DriverEngine.ProcessWork;
 
 namespace BrileDor.DriverEngine {
 	[PermissionSet(SecurityAction.Demand, Name = "FullTrust")]

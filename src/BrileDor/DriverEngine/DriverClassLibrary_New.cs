@@ -17,13 +17,10 @@ namespace BrileDor.DriverEngine
     using System.Threading;
     using System.Xml.Serialization;
     using Base;
-    using Dialog;
     using Helper;
     using Interop;
-    using Log;
     using Microsoft.Win32;
     using BrileDor;
-    using BrileDor.Properties;
     using Utility;
 
     /// <summary>

@@ -13,7 +13,6 @@ using Win32 = Microsoft.Win32;
 using SystemIOPath = System.IO.Path;
 
 
-using JALVEMEXLauncher;
 using BrileDor.Base;
 using BrileDor.Utility;
 namespace BrileDor.JunkBase

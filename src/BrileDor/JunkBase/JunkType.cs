@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using BrileDor.Base;
-using BrileDor.Utilities;
 
 namespace BrileDor.JunkBase
 {

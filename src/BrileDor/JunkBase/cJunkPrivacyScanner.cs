@@ -12,7 +12,6 @@ using BrileDor.Utility;
 using BrileDor.DBObjects;
 using System.Data.SQLite;
 using System.Diagnostics;
-using RecycleBinItems;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using JALVEMEXBase;
 using BrileDor.Base;
-using BrileDor.Schedule;
 using BrileDor.Upgrader;
 using BrileDor.Utility;
 

@@ -1,4 +1,3 @@
-using BrileDor.Utilities;
 
 namespace BrileDor.SecBase
 {
@@ -47,6 +46,10 @@ namespace BrileDor.SecBase
         IEUrls,
 
         [Description("Productids")]
-        Products
+        Products,
+        Browser,
+        DriveLabel,
+        ScheduledTask,
+        UnknownScanTypes
     }
 }

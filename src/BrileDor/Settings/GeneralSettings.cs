@@ -11,7 +11,6 @@ using System.Net;
 using Microsoft.Win32;
 
 using BrileDor.Utility;
-using JALVEMEX_Retriver;
 
 
 namespace BrileDor.Settings

@@ -11,8 +11,6 @@ using System.Security.AccessControl;
 using BrileDor.StartupManager;
 using BrileDor.Utility;
 using BrileDor.Base;
-using BrileDor.Backup;
-using BrileDor.ScanEngine;
 
 namespace BrileDor.Shields
 {

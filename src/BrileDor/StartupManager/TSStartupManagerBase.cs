@@ -1,10 +1,8 @@
 using System;
 using Microsoft.Win32;
 using BrileDor.Base;
-using BrileDor.Common.Windows.Services;
 using System.Windows;
 using BrileDor.DBObjects;
-using BrileDor.Utilities;
 
 namespace BrileDor.StartupManager
 {
@@ -65,7 +63,11 @@ namespace BrileDor.StartupManager
 		[Description("IDS_SECSCAT_REG")]
 		Registry32View,
 		[Description("IDS_STP_STARTUP")]
-		StartupFolder
+		StartupFolder,
+		SERVICES,
+		Scheduled,
+		Service,
+		TASKSCHEDULAR
 	}
 	#endregion
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using BrileDor.Base;
-using BrileDor.CommonController;
 using BrileDor.Utility;
 using System.Windows;
 using System.IO;

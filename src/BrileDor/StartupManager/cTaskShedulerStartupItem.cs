@@ -112,7 +112,7 @@ namespace BrileDor.StartupManager
                                     if (item.Name == oItem.Name)
                                     {
                                         item.Enabled = isEnable;
-                                        oItem.ItemEnabled = isEnable == true ? eStartupStatus.Enabled : eStartupStatus.Disabled;
+                                        oItem.ItemEnabled = isEnable == true ? eStartupStatus.Enable : eStartupStatus.Disable;
                                         break;
                                     }
                                 }
@@ -145,7 +145,7 @@ namespace BrileDor.StartupManager
                                                         if (item.Name == oItem.Name)
                                                         {
                                                             item.Enabled = isEnable;
-                                                            oItem.ItemEnabled = isEnable == true ? eStartupStatus.Enabled : eStartupStatus.Disabled;
+                                                            oItem.ItemEnabled = isEnable == true ? eStartupStatus.Enable : eStartupStatus.Disable;
                                                             break;
                                                         }
                                                         else

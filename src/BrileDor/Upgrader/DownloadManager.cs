@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using BrileDor.Base;
-using BrileDor.Base.EventArgs;
 using BrileDor.Utility;
 using System.Windows.Forms;
 

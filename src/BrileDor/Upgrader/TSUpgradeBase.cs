@@ -34,7 +34,12 @@ namespace BrileDor.Upgrader
         FailedNoInternetProtocalErr,
         FailedInternetTimedOut,
         FailedNoInternetUnknown,
-        IOErr
+        IOErr,
+        DecompressionFailed,
+        DriverCentralFileNotFound,
+        MD5DownloadOrSaveFailed,
+        MD5OrFileSizeMismatch,
+        ProcessFailed
     }
 
     /// <summary>

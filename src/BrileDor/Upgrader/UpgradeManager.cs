@@ -14,7 +14,6 @@ using TAFactory.IconPack;
 using BrileDor.Base;
 using BrileDor.ZipUtils;
 using BrileDor.Utility;
-using BrileDor.Threat;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 namespace BrileDor.Upgrader

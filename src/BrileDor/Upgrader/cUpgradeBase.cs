@@ -5,14 +5,9 @@ using Microsoft.Win32;
 using System.Management;
 using System.Xml;
 using Microsoft.Win32.TaskScheduler;
-using BrileDor.Coffer;
 using System.Timers;
 using Newtonsoft.Json;
 using System.Dynamic;
-using BrileDor.Tools;
-using BrileDor.EngineDB;
-using BrileDor.Security;
-using BrileDor.Logger;
 using System.ServiceProcess;
 
 namespace BrileDor.Upgrader

@@ -11,6 +11,7 @@ namespace BrileDor.Upgrader
         DBAvailable,
         UptoDate,
         ConnectionError,
-        UnknownError
+        UnknownError,
+        ServerError
     }
 }

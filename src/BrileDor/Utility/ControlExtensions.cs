@@ -10,7 +10,6 @@ using System.Web;
 using System.Windows;
 using System.Windows.Forms;
 using BrileDor.Base;
-using BrileDor.JOVeF9ieGdOoZdieyk5M;
 
 namespace BrileDor.Utility
 {

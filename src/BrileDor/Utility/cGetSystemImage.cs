@@ -6,7 +6,6 @@ using System.Windows;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using Microsoft.Win32;
-using BrileDor.TransmitData;
 
 namespace BrileDor.Utility
 {

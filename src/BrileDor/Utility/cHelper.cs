@@ -22,8 +22,6 @@ using Microsoft.VisualBasic;
 using BrileDor;
 using BrileDor.Base;
 using BrileDor.Upgrader;
-using static BrileDor.Base.cRegMain;
-using BrileDor.UserServices;
 
 namespace BrileDor.Utility
 {

@@ -11,22 +11,12 @@ namespace JALVEMEX.UIClasses
     using System.Windows;
     using System.Windows.Controls;
     using JALVEMEX;
-    using JALVEMEX.UsrControls;
-    using JALVEMEX.View.SmartModules;
-    using JALVEMEX.View.SmartModules.JunkPrivacy;
     using JALVEMEX.ViewModel;
     using JALVEMEX.ViewModel.FRMS;
     using JALVEMEX.ViewModel.Utils;
     using BrileDor.Base;
-    using BrileDor.DataModel;
-    using BrileDor.Download;
-    using BrileDor.JunkPrivacy;
-    using BrileDor.LicenseProcess;
     using BrileDor.NagBase;
-    using BrileDor.Notification;
     using BrileDor.Settings;
-    using BrileDor.ShellIcon;
-    using BrileDor.Update;
     using BrileDor.Utility;
 
     public static class UIGlobalObjects

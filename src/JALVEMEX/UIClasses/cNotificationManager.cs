@@ -9,7 +9,6 @@ using JALVEMEX.ViewModel;
 using JALVEMEX.ViewModel.NG;
 using JALVEMEX.ViewModel.TrayNG;
 using JALVEMEX.ViewModel.Utils;
-using JALVEMEX.Views.TrayNG;
 using JALVEMEX.Views.NG;
 using BrileDor.Base;
 using BrileDor.Upgrader;

@@ -2,14 +2,10 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using JALVEMEX.Views.Controls;
-using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Messaging;
 using JALVEMEX.ViewModel.UC;
-using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Windows.Threading;
-using JALVEMEX.Views.Controls.PromotePopup;
 using JALVEMEX.Views.Splash;
 
 namespace JALVEMEX.ViewModel

@@ -64,7 +64,8 @@ namespace JALVEMEX.ViewModel
 	/// </summary>
 	public enum eDiscount
 	{
-		Unknown = 0, Dis_10 = 10, Dis_20 = 20, Dis_25 = 25, Dis_40 = 40, Dis_50 = 50, Dis_60 = 60, Dis_75 = 75, Dis_80 = 80, Dis_90 = 90
+		Unknown = 0, Dis_10 = 10, Dis_20 = 20, Dis_25 = 25, Dis_40 = 40, Dis_50 = 50, Dis_60 = 60, Dis_75 = 75, Dis_80 = 80, Dis_90 = 90,
+		None
 	}
 	public enum eUtmContentType
 	{

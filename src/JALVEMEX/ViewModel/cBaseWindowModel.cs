@@ -46,7 +46,6 @@ using JALVEMEX.UIClasses;
 
 using System.Windows.Interop;
 using System.Timers;
-using BrileDor.Utility.SystemInformation;
 
 
 namespace JALVEMEX.ViewModel

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using BrileDor.Application;
-using BrileDor.Base.WindowsARSC;
 using BrileDor.Utility;
 
 namespace BrileDor.Base.Scanner

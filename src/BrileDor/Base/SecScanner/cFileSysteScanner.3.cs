@@ -64,7 +64,7 @@ namespace BrileDor.Base.SecScanner
                                         // VirusDetails keeps the last matched substring across all
                                         // services. It is not passed on to the result.
                                         VirusDetails = res0;
-                                        GetServiceScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.Service, cEnumsAll.eScanSection.HiddenSearch, cEnumsAll.eDatabaseUpdateTables.Services, iString.Key, line);
+                                        GetServiceScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.Services, cEnumsAll.eScanSection.HiddenSearch, cEnumsAll.eDatabaseUpdateTables.Services, iString.Key, line);
                                     }
                                 }
                             }
@@ -478,7 +478,7 @@ namespace BrileDor.Base.SecScanner
                                     if (!(resworkrt.Value == null))
                                     {
 
-                                        GetStartupScanResult(eStartupType.Service, eSubTypes.Sesc_ScheduledService, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Service, cEnumsAll.eScanSection.Service, cEnumsAll.eDatabaseUpdateTables.StartupTask, resworkrt.Key, box);
+                                        GetStartupScanResult(eStartupType.Service, eSubTypes.Sesc_ScheduledService, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Services, cEnumsAll.eScanSection.Service, cEnumsAll.eDatabaseUpdateTables.StartupTask, resworkrt.Key, box);
 
                                     }
                                 }

@@ -12,7 +12,6 @@ using Microsoft.VisualBasic.Devices;
 using System.Threading;
 using BrileDor.Utility;
 using BrileDor.StartupManager;
-using BrileDor.ScanEngine;
 using BrileDor.SecBase;
 using System.Data;
 

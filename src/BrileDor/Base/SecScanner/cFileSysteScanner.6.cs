@@ -1,12 +1,9 @@
-using Scanner.Cleaner.Models;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BrileDor.SecBase;
 using BrileDor.Utility;
-using static BrileDor.Base.cStructs;
-using static BrileDor.Helpers.enums;
 
 namespace BrileDor.Base.SecScanner
 {

@@ -37,16 +37,12 @@ namespace BrileDor.Base.SecScanner
         List<string> lMalwareFolders = null;
         internal List<long> lUserAssistLoop = null;
 
-        public delegate void delDisplayScanItem(cDisplayScanItem oDisplayItem);
         public event delDisplayScanItem DisplayScanItem;
 
-        public delegate void delThreatFound(cThreatInfo elem);
         public event delThreatFound ThreatFound;
 
-        public delegate void delLowDiskSpaceFound(string strDisk);
         public event delLowDiskSpaceFound LowDiskSpaceFound;
 
-        public delegate void delStartupItemScanned();
         public event delStartupItemScanned StartupItemScanned;
 
         public cFileSysteScanner()

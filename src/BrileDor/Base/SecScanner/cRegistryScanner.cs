@@ -8,10 +8,8 @@ using BrileDor.Base.SecScanner;
 using BrileDor.SecBase;
 using BrileDor.SecScanner;
 using BrileDor.Utility;
-using BrileDor.Utility.RegOperations;
 using static BrileDor.Base.cEnumsAll;
 using static BrileDor.SecBase.eSecScanType;
-using static BrileDor.Utility.RegistryExtensions;
 
 namespace BrileDor.Base.SecScanner
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using JALVEMEX.ViewModel;
 using BrileDor.Base;
-using BrileDor.Licence;
 
 namespace JALVEMEX.Model.NG
 {

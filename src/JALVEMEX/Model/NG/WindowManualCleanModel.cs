@@ -4,10 +4,6 @@ using System.Text;
 using JALVEMEX.ViewModel.Utils;
 using JALVEMEX.Model.Common;
 using BrileDor.Base;
-using BrileDor.Malware;
-using BrileDor.AppDSC;
-using BrileDor.AppCleaner;
-using BrileDor.RegistryCleaner;
 
 namespace JALVEMEX.Model.NG
 {

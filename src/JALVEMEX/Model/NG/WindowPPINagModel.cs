@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using BrileDor.Base;
 using BrileDor.Settings;
-using JALVEMEX.Pages.BaseControls;
-using JALVEMEX.TSEnum;
 using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel;
 

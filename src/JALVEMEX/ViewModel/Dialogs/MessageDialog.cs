@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using JALVEMEX.Views.Controls;
-using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
 
 namespace JALVEMEX.ViewModel.Dialogs

@@ -13,21 +13,14 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
 using JALVEMEX.ViewModel.FRMS;
-using JALVEMEX.UI;
-using JALVEMEX.Viewer;
 using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.UC;
 using JALVEMEX.ViewModel.Utils;
-using JALVEMEX.Utility;
 using BrileDor.Base;
 using BrileDor.Utility;
 using BrileDor.Settings;
-using BrileDor.Scheduler;
 using BrileDor.Upgrader;
-using BrileDor.License;
-using BrileDor.Errors;
 using BrileDor.Shield;
-using JALVEMEX.ViewModel.Notifiers;
 using BrileDor.NagBase;
 
 namespace JALVEMEX.ViewModel.FRMS

@@ -10,7 +10,6 @@ using BrileDor.Base;
 using BrileDor.Settings;
 using BrileDor.Utility;
 using JALVEMEX.ViewModel.Utils;
-using BrileDor.IO;
 using JALVEMEX.ViewModel.UC;
 
 namespace JALVEMEX.ViewModel.FRMS

@@ -16,10 +16,7 @@ using Newtonsoft.Json.Linq;
 
 using TAFactory.IconPack;
 
-using JALVEMEX.DataAccess.UIDB;
-using JALVEMEX.Providers;
 using JALVEMEX.UIClasses;
-using JALVEMEX.UIControls;
 using JALVEMEX.ViewModel;
 using JALVEMEX.ViewModel.FRMS;
 using JALVEMEX.ViewModel.UC;
@@ -29,16 +26,7 @@ using JALVEMEX.Views.UC;
 
 using BrileDor;
 using BrileDor.Base;
-using BrileDor.DataBase;
-using BrileDor.DataBase.UIDB;
-using BrileDor.Licence;
-using BrileDor.Providers;
 using BrileDor.Settings;
-using BrileDor.UIHelper;
-using BrileDor.UIHelper.Startup;
-using BrileDor.UIHelper.Surfing;
-using BrileDor.UIHelper.System;
-using BrileDor.UIHelper.Uninstaller;
 using BrileDor.Upgrader;
 using BrileDor.Utility;
 

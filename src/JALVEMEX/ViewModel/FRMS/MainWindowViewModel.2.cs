@@ -295,24 +295,6 @@ namespace JALVEMEX.ViewModel.FRMS
 
         #endregion Method : GetTrialCleanFlow for PremiumScan
 
-        #region Method : CloseCommand
-        private void CloseCommand(string Source)
-        {
-            try
-            {
-                // Start process                                
-                System.Diagnostics.Process.Start(System.Windows.Application.ResourceAssembly.Location, Source);
-                // The new instance is started with Source as its arguments before this process is
-                // killed. Kill ends the process without normal shutdown, so nothing after this
-                // line runs.
-                System.Diagnostics.Process.GetCurrentProcess().Kill();
-            }
-            catch (Exception ex)
-            {
-                BrileDor.Base.GlobalObjects.AppLogger.LogException(StringEncryption.cEncryption.DecryptString("nf6JhiieKAHTBbDgE1qeRClDsEwLzI/spK8BHLol2Sd4BHeA1kyNJQ=="), ex);
-            }
-        }
-        #endregion
 
         #region Method : GetIEBrowserVersion
         private void GetIEBrowserVersion()

@@ -12,7 +12,6 @@ using System.Windows.Threading;
 
 using System.Linq;
 
-using WindowsPower;
 using System.Xml.Serialization;
 
 using BrileDor.Base;

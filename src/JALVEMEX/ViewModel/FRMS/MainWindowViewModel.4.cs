@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
 							// Only the first PhoneNo-type entry counts. With none, nothing happens
 							// for this result.
-							downloadedOfferImg = oUpgradeManager.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.PhoneNo);
+							downloadedOfferImg = oUpgradeManager.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.Phone);
 
 							if (null != downloadedOfferImg)
 							{

@@ -11,10 +11,8 @@ namespace JALVEMEX.ViewModel.FRMS
     using System.Windows.Threading;
     using JALVEMEX.UIClasses;
     using JALVEMEX.ViewModel.Dialogs;
-    using JALVEMEX.ViewModel.Extentions;
     using JALVEMEX.ViewModel.UC;
     using JALVEMEX.Views.UC;
-    using JALVEMEXControls.Extensions;
     using BrileDor.Base;
     using BrileDor.Settings;
     using BrileDor.Upgrader;
@@ -22,9 +20,7 @@ namespace JALVEMEX.ViewModel.FRMS
     using Microsoft.Win32;
     using Cursors = System.Windows.Input.Cursors;
     using System.Threading;
-    using JALVEMEX.ViewModel.Construct;
     using System.Windows.Controls;
-    using JALVEMEX.ViewModel.FRMS.Constructs;
     using JALVEMEX.ViewModel.Utils;
     using JALVEMEX.ViewsModel.Utils;
 using JALVEMEX.ViewModel;

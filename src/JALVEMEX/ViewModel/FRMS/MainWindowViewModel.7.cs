@@ -10,14 +10,12 @@ using System.Windows.Threading;
 using System.IO;
 using Microsoft.Win32;
 
-using JALVEMEX.ViewModel.EventArguments;
 
 using JALVEMEX.ViewModel.UC;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
 using BrileDor.Settings;
 
-using JALVEMEX.ViewController.Utils;
 using System.Speech.Synthesis;
 using BrileDor.SecBase;
 using BrileDor.Upgrader;

@@ -5,7 +5,6 @@ using BrileDor.Settings;
 using BrileDor.Utility;
 using JALVEMEX.ViewModel.Dialogs;
 using JALVEMEX.ViewModel.UC;
-using BrileDor.FRMS;
 using JALVEMEX.ViewModel.Utils;
 
 namespace JALVEMEX.ViewModel.FRMS

@@ -9,8 +9,6 @@ using System.Windows.Media.Animation;
 using JALVEMEX.Model;
 using BrileDor.Settings;
 using JALVEMEX.ViewModel.Utils;
-using BrileDor.Utility.Networking;
-using BrileDor.Settings.NG;
 using System.Windows.Input;
 using JALVEMEX.Model.NG;
 

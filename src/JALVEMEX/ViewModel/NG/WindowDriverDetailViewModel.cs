@@ -11,8 +11,6 @@ using JALVEMEX.Model;
 using JALVEMEX.Model.UC;
 using BrileDor.Settings;
 using JALVEMEX.ViewModel.Utils;
-using BrileDor.Utility.Networking;
-using BrileDor.Settings.NG;
 using System.Windows.Input;
 using JALVEMEX.Model.NG;
 

@@ -10,7 +10,6 @@ using JALVEMEX.Model.NG;
 using JALVEMEX.Model.Common;
 using JALVEMEX.ViewModel.Utils;
 using JALVEMEX.ViewModel.Dialogs;
-using JALVEMEX.ViewModel.Controls;
 
 using BrileDor.Base;
 using BrileDor.JunkBase;

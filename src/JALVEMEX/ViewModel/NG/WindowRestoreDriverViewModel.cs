@@ -15,7 +15,6 @@ using JALVEMEX.ViewModel.Dialogs;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
 using BrileDor.DriverEngine;
-using BrileDor.Enums;
 using BrileDor.Utility;
 using Button = System.Windows.Controls.Button;
 using Application = System.Windows.Application;

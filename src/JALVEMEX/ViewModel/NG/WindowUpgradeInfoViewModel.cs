@@ -2,9 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Input;
 using JALVEMEX.ViewModel.Utils;
-using JALVEMEX.LicenseManagement;
 using BrileDor.Base;
-using BrileDor.DataAccess;
 using JALVEMEX.UIClasses;
 using System.Windows.Controls;
 

@@ -11,21 +11,14 @@ using System.Security.Cryptography;
 
 using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.Utils;
-using JALVEMEX.UI;
 
 using BrileDor.Base;
 using BrileDor.Utility;
-using BrileDor.NetUtility;
 
-using BrileDor.Common;
-using BrileDor.Scanners.Threats;
 using BrileDor.Shields;
 using System.Security.Principal;
 
-using JALVEMEX.ViewModel.FRMS.Scanning;
 using JALVEMEX.ViewModel.FRMS;
-using JALVEMEX.UIClasses.Favorites;
-using NetMessageCenter;
 using System.Windows.Media.Effects;
 
 namespace JALVEMEX.ViewModel.TrayNG

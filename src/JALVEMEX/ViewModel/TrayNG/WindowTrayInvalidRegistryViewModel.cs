@@ -12,16 +12,12 @@ using BrileDor.Base;
 using BrileDor.Settings;
 
 using JALVEMEX.Model.UC;
-using JALVEMEX.Model.XMLMapping;
 using JALVEMEX.UIClasses;
 using JALVEMEX.Model;
 using JALVEMEX.ViewModel.FRMS;
-using JALVEMEX.ViewModel.FW;
 
 using System.Windows.Controls;
-using JALVEMEX.ViewModel.FRMS.DRV;
 
-using JALVEMEX.ViewModel.FRMS.SS;
 
 namespace JALVEMEX.ViewModel.TrayNG
 {

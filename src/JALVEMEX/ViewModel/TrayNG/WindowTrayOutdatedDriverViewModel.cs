@@ -11,7 +11,6 @@ using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.FRMS;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
-using BrileDor.Core;
 using BrileDor.Settings;
 
 namespace JALVEMEX.ViewModel.TrayNG

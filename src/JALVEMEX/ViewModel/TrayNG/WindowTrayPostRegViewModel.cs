@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using JALVEMEX.Model.MD;
 using BrileDor.Base;
-using BrileDor.Core;
 
 namespace JALVEMEX.ViewModel.TrayNG
 {

@@ -12,7 +12,6 @@ using System.Text.RegularExpressions;
 using JALVEMEX.UIClasses;
 using System.Windows;
 using System.Windows.Input;
-using JALVEMEX.ViewModel.DataClasses;
 
 namespace JALVEMEX.ViewModel.UC
 {

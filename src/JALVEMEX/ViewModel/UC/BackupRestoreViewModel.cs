@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Collections.Generic;
-using JALVEMEX.ViewModel.Model;
 using JALVEMEX.ViewModel.Utils;
 using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.NG;
@@ -14,7 +13,6 @@ using BrileDor.Utility;
 using BrileDor.Base;
 using BrileDor.DriverEngine;
 using BrileDor.DriverEngine.Helper;
-using JALVEMEX.Model.CommanderServices;
 using JALVEMEX.Views.NG;
 using JALVEMEX.Model.UC;
 

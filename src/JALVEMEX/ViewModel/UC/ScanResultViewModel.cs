@@ -11,16 +11,11 @@ using System.Windows.Forms;
 using JALVEMEX.ViewModel.FRMS;
 using BrileDor.Base;
 using BrileDor.Utility;
-using BrileDor.CommonIO;
 using BrileDor.Settings;
 using JALVEMEX.UIClasses;
 using JALVEMEX.Views.NG;
-using JALVEMEX.Models.FlowControl;
-using JALVEMEX.Services;
-using JALVEMEX.ViewModel.Animations;
 using JALVEMEX.ViewModel.NG;
 using JALVEMEX.ViewModel.Dialogs;
-using JALVEMEX.Views.Dialogs.Notifiers;
 
 
 namespace JALVEMEX.ViewModel.UC

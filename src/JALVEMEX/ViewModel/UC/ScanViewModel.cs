@@ -4,8 +4,6 @@ using System.Windows.Input;
 using JALVEMEX.Model.UC;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
-using BrileDor.Cleaner;
-using static BrileDor.Base.cDeclarationsAll;
 using static BrileDor.Base.cEnumsAll;
 
 namespace JALVEMEX.ViewModel.UC

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using JALVEMEX.Views.Pages;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using GalaSoft.MvvmLight.Messaging;
 using System.Net.NetworkInformation;
 using System.IO.Compression;
 using System.Security.Principal;
@@ -22,11 +20,7 @@ using Newtonsoft.Json;
 using IWshRuntimeLibrary;
 using System.Web;
 using System.Windows.Threading;
-using JALVEMEX_App.Global;
 using System.Drawing.Drawing2D;
-using JALVEMEX.View.UC.User_Control.ScheduleDayWeekMonth;
-using dranoTec;
-using JALVEMEX.View.UC;
 
 namespace JALVEMEX.ViewModel.Utils
 {

@@ -5,8 +5,6 @@ using System.Windows.Resources;
 using System.Resources;
 using JALVEMEX.ViewModel.FRMS;
 using BrileDor.Base;
-using BrileDor.DRVS.DS.DSMgmt;
-using BrileDor.DRVS.FAPG.UpdateMgmt.HtmlParser;
 
 namespace JALVEMEX.ViewModel.Utils
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
-using BrileDor.DRVS.DS.DSMgmt;
 using System.Windows.Media.Effects;
 
 using System.Globalization;

@@ -7,14 +7,7 @@ using System.Windows.Markup;
 
 using System.Resources;
 using System.Windows.Resources;
-using BrileDor.DRVS.DS.DSMgmt;
 using BrileDor.Base;
-using BrileDor.Base.DB;
-using BrileDor.DRVS.EVMGMT;
-using BrileDor.DRVS.EVMGMT.Licenses;
-using BrileDor.DRVS.EVMGMT.Management;
-using BrileDor.DRVS.EVMGMT.Networking;
-using BrileDor.DRVS.FAPG.UpdateMgmt;
 
 namespace JALVEMEX.ViewModel.Utils
 {

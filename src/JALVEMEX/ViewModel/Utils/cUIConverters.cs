@@ -6,8 +6,6 @@ using JALVEMEX.ViewModel;
 
 using BrileDor;
 using BrileDor.Base;
-using BrileDor.Engine;
-using BrileDor.Wscsvc;
 
 namespace JALVEMEX.ViewModel.Utils
 {   

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using BrileDor.DRVS.DS.DSMgmt;
 using System.Windows.Media.Effects;
 
 using BrileDor.Base;
@@ -141,7 +140,18 @@ namespace JALVEMEX.ViewModel.Utils
             [LocalizedTitleAttribute("IDS_TRIAL_CLEAN_COMPLETED"), LocalizedSubtitleAttribute("IDS_CLEAN_COMPLETED")]
             TrialFullCleanCompleted,
             [LocalizedTitleAttribute("IDS_CLEAN_COMPLETED"), LocalizedSubtitleAttribute("IDS_CLEAN_COMPLETED")]
-            RegisterCleanCompleted
+            RegisterCleanCompleted,
+            AntiVirus,
+            CleanComplete,
+            CleanInterrupt,
+            Disabled,
+            ReadOnly,
+            ScanCleanInterrupt,
+            ScanClean_Complete,
+            ScanClean_SecCompleted,
+            ScanClean_SecInProgress,
+            ScanClean_SecInterrupt,
+            Security
         }
 
         /// <summary>

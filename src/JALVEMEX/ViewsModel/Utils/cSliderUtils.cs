@@ -283,7 +283,8 @@ namespace JALVEMEX.ViewsModel.Utils
 			None = 0,
 			TopMarginOnly = 110,
 			TopBottomMargin = 150,
-			TopMargin150 = 150
+			TopMargin150 = 150,
+			ScanRunning
 		}
 	}
 }

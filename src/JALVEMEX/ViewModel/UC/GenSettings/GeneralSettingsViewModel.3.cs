@@ -4,23 +4,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Microsoft.Win32.TaskScheduler;
-using JALVEMEX.Model.Dialogs;
 using JALVEMEX.ViewModel.Dialogs;
-using JALVEMEX.Properties;
 using TAFactory.IconPack;
 using JALVEMEX.Model;
 using JALVEMEX.Model.UC;
 using BrileDor.Base;
-using BrileDor.MalwareBase;
 using BrileDor.SecBase;
-using BrileDor.Native;
-using BrileDor.RegistryBase;
-using BrileDor.RegistryBase.cRegistryScanner;
 using BrileDor.Utility;
-using BrileDor.Utility.Helper;
-using BrileDor.Utility.CommandLine;
 using JALVEMEX.ViewModel.FRMS;
-using BrileDor.DiskBase.RecycleCleaner;
 
 namespace JALVEMEX.ViewModel.UC.GenSettings
 {

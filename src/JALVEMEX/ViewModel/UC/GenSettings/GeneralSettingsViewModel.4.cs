@@ -631,7 +631,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 						oSBScanSettings.IsFont = st.qEnable;
 						oSBScanSettings.bIsFont = !st.qEnable;
 						break;
-					case eSubTypes.Virtual_Device:
+					case eSubTypes.VirtualDev:
 						oSBScanSettings.IsVirtualDevices = st.qEnable;
 						oSBScanSettings.bIsVirtualDevices = !st.qEnable;
 						break;

@@ -16,12 +16,6 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 {
 	public partial class GeneralSettingsViewModel : cBaseWindowModel
 	{
-		public ObservableCollection<IgnoreListDataItem> LsIgnoreListdata
-		{
-			get;
-			set;
-		}
-
 		/// <summary>
 		/// Gathers every security, disk, registry and driver check into one list and saves them in
 		/// a single SetScanSettings call. isDefault only chooses which message text is shown; it

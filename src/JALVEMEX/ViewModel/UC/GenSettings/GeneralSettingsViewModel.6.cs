@@ -13,7 +13,6 @@ using JALVEMEX.Model.UC;
 using JALVEMEX.ViewModel.Dialogs;
 using JALVEMEX.ViewModel.FRMS;
 using BrileDor.Base;
-using BrileDor.Commands;
 using BrileDor.Settings;
 using BrileDor.Utility;
 #endregion

@@ -12,6 +12,7 @@ using BrileDor.Utility;
 
 using BrileDor.Settings;
 using Delimon.Win32.IO;
+using static BrileDor.cRegMainLight;
 
 namespace BrileDor.Base
 {
@@ -378,7 +379,7 @@ namespace BrileDor.Base
                     UninstallsScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_UNINSTALL_KEYPATH, true);
 
                     // The WOW6432 uninstall key is scanned only on 64-bit platforms.
-                    if (NativeWin32Calls.GetPlatform() == ePlatform.x64)
+                    if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                     {
                         FwItox3FHId(eSubTypes.Uninstall);
                         UninstallsScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_UNINSTALLWOW6432_KEYPATH, true);

@@ -26,7 +26,7 @@ namespace BrileDor.Base
             catch (Exception ex)
             {
                 //log this exception
-                BrileDor.GlobalObjects.AppLogger.LogException(common.GetQuiteString(988579493 << 4 ^ -1362176502), ex);
+                GlobalObjects.AppLogger.LogException(common.GetQuiteString(988579493 << 4 ^ -1362176502), ex);
             }
         }
 
@@ -43,7 +43,7 @@ namespace BrileDor.Base
             // recent the last clean was.
             if (bCheckforRegistered)
             {
-                if (BrileDor.GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered)
+                if (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered)
                 {
                     // Uses local time, so a clock change can widen or narrow the window; at 23.9
                     // hours elapsed this returns true, at 24.1 false.
@@ -79,7 +79,7 @@ namespace BrileDor.Base
                     // Quotes are stripped because the name is inserted into a command-line
                     // argument string.
                     string sServiceName = (oData.Name ?? string.Empty).Replace("\"", string.Empty);
-                    GlobalObjects.oHelper.RunProcess(common.GetQuiteString(1002634792 - 153244640 ^ 849745644), string.Format(common.GetQuiteString(-1239071243 + -1590619217 ^ 1464919416), sServiceName), true, true, true);
+                    GlobalObjects.oHelper.RunProcess(common.GetQuiteString(1002634792 - 153244640 ^ 849745644), string.Format(common.GetQuiteString(unchecked(-1239071243 + -1590619217 ^ 1464919416)), sServiceName), true, true, true);
                 }
                 // True only means the process was launched without an exception; the service
                 // itself may still exist.

@@ -7,6 +7,7 @@ using System.ServiceProcess;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Data.SqlTypes;
+using static BrileDor.CoreCommonClass;
 using BrileDor.DriverEngine.Helper;
 using System.Runtime.Remoting;
 using System.Security.Principal;

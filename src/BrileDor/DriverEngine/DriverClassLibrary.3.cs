@@ -11,6 +11,7 @@ using BrileDor.Base;
 using BrileDor.Settings;
 using System.Xml;
 using System.Collections.Concurrent;
+using static BrileDor.Base.Constants;
 
 
 namespace BrileDor.DriverEngine

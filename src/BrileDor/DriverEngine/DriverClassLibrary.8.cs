@@ -15,6 +15,7 @@ using Microsoft.Win32;
 using System.Threading;
 using System.Xml.Serialization;
 using FileSystem = Microsoft.VisualBasic.FileSystem;
+using static BrileDor.Base.CommonLibrary;
 
 namespace BrileDor.DriverEngine
 {

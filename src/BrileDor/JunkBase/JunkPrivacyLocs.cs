@@ -299,7 +299,7 @@ namespace BrileDor.JunkBase
                 LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_FFTrace, TraceType = ePrivacyTraceType.FFTrace, SubTraceType = eSubPrivacyTraceType.Install_log_FF, PathToScan = SystemIOPath.Combine(BrileDor.Utility.NativeWin32Calls.GetShFolderPath(BrileDor.Base.cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"Mozilla Firefox"), ScanRecursive = true, PathType = ePathType.File });
                 // On 64-bit Windows, Firefox may be installed under either Program Files folder,
                 // so both are added.
-                if (NativeWin32Calls.GetPlatform() == ePlatform.osX64)
+                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                 {
                     LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_FFTrace, TraceType = ePrivacyTraceType.FFTrace, SubTraceType = eSubPrivacyTraceType.Install_log_FF, PathToScan = SystemIOPath.Combine(BrileDor.Utility.NativeWin32Calls.GetShFolderPath(BrileDor.Base.cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"Mozilla Firefox"), ScanRecursive = true, PathType = ePathType.File });
                 }

@@ -612,7 +612,7 @@ namespace BrileDor.JunkBase
                 pf.SubType = eSubTypes.Disk_System;
                 pf.PathType = ePathType.ShellFolder;
 
-                if (NativeWin32Calls.GetPlatform() != cHardwareManager.ePlatform.x32Bit)
+                if (NativeWin32Calls.GetPlatform() != cEnumsAll.PROC_ARCHITECTURE.X86)
                 {
                     cRecycleBin.SHQUERYRBINFO info = new cRecycleBin.SHQUERYRBINFO();
                     info.cbSize = Marshal.SizeOf(info.GetType());

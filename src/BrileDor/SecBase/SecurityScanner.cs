@@ -1596,7 +1596,7 @@ namespace BrileDor.SecBase
 
                 // The extra WOW64 locations exist only on 64-bit Windows, so they are read through
                 // the 32-bit view there.
-                if (NativeWin32Calls.GetPlatform() == RegOperations.ePlatform.Platform_64_bit)
+                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                 {
                     cScanLocations.LS_HKLM64_IEUrlLoc.ForEach(new Action<string>(subKey =>
                     {
@@ -1927,7 +1927,7 @@ namespace BrileDor.SecBase
             {
                 // The 32-bit hive is used only when the OS is 64-bit and the result was found in
                 // the 32-bit view. Every other result opens the plain root key writable.
-                if (NativeWin32Calls.GetPlatform() == RegOperations.ePlatform.Platform_64_bit && oData.Registry32BitView)
+                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64 && oData.Registry32BitView)
                 {
                     regKey = RegistryExtensions.OpenBaseKey(GlobalObjects.oHelper.GetRootRegHiveFromEnumROOT(oData.Root), ((oData.Registry32BitView ? RegistryExtensions.RegistryHiveType.X86 : RegistryExtensions.RegistryHiveType.X64))).OpenSubKey(oData.Key, true);
                 }
@@ -2017,7 +2017,7 @@ namespace BrileDor.SecBase
                     ScanSubKeyAction(cScanLocations.Ls_HKLM_GUID_Keys, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xKey, false);
                     // The 32-bit view pass is added only on 64-bit Windows. On 32-bit Windows the
                     // first two calls already cover it.
-                    if (NativeWin32Calls.GetPlatform() == RegOperations.ePlatform.Platform_64_bit)
+                    if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                     {
                         ScanSubKeyAction(cScanLocations.Ls_HKLM64_GUID_Keys, eSecScanType.RegCLSID, eSubTypes.Sec_Registry, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xKey, true);
                     }
@@ -2042,7 +2042,7 @@ namespace BrileDor.SecBase
                     ScanSubKeyAction(cScanLocations.Ls_HKLM_ProductKeys, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xKey, false);
                     // As with CLSIDs, the 32-bit product locations are scanned only on 64-bit
                     // Windows.
-                    if (NativeWin32Calls.GetPlatform() == RegOperations.ePlatform.Platform_64_bit)
+                    if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                     {
                         ScanSubKeyAction(cScanLocations.Ls_HKLM64_ProductKeys, eSecScanType.Products, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xKey, true);
                     }
@@ -2069,7 +2069,7 @@ namespace BrileDor.SecBase
                     ScanSubKeyAction(cScanLocations.Ls_HKLM_SoftwareKeys, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xSoftware, false);
                     // Software keys are checked under HKCU and HKLM, plus the 32-bit HKLM view on
                     // 64-bit Windows.
-                    if (NativeWin32Calls.GetPlatform() == RegOperations.ePlatform.Platform_64_bit)
+                    if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                     {
                         ScanSubKeyAction(cScanLocations.Ls_HKLM64_SoftwareKeys, eSecScanType.Softwares, eSubTypes.Sec_Softwares, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, xSoftware, true);
                     }

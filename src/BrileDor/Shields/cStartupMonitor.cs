@@ -342,7 +342,7 @@ namespace BrileDor.Shields
                     RegistryHive oRegHive = RegistryHive.CurrentUser;
                     try
                     {
-                        BrileDor.Utility.RegistryExtensions.RegistryHiveType oRegHiveType = oRegMD.bIs32BitView ? RegistryExtensions.RegistryHiveType.Registry_32 : RegistryExtensions.RegistryHiveType.Registry_64;
+                        BrileDor.Utility.RegistryExtensions.RegistryHiveType oRegHiveType = oRegMD.bIs32BitView ? RegistryExtensions.RegistryHiveType.X86 : RegistryExtensions.RegistryHiveType.X64;
                         if (oRegMD.oRegHive == cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE)
                         {
                             oRegHive = RegistryHive.LocalMachine;

@@ -64,10 +64,7 @@ namespace BrileDor.StartupManager
 		Registry32View,
 		[Description("IDS_STP_STARTUP")]
 		StartupFolder,
-		SERVICES,
-		Scheduled,
-		Service,
-		TASKSCHEDULAR
+		Service
 	}
 	#endregion
 }

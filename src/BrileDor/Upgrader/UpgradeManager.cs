@@ -753,9 +753,9 @@ namespace BrileDor.Upgrader
             RegistryKey oRegistryKey = null;
             try
             {
-                RegistryHiveType oHive =oRegPatch.Is32BitView ? RegistryHiveType.Registry32 : RegistryHiveType.Registry64;
+                RegistryView oHive =oRegPatch.Is32BitView ? RegistryView.Registry32 : RegistryView.Registry64;
 
-                oRegistryKey = GlobalObjects.oHelper.GetRootHiveFromString(oRegPatch.sRegHive).OpenBaseKey(oHive).OpenSubKey(oRegPatch.sRegKey,true);
+                oRegistryKey = RegistryKey.OpenBaseKey(GlobalObjects.oHelper.GetRootHiveFromString(oRegPatch.sRegHive), oHive).OpenSubKey(oRegPatch.sRegKey,true);
                 
                   
                 if (oRegistryKey != null)

@@ -10,6 +10,7 @@ using System.Web;
 using System.Windows;
 using System.Windows.Forms;
 using BrileDor.Base;
+using JOVeF9ieGdOoZdieyk5M;
 
 namespace BrileDor.Utility
 {

@@ -22,6 +22,7 @@ using Microsoft.VisualBasic;
 using BrileDor;
 using BrileDor.Base;
 using BrileDor.Upgrader;
+using static BrileDor.Base.cRegMain;
 
 namespace BrileDor.Utility
 {

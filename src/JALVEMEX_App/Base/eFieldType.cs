@@ -11,6 +11,7 @@ using System.Security.Principal;
 using System.Security.AccessControl;
 using System.Windows.Automation;
 using System.Net.NetworkInformation;
+using static JALVEMEX.ViewModel.CommandCenter;
 using Microsoft.VisualBasic.Devices;
 using System.Windows.Threading;
 using JALVEMEX.Views;

@@ -82,7 +82,7 @@ namespace BrileDor.Base.SecScanner
 
 				// The x86 Program Files locations are added only on 64-bit systems. On 32-bit
 				// systems the list above already covers the single Program Files folder.
-				if (NativeWin32Calls.GetPlatform() == ePlatform.Is64Bit)
+				if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
 				{
 					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office15\startup").ToLower());
 					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office12\startup").ToLower());

@@ -458,7 +458,7 @@ namespace BrileDor.Base.SecScanner
                         {
                             if (box.IsTask)
                             {
-                                if (box.StartType == eStartupType.Scheduled)
+                                if (box.StartupType == eStartupType.TaskSchedule)
                                 {
                                     // FirstOrDefault on a dictionary yields a default pair with a
                                     // null Value when nothing matches. The null check below
@@ -468,11 +468,11 @@ namespace BrileDor.Base.SecScanner
                                     if (!(resworktes.Value == null))
                                     {
 
-                                        GetStartupScanResult(eStartupType.Scheduled, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, resworktes.Key, box);
+                                        GetStartupScanResult(eStartupType.TaskSchedule, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, resworktes.Key, box);
 
                                     }
                                 }
-                                else if (box.StartType == eStartupType.Service)
+                                else if (box.StartupType == eStartupType.Service)
                                 {
                                     var resworkrt = StartupTaskDict.FirstOrDefault(x => x.Value.Any(y => box.FileName.ToLower().TrimStart().Contains(y.ToLower())));
                                     if (!(resworkrt.Value == null))
@@ -522,12 +522,12 @@ namespace BrileDor.Base.SecScanner
                         // Every item is checked with virus id 0 through CheckStartupItem. Its
                         // return value decides whether All continues, so a false result stops the
                         // loop at that item.
-                        listStartupItems.All(x => CheckStartupItem(eStartupType.Scheduled, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, 0, x));
+                        listStartupItems.All(x => CheckStartupItem(eStartupType.TaskSchedule, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, 0, x));
                     }
                     else
                         if (bIsStop)
                     {
-                        listStartupItems.All(x => CheckStartupItem(eStartupType.Scheduled, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, 0, x));
+                        listStartupItems.All(x => CheckStartupItem(eStartupType.TaskSchedule, eSubTypes.Sec_ScheduledTask, BrileDor.SecBase.eSecScanType.ScheduledTask, eBaseSections.Security_ScheduledTask, cEnumsAll.eScanItemType.Task, cEnumsAll.eScanSection.ScheduledTask, cEnumsAll.eDatabaseUpdateTables.StartupTask, 0, x));
                     }
                 }
             }

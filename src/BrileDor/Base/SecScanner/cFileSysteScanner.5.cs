@@ -405,13 +405,13 @@ namespace BrileDor.Base.SecScanner
                 int num;
                 switch (scanBootStartElements)
                 {
-                    case eStartupType.TASKSCHEDULAR:
+                    case eStartupType.TaskSchedule:
                         // Task scheduler items are reported when their status is not Clean, or
                         // when no task definition names them. FirstOrDefault returning 0 means no
                         // match, which assumes no definition key is 0.
                         num = ((updateStartUpItem.ScanStatus != eScanStatus.Clean || secTaskFilesNames.FirstOrDefault((int S) => secData.ScanDefinitions.tasks[S].Any((string X) => X.ToLower() == updateStartUpItem.Name.ToLower())) == 0) ? 1 : 0);
                         break;
-                    case eStartupType.SERVICES:
+                    case eStartupType.Service:
                         // Services are always reported, and every other startup type never is.
                         num = 1;
                         break;

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using BrileDor.SecBase;
 using BrileDor.Utility;
+using static BrileDor.Base.cStructs;
+using static BrileDor.Helpers.enums;
 
 namespace BrileDor.Base.SecScanner
 {

@@ -8,8 +8,10 @@ using BrileDor.Base.SecScanner;
 using BrileDor.SecBase;
 using BrileDor.SecScanner;
 using BrileDor.Utility;
+using static BrileDor.Utility.RegOperations;
 using static BrileDor.Base.cEnumsAll;
 using static BrileDor.SecBase.eSecScanType;
+using static BrileDor.Utility.RegistryExtensions;
 
 namespace BrileDor.Base.SecScanner
 {
@@ -298,7 +300,7 @@ namespace BrileDor.Base.SecScanner
 
                         // The 32-bit view is probed only on a 64-bit OS. Its hits are flagged as
                         // 32-bit so the display path gains the Wow6432Node segment.
-                        if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                        if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                         {
                             cScanLocations.Ls_HKLM64_GUID_Keys.ToList().ForEach(regLocation =>
                             {
@@ -718,7 +720,7 @@ namespace BrileDor.Base.SecScanner
                         // The 32-bit pass reuses the HKLM software locations with the 32-bit view.
                         // The flag passed for the result is false, so these hits keep the path
                         // without Wow6432Node.
-                        if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                        if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                         {
                             cScanLocations.Ls_HKLM_SoftwareKeys.ForEach(regLocation =>
                             {
@@ -864,7 +866,7 @@ namespace BrileDor.Base.SecScanner
                             }
                         });
 
-                        if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                        if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                         {
                             cScanLocations.Ls_HKLM64_ProductKeys.ForEach(regLocation =>
                             {
@@ -1010,7 +1012,7 @@ namespace BrileDor.Base.SecScanner
                                     lstRegistrySubKeys.Clear();
                                 }
 
-                                if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                                 {
                                     bAlreadyScannedx32 = true;
                                     if (this.GetRegistrySubKeys(ref lstRegistrySubKeys, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, regLocation, true))
@@ -1156,7 +1158,7 @@ namespace BrileDor.Base.SecScanner
                                         lstDownloadedList.Intersect(lstRegValueNames).ToList());
                                 }
 
-                                if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                                 {
                                     bAlreadyScannedx32 = true;
                                     if (this.GetRegistrySubKeysAndValues(ref lstRegSubKeys, ref lstRegValueNames, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, regLocation, true))
@@ -1305,7 +1307,7 @@ namespace BrileDor.Base.SecScanner
                             }
                         });
 
-                        if (NativeWin32Calls.GetPlatform() == eDataModel.x64)
+                        if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                         {
                             cScanLocations.LS_HKLM64_IEUrlLoc.ForEach(regLocation =>
                             {
@@ -1435,7 +1437,7 @@ namespace BrileDor.Base.SecScanner
                                 }
                                 // The 32-bit view pass runs only on a 64-bit OS. Its hits are
                                 // passed with a false 32-bit flag.
-                                if (NativeWin32Calls.GetPlatform() == eDataModel.x64 && this.GetRegistrySubKeys(ref sIE_SearchList, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, true))
+                                if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64 && this.GetRegistrySubKeys(ref sIE_SearchList, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, true))
                                 {
                                     ScanIE_Search(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, sIE_SearchList, false);
                                     sIE_SearchList.Clear();

@@ -1,6 +1,7 @@
 using System;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
+using Obfuscation;
 using System.Windows;
 using JALVEMEX.UIClasses;
 using System.Windows.Controls;

@@ -4,6 +4,7 @@ using System.Windows.Input;
 using JALVEMEX.Model.UC;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
+using static BrileDor.Base.cDeclarationsAll;
 using static BrileDor.Base.cEnumsAll;
 
 namespace JALVEMEX.ViewModel.UC

@@ -951,7 +951,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             get
             {
-                return new DelegateCommand(SaveScanSettings);
+                return new DelegateCommand(o => SaveScanSettings(false));
             }
         }
 

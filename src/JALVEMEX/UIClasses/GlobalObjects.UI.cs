@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Windows;
+using JALVEMEX.UIClasses;
+using JALVEMEX.ViewModel.FRMS;
+
+namespace BrileDor.Base
+{
+    /// <summary>
+    /// The part of GlobalObjects that deals with the WPF user interface: the notification manager,
+    /// the main view model and the open windows. Kept apart so the engine part compiles without
+    /// the UI.
+    /// </summary>
+    public static partial class GlobalObjects
+    {
+        #region UI objects
+
+        /// <summary>
+        /// The one notification manager, created by UIGlobalObjects.
+        /// </summary>
+        public static cNotificationManager oNotificationManager
+        {
+            get { return UIGlobalObjects.oNotificationManager; }
+        }
+
+        // The main window's view model; set by the main window when it is built.
+        public static MainWindowViewModel CURRENT_DISPATCHER;
+
+        #endregion
+
+        #region Windows
+
+        /// <summary>
+        /// True when a window with the given Name is open in the application.
+        /// </summary>
+        public static bool CheckIfWindowIsOpen(string sWindowName)
+        {
+            try
+            {
+                return Application.Current.Windows.OfType<Window>().Any(w => w.Name == sWindowName);
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogException("GlobalObjects.CheckIfWindowIsOpen", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Ends the application; sCaller is logged as the reason.
+        /// </summary>
+        public static void ClosingApplication(string sCaller)
+        {
+            try
+            {
+                AppLogger.WriteLogVerbose("Closing application: {0}", sCaller);
+                Application.Current.Shutdown();
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogException("GlobalObjects.ClosingApplication", ex);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -29,7 +29,7 @@ namespace StorePlugin
         /// enumerating.
         /// </summary>
         [Newtonsoft.Json.JsonProperty("samples")]
-        public IList<SampleData> Samples { get; set; }
+        public IList<SampleData.Sample> Samples { get; set; }
         [Newtonsoft.Json.JsonProperty("sources")]
         public IList<Source> Sources { get; set; }
 

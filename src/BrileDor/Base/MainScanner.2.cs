@@ -203,7 +203,7 @@ namespace BrileDor.Base
                 {
                     //Fonts
                     FwItox3FHId(eSubTypes.Font);
-                    FontScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_FONT_KEYPATH);
+                    Font(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_FONT_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
@@ -216,14 +216,14 @@ namespace BrileDor.Base
                 {
                     //Help Files
                     FwItox3FHId(eSubTypes.Help);
-                    HelpFilesScanner(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH);
+                    Help(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                         // The second help pass uses the same path with the "HKEY_LOCAL_MACHINE\"
                         // prefix removed, so both the full and the relative form are scanned. This
                         // is why help counts as 2 in ScanCounter.
-                        HelpFilesScanner(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH.Replace(@"HKEY_LOCAL_MACHINE\", string.Empty));
+                        Help(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH.Replace(@"HKEY_LOCAL_MACHINE\", string.Empty));
 
                         epOtonJrCJG();
                         a9MtoZmwwt9(StringLoader.GetString("s_HelpAndSupportScan"));
@@ -235,7 +235,7 @@ namespace BrileDor.Base
                 {
                     //SharedDLLs
                     FwItox3FHId(eSubTypes.Shared);
-                    SharedDlsScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_SHAREDDLL_KEYPATH);
+                    Shared(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_SHAREDDLL_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
@@ -305,7 +305,7 @@ namespace BrileDor.Base
                 {
                     //History
                     FwItox3FHId(eSubTypes.FileType_SoftwarePath);
-                    HistoryScan();
+                    FileTypes_SoftwarePath();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
@@ -321,49 +321,49 @@ namespace BrileDor.Base
                     // The startup locations are scanned under both the machine and the user hive.
                     // Progress is reported after each one while not cancelled, but the label only
                     // after the last.
-                    StartupScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_STARTUP_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_STARTUP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_CURRENT_USER, SC_STARTUP_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_STARTUP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN4_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN4_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN4_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN4_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN1_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN1_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
                     }
 
-                    StartupScan(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN1_KEYPATH);
+                    Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN1_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();
@@ -404,7 +404,7 @@ namespace BrileDor.Base
                 if (ScanSound && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     FwItox3FHId(eSubTypes.SoundStart);
-                    SoundStartWindowsScan();
+                    ScanSoundSchemes();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
                         epOtonJrCJG();

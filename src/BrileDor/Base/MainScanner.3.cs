@@ -81,7 +81,7 @@ namespace BrileDor.Base
           }
         }
         this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112185096), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1370993802 ^ 1370532120), eSubTypes.Control, REG_RESULT_TYPE.ControlClassSubOpen);
-        foreach (string str in this.WfUtBa21SQ6(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, ""))
+        foreach (string str in this.GetSubKeysRecursive(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, ""))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
@@ -154,7 +154,7 @@ namespace BrileDor.Base
           // contents.
           if (path.Length > 4)
           {
-            if (this.b2UtBp9BdSV(path))
+            if (this.PathContainsWords(path))
             {
               string str = this.CleanPath(path);
               if (!this.FileExists(str))
@@ -190,7 +190,7 @@ namespace BrileDor.Base
           if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858262561)))
           {
             str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1250652141 - 396793629 ^ 853788264), "");
-            if (str.Length > 4 && this.b2UtBp9BdSV(str))
+            if (str.Length > 4 && this.PathContainsWords(str))
             {
               string path = this.CleanPath(str);
               if (!this.FileExists(path))
@@ -200,12 +200,12 @@ namespace BrileDor.Base
           if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1111646107 ^ 1111835001)))
           {
             str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2141541062 ^ 2141342756), "");
-            if (str.Length > 4 && this.b2UtBp9BdSV(str))
+            if (str.Length > 4 && this.PathContainsWords(str))
             {
               string path = this.CleanPath(str);
               // The second command also requires GPKtBhSa9Sq on the cleaned path, so a missing
               // file alone is not enough here, unlike the first command.
-              if (!this.FileExists(path) && this.GPKtBhSa9Sq(path))
+              if (!this.FileExists(path) && this.IsValidPath(path))
                 this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.lkbtow71MRH, path, REG_RESULT_TYPE.ControlClassSubEdit);
             }
           }
@@ -226,7 +226,7 @@ namespace BrileDor.Base
       try
       {
         string str = "";
-        ArrayList arrayList = this.WfUtBa21SQ6(ParentKey, sSubKey);
+        ArrayList arrayList = this.GetSubKeysRecursive(ParentKey, sSubKey);
         foreach (string name in arrayList)
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
@@ -256,7 +256,7 @@ namespace BrileDor.Base
             // The second pass runs over the same list as the first, so its result does not depend
             // on where the first pass stopped. It is gated by KWftBK69Jkn on every iteration, not
             // once.
-            if (name.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~841016856 ^ -841480541)) && !this.KWftBK69Jkn())
+            if (name.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~841016856 ^ -841480541)) && !this.IsWow64())
             {
               str = this._cLightning.ReadString(ParentKey, name, "");
               // As in the first pass, only the first matching subkey is looked at. A resolved
@@ -291,19 +291,19 @@ namespace BrileDor.Base
           // All four checks require a non-empty value that passes b2UtBp9BdSV. CleanPath is
           // applied only for the existence test, and GPKtBhSa9Sq is given the raw value. The raw
           // value is what gets reported.
-          if (str.Length > 0 && this.b2UtBp9BdSV(str) && !this.FileExists(this.CleanPath(str)) && this.GPKtBhSa9Sq(str))
+          if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
             this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-418424767 ^ -418887769)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1841781625 ^ -1808092488 ^ -100993497), "");
-          if (str.Length > 0 && this.b2UtBp9BdSV(str) && !this.FileExists(this.CleanPath(str)) && this.GPKtBhSa9Sq(str))
+          if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
             this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858272415), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 628714303)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916910999 ^ -916575153), "");
-          if (str.Length > 0 && this.b2UtBp9BdSV(str) && !this.FileExists(this.CleanPath(str)) && this.GPKtBhSa9Sq(str))
+          if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
             this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2065905046 >> 2 ^ -516943138), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1866141210 ^ -1866215036)))
@@ -311,7 +311,7 @@ namespace BrileDor.Base
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(391602692 ^ 391135846), "");
           // Unlike the other three checks, this one reports the fixed MainScanner.O4MtoyqfOVr text
           // instead of the value that was read.
-          if (str.Length > 0 && this.b2UtBp9BdSV(str) && !this.FileExists(this.CleanPath(str)) && this.GPKtBhSa9Sq(str))
+          if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
             this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 46752105), MainScanner.lkbtow71MRH, MainScanner.O4MtoyqfOVr, REG_RESULT_TYPE.ControlProcServer);
         }
       }
@@ -350,7 +350,7 @@ namespace BrileDor.Base
       {
         string str1 = "";
         string str2 = "";
-        foreach (string name in this.WfUtBa21SQ6(ParentKey, sSubKey))
+        foreach (string name in this.GetSubKeysRecursive(ParentKey, sSubKey))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
@@ -365,7 +365,7 @@ namespace BrileDor.Base
             else if (str1.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2119296919 ^ 2119616165)))
             {
               str2 = this._cLightning.ReadString(ParentKey, name, "");
-              if (str2.Length > 0 && this.GPKtBhSa9Sq(str2))
+              if (str2.Length > 0 && this.IsValidPath(str2))
               {
                 string path = this.CleanPath(str2);
                 if (!this.FileExists(path))
@@ -398,7 +398,7 @@ namespace BrileDor.Base
       {
         GlobalObjects.AppLogger.WriteLogVerbose(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~-468235603 ^ 468685986));
         string path = "";
-        ArrayList arrayList1 = this.WfUtBa21SQ6(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(517851197 ^ 517655257));
+        ArrayList arrayList1 = this.GetSubKeysRecursive(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(517851197 ^ 517655257));
         // This creates a list that is discarded at once and has no effect.
         new ArrayList();
         App_Log appLogger = GlobalObjects.AppLogger;
@@ -420,10 +420,10 @@ namespace BrileDor.Base
                 {
                   // Value names, not value data, are tested as paths here. Names of four
                   // characters or fewer go straight to the folder check below.
-                  if (lpValueName.Length > 4 && this.KFKtBVy3LFn(lpValueName))
+                  if (lpValueName.Length > 4 && this.PathContainsWords(lpValueName))
                   {
                     path = this.CleanPath(lpValueName);
-                    if (this.GPKtBhSa9Sq(path))
+                    if (this.IsValidPath(path))
                     {
                       if (!this.FileExists(path))
                       {
@@ -437,7 +437,7 @@ namespace BrileDor.Base
                         continue;
                       }
                     }
-                    else if (!this.P9itBAIAaZW(path))
+                    else if (!this.DirectoryExists(path))
                     {
                       // This exclusion test passes an empty value name, so it matches on the key
                       // alone, unlike the test above that also passes lpValueName.
@@ -456,7 +456,7 @@ namespace BrileDor.Base
                     string folder = this._cLightning.ReadString(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName);
                     // Progress is reported once per value, not per key. Excluded values advance no
                     // progress.
-                    this.hh0tB4vvW4a(folder, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, REG_RESULT_TYPE.User, true);
+                    this.CheckValuePath(folder, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, REG_RESULT_TYPE.User, true);
                     this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2064819938 << 2 ^ 330695148), lpSubKey);
                     this.bpEto7xGBiU();
                   }

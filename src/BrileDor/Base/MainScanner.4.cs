@@ -168,7 +168,7 @@ namespace BrileDor.Base
         {
             try
             {
-                oLabelChangeDelegate("FileTypes / Software Paths", "Checking ...", eSubTypes.FileType_SoftwarePath, REG_RESULT_TYPE.ControlClassSubExt);
+                bUmtoXTHYca("FileTypes / Software Paths", "Checking ...", eSubTypes.FileType_SoftwarePath, REG_RESULT_TYPE.ControlClassSubExt);
 
                 // Enumerates the top level of HKEY_CLASSES_ROOT. Names starting with "." are file
                 // extensions; any other name is treated as a class.
@@ -189,7 +189,7 @@ namespace BrileDor.Base
                             // progress callbacks.
                             if (_cLightning.KeyIsEmpty(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName))
                             {
-                                IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, "", REG_RESULT_TYPE.ControlClassSubExt);
+                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, "", REG_RESULT_TYPE.ControlClassSubExt);
                                 continue;
                             }
 
@@ -212,7 +212,7 @@ namespace BrileDor.Base
                                 if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, "", ""))
                                     continue;
 
-                                IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClassName);
+                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClassName);
                             }
                         }
                         else if (_cLightning.KeyExists(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID"))
@@ -229,13 +229,13 @@ namespace BrileDor.Base
 
                                     if (!_cLightning.KeyExists(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, @"CLSID\" + sTemp))
                                     {
-                                        IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsid);
+                                        x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsid);
                                     }
                                 }
                             }
                             else if (!_cLightning.KeyHasSubKeys(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID") && ScanEmptyValue)
                             {
-                                IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsidEmptyRemoveKey);
+                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsidEmptyRemoveKey);
                             }
                         }
                         // DefaultIcon is checked for extension keys and class keys alike. It runs
@@ -256,7 +256,7 @@ namespace BrileDor.Base
                                     if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                         continue;
 
-                                    IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullIcon);
+                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullIcon);
                                 }
                             }
                             else if (this.ScanEmptyKey && sTemp.Length == 0)
@@ -264,14 +264,14 @@ namespace BrileDor.Base
                                 if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                     continue;
 
-                                IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, NullString, REG_RESULT_TYPE.FullIcon);
+                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, NullString, REG_RESULT_TYPE.FullIcon);
                             }
                         }
 
                         // Progress is reported once per top-level key that reaches this point.
                         // Keys left early through continue are not counted.
-                        oCurrentPathDelegate(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT.ToString(), oKeyName);
-                        oKeyCountDelegate();
+                        EqNtolMRlYb(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT.ToString(), oKeyName);
+                        bpEto7xGBiU();
                     }
                     else
                     {
@@ -291,12 +291,12 @@ namespace BrileDor.Base
 
                     // Each App Paths entry is handed to the shared entry scanner under the
                     // FileType_SoftwarePath exclusion category.
-                    iMethodForScanningRegistryEntry(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + oKeyName, REG_RESULT_TYPE.AppPaths, true, false, true, true, eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact);
+                    ScanKeyValues(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + oKeyName, REG_RESULT_TYPE.AppPaths, true, false, true, true, eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact);
                 }
 
                 // Only keys that match oRegEx are scanned, and progress is reported only for
                 // those. They use the None category, so no section exclusion applies to them.
-                foreach (string oKeyName in getListOfRegistryKeys(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE", eSubTypes.None, false))
+                foreach (string oKeyName in GetSubKeysRecursive(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE", eSubTypes.None, false))
                 {
                     if (_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
@@ -306,10 +306,10 @@ namespace BrileDor.Base
 
                     if(oRegEx.IsMatch(oKeyName))
                     {
-                        iMethodForScanningRegistryEntry(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, oKeyName, REG_RESULT_TYPE.AppPaths, true, false, true, false, eSubTypes.None, eExclusionType.KeyExact);
+                        ScanKeyValues(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, oKeyName, REG_RESULT_TYPE.AppPaths, true, false, true, false, eSubTypes.None, eExclusionType.KeyExact);
 
-                        oCurrentPathDelegate(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE.ToString(), oKeyName);
-                        oKeyCountDelegate();
+                        EqNtolMRlYb(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE.ToString(), oKeyName);
+                        bpEto7xGBiU();
                     }
                 }
             }
@@ -329,13 +329,13 @@ namespace BrileDor.Base
         {
             try
             {
-                oLabelChangeDelegate("Font Core", "Checking ...", eSubTypes.Font, REG_RESULT_TYPE.Font);
+                bUmtoXTHYca("Font Core", "Checking ...", eSubTypes.Font, REG_RESULT_TYPE.Font);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
 
                 // Progress is reported once for the whole Fonts pass, not once per value.
-                oCurrentPathDelegate("Current folder", @"\Fonts");
-                oKeyCountDelegate();
+                EqNtolMRlYb("Current folder", @"\Fonts");
+                bpEto7xGBiU();
 
                 foreach (string oKeyName in oSubKeys)
                 {
@@ -354,7 +354,7 @@ namespace BrileDor.Base
                                 {
                                     // The result always names the HKLM Fonts key, whatever Key and
                                     // SubKey were passed in.
-                                    IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sPath, REG_RESULT_TYPE.Font);
+                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sPath, REG_RESULT_TYPE.Font);
                                 }
                             }
                             else
@@ -364,7 +364,7 @@ namespace BrileDor.Base
                                 {
                                     // In this branch the raw value is reported, not the prefixed
                                     // path that was tested.
-                                    IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sKeyValue, REG_RESULT_TYPE.Font);
+                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sKeyValue, REG_RESULT_TYPE.Font);
                                 }
                             }
                         }
@@ -390,11 +390,11 @@ namespace BrileDor.Base
         {
             try
             {
-                oLabelChangeDelegate("Help Files", "Checking ...", eSubTypes.Help, REG_RESULT_TYPE.Help);
+                bUmtoXTHYca("Help Files", "Checking ...", eSubTypes.Help, REG_RESULT_TYPE.Help);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
-                oCurrentPathDelegate("Current Key", SubKey);
-                oKeyCountDelegate();
+                EqNtolMRlYb("Current Key", SubKey);
+                bpEto7xGBiU();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
@@ -410,12 +410,12 @@ namespace BrileDor.Base
                                 sPath += oKeyName;
                                 if (PathContainsWords(sPath) && FileOrDestinationFolderIsMissing(sPath) && !FileExists(sPath) && IsValidPath(sPath))
                                 {
-                                    IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
+                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
                                 }
                             }
                             else if (string.IsNullOrEmpty(sPath))
                             {
-                                IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
+                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
                             }
                         }
                     }
@@ -440,10 +440,10 @@ namespace BrileDor.Base
         {
             try
             {
-                oLabelChangeDelegate("Shared Dll's", "Checking ...", eSubTypes.Shared, REG_RESULT_TYPE.Shared);
+                bUmtoXTHYca("Shared Dll's", "Checking ...", eSubTypes.Shared, REG_RESULT_TYPE.Shared);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
-                oCurrentPathDelegate("Current Key", SubKey);
-                oKeyCountDelegate();
+                EqNtolMRlYb("Current Key", SubKey);
+                bpEto7xGBiU();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
@@ -456,7 +456,7 @@ namespace BrileDor.Base
                         {
                             // The result always names the HKLM SharedDLLs key, whatever Key was
                             // passed in.
-                            IncompleteResults(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, sRegNoValueKey, REG_RESULT_TYPE.Shared);
+                            x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, sRegNoValueKey, REG_RESULT_TYPE.Shared);
 
                         }
                     }
@@ -481,11 +481,11 @@ namespace BrileDor.Base
         {
             try
             {
-                oLabelChangeDelegate("Startup", "Checking ...", eSubTypes.Startup, REG_RESULT_TYPE.Startup);
+                bUmtoXTHYca("Startup", "Checking ...", eSubTypes.Startup, REG_RESULT_TYPE.Startup);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
-                oCurrentPathDelegate("Current Key", SubKey);
-                oKeyCountDelegate();
+                EqNtolMRlYb("Current Key", SubKey);
+                bpEto7xGBiU();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
@@ -494,7 +494,7 @@ namespace BrileDor.Base
                         // An empty startup command is reported with NullString as its data.
                         if (sPath.Length == 0)
                         {
-                            IncompleteResults(Key, SubKey, oKeyName, NullString, REG_RESULT_TYPE.Startup);
+                            x7xtBF7bP7x(Key, SubKey, oKeyName, NullString, REG_RESULT_TYPE.Startup);
                         }
                         else
                         {
@@ -506,7 +506,7 @@ namespace BrileDor.Base
                             // and to pass FileNameContainsWords.
                             if (FileOrDestinationFolderIsMissing(sPath) && !FileExists(CleanPath(sPath, 0)) && FileNameContainsWords(sPath))
                             {
-                                IncompleteResults(Key, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Startup);
+                                x7xtBF7bP7x(Key, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Startup);
                             }
                         }
                     }

@@ -830,7 +830,7 @@ namespace BrileDor.Base
                     // called, so systems without that function return false instead of failing.
                     // The result is true only when the call succeeds and the flag it returns is
                     // set.
-                    bIsWow64 = (lsDtBGDHnGZ("kernel32.dll", "IsWow64Process") && IsWow64Process(Wg8tBwseyVO(), out bRes)) & bRes;
+                    bIsWow64 = (DynamicApiFound("kernel32.dll", "IsWow64Process") && IsWow64Process(Wg8tBwseyVO(), out bRes)) & bRes;
                 }
             }
             catch (System.Exception exception)

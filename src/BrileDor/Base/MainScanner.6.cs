@@ -592,16 +592,16 @@ namespace BrileDor.Base
                 case eSuperSections.Security:
                     // Each super section maps to one handler. Values that are not listed do
                     // nothing.
-                    KtLtBcx8J7g();
+                    ScanMalware();
                     break;
                 case eSuperSections.DiskSpeedup:
-                    N2LtBsiT47U();
+                    ScanDiskSpeedup();
                     break;
                 case eSuperSections.SystemSpeedup:
-                    pV4tBuBXU7B();
+                    ScanRegistry();
                     break;
                 case eSuperSections.DriverScan:
-                    aQWtB81kPBX();
+                    ScanDriver();
                     break;
             }
         }

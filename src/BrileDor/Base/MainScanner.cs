@@ -44,8 +44,8 @@ namespace BrileDor.Base
                 oMalwareScanner = new BrileDor.Base.SecScanner.cMalwareScanner();
                 oMalwareCleaner = new BrileDor.Base.SecCleaner.cMalwareCleaner();
 
-                S1ftBOm7GWm();
-                EWqtBINqnFM();
+                GetOSsystemRootDrive();
+                GetLogicalDrives();
 
                 // set empty List for Result Output
                 Data = new List<ScanResult>();

@@ -84,6 +84,8 @@ namespace BrileDor.Base
 
 		private DriverInformation _driverFoundItem;
 
+		private bool _isPUAItem;
+
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		/// <summary>
@@ -629,6 +631,23 @@ namespace BrileDor.Base
 			set
 			{
 				_driverFoundItem = value;
+			}
+		}
+
+		/// <summary>
+		/// True for a security finding whose malware category is a PUA/PUP (set by
+		/// GlobalObjects.SetOnlyPUAItems).
+		/// </summary>
+		[XmlElement("PUA")]
+		public bool IsPUAItem
+		{
+			get
+			{
+				return _isPUAItem;
+			}
+			set
+			{
+				_isPUAItem = value;
 			}
 		}
 	}

@@ -35,6 +35,8 @@ namespace BrileDor.Base
 
 		private string _iconPath;
 
+		private int _scanId;
+
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		[XmlElement("SC")]
@@ -140,6 +142,33 @@ namespace BrileDor.Base
 			{
 				_iconPath = value;
 			}
+		}
+
+		/// <summary>
+		/// The numeric scan id a registry finding carries (its REG_RESULT_TYPE as int); the
+		/// registry scanner finds a finding's category by this id. Set by DmEoyIo700t.
+		/// </summary>
+		[XmlElement("SID")]
+		public int Scan_Id
+		{
+			get
+			{
+				return _scanId;
+			}
+			set
+			{
+				_scanId = value;
+			}
+		}
+
+		/// <summary>
+		/// Marks this entry as a registry category: it belongs to the SystemSpeedup super
+		/// section and its scan id is its result type.
+		/// </summary>
+		public void DmEoyIo700t()
+		{
+			_superCategory = eSuperSections.SystemSpeedup;
+			_scanId = (int)_resultType;
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ namespace BrileDor.Base
     /// Container for the shared enumerations. Members are nested, so callers refer to them as
     /// cEnumsAll.Name.
     /// </summary>
-    public class cEnumsAll
+    public partial class cEnumsAll
     {
         /// <summary>
         /// These values must stay equal to the Windows AnimateWindow constants of the same names,
@@ -648,7 +648,10 @@ namespace BrileDor.Base
             BrowserConfig,
             CommonDirs,
             ScheduledTask,
-            Service
+            Service,
+            HiddenSearch,
+            Browsers_Extentions,
+            Browsers_Files
         }
 
         [Obfuscation(Feature = "properties renaming", ApplyToMembers = true)]

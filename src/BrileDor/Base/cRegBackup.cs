@@ -171,7 +171,7 @@ namespace BrileDor.Base
                 string sTempExtractionPath = GlobalObjects.GetBackupStoreDir();
                 // Extracts into the backup store itself, so the ".dat" file appears at
                 // BackupFullPath. DeleteTempFiles removes it afterwards.
-                cGzipCompression.DecompressToDirectory (oldBackup.BackupCompressedFullPath, sTempExtractionPath);
+                cGzipCompression.DecompressToDirectory (oldBackup.BackupCompressedFullPath, sTempExtractionPath, null);
 
                 if (File.Exists(oldBackup.BackupFullPath))
                 {

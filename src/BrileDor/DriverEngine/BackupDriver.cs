@@ -73,5 +73,11 @@ namespace BrileDor.DriverEngine
 
         [XmlAttribute("Iid")]
         public string InstId { get; set; }
+
+        /// <summary>
+        /// Id (DriverId) of the backed-up driver in the scan's driver list.
+        /// </summary>
+        [XmlAttribute("Id")]
+        public int ID { get; set; }
     }
 }

@@ -74,7 +74,7 @@ namespace BrileDor.DriverEngine
                         GlobalObjects.SetCommonRegValue<string>(Registry_Value_name.BOARD_MANUFACTURE_LOGO, SystemManufacturerLogo);
                         GlobalObjects.SetCommonRegValue<string>(Registry_Value_name.BOARD_PRODUCT_ID_IMG, SystemImage);
 
-                        NotifyLogoVisibilityChanged();
+                        RaiseImageDownloadeCompleteEvent();
                         // Returning here skips the fallback block, which would otherwise overwrite
                         // the server result.
                         return;
@@ -94,7 +94,7 @@ namespace BrileDor.DriverEngine
                 GlobalObjects.SetCommonRegValue<string>(Registry_Value_name.BOARD_MANUFACTURE_LOGO, SystemManufacturerLogo);
                 GlobalObjects.SetCommonRegValue<string>(Registry_Value_name.BOARD_PRODUCT_ID_IMG, SystemImage);
             }
-            NotifyLogoVisibilityChanged();
+            RaiseImageDownloadeCompleteEvent();
         }
              
 

@@ -160,7 +160,7 @@ namespace BrileDor.DriverEngine
 
                     // This runs for every driver, including the first, and always gets a new
                     // ScanResult rather than the stored one.
-                    DoUndiscoverAll(new ScanResult()
+                    RaiseItemFoundEvent(new ScanResult()
                     {
                         SubCategory = drInfo.SubType,
                         DriverFoundItem = drInfo,
@@ -238,7 +238,7 @@ namespace BrileDor.DriverEngine
 
                             // The list is reloaded before saving, so the saved state reflects the
                             // device after rollback and not the in-memory edits alone.
-                            ReloadDriverList();
+                            RefreshDrivers();
                             SaveDriverList();
                             UpdateScanStausAfterRestore();
                         }
@@ -287,7 +287,7 @@ namespace BrileDor.DriverEngine
 
                             if (bDisconnected)
                             {                              
-                                ReloadDriverList();
+                                RefreshDrivers();
                             }
                         }
                     }

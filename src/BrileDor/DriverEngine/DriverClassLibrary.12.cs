@@ -208,7 +208,7 @@ namespace BrileDor.DriverEngine
                                             }
 
 
-                                            if (FindDriverIndex(myDriverList, retVal) == -1)
+                                            if (FindMatchingDriverId(myDriverList, retVal) == -1)
                                                 myDriverList.Add(retVal);
                                         }
                                     }

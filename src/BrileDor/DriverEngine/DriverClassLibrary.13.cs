@@ -98,7 +98,7 @@ namespace BrileDor.DriverEngine
                         //Get friendly name
                         var _driverInformation = new DriverInformation()
                         {
-                            DriverName = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                            DriverName = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                      SetupAPIDriver.RegPropertyType.SPDRP_FRIENDLYNAME)
                         };
 
@@ -107,7 +107,7 @@ namespace BrileDor.DriverEngine
                         // point.
                         if (string.IsNullOrEmpty(_driverInformation.DriverName))
                         {
-                            _driverInformation.DriverName = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                            _driverInformation.DriverName = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                                 SetupAPIDriver.RegPropertyType.SPDRP_DEVICEDESC);
                         }
                         if (string.IsNullOrEmpty(_driverInformation.DriverName))
@@ -123,7 +123,7 @@ namespace BrileDor.DriverEngine
                         if (string.Compare(deviceInstancePath, _instanceIdString, true) == 0)
                         {
                             //Driver registry key
-                            _driverInformation.DriverKey = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                            _driverInformation.DriverKey = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                                     SetupAPIDriver.RegPropertyType.SPDRP_DRIVER);
 
                             //Install ID
@@ -131,7 +131,7 @@ namespace BrileDor.DriverEngine
                             _driverInformation.InstallId = _instanceId.ToString();
 
                             //Class GUID
-                            _driverInformation.ClassGUID = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                            _driverInformation.ClassGUID = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                                     SetupAPIDriver.RegPropertyType.SPDRP_CLASSGUID);
 
                             //Category name
@@ -416,7 +416,7 @@ namespace BrileDor.DriverEngine
                             //Fall back to the device properties for the ids
                             if (_driverInformation.HardwareIds.Count == 0)
                             {
-                                string _hardwareId = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                                string _hardwareId = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                                     SetupAPIDriver.RegPropertyType.SPDRP_HARDWAREID);
                                 if (_hardwareId != string.Empty)
                                 {
@@ -425,7 +425,7 @@ namespace BrileDor.DriverEngine
                             }
                             if (_driverInformation.CompatibleIds.Count == 0)
                             {
-                                string _compatibleId = GetRegProperty(_hDevInfo, ref _spDevInfoData,
+                                string _compatibleId = GetDeviceRegistryProperty(_hDevInfo, ref _spDevInfoData,
                                                     SetupAPIDriver.RegPropertyType.SPDRP_COMPATIBLEIDS);
                                 if (_compatibleId != string.Empty)
                                 {
@@ -540,7 +540,7 @@ namespace BrileDor.DriverEngine
                 IntPtr _devBroadcastDeviceInterfaceBuffer = Marshal.AllocHGlobal(_devBroadcastDeviceInterface.Size);
                 Marshal.StructureToPtr(_devBroadcastDeviceInterface, _devBroadcastDeviceInterfaceBuffer, true);
 
-                zLYty8jv3XM = n9otrMyMmx3(windowHandle, _devBroadcastDeviceInterfaceBuffer, 0);
+                _deviceNotificationHandle = RegisterDeviceNotification(windowHandle, _devBroadcastDeviceInterfaceBuffer, 0);
             }
             catch (Exception ex)
             {

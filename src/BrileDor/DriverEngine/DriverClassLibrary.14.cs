@@ -129,11 +129,11 @@ namespace BrileDor.DriverEngine
             {
                 // Each Raise method checks for subscribers first, so raising with none attached is
                 // a no-op.
-                if (qtoty36669U != null)
+                if (BackupProgress != null)
                 {
                     // Any exception thrown by a subscriber is caught and logged here, so it never
                     // reaches the backup code that raised the event.
-                    qtoty36669U(noOfFilesBackedup, noOfTotalFiles, fullPath);
+                    BackupProgress(noOfFilesBackedup, noOfTotalFiles, fullPath);
                 }
             }
             catch (Exception ex)
@@ -146,9 +146,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (OWotyJl5ucp != null)
+                if (BackupComplete != null)
                 {
-                    OWotyJl5ucp(iBackupId, backupName, iCompletedCount, iFailedCount, bIssuesIdentified);
+                    BackupComplete(iBackupId, backupName, iCompletedCount, iFailedCount, bIssuesIdentified);
                 }
             }
             catch (Exception ex)
@@ -161,9 +161,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (PgftyeFG34i != null)
+                if (RestoreProgress != null)
                 {
-                    PgftyeFG34i(noOfFilesRestored, noOfFiles, fullPath);
+                    RestoreProgress(noOfFilesRestored, noOfFiles, fullPath);
                 }
             }
             catch (Exception ex)
@@ -176,9 +176,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (k6DtyTwC1Q2 != null)
+                if (RestoreComplete != null)
                 {
-                    k6DtyTwC1Q2(completedRestoreCount, isIssueIdentified, iRestoreId);
+                    RestoreComplete(completedRestoreCount, isIssueIdentified, iRestoreId);
                 }
             }
             catch (Exception ex)
@@ -191,9 +191,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (h7AtybB8wSR != null)
+                if (DriverScanStart != null)
                 {
-                    h7AtybB8wSR();
+                    DriverScanStart();
                 }
             }
             catch (Exception ex)
@@ -206,9 +206,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (v8nty2nPpHS != null)
+                if (DriverScanProgress != null)
                 {
-                    v8nty2nPpHS(noOfFilesScanned, noOfTotalFiles, fullPath, noOfIssues);
+                    DriverScanProgress(noOfFilesScanned, noOfTotalFiles, fullPath, noOfIssues);
                 }
             }
             catch (Exception ex)
@@ -221,9 +221,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (bT9ty5nZp9F != null)
+                if (OutdatedDriverItemFound != null)
                 {
-                    bT9ty5nZp9F(scanResult);
+                    OutdatedDriverItemFound(scanResult);
                 }
             }
             catch (Exception ex)
@@ -236,9 +236,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (GwOtyPisRg4 != null)
+                if (DriverScanComplete != null)
                 {
-                    GwOtyPisRg4(Result, isParentRecoveryAvailable);
+                    DriverScanComplete(Result, isParentRecoveryAvailable);
                 }
             }
             catch (Exception ex)
@@ -251,9 +251,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (vw9tyXHEk4K != null)
+                if (DriverInstallStart != null)
                 {
-                    vw9tyXHEk4K();
+                    DriverInstallStart();
                 }
             }
             catch (Exception ex)

@@ -32,7 +32,7 @@ namespace BrileDor.DriverEngine
             {
                 string downloadPath;
                 IntPtr handle = IntPtr.Zero;
-                KeepAwakeTimer();
+                InitialiseInstallVariables();
                 bool installStarted = false;
                 this.InstallUntrustedConfirmed = false;
                 this.InstallUntrustedDrivers = false;
@@ -46,7 +46,7 @@ namespace BrileDor.DriverEngine
                     ScanStatus lastScanStaus = GlobalObjects.GENERAL_SETTINGS.GetLastScanStaus();
                     if (lastScanStaus == null || !lastScanStaus.UpdateDate.HasValue || lastScanStaus.UpdateDate.Value == DateTime.MinValue)
                     {
-                        this.isToInstallDrivers = true;
+                        this.h8dtyqmt7qR = true;
                         this.strInstallSummary = Environment.NewLine + "Driver auto update started" + Environment.NewLine;
                         this.strInstallSummary = this.strInstallSummary + "The following driver packs needed updating" + Environment.NewLine + Environment.NewLine;
                         this.strInstallSummary = this.strInstallSummary + StringLoader.GetString("SYSTEM_SUMMARY_BEFORE_UPDATE_STRING") + "Computer Name: " + GlobalObjects.oHardwareDetails.ComputerName + Environment.NewLine;
@@ -74,7 +74,7 @@ namespace BrileDor.DriverEngine
                     {
                         try
                         {
-                            this.ExtractDriverPacks(dpInstallationPath, dpDestinationPath);
+                            this.Copy(dpInstallationPath, dpDestinationPath);
                             GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Copied DPinstaller from {0} to {1}", new object[]
                             {
                             dpInstallationPath,
@@ -88,7 +88,7 @@ namespace BrileDor.DriverEngine
                             dpDestinationPath = GlobalObjects.GetDPDestinationPath(true, downloadPath);
                             if (File.Exists(dpInstallationPath))
                             {
-                                this.ExtractDriverPacks(dpInstallationPath, dpDestinationPath);
+                                this.Copy(dpInstallationPath, dpDestinationPath);
                                 GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers: Copied DPinstaller from {0} to {1}", new object[]
                                 {
                                 dpInstallationPath,
@@ -99,7 +99,7 @@ namespace BrileDor.DriverEngine
                     }
                     this.KillDriverPacks();
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers: After driverpack run process and copy", new object[0]);
-                    List<InstallCard> installCards = Enumerable.ToList<InstallCard>(Enumerable.Join<int, DriverInformation, int, InstallCard>(iListOfIndex, this.DriverList, index => index, driver => driver.DriverIndex, (index, driver) => new InstallCard(driver, downloadPath)));
+                    List<InstallCard> installCards = Enumerable.ToList<InstallCard>(Enumerable.Join<int, DriverInformation, int, InstallCard>(iListOfIndex, this.DriverList, index => index, driver => driver.DriverId, (index, driver) => new InstallCard(driver, downloadPath)));
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> InstallCard array formed from driverlist . Count : {0}", new object[]
                     {
                     installCards.Count
@@ -117,9 +117,9 @@ namespace BrileDor.DriverEngine
                     List<KeyValuePair<string, string>> downloadedFiles = Enumerable.ToList<KeyValuePair<string, string>>(Enumerable.Select<string, KeyValuePair<string, string>>(Enumerable.Where<string>(Directory.GetFiles(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverDownloadFolder, "*.exe*.zip*.cab*.*", SearchOption.AllDirectories), fname => !string.IsNullOrEmpty(fname) && (fname.ToUpper().EndsWith("EXE") || fname.ToUpper().EndsWith("ZIP") || fname.ToUpper().EndsWith("CAB"))), fname => new KeyValuePair<string, string>(fname, ControlExtensions.GetMD5Hash(fname))));
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> prefinal list (checked all files in download folder) . Count : {0}", new object[0]);
                     this.fileDownloader = new DownloadManager();
-                    this.fileDownloader.DownloadProgress += new DownloadManager.delDownloadProgress(this.fileDownloader_DownloadProgress);
+                    this.fileDownloader.DownloadProgress += new DownloadManager.delDownloadProgress(this.fileDownloader_ProgressChanged);
                     this.fileDownloader.DownloadCompleted += new DownloadManager.delDownloadCompleted(this.fileDownloader_DownloadCompleted);
-                    this.fileDownloader.DownloadRetry += new DownloadManager.delDownloadRetry(this.fileDownloader_DownloadRetry);
+                    this.fileDownloader.DownloadRetry += new DownloadManager.delDownloadRetry(this.fileDownloader_FileDownloadSizeObtained);
                     this.iTaskCompleted = 1;
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Going to start downloading .. ", new object[0]);
 
@@ -183,7 +183,7 @@ namespace BrileDor.DriverEngine
                                 {
                                     try
                                     {
-                                        this.ExtractDriverPacks(existingFile, upgradeInformation.LocalSavePath);
+                                        this.Copy(existingFile, upgradeInformation.LocalSavePath);
                                         GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Copied existing download from {0} to {1}", new object[]
                                         {
                                             existingFile,
@@ -230,7 +230,7 @@ namespace BrileDor.DriverEngine
                         });
                     }
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Finished Downloading All ", new object[0]);
-                    this.fileDownloader.DownloadProgress -= new DownloadManager.delDownloadProgress(this.fileDownloader_DownloadProgress);
+                    this.fileDownloader.DownloadProgress -= new DownloadManager.delDownloadProgress(this.fileDownloader_ProgressChanged);
                     this.fileDownloader.DownloadCompleted -= new DownloadManager.delDownloadCompleted(this.fileDownloader_DownloadCompleted);
                     this.fileDownloader = null;
                 }
@@ -240,7 +240,7 @@ namespace BrileDor.DriverEngine
                     {
                         Thread.Sleep(100);
                     }
-                    List<InstallCard> selectedCards = Enumerable.ToList<InstallCard>(Enumerable.Join<int, DriverInformation, int, InstallCard>(iListOfIndex, this.DriverList, index => index, driver => driver.DriverIndex, (index, driver) => new InstallCard(driver, downloadPath)));
+                    List<InstallCard> selectedCards = Enumerable.ToList<InstallCard>(Enumerable.Join<int, DriverInformation, int, InstallCard>(iListOfIndex, this.DriverList, index => index, driver => driver.DriverId, (index, driver) => new InstallCard(driver, downloadPath)));
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> InstallCard array formed from driverlist. Count : {0}", new object[]
                     {
                     selectedCards.Count
@@ -283,7 +283,7 @@ namespace BrileDor.DriverEngine
                     if (GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore)
                     {
                         this.UpdateProgress(0, this.TotalToInstall, "", INSTALL_STAGES.CREATING_SYSTEM_RESTORE_POINT, 0, 0L, 0L, 0L, 0, 0);
-                        if (this.CreateSystemRestorePoint())
+                        if (this.RestorePointCreation())
                         {
                             this.UpdateProgress(0, this.TotalToInstall, "", INSTALL_STAGES.CREATED_SYSTEM_RESTORE_POINT, 0, 0L, 0L, 0L, 0, 0);
                         }
@@ -359,7 +359,7 @@ namespace BrileDor.DriverEngine
                     }
                     this.UpdateProgress(0, this.TotalToInstall, "", INSTALL_STAGES.INTEGRITY_CHECK_FINISHED, 0, 0L, 0L, 0L, 0, 0);
 
-                    selectedCards = Enumerable.ToList<InstallCard>(Enumerable.OrderByDescending<InstallCard, bool>(selectedCards, card => card.ThisDriver.InitialDriverPack));
+                    selectedCards = Enumerable.ToList<InstallCard>(Enumerable.OrderByDescending<InstallCard, bool>(selectedCards, card => card.ThisDriver.bTrustedPublisher));
                     while (this.PauseInstall)
                     {
                         Thread.Sleep(250);
@@ -376,7 +376,7 @@ namespace BrileDor.DriverEngine
                     string originalFile = Path.Combine(this.wgetinfo.GetDirectoryPath(10), "drvload.exe");
                     string backupFile = Path.Combine(this.wgetinfo.GetDirectoryPath(10), "drvload.exe.bak");
                     GlobalObjects.oHelper.MoveFile(originalFile, backupFile);
-                    this.callback_CallSubRoutine();
+                    this.Reinumerate_Device();
                     this.iTaskCompleted = 1;
                     bool needsReboot = false;
                     GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> preparing to install", new object[0]);
@@ -403,7 +403,7 @@ namespace BrileDor.DriverEngine
                         });
                         if (!installCard.ThisDriver.bTrustedPublisher && !this.InstallUntrustedConfirmed)
                         {
-                            this.callback_sAskInstallUntrusted(Enumerable.Count<InstallCard>(readyCards, card => !card.ThisDriver.bTrustedPublisher), Enumerable.Count<InstallCard>(readyCards, card => card.ThisDriver.bTrustedPublisher));
+                            this.RaiseInstallUntrustedEvent(Enumerable.Count<InstallCard>(readyCards, card => !card.ThisDriver.bTrustedPublisher), Enumerable.Count<InstallCard>(readyCards, card => card.ThisDriver.bTrustedPublisher));
                             GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Invoke returned: {0}", new object[]
                             {
                             this.InstallUntrustedDrivers
@@ -459,7 +459,7 @@ namespace BrileDor.DriverEngine
                                     {
                                         string key = installCard.ThisDriver.DriverName;
                                         int driverId = installCard.ThisDriver.DriverId;
-                                        this.CreateDpInstXMlFile(CreateInstallXmlFile(key, driverId.ToString()).Replace("\\r?\\n(?!\\:)|(?<!(\\n|\\r)\\:.*)\\n|\\r(?!\\:)", ""), downloadPath, false);
+                                        this.CreateDpInstXMlFile(RetrieveDriverNameWithDevID(key, driverId.ToString()).Replace("\\r?\\n(?!\\:)|(?<!(\\n|\\r)\\:.*)\\n|\\r(?!\\:)", ""), downloadPath, false);
                                         string installStatus = string.Empty;
                                         if (!installCard.ThisDriver.bTrustedPublisher)
                                         {
@@ -510,7 +510,7 @@ namespace BrileDor.DriverEngine
                                             if (File.Exists(infFile))
                                             {
                                                 bool scsCallback = false;
-                                                installResult = InstallInfDriver(handle, infFile, installCard.ThisDriver.AvailableHardwareId, ref scsCallback, true, installCard.ThisDriver.bTrustedPublisher);
+                                                installResult = UpdateDriver(handle, infFile, installCard.ThisDriver.AvailableHardwareId, ref scsCallback, true, installCard.ThisDriver.bTrustedPublisher);
                                                 if (installResult == 1)
                                                 {
                                                     installedFromInf = true;
@@ -526,7 +526,7 @@ namespace BrileDor.DriverEngine
                                                 {
                                                     this.UpdateProgress(this.iTaskCompleted, this.TotalToInstall, installCard.ThisDriver.DriverName, INSTALL_STAGES.INSTALLING, this.iTaskCompleted * 100 / this.TotalToInstall, this.installCardId, 0L, 0L, 0, 0);
                                                     bool fileCallback = false;
-                                                    installResult = InstallInfDriver(handle, extractedFile, installCard.ThisDriver.AvailableHardwareId, ref fileCallback, true, installCard.ThisDriver.bTrustedPublisher);
+                                                    installResult = UpdateDriver(handle, extractedFile, installCard.ThisDriver.AvailableHardwareId, ref fileCallback, true, installCard.ThisDriver.bTrustedPublisher);
                                                     if (!needsReboot)
                                                     {
                                                         needsReboot = fileCallback;
@@ -625,7 +625,7 @@ namespace BrileDor.DriverEngine
                     {
                         Enumerable.ToList<InstallCard>(Enumerable.Where<InstallCard>(selectedCards, card => card.IsInstalled())).ForEach(new Action<InstallCard>(this.UpdateInstalledDriver));
                     }
-                    this.callback_CallSubRoutine();
+                    this.Reinumerate_Device();
                     this.SaveDriverList();
                     this.SaveDriverListForDebugOnly("LastSaveInDriverListCalled");
                     this.UpdateScanStausAfterUpdate();
@@ -642,7 +642,7 @@ namespace BrileDor.DriverEngine
             catch (Exception ex)
             {
                 List<int> listOfIndex = new List<int>();
-                this.SaveEndStatusForExternalScanRequest(0, this.OutdatedDriversCount, this.OutdatedDriversCount, false, false, false, listOfIndex);
+                this.RaiseInstallCompleteEvent(0, this.OutdatedDriversCount, this.OutdatedDriversCount, false, false, false, listOfIndex);
                 GlobalObjects.AppLogger.LogException("InstallSelectedDrivers", ex);
                 return false;
             }

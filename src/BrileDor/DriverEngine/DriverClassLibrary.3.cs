@@ -149,7 +149,7 @@ namespace BrileDor.DriverEngine
                 {
                     // The last argument is a progress stage. Stages 2, 3 and 4 mark the phases of
                     // this call, and -1 is reported when there is no internet.
-                    dT6tr407iie(0, drivers.Count(), "", 2);
+                    RaiseScanProgressEvent(0, drivers.Count(), "", 2);
                 }
 
                 string postDriversApi = GlobalObjects.GetKeyFromConfig<string>("getDriverV2") + "GetCommonDrivers";
@@ -167,7 +167,7 @@ namespace BrileDor.DriverEngine
                     GlobalObjects.SetCommonRegValue<int>(ConfigConstants.NO_INTERNET, 1, Microsoft.Win32.RegistryValueKind.DWord);
                     if (workerThread != null)
                     {
-                        dT6tr407iie(0, drivers.Count(), "", -1);
+                        RaiseScanProgressEvent(0, drivers.Count(), "", -1);
                     }
                 }
                 else
@@ -190,7 +190,7 @@ namespace BrileDor.DriverEngine
 
                 if (workerThread != null)
                 {
-                    dT6tr407iie(0, drivers.Count(), "", 3);
+                    RaiseScanProgressEvent(0, drivers.Count(), "", 3);
                 }
 
                 // A recent clean scan is reused instead of the service reply. The scan must be no
@@ -284,7 +284,7 @@ namespace BrileDor.DriverEngine
 
                 if (workerThread != null)
                 {
-                    dT6tr407iie(0, drivers.Count(), "", 4);
+                    RaiseScanProgressEvent(0, drivers.Count(), "", 4);
                 }
             }
             catch (Exception ex)

@@ -38,7 +38,7 @@ namespace BrileDor.DriverEngine
                 bTriggerRescan = ss == null || !ss.UpdateDate.HasValue || ss.UpdateDate.Value == DateTime.MinValue;
                 if (bTriggerRescan)
                 {
-                    bIsInstallAttempted = true;
+                    h8dtyqmt7qR = true;
 
                     strInstallSummary = Environment.NewLine + "Installation Details" + Environment.NewLine;
                     strInstallSummary += "------------------------" + Environment.NewLine + Environment.NewLine;
@@ -64,7 +64,7 @@ namespace BrileDor.DriverEngine
                 strInstallRestoreLog = string.Empty;
                 lSelectedDriversCount = driverIds.Count;
                 backgroundWorkerRef = workerThread;
-                InstallProgressNotifier(0, driverIds.Count, "", INSTALL_STAGES.CONNECT_TO_SERVER, 0, -1, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, driverIds.Count, "", INSTALL_STAGES.CONNECT_TO_SERVER, 0, -1, 0, 0, 0, 0);
 
                 string tempInstallStoragePath = GlobalObjects.GetInstallTempPath();
                 appPath = GlobalObjects.GetDPInstallationPath();
@@ -89,7 +89,7 @@ namespace BrileDor.DriverEngine
                     }
                 }
 
-                DriverIntegrityCheck();
+                KillDriverPacks();
 
                 GlobalObjects.AppLogger.WriteLogVerbose("DPInst Copied");
 
@@ -112,9 +112,9 @@ namespace BrileDor.DriverEngine
 
                 // to know the downloaded progress
                 fileDownloader = new DownloadManager();
-                fileDownloader.DownloadProgress += new DownloadManager.delDownloadProgress(FileDownloader_DownloadProgress);
-                fileDownloader.DownloadCompleted += new DownloadManager.delDownloadCompleted(FileDownloader_DownloadCompleted);
-                fileDownloader.DownloadRetry += new DownloadManager.delDownloadRetry(FileDownloader_DownloadRetry);
+                fileDownloader.DownloadProgress += new DownloadManager.delDownloadProgress(fileDownloader_ProgressChanged);
+                fileDownloader.DownloadCompleted += new DownloadManager.delDownloadCompleted(fileDownloader_DownloadCompleted);
+                fileDownloader.DownloadRetry += new DownloadManager.delDownloadRetry(fileDownloader_FileDownloadSizeObtained);
                 nCompletedInstallIndex = 1;
                 GlobalObjects.AppLogger.WriteLogVerbose($"Download initiated.");
 
@@ -172,7 +172,7 @@ namespace BrileDor.DriverEngine
                         {
                             GlobalObjects.AppLogger.WriteLogVerbose($"Found already downloaded file at \"{oUpgrader.LocalSavePath}\"");
                             driverInformation.SetDownloaded(true);
-                            InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, sDriversOriginalName, INSTALL_STAGES.ALREADY_DOWNLOADED, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                            RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, sDriversOriginalName, INSTALL_STAGES.ALREADY_DOWNLOADED, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
                             Thread.Sleep(500);
                         }
                         else
@@ -197,7 +197,7 @@ namespace BrileDor.DriverEngine
                                     MoveFile(sDownloadedExactFilePath, oUpgrader.LocalSavePath);
                                     GlobalObjects.AppLogger.WriteLogVerbose($"Moved \"{sDownloadedExactFilePath}\" to \"{oUpgrader.LocalSavePath}\"");
                                     driverInformation.SetDownloaded(true);
-                                    InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, sDriversOriginalName, INSTALL_STAGES.ALREADY_DOWNLOADED, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                                    RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, sDriversOriginalName, INSTALL_STAGES.ALREADY_DOWNLOADED, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
                                     Thread.Sleep(500);
                                     nCompletedInstallIndex++;
                                     continue;
@@ -230,8 +230,8 @@ namespace BrileDor.DriverEngine
                 GlobalObjects.AppLogger.WriteLogVerbose($"Download finished.");
 
                 // to avoid memory leak and other issues
-                fileDownloader.DownloadProgress -= new DownloadManager.delDownloadProgress(FileDownloader_DownloadProgress);
-                fileDownloader.DownloadCompleted -= new DownloadManager.delDownloadCompleted(FileDownloader_DownloadCompleted);
+                fileDownloader.DownloadProgress -= new DownloadManager.delDownloadProgress(fileDownloader_ProgressChanged);
+                fileDownloader.DownloadCompleted -= new DownloadManager.delDownloadCompleted(fileDownloader_DownloadCompleted);
                 fileDownloader = null;
 
                 #region After downloading all drivers... may cancelled while/after downloading
@@ -253,7 +253,7 @@ namespace BrileDor.DriverEngine
                 #endregion
 
                 #region If not downloaded anyone / May consider as No internet connection
-                if (DriversToUpdate.Count(z => z.GetDriverInfo().bDownloadResumable) == 0)
+                if (DriversToUpdate.Count(z => z.IsDownloaded()) == 0)
                 {
                     RestoreInstalledDrivers(DriversToUpdate, false, false);
                     return false;
@@ -262,9 +262,9 @@ namespace BrileDor.DriverEngine
 
                 #region Backup process
 
-                InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.BACKUP_STARTED, 0, 0, 0, 0, 0, 0);
-                BackupSelectedDrivers(ref backgroundWorkerRef, DriversToUpdate.Where(z => z.GetDriverInfo().bDownloadResumable).Select(z=> z.GetDriverInfo()).ToList(), true);
-                InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.BACKUP_FINISHED, 0, 0, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.BACKUP_STARTED, 0, 0, 0, 0, 0, 0);
+                BackupSelectedDrivers(ref backgroundWorkerRef, DriversToUpdate.Where(z => z.IsDownloaded()).Select(z=> z.GetDriverInfo()).ToList(), true);
+                RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.BACKUP_FINISHED, 0, 0, 0, 0, 0, 0);
 
                 #region After taking backup of all drivers... may cancelled while/after backup
                 while (PauseInstall) Thread.Sleep(250);
@@ -287,27 +287,27 @@ namespace BrileDor.DriverEngine
                 #region System Restore
                 if (GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore)
                 {
-                    InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.CREATING_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
+                    RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.CREATING_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
 
                     SysRestore.EnableSystemResoreProtectionTime();
 
-                    if (MakeSystemRestorePoint())
+                    if (RestorePointCreation())
                     {
-                        InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.CREATED_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
+                        RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.CREATED_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
                     }
                     else
                     {
-                        InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.FAILED_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
+                        RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.FAILED_SYSTEM_RESTORE_POINT, 0, 0, 0, 0, 0, 0);
                     }
                 }
                 #endregion
 
                 GlobalObjects.AppLogger.WriteLogVerbose($"Extracting downloaded files.");
-                InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.INTEGRITY_CHECK_STARTED, 0, 0, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.INTEGRITY_CHECK_STARTED, 0, 0, 0, 0, 0, 0);
 
                 try
                 {
-                    foreach (var driverInformation in DriversToUpdate.Where(z => z.GetDriverInfo().bDownloadResumable))
+                    foreach (var driverInformation in DriversToUpdate.Where(z => z.IsDownloaded()))
                     {
                         #region To support Stop Install
                         while (PauseInstall) Thread.Sleep(250);
@@ -340,7 +340,7 @@ namespace BrileDor.DriverEngine
                                 string sFullPath = Path.Combine(extractPath, Path.Combine(sRelativeInfPath, sCatFile));
                                 if (File.Exists(sFullPath))
                                 {
-                                    bool bTrusted = GeneralMethods.bIsCatFileTrusted(sFullPath);
+                                    bool bTrusted = X3atyw1aowo.bIsCatFileTrusted(sFullPath);
                                     driverInformation.GetDriverInfo().bTrustedPublisher = bTrusted;
                                     GlobalObjects.AppLogger.WriteLogVerbose($"{driverInformation.GetDriverInfo().DriverName} - bTrusted = {bTrusted.ToString()}");
                                 }
@@ -367,7 +367,7 @@ namespace BrileDor.DriverEngine
                     GlobalObjects.AppLogger.LogException("", ex);
                 }
 
-                InstallProgressNotifier(0, lSelectedDriversCount, "", INSTALL_STAGES.INTEGRITY_CHECK_FINISHED, 0, 0, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, lSelectedDriversCount, "", INSTALL_STAGES.INTEGRITY_CHECK_FINISHED, 0, 0, 0, 0, 0, 0);
 
                 DriversToUpdate = DriversToUpdate.OrderByDescending(z => z.GetDriverInfo().bTrustedPublisher).ToList();
 
@@ -386,18 +386,18 @@ namespace BrileDor.DriverEngine
                 }
                 #endregion
 
-                string sDPInstLog = Path.Combine(GeneralMethods.GetDirectoryPath(10), GlobalObjects.GetDevoInstallLogFile());
-                string sDPInstLatestLog = Path.Combine(GeneralMethods.GetDirectoryPath(10), "treHandlerLogs.log");
+                string sDPInstLog = Path.Combine(X3atyw1aowo.GetDirectoryPath(10), GlobalObjects.GetDevoInstallLogFile());
+                string sDPInstLatestLog = Path.Combine(X3atyw1aowo.GetDirectoryPath(10), "treHandlerLogs.log");
 
                 GlobalObjects.oHelper.MoveFile(sDPInstLog, sDPInstLatestLog);
 
-                UpdateDriverWithOutSters();
+                Reinumerate_Device();
 
                 nCompletedInstallIndex = 1;
                 bool bIsRebootRequired = false;
                 GlobalObjects.AppLogger.WriteLogVerbose("Started instltall");
 
-                IEnumerable<OutdatedDriverInformation> downloadedDrivers = DriversToUpdate.Where(z => z.GetDriverInfo().bDownloadResumable);
+                IEnumerable<OutdatedDriverInformation> downloadedDrivers = DriversToUpdate.Where(z => z.IsDownloaded());
 
                 foreach (var driverInformation in downloadedDrivers)
                 {
@@ -416,7 +416,7 @@ namespace BrileDor.DriverEngine
 
                     if (!driverInformation.GetDriverInfo().bTrustedPublisher && !InstallUntrustedConfirmed)
                     {
-                        iUntrustedFoldersToInstall(downloadedDrivers.Count(z => !z.GetDriverInfo().bTrustedPublisher), downloadedDrivers.Count(z => z.GetDriverInfo().bTrustedPublisher));
+                        RaiseInstallUntrustedEvent(downloadedDrivers.Count(z => !z.GetDriverInfo().bTrustedPublisher), downloadedDrivers.Count(z => z.GetDriverInfo().bTrustedPublisher));
                         GlobalObjects.AppLogger.WriteLogVerbose($"InstallUntrustedDrivers = {InstallUntrustedDrivers}");
                         while (!InstallUntrustedConfirmed)
                         {
@@ -462,7 +462,7 @@ namespace BrileDor.DriverEngine
                         {
                             try
                             {
-                                InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                                RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
                                 string extractPath = Path.Combine(driverInformation.GetStoragePath(), driverInformation.GetFileName());
                                 FileExtractor oZipX = new FileExtractor(driverInformation.GetDriverInfo().AvailableInf.Substring(driverInformation.GetDriverInfo().AvailableInf.LastIndexOf("\\") + 1), extractPath, driverInformation.GetExtractPath());
 
@@ -519,7 +519,7 @@ namespace BrileDor.DriverEngine
                                         if (File.Exists(sFullInfFilePath))
                                         {
                                             bool bRebootRequired = false;
-                                            iRetVal = InstallDriverFromInf(hwndParent, sFullInfFilePath, driverInformation.GetDriverInfo().AvailableHardwareId, ref bRebootRequired, true, driverInformation.GetDriverInfo().bTrustedPublisher);
+                                            iRetVal = UpdateDriver(hwndParent, sFullInfFilePath, driverInformation.GetDriverInfo().AvailableHardwareId, ref bRebootRequired, true, driverInformation.GetDriverInfo().bTrustedPublisher);
 
                                             if (iRetVal == 1)
                                             {
@@ -536,10 +536,10 @@ namespace BrileDor.DriverEngine
                                             // Some drivers may be not present in root folder, so loop through each one of them
                                             foreach (string sInfPath in oZipX.Files)
                                             {
-                                                InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                                                RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);
 
                                                 bool bRebootRequired = false;
-                                                iRetVal = InstallDriverFromInf(hwndParent, sInfPath, driverInformation.GetDriverInfo().AvailableHardwareId, ref bRebootRequired, true, driverInformation.GetDriverInfo().bTrustedPublisher);
+                                                iRetVal = UpdateDriver(hwndParent, sInfPath, driverInformation.GetDriverInfo().AvailableHardwareId, ref bRebootRequired, true, driverInformation.GetDriverInfo().bTrustedPublisher);
 
                                                 if (!bIsRebootRequired)
                                                 {
@@ -589,13 +589,13 @@ namespace BrileDor.DriverEngine
                         // Everything is done
                         if (iRetVal == 1)
                         {
-                            InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, 100, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                            RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALLING, 100, lDriverIdBeingInstalled, 0, 0, 0, 0);
 
                             AddInformationToHistory(driverInformation.GetDriverInfo(), OPERATION_TYPE.INSTALL);
                             driverInformation.SetInstalled(true);
-                            DriverList.Where(z => z.DriverName == driverInformation.GetDriverInfo().OldDriverName).ToList().ForEach(z => z.DriverName = z.DriverName + " " + StringLoader.GetString("[UPDATED]"));
+                            DriverList.Where(z => z.DriverName == driverInformation.GetDriverInfo().DriverName).ToList().ForEach(z => z.DriverName = z.DriverName + " " + StringLoader.GetString("[UPDATED]"));
 
-                            InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALL_SUCCESS, 0, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                            RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALL_SUCCESS, 0, lDriverIdBeingInstalled, 0, 0, 0, 0);
                         }
                         else
                         {
@@ -611,7 +611,7 @@ namespace BrileDor.DriverEngine
                                 DriverList.FirstOrDefault(z => z.Md5 == driverInformation.GetDriverInfo().Md5).ExcludedMd5 = driverInformation.GetDriverInfo().Md5;
                             }
 
-                            InstallProgressNotifier(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALL_FAILURE, 0, lDriverIdBeingInstalled, 0, 0, 0, 0);
+                            RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALL_FAILURE, 0, lDriverIdBeingInstalled, 0, 0, 0, 0);
                         }
 
                         if (IsManualInstall(driverInformation))
@@ -631,25 +631,25 @@ namespace BrileDor.DriverEngine
 
                 if (!bIsExitOnUser)
                 {
-                    if (DriversToUpdate.Where(z => z.GetDriverInfo().bDownloadResumable).Count() == 0)
+                    if (DriversToUpdate.Where(z => z.IsDownloaded()).Count() == 0)
                     {
-                        DriversToUpdate.Where(z => !z.GetDriverInfo().bDownloadResumable).ToList().ForEach(MarkDriverNotInstalled);
+                        DriversToUpdate.Where(z => !z.IsDownloaded()).ToList().ForEach(MarkDriverNotInstalled);
                     }
                 }
-                UpdateDriverWithOutSters();
+                Reinumerate_Device();
                 SaveDriverList();
                 SaveDriverListForDebugOnly(@"Install");
                 UpdateScanStausAfterUpdate();
 
                 #region Cleanup of temporary folders
 
-                InstallProgressNotifier(0, 0, "", INSTALL_STAGES.CLEANING, 0, 0, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, 0, "", INSTALL_STAGES.CLEANING, 0, 0, 0, 0, 0, 0);
 
                 if (Directory.Exists(tempInstallStoragePath))
                 {
                     FileExtractor.DeleteDirectory(tempInstallStoragePath);
                 }
-                InstallProgressNotifier(0, 0, "", INSTALL_STAGES.FINISHED, 0, 0, 0, 0, 0, 0);
+                RaiseInstallProgressEvent(0, 0, "", INSTALL_STAGES.FINISHED, 0, 0, 0, 0, 0, 0);
                 #endregion
 
                 RestoreInstalledDrivers(DriversToUpdate, bIsRebootRequired, bIsExitOnUser);
@@ -658,7 +658,7 @@ namespace BrileDor.DriverEngine
             catch (Exception vEx)
             {
                 List<int> driversList = new List<int>();
-                Finish(0, OutdatedDriversCount, OutdatedDriversCount, false, false, false, driversList);
+                RaiseInstallCompleteEvent(0, OutdatedDriversCount, OutdatedDriversCount, false, false, false, driversList);
                 GlobalObjects.AppLogger.LogException("Installation exception", vEx);
                 return false;
             }

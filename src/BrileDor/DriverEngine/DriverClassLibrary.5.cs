@@ -45,9 +45,9 @@ namespace BrileDor.DriverEngine
                     {
                         DriverUrls = OutdatedDrivers.Select(x => new DriverUrl
                         {
-                            DriverName = x.Name,
-                            DriverVersion = x.Version,
-                            DriverFileName = x.Name + "." + x.Version,
+                            DriverName = x.DriverName,
+                            DriverVersion = x.AvailableVersion,
+                            DriverFileName = x.DriverName + "." + x.AvailableVersion,
                         }).ToList()
                     });
 
@@ -69,7 +69,7 @@ namespace BrileDor.DriverEngine
                         DriverInformation driver = null;
                         foreach (DriverUrl itemUpdatedUrl in tableData.DriverUrls)
                         {
-                            driver = DriverList.FirstOrDefault(a => a.Name == itemUpdatedUrl.DriverName && a.Version == itemUpdatedUrl.DriverVersion);
+                            driver = DriverList.FirstOrDefault(a => a.DriverName == itemUpdatedUrl.DriverName && a.AvailableVersion == itemUpdatedUrl.DriverVersion);
                             if (driver != null)
                             {
                                 driver.Url = itemUpdatedUrl.Url;
@@ -139,9 +139,9 @@ namespace BrileDor.DriverEngine
                         {
                             DriverUrls = OutdatedDrivers.Select(x => new DriverUrl
                             {
-                                DriverName = x.Name,
-                                DriverVersion = x.Version,
-                                DriverFileName = x.Name + "." + x.Version,
+                                DriverName = x.DriverName,
+                                DriverVersion = x.AvailableVersion,
+                                DriverFileName = x.DriverName + "." + x.AvailableVersion,
                             }).ToList()
                         });
 
@@ -164,7 +164,7 @@ namespace BrileDor.DriverEngine
                                 // Results are matched back by both name and version; returned
                                 // entries with no matching driver are ignored, and drivers the
                                 // response leaves out keep their old Url.
-                                driver = DriverList.FirstOrDefault(a => a.Name == itemUpdatedUrl.DriverName && a.Version == itemUpdatedUrl.DriverVersion);
+                                driver = DriverList.FirstOrDefault(a => a.DriverName == itemUpdatedUrl.DriverName && a.AvailableVersion == itemUpdatedUrl.DriverVersion);
                                 if (driver != null)
                                 {
                                     driver.Url = itemUpdatedUrl.Url;
@@ -317,7 +317,7 @@ namespace BrileDor.DriverEngine
                     }
                     return true;
                 });
-                DriverBackupRestoreProgress(driversToInstallCount, OutdatedDriversCount, completedInstallCount, isRestore, isStopped, rescanDriver, installedDrivers);
+                RaiseInstallCompleteEvent(driversToInstallCount, OutdatedDriversCount, completedInstallCount, isRestore, isStopped, rescanDriver, installedDrivers);
             }
             catch (Exception ex)
             {
@@ -428,7 +428,7 @@ namespace BrileDor.DriverEngine
             // The percentage is computed in long before the cast, so large byte counts do not
             // overflow; a zero totalBytes throws DivideByZeroException, which this handler does
             // not catch.
-            IdentifyInstallStatus(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOADING, (int)(recievedBytes * 100 / totalBytes), EsLtyZoRNOu, totalBytes, recievedBytes, HgVty4wiS98, 0);
+            RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOADING, (int)(recievedBytes * 100 / totalBytes), EsLtyZoRNOu, totalBytes, recievedBytes, HgVty4wiS98, 0);
             // Stop requests are passed on to the downloader from each download callback, so a stop
             // set while a download is running takes effect on the next progress, size or
             // completion event.
@@ -447,7 +447,7 @@ namespace BrileDor.DriverEngine
             {
                 // Overall percentage is the done count over the total, for example 3 of 8 gives
                 // 37; a zero epvtyNRgmXt would throw.
-                IdentifyInstallStatus(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_SUCCESS, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, 0);
+                RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_SUCCESS, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, 0);
             }
             else
             {
@@ -457,7 +457,7 @@ namespace BrileDor.DriverEngine
                 {
                     downloadResult = eDownloadStatus.DownloadAborted;
                 }
-                IdentifyInstallStatus(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_FAILURE, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, (int)downloadResult);
+                RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_FAILURE, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, (int)downloadResult);
             }
             if (iODtyDEi7tt != null)
             {

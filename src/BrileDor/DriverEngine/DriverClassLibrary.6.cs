@@ -226,8 +226,8 @@ namespace BrileDor.DriverEngine
                 if (enuDevInfo.ToInt32() == 1)
                 {
                     GlobalObjects.AppLogger.WriteLogVerbose("Found matching device");
-                    String friendlyName = GetRegProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_FRIENDLYNAME);
-                    String deviceDescription = GetRegProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DEVICEDESC);
+                    String friendlyName = GetDeviceRegistryProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_FRIENDLYNAME);
+                    String deviceDescription = GetDeviceRegistryProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DEVICEDESC);
 
                     // Falls back to the device description when the device has no friendly name.
                     if (friendlyName == String.Empty)
@@ -235,7 +235,7 @@ namespace BrileDor.DriverEngine
                         friendlyName = deviceDescription;
                     }
                     GlobalObjects.AppLogger.WriteLogVerbose("GetDriverInformation( FriendlyName: '{0}'", friendlyName);
-                    String driverKey = GetRegProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DRIVER);
+                    String driverKey = GetDeviceRegistryProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DRIVER);
                     GlobalObjects.AppLogger.WriteLogVerbose("GetDriverInformation( driverKey: '{0}'", driverKey);
                     if (SetupAPIDriver.SetupDiBuildDriverInfoList(hDeviceInfoSet, ref spDevInfoData, (Int32)SetupAPIDriver.SPDIT_COMPATDRIVER))
                     {
@@ -446,13 +446,13 @@ namespace BrileDor.DriverEngine
                     // none; the property string is added as one list item and is not split.
                     if (driverInformation.HardwareIds.Count == 0)
                     {
-                        string hardwareIds = GetRegProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_HARDWAREID);
+                        string hardwareIds = GetDeviceRegistryProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_HARDWAREID);
                         if (hardwareIds != string.Empty)
                             driverInformation.HardwareIds.Add(hardwareIds);
                     }
                     if (driverInformation.CompatibleIds.Count == 0)
                     {
-                        string compIds = GetRegProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_COMPATIBLEIDS);
+                        string compIds = GetDeviceRegistryProperty(hDeviceInfoSet, ref spDevInfoData, SetupAPIDriver.RegPropertyType.SPDRP_COMPATIBLEIDS);
                         if (compIds != string.Empty)
                             driverInformation.CompatibleIds.Add(compIds);
                     }

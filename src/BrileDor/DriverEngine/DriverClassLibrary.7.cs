@@ -56,7 +56,7 @@ namespace BrileDor.DriverEngine
 
                 // The name is resolved before it is used as a folder name, so the backup subfolder
                 // follows the resolved name rather than the raw one.
-                driverInformation.DriverName = GetDriverName(driverInformation.DriverName, driverInformation.DriverId.ToString());
+                driverInformation.DriverName = RetrieveDriverNameWithDevID(driverInformation.DriverName, driverInformation.DriverId.ToString());
 
                 // Only "[" and "#" are replaced; other characters in the driver name reach the
                 // path unchanged. The "#" replacement applies to the whole combined path,
@@ -199,7 +199,7 @@ namespace BrileDor.DriverEngine
                                                     // elsewhere.
                                                     if (drivercount <= 1)
                                                     {
-                                                        UpdateTray(q++, drivercount, driverInformation.DriverName);
+                                                        RaiseBackupProgressEvent(q++, drivercount, driverInformation.DriverName);
                                                     }
 
                                                     if (dt == driverInformation.InstalledDate && string.Compare(ver, driverInformation.InstalledVersion, true) == 0)
@@ -262,7 +262,7 @@ namespace BrileDor.DriverEngine
                             copyDriverRepository = false;
                             if (drivercount <= 1)
                             {
-                                UpdateTray(1, drivercount, driverInformation.DriverName);
+                                RaiseBackupProgressEvent(1, drivercount, driverInformation.DriverName);
                             }
                         }
                     }
@@ -287,13 +287,13 @@ namespace BrileDor.DriverEngine
                     {
                         // The flag is reset before the call so that it only reflects this driver's
                         // parse.
-                        UNctyF30d2y = false;
-                        this.Get_DBITS_Data(driverInformation.InstalledInf, driverInformation.InstalledInfSection, driverBackUpPath, true);
+                        isConfigSetupError = false;
+                        this.PopulateDirectories(driverInformation.InstalledInf, driverInformation.InstalledInfSection, driverBackUpPath, true);
                         GlobalObjects.AppLogger.WriteLogVerbose("[Called Get_DBITS_Data] dbitsUtils2 called");
 
                         // A set flag together with a nonzero node status is treated as an
                         // unplugged device, and the driver is skipped with a null return.
-                        if (UNctyF30d2y && driverInformation.nodeStatus != 0)
+                        if (isConfigSetupError && driverInformation.nodeStatus != 0)
                         {
                             //Specified device has been unplugged
                             return null;

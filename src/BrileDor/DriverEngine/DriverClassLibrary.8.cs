@@ -47,7 +47,7 @@ namespace BrileDor.DriverEngine
                 InfSection _CopyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.ToLower() == "sourcedisksfiles");
                 // Only entries with exactly one value are taken as plain file names to look up in
                 // the driver store.
-                IEnumerable<InfEntry> _CopyFileEntries = _CopyFileSection.InfEntries.Where(x => x.Values.Length == 1);
+                IEnumerable<InfEntry> _CopyFileEntries = _CopyFileSection.InfEntries.Where(x => x.Values.Count == 1);
 
                 if (_CopyFileEntries.Count() > 0)
                 {
@@ -217,7 +217,7 @@ namespace BrileDor.DriverEngine
             {
                 foreach (InfSection _infSection in _infSections)
                 {
-                    InfEntry _copyEntry = _infSection.InfEntries.FirstOrDefault(x => x.Values.Length > 0);
+                    InfEntry _copyEntry = _infSection.InfEntries.FirstOrDefault(x => x.Values.Count > 0);
 
                     if (_copyEntry != null)
                     {

@@ -10,7 +10,7 @@ using System.Security.Cryptography;
 using System.Timers;
 using System.Xml.Serialization;
 using BrileDor.Base;
-using BrileDor.Base.cEnumsAll;
+using static BrileDor.Base.cEnumsAll;
 using BrileDor.DriverEngine.Helper;
 using BrileDor.Settings;
 using BrileDor.Utility;
@@ -44,11 +44,11 @@ namespace BrileDor.DriverEngine
                 // otherwise ExecuteDpInst runs against whatever is already at the destination.
                 if (File.Exists(dpinst32InstallationPath))
                 {
-                    this.CopyFolder(dpinst32InstallationPath, dpdestinationPath);
+                    this.Copy(dpinst32InstallationPath, dpdestinationPath);
                     GlobalObjects.AppLogger.WriteLogVerbose("COPIED- DP File :" + dpinst32InstallationPath + " > " + dpdestinationPath);
                 }
 
-                this.UpdateRestoreScanStatus();
+                this.UpdateRescanScanStaus();
                 int iDriver = 0;
 
                 foreach (BackupDriver backup in driverBackupList)
@@ -154,7 +154,7 @@ namespace BrileDor.DriverEngine
                                 || (execResult == "FFFFFFFF")))
                             {
                                 installCount = 0;
-                                installCount = DPInstException(hwndParent, infFile, backup.HardwareId, ref dpInstall, false, false);
+                                installCount = UpdateDriver(hwndParent, infFile, backup.HardwareId, ref dpInstall, false, false);
 
                                 if (DriverINstalled == false)
                                     DriverINstalled = dpInstall;
@@ -189,11 +189,11 @@ namespace BrileDor.DriverEngine
 
                     // History is written for every processed backup, even skipped ones;
                     // FirstOrDefault may pass null when no scanned driver has the backup's ID.
-                    this.AddInformationToHistory(DriverList.FirstOrDefault(d => d.Id == backup.ID), OPERATION_TYPE.RESTORE);
+                    this.AddInformationToHistory(DriverList.FirstOrDefault(d => d.DriverId == backup.ID), OPERATION_TYPE.RESTORE);
 
                     if (DriverList != null && DriverList.Count > 0)
                     {
-                        DriverInformation driverInfo = DriverList.FirstOrDefault(d => d.Id == backup.ID);
+                        DriverInformation driverInfo = DriverList.FirstOrDefault(d => d.DriverId == backup.ID);
                         // A restored driver whose install date is not later than the available
                         // update date is flagged outdated again, so the next status shows it as
                         // needing an update.
@@ -206,7 +206,7 @@ namespace BrileDor.DriverEngine
                     }
                 }
 
-                this.UpdateRestoreScanStatus();
+                this.UpdateRescanScanStaus();
 
                 this.SaveDriverList();
                 this.SaveDriverListForDebugOnly("D");
@@ -282,7 +282,7 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                DriverInformation driverInfromation = DriverList.FirstOrDefault(d => d.Id == driverId);
+                DriverInformation driverInfromation = DriverList.FirstOrDefault(d => d.DriverId == driverId);
                 if (driverInfromation != null && driverInfromation.IsIgnored == false)
                 {
                     driverInfromation.IsIgnored = true;
@@ -305,7 +305,7 @@ namespace BrileDor.DriverEngine
             {
                 // The join matches each requested ID against the driver list; unknown IDs are
                 // dropped, and a duplicate ID updates the same driver twice.
-                foreach (var driver in from i in driverIds join d in DriverList on i equals d.Id select d)
+                foreach (var driver in from i in driverIds join d in DriverList on i equals d.DriverId select d)
                 {
                     driver.IsIgnored = false;
                     res = true;

@@ -74,11 +74,11 @@ namespace BrileDor.DriverEngine
                                 // Counter is incremented on every progress report, and in silent
                                 // mode again on the success or failure report, so it is not a
                                 // plain driver count in silent mode.
-                                SendInformation(counter++, driverInformationList.Count(), selDriverInformation.DriverName);
+                                RaiseBackupProgressEvent(counter++, driverInformationList.Count(), selDriverInformation.DriverName);
                             }
                             else
                             {
-                                SendInformation(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_PROGRESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_PROGRESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                             }
 
                             if (!string.IsNullOrEmpty(selDriverInformation.ClassGUID))
@@ -141,7 +141,7 @@ namespace BrileDor.DriverEngine
                             // empty.
                             if (Environment.OSVersion.Version.Major >= 6 && File.Exists(backupFile))
                             {
-                                sBackupIndexFile = GetDriverBackupFolderPath(backupFile, selDriverInformation.InstalledInf);
+                                sBackupIndexFile = ExecuteCommandAndGetOutput(backupFile, selDriverInformation.InstalledInf);
                             }
                             if (!string.IsNullOrEmpty(sBackupIndexFile))
                             {
@@ -214,12 +214,12 @@ namespace BrileDor.DriverEngine
                             if (logFailEvt)
                             {
                                 GlobalObjects.AppLogger.WriteLogVerbose("Backup Driver - 2 Dev Id: {0}", selDriverInformation.DriverId);
-                                string driverPath = GetDriverFolderName(selDriverInformation.DriverName, selDriverInformation.DriverId.ToString());
+                                string driverPath = RetrieveDriverNameWithDevID(selDriverInformation.DriverName, selDriverInformation.DriverId.ToString());
                                 backupFolderPath = Path.Combine(backupFolderWithDate, driverPath.Replace(@"\", "_"));
                                 backupFolderPath = backupFolderPath.Replace(@"*", "_");
                                 if (bSilentBackup)
                                 {
-                                    SendInformation(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_FAILURE, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                    RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_FAILURE, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                                 }
                             }
                             else
@@ -228,7 +228,7 @@ namespace BrileDor.DriverEngine
                                 AddInformationToHistory(selDriverInformation, OPERATION_TYPE.BACKUP);
                                 if (bSilentBackup)
                                 {
-                                    SendInformation(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_SUCCESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                    RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_SUCCESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                                 }
                             }
                             // The uncompressed folder is always deleted, whether the backup failed
@@ -272,7 +272,7 @@ namespace BrileDor.DriverEngine
                         {
                             bCanceled = true;
                         }
-                        ShowDialog(driverInformationList.Count(), backupFolderWithDate, errorCounter, (counter - 1), bCanceled);
+                        RaiseBackupCompleteEvent(driverInformationList.Count(), backupFolderWithDate, errorCounter, (counter - 1), bCanceled);
                     }
                     GlobalObjects.AppLogger.WriteLogVerbose("return from BackupSelectedDrivers");
                     return;

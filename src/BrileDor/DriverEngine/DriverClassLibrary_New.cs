@@ -18,7 +18,6 @@ namespace BrileDor.DriverEngine
     using System.Xml.Serialization;
     using Base;
     using Helper;
-    using Interop;
     using Microsoft.Win32;
     using BrileDor;
     using Utility;
@@ -44,7 +43,7 @@ namespace BrileDor.DriverEngine
                 GlobalObjects.AppLogger.WriteLogVerbose(BrileDor.Resources.DriverClassLibrary_ScanDrivers_ScanDrivers_, new object[] { });
                 if (workerThread != null)
                 {
-                    ReportScanStarted();
+                    RaiseScanStartEvent();
                 }
 
                 // When the config value is 0, only devices present in the current hardware profile
@@ -127,15 +126,15 @@ namespace BrileDor.DriverEngine
                             if (!categoryName.ToString().Contains("JALVEMEX"))
                             {
                                 var driver = new DriverInformation();
-                                driver.DriverKey = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DRIVER);
-                                driver.DriverName = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_FRIENDLYNAME);
+                                driver.DriverKey = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DRIVER);
+                                driver.DriverName = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_FRIENDLYNAME);
 
                                 // The name falls back from the friendly name to the device
                                 // description, then to the localized "n/a" text. DriverName is
                                 // therefore never empty after these steps.
                                 if (string.IsNullOrEmpty(driver.DriverName))
                                 {
-                                    driver.DriverName = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DEVICEDESC);
+                                    driver.DriverName = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_DEVICEDESC);
                                 }
 
                                 if (string.IsNullOrEmpty(driver.DriverName))
@@ -151,7 +150,7 @@ namespace BrileDor.DriverEngine
                                 // restore ignored entries across scans.
                                 SetupAPIDriver.SetupDiGetDeviceInstanceId(devInfoSet, ref deviceInfoData, nodeId, nodeIdcCapacity, out requiredSize);
                                 driver.InstallId = nodeId.ToString();
-                                driver.ClassGUID = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_CLASSGUID);
+                                driver.ClassGUID = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_CLASSGUID);
                                 driver.CategoryName = categoryName;
 
                                 if (string.IsNullOrEmpty(driver.CategoryName))
@@ -233,7 +232,7 @@ namespace BrileDor.DriverEngine
                                             // directory returned by GetDirectoryPath(17) instead.
                                             if (!fileName.Contains(shortFileName))
                                             {
-                                                fileName = Path.Combine(Functions.GetDirectoryPath(17), shortFileName);
+                                                fileName = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), shortFileName);
                                             }
                                         }
 
@@ -267,7 +266,7 @@ namespace BrileDor.DriverEngine
                                         }
                                         else
                                         {
-                                            version = Functions.GetVersion(driverInfoData.DriverVersion).ToString();
+                                            version = X3atyw1aowo.GetVersion(driverInfoData.DriverVersion).ToString();
                                         }
 
 
@@ -376,7 +375,7 @@ namespace BrileDor.DriverEngine
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__ServiceName_, null);
                                         if (nodeVal != null)
                                         {
-                                            driver.InstalledInf = Path.Combine(Functions.GetDirectoryPath(17), nodeVal.ToString());
+                                            driver.InstalledInf = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), nodeVal.ToString());
                                         }
 
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__Port_, null);
@@ -420,7 +419,7 @@ namespace BrileDor.DriverEngine
                                 // most one entry from this path.
                                 if (driver.HardwareIds.Count == 0)
                                 {
-                                    var hardwareId = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_HARDWAREID);
+                                    var hardwareId = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_HARDWAREID);
                                     if (hardwareId != string.Empty)
                                     {
                                         driver.HardwareIds.Add(hardwareId);
@@ -429,7 +428,7 @@ namespace BrileDor.DriverEngine
 
                                 if (driver.CompatibleIds.Count == 0)
                                 {
-                                    var compatIds = GetRegProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_COMPATIBLEIDS);
+                                    var compatIds = GetDeviceRegistryProperty(devInfoSet, ref deviceInfoData, SetupAPIDriver.RegPropertyType.SPDRP_COMPATIBLEIDS);
                                     if (compatIds != string.Empty)
                                     {
                                         driver.CompatibleIds.Add(compatIds);
@@ -455,7 +454,7 @@ namespace BrileDor.DriverEngine
 
                                 // Devices without driver data, and devices ContainsDriverInList
                                 // reports as already present, are not added.
-                                if (hasDriver && ContainsDriverInList(driverList, driver) == -1)
+                                if (hasDriver && FindMatchingDriverId(driverList, driver) == -1)
                                 {
                                     driver.DriverId = lDriverId;
                                     driverList.Add(driver);
@@ -835,7 +834,7 @@ namespace BrileDor.DriverEngine
             // when the scan was cancelled or failed before fetching.
             if (workerThread != null)
             {
-                ScanCompleted(lSrvRtn, lCancelled);
+                RaiseScanCompleteEvent(lSrvRtn, lCancelled);
             }
 
             // The shared DriverList is returned, not the local list. After a cancel or a failed

@@ -164,6 +164,10 @@ namespace BrileDor.DriverEngine
         public string ClassGuid { get; set; }
         public string DeviceName { get; set; }
         public string DevicePath { get; set; }
+        public bool IsConnected { get; set; }
+        public bool IsInstalledSigned { get; set; }
+        public bool TRI_Modified { get; set; }
+        public int nodeStatus { get; set; }
     }
     #endregion
 
@@ -256,6 +260,13 @@ namespace BrileDor.DriverEngine
         public int Signed { get; set; }
         [XmlAttribute("g")]
         public string classGuid { get; set; }
+        /// <summary>
+        /// The device's first hardware id and first compatible id, which the service matches.
+        /// </summary>
+        [XmlAttribute("h")]
+        public string HardWareId { get; set; }
+        [XmlAttribute("c")]
+        public string CompatId { get; set; }
     }
     #endregion
 
@@ -331,6 +342,13 @@ namespace BrileDor.DriverEngine
         public string md5 { get; set; }
         [XmlAttribute("tp")]
         public bool trustPub { get; set; }
+        /// <summary>
+        /// The hardware id and compatible id of the request entry this answer is for.
+        /// </summary>
+        [XmlAttribute("h")]
+        public string hwid { get; set; }
+        [XmlAttribute("c")]
+        public string CompatId { get; set; }
         /// <summary>
         /// Fields marked XmlIgnore are never read from or written to the service XML; they hold
         /// local state filled in after the response is parsed, and a fresh deserialize leaves them

@@ -113,6 +113,11 @@ namespace BrileDor.DriverEngine
             bInstalled = bValue;
         }
 
+        public bool IsInstalled()
+        {
+            return bInstalled;
+        }
+
         #endregion
     }
 

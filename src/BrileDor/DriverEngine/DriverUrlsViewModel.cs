@@ -35,5 +35,14 @@ namespace BrileDor.DriverEngine
 
         [XmlAttribute("u")]
         public string Url { get; set; }
+
+        [XmlAttribute("dn")]
+        public string DriverName { get; set; }
+
+        [XmlAttribute("v")]
+        public string DriverVersion { get; set; }
+
+        [XmlAttribute("fn")]
+        public string DriverFileName { get; set; }
     }
 }

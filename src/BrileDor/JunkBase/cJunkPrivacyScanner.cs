@@ -502,10 +502,10 @@ namespace BrileDor.JunkBase
             List<cDeletedRecycleBinItem> lstDri = null;
             try
             {
-                cListRecycleBinItems oLstItems = new cListRecycleBinItems();
-                oLstItems.ListAllRecyleBinItems();
+                cRecycleBinScanner oLstItems = new cRecycleBinScanner();
+                oLstItems.LoadDeletedItems();
 
-                lstDri = new List<cDeletedRecycleBinItem>(oLstItems.LstDrbItems);
+                lstDri = new List<cDeletedRecycleBinItem>(oLstItems.DeletedItems);
 
                 return lstDri;
             }

@@ -81,6 +81,29 @@ namespace BrileDor.MFT
             }
         }
 
+        /// <summary>
+        /// Reads every folder of the drive from the master file table and returns, per lower-cased
+        /// folder path, the full paths of the files directly in it.
+        /// </summary>
+        internal Dictionary<string, List<string>> ReadEntriesFromFileSystem(DriveInfo drive, string[] query)
+        {
+            Dictionary<string, List<string>> dicEntries = null;
+            try
+            {
+                dicEntries = new Dictionary<string, List<string>>();
+                foreach (KeyValuePair<string, List<string>> kvFolder in FindAllAllFiles(drive, query))
+                {
+                    dicEntries[kvFolder.Key] = kvFolder.Value.ConvertAll(sFileName => Path.Combine(kvFolder.Key, sFileName));
+                }
+                return dicEntries;
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+                return dicEntries;
+            }
+        }
+
         internal void StopSearch()
         {
             try
@@ -89,7 +112,7 @@ namespace BrileDor.MFT
                 // FindAllAllFiles.
                 if (this.FS != null)
                 {
-                    this.FS.bStopSearch = true;
+                    this.FS.bStopScan = true;
                 }
             }
             catch (Exception ex)

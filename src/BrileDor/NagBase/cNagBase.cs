@@ -16,6 +16,8 @@ namespace BrileDor.NagBase
         /// </summary>
         private List<cNagTimerTagConditional> oNagTimerTagConditionals = null;
 
+        private readonly cCallerInfo theEngineObj = new cCallerInfo();
+
         public cNagBase()
         {
             try

@@ -72,6 +72,16 @@ namespace BrileDor.NagBase
 
         [XmlElement("NCONF")]
         public List<cNagDetails> lstNagDetails { get; set; }
+
+        /// <summary>
+        /// True while the install age lies in DayStart..DayEnd (both ends count). Computed, so it
+        /// is not in the XML.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsActive
+        {
+            get { return BrileDor.Base.GlobalObjects.IsAppInstallDayInRange(DayStart, DayEnd); }
+        }
     }
 
     /// <summary>

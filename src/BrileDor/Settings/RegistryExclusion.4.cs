@@ -108,7 +108,7 @@ namespace BrileDor.Settings
                 lstNotbCLSID.AddRange(GetDeepScanExclusionList());
                 lstNotbCLSID.AddRange(GetControlExclusionList());
                 lstNotbCLSID.AddRange(GetCurrentUserExclusionList());
-                lstNotbCLSID.AddRange(GetFileTypesExclusionList());
+                lstNotbCLSID.AddRange(GetFileTypeExclusionList());
                 lstNotbCLSID.AddRange(GetUninstallExclusionList());
 
                 GlobalObjects.SERIALIZE_DATA.SerializeBinData(lstNotbCLSID, GlobalObjects.GetExlcusionListPath());

@@ -26,6 +26,7 @@ namespace BrileDor.Shield
         private cSystemMonitor oSystemMonitor;
         private long iRecycleBinItemCount = 0;
         internal List<string> lstSkipForThreatShield = null;
+        internal List<string> UninstallByStartup = new List<string>();
 
         #endregion
 
@@ -102,12 +103,12 @@ namespace BrileDor.Shield
                         if (oStartManager != null)
                         {
                             oStartManager.StartupItemAdded -= new cStartupMonitor.delStartupItemAdded(startupItemAdded);
-                            oStartManager.StopStartupMonitoring();
+                            oStartManager.StopMonitors();
                             oStartManager = null;
                         }
                         oStartManager = new cStartupMonitor();
                         oStartManager.StartupItemAdded += new cStartupMonitor.delStartupItemAdded(startupItemAdded);
-                        oStartManager.BeginStartupMonitoring();
+                        oStartManager.StartMonitors();
                         if (oEventViewer != null)
                         {
                             oEventViewer.ApplicationEventFound -= new cEventViewerMonitor.delApplicationEventFound(eventViewerApplicationEventFound);
@@ -126,13 +127,13 @@ namespace BrileDor.Shield
                         if (oRecycleBinMonitor != null)
                         {
                             oRecycleBinMonitor.ApplicationEventFound -= new cRecycleBinMonitor.delApplicationEventFound(RecycleBinFilesFormdeleted);
-                            oRecycleBinMonitor.StopRecycleBinMonitor();
+                            oRecycleBinMonitor.StopMonitering();
                             oRecycleBinMonitor = null;
                         }
 
                         oRecycleBinMonitor = new cRecycleBinMonitor();
                         oRecycleBinMonitor.ApplicationEventFound += new cRecycleBinMonitor.delApplicationEventFound(RecycleBinFilesFormdeleted);
-                        oRecycleBinMonitor.StartRecycleBinMonitor();
+                        oRecycleBinMonitor.StartMonitering();
 
                         if (oSystemMonitor != null)
                         {
@@ -285,7 +286,7 @@ namespace BrileDor.Shield
         {
             try
             {
-                if (oStartupItem.ScanStatus != Base.cEnumsAll.eScanStatus.Unknown)
+                if (oStartupItem.ScanStatus != eScanStatus.NotScanned)
                 {
                     RealTimeMonitorItemFound(cEnumsAll.eRealtimeMonitorType.StartupItem, oStartupItem);
                 }
@@ -304,7 +305,7 @@ namespace BrileDor.Shield
                 if (oStartManager != null)
                 {
                     oStartManager.StartupItemAdded -= new cStartupMonitor.delStartupItemAdded(startupItemAdded);
-                    oStartManager.StopStartupMonitoring();
+                    oStartManager.StopMonitors();
                     oStartManager = null;
                 }
                 if (oEventViewer != null)
@@ -317,7 +318,7 @@ namespace BrileDor.Shield
                 if (oRecycleBinMonitor != null)
                 {
                     oRecycleBinMonitor.ApplicationEventFound -= new cRecycleBinMonitor.delApplicationEventFound(RecycleBinFilesFormdeleted);
-                    oRecycleBinMonitor.StopRecycleBinMonitor();
+                    oRecycleBinMonitor.StopMonitering();
                     oRecycleBinMonitor = null;
                 }
                 if(oSystemMonitor !=null)
@@ -332,6 +333,30 @@ namespace BrileDor.Shield
             {
                 Base.GlobalObjects.AppLogger.LogException("cShields.StopAllRealTimeMonitor", ex);
             }
+        }
+
+        /// <summary>
+        /// Starts the real-time monitors (the main window calls this at start-up).
+        /// </summary>
+        public void StartMonitoring()
+        {
+            StartAllRealTimeMonitor();
+        }
+
+        /// <summary>
+        /// Switching SystemCare on in the settings starts the real-time monitors.
+        /// </summary>
+        public void OneClickEnable()
+        {
+            StartAllRealTimeMonitor();
+        }
+
+        /// <summary>
+        /// Switching SystemCare off in the settings stops the real-time monitors.
+        /// </summary>
+        public void OneClickDisable()
+        {
+            StopAllRealTimeMonitor();
         }
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace BrileDor.StartupManager
                     {
                         if (Utils.ResolveShortcut(file, out string stargetPath, out string icoPath))
                         {
-                            oStartupCommonFun.GetStatupItemFromStartupFolder(keyRoot, cStartupLocation.sHKSF, stargetPath, icoPath, sStartupFolderPath);
+                            oStartupCommonFun.GetStatupItemFromStartupFolder(keyRoot, cStartupLocation.sHKSF, fileName, stargetPath, icoPath, sStartupFolderPath);
                         }
                     }
                 }

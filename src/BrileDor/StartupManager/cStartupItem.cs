@@ -39,6 +39,7 @@ namespace BrileDor.StartupManager
         private string _Company;
         private string _Args;
         private string _DisplayIconPath;
+        private bool _IsTask;
         public string sGuid
         {
             get { return _sGuid; }
@@ -231,6 +232,18 @@ namespace BrileDor.StartupManager
             {
                 _DisplayIconPath = value;
                 OnPropertyChanged(nameof(DisplayIconPath));
+            }
+        }
+        /// <summary>
+        /// True for entries read from the Task Scheduler.
+        /// </summary>
+        public bool IsTask
+        {
+            get { return _IsTask; }
+            set
+            {
+                _IsTask = value;
+                OnPropertyChanged(nameof(IsTask));
             }
         }
         public event PropertyChangedEventHandler PropertyChanged;

@@ -192,6 +192,42 @@ namespace BrileDor.Upgrader
         /// back the types it knows.
         /// </summary>
         public object ValueData { get; set; }
+
+        /// <summary>
+        /// How the notifier's install location is checked: a folder or file (ChildDirectory), the
+        /// subkeys of a registry key, a registry value naming a program, or a registry value that
+        /// merely has to exist.
+        /// </summary>
+        public UpgradeConstants.GeneralConstants.eUpgradeLocationType eLocType { get; set; }
+
+        /// <summary>
+        /// Folder/file path, or the registry key path under oRegistryKey.
+        /// </summary>
+        public string sPath { get; set; }
+
+        /// <summary>
+        /// Program file name (Registry) or value name (RegistryKey).
+        /// </summary>
+        public string sParam1 { get; set; }
+
+        /// <summary>
+        /// Value name whose data names the program (Registry).
+        /// </summary>
+        public string sParam2 { get; set; }
+
+        /// <summary>
+        /// Registry hive of sPath.
+        /// </summary>
+        public RegistryHive oRegistryKey { get; set; }
+
+        /// <summary>
+        /// True when sPath exists as a file or a folder. Computed, so it is not in the XML.
+        /// </summary>
+        [XmlIgnore]
+        public bool bFileExists
+        {
+            get { return !string.IsNullOrEmpty(sPath) && (System.IO.File.Exists(sPath) || System.IO.Directory.Exists(sPath)); }
+        }
     }
 
     /// <summary>

@@ -538,7 +538,7 @@ namespace BrileDor.Upgrader
                 {
                     string ExtractedPath = Path.Combine(Path.GetDirectoryName(oUpdate.LocalSavePath), GlobalObjects.GetSecurityDBName());
 
-                    returnValue = cZipUtils.DecompressFile(oUpdate.LocalSavePath, Path.GetDirectoryName(oUpdate.LocalSavePath), string.Empty);
+                    returnValue = cZipUtils.Decompress(oUpdate.LocalSavePath, Path.GetDirectoryName(oUpdate.LocalSavePath), string.Empty);
                     if (returnValue && cFileSystemHelper.FileExistsManaged(ExtractedPath))
                     {
 
@@ -732,7 +732,7 @@ namespace BrileDor.Upgrader
                     return;
                 if (oDetails.PatchConfig != null)
                 {
-                    cPatchConfig oAppPatch = oDetails.PatchConfig;
+                    cPatching oAppPatch = oDetails.PatchConfig;
                     if (oAppPatch.LSRegPatch != null && oAppPatch.LSRegPatch.Count() > 0)
                     {
                         oAppPatch.LSRegPatch.All(x => (ApplyPatch(x)));

@@ -377,6 +377,29 @@ namespace BrileDor.Utility
             }
             return hash;
         }
+        #region Files
+
+        /// <summary>
+        /// Files under sDirectory and all its sub-folders whose file name matches the regular
+        /// expression sPattern (case-insensitive), e.g. GlobalObjects.GetPEFilePattern().
+        /// </summary>
+        public static List<string> ScanMultipleFiles(string sDirectory, string sPattern)
+        {
+            List<string> lsFiles = new List<string>();
+            try
+            {
+                System.Text.RegularExpressions.Regex oPattern = new System.Text.RegularExpressions.Regex(sPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                lsFiles = cFileSystemHelper.GetFilesList(sDirectory, ref lsFiles).Where(sFile => oPattern.IsMatch(Path.GetFileName(sFile))).ToList();
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("ScanMultipleFiles", ex);
+            }
+            return lsFiles;
+        }
+
+        #endregion
+
         public static T ParseEnum<T>(this string sEnumName)
         {
             return (T)Enum.Parse(typeof(T), sEnumName, true);

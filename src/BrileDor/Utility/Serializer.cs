@@ -14,6 +14,15 @@ namespace BrileDor.Utility
    public class Serializer
     {
         /// <summary>
+        /// Extension of the lists a junk or privacy scan saves its found paths in (see
+        /// cJunkPrivacyScanner), so those files can be told apart from the junk itself.
+        /// </summary>
+        public string GetScanResultExtension()
+        {
+            return ".plist";
+        }
+
+        /// <summary>
         /// Serialize data
         /// </summary>
         public bool  SerializeBinData<T>(List<T> oList, string sFileName="")

@@ -42,7 +42,7 @@ namespace BrileDor.Utility
             try
             {
                 string sServiceName = _webAddress + eRESTFunctions.FindRegStatusNew.ToString();
-                eError = GetActivationStatusNew(sServiceName, sKey, out oRetModel);
+                eError = IsValidSerial(sServiceName, sKey, out oRetModel);
             }
             catch (Exception ex)
             {
@@ -62,7 +62,7 @@ namespace BrileDor.Utility
             try
             {
                 string sServiceName = _webAddress + eRESTFunctions.SerialInstallNew.ToString();
-                eError = InstallKeyNew(sServiceName, sKey, out oRetModel);
+                eError = ActivateSerial(sServiceName, sKey, out oRetModel);
             }
             catch (Exception ex)
             {

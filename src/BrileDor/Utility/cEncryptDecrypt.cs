@@ -17,31 +17,19 @@ namespace BrileDor.Utility
 
         public static byte[] Encrypt(byte[] bytData, string sKey)
         {
-            byte[] bytResult = null;
-            try
-            {
-                using (DESCryptoServiceProvider oCryptoProvider = new DESCryptoServiceProvider())
-                {
-                    oCryptoProvider.Key = Encoding.ASCII.GetBytes(sKey);
-                    oCryptoProvider.IV = Encoding.ASCII.GetBytes(sKey);
-                    using (MemoryStream oStream = new MemoryStream())
-                    {
-                        using (CryptoStream oCryptoStream = new CryptoStream(oStream, oCryptoProvider.CreateEncryptor(), CryptoStreamMode.Write))
-                        {
-                            oCryptoStream.Write(bytData, 0, bytData.Length);
-                        }
-                        bytResult = oStream.ToArray();
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("cEncryptDecrypt.Encrypt", ex);
-            }
-            return bytResult;
+            return Transform(bytData, sKey, true);
         }
 
         public static byte[] Decrypt(byte[] bytData, string sKey)
+        {
+            return Transform(bytData, sKey, false);
+        }
+
+        /// <summary>
+        /// Runs bytData through DES (key and IV both the ASCII bytes of sKey) in the direction
+        /// asked; null when that fails (wrong key length, data not encrypted with that key).
+        /// </summary>
+        private static byte[] Transform(byte[] bytData, string sKey, bool bEncrypt)
         {
             byte[] bytResult = null;
             try
@@ -50,9 +38,10 @@ namespace BrileDor.Utility
                 {
                     oCryptoProvider.Key = Encoding.ASCII.GetBytes(sKey);
                     oCryptoProvider.IV = Encoding.ASCII.GetBytes(sKey);
+                    ICryptoTransform oTransform = bEncrypt ? oCryptoProvider.CreateEncryptor() : oCryptoProvider.CreateDecryptor();
                     using (MemoryStream oStream = new MemoryStream())
                     {
-                        using (CryptoStream oCryptoStream = new CryptoStream(oStream, oCryptoProvider.CreateDecryptor(), CryptoStreamMode.Write))
+                        using (CryptoStream oCryptoStream = new CryptoStream(oStream, oTransform, CryptoStreamMode.Write))
                         {
                             oCryptoStream.Write(bytData, 0, bytData.Length);
                         }
@@ -62,7 +51,7 @@ namespace BrileDor.Utility
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException("cEncryptDecrypt.Decrypt", ex);
+                GlobalObjects.AppLogger.LogException(bEncrypt ? "cEncryptDecrypt.Encrypt" : "cEncryptDecrypt.Decrypt", ex);
             }
             return bytResult;
         }

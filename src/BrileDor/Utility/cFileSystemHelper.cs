@@ -90,11 +90,7 @@ namespace BrileDor.Utility
         {
             try
             {
-                if (File.Exists(sFilePath))
-                {
-                    File.SetAttributes(sFilePath, FileAttributes.Normal);
-                    File.Delete(sFilePath);
-                }
+                RemoveFile(sFilePath);
             }
             catch (Exception ex)
             {
@@ -110,17 +106,26 @@ namespace BrileDor.Utility
         {
             try
             {
-                if (File.Exists(sFilePath))
-                {
-                    File.SetAttributes(sFilePath, FileAttributes.Normal);
-                    File.Delete(sFilePath);
-                }
+                RemoveFile(sFilePath);
             }
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("DeleteFileWithReboot", ex);
                 NativeWin32Calls.MoveFileExForRebootClean(sFilePath);
                 GlobalObjects.ISREBOOTCLEANINGREQUIRED = true;
+            }
+        }
+
+        /// <summary>
+        /// Clears the file's attributes (a read-only file cannot be deleted) and deletes it; a
+        /// missing file is left alone. Failures are thrown.
+        /// </summary>
+        private static void RemoveFile(string sFilePath)
+        {
+            if (File.Exists(sFilePath))
+            {
+                File.SetAttributes(sFilePath, FileAttributes.Normal);
+                File.Delete(sFilePath);
             }
         }
 

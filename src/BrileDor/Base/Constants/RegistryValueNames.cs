@@ -12,11 +12,12 @@ namespace BrileDor.Base
     }
 
     /// <summary>
-    /// Value name of the "tutorial shown" flag.
+    /// Value name of the "show tutorial" flag. cParamManager writes it under the hidden id 159606
+    /// (its key text), so it is read under the same text.
     /// </summary>
     public static class cRegConstants
     {
-        public const string SHOW_TOTORIAL = "ShowTutorial";
+        public const string SHOW_TOTORIAL = "159606";
     }
 
     /// <summary>
@@ -53,7 +54,8 @@ namespace BrileDor.Base
     }
 
     /// <summary>
-    /// Value name set when a scheduled scan was saved.
+    /// Value name set to 1 when the user deletes the scheduled scan (read by
+    /// GlobalObjects.IsScheduleDeletByUser).
     /// </summary>
     public static class KeyNameConstants
     {

@@ -144,7 +144,7 @@ namespace BrileDor.Base.SecScanner
                     oRslt.oScanSection = oScanSection;
                     oRslt.oSubScanSection = oSubScanSection;
                     oRslt.oScanItemType = oScanItemType;
-                    oRslt.sItemMd5 = GetFileMD5Hash(oBrowserRslt.sFilePath);
+                    oRslt.sItemMd5 = GetFileMd5Hash(oBrowserRslt.sFilePath);
                     oRslt.sDisplayLocation = oBrowserRslt.sFilePath;
                     oRslt.oBrowserSettings = oBrowserRslt;
                     NotifyFoundStatus(iThrKey, oRslt);

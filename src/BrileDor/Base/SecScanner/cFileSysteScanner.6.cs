@@ -5,6 +5,7 @@ using System.Linq;
 using BrileDor.SecBase;
 using BrileDor.Utility;
 using static BrileDor.Base.cStructs;
+using BrileDor.Helpers;
 using static BrileDor.Helpers.enums;
 
 namespace BrileDor.Base.SecScanner

@@ -111,5 +111,74 @@ namespace BrileDor.DriverEngine.Helper {
     public Base.eSubTypes SubType { get; set; }
 
     public bool IsOutdateItemChecked { get; set; }
+
+    /// <summary>
+    /// Whether the package found fits the device.
+    /// </summary>
+    public eCompatibleType CompatibleType { get; set; }
+
+    /// <summary>
+    /// The first hardware id and the first compatible id of the device; the driver server is
+    /// asked for these two.
+    /// </summary>
+    public string PrimaryHardwareId { get { return this.HardwareIds.Count > 0 ? this.HardwareIds[0] : string.Empty; } }
+
+    public string PrimaryHWCompatId { get { return this.CompatibleIds.Count > 0 ? this.CompatibleIds[0] : string.Empty; } }
+
+    public bool bEnumNone { get; set; }
+
+    public string VendorName { get; set; }
+
+    public string Recommendation { get; set; }
+
+    public string CleanRecommendation { get; set; }
+
+    /// <summary>
+    /// Set once an install run has installed this driver's update.
+    /// </summary>
+    public bool bIsUpdated { get; set; }
+
+    /// <summary>
+    /// Status texts of the driver as the result lists filter on them: backup "Yes" or "No",
+    /// scanStatus "", "Updated" or "Reinstall", driverStatus "Outdated" or "UpToDate".
+    /// </summary>
+    public string backup { get; set; }
+
+    public string scanStatus { get; set; }
+
+    public string driverStatus { get; set; }
+
+    public string deviceName { get; set; }
+
+    public string driverName { get; set; }
+
+    public DateTime driverDate { get; set; }
+
+    /// <summary>
+    /// Puts back the values a new entry starts with (as the constructor sets them); the install
+    /// id and the Available*, Url and Md5 values are kept.
+    /// </summary>
+    public void Reset() {
+      this.HardwareIds = new List<string>();
+      this.CompatibleIds = new List<string>();
+      this.DriverKey = string.Empty;
+      this.DriverId = 0;
+      this.DriverName = string.Empty;
+      this.CategoryName = string.Empty;
+      this.InstalledInf = string.Empty;
+      this.InstalledDate = DateTime.MinValue;
+      this.InstalledVersion = string.Empty;
+      this.InstalledInfSection = string.Empty;
+      this.InstalledPublisher = string.Empty;
+      this.IsInstalledSigned = false;
+      this.InstalledRank = nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-327423474 << 4 ^ -944234302);
+      this.IsOutdateItemChecked = false;
+      this.IconIndex = 0;
+      this.IsConnected = true;
+      this.nodeStatus = 0;
+      this.ExcludedMd5 = string.Empty;
+      this.bTrustedPublisher = false;
+      this.backupInfPath = string.Empty;
+    }
   }
 }

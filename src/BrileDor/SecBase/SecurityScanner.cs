@@ -961,7 +961,7 @@ namespace BrileDor.SecBase
                 allpaths = new List<string>();
                 diAllPaths = new Dictionary<int, List<string>>();
 
-                if (oCU.LoadUpdates<Dictionary<int, List<string>>>(ref diAllPaths, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+                if (oCU.LoadTable<Dictionary<int, List<string>>>(ref diAllPaths, cEnumsAll.eDatabaseUpdateTables.StartupTask))
                 {
                     if (diAllPaths.Count > 0)
                     {
@@ -1000,7 +1000,7 @@ namespace BrileDor.SecBase
                 allpaths = new List<string>();
                 diAllPaths = new Dictionary<int, List<string>>();
 
-                if (oCU.LoadUpdates<Dictionary<int, List<string>>>(ref diAllPaths, cEnumsAll.eDatabaseUpdateTables.FolderNames))
+                if (oCU.LoadTable<Dictionary<int, List<string>>>(ref diAllPaths, cEnumsAll.eDatabaseUpdateTables.FolderNames))
                 {
                     if (diAllPaths.Count > 0)
                     {

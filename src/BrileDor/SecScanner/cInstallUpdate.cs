@@ -731,55 +731,6 @@ namespace BrileDor.SecScanner
             }
         }
 
-        /// <summary>
-        /// Loads a definition table for the registry scanner (same as LoadTable).
-        /// </summary>
-        internal bool DownloadCDFiles<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
-        /// <summary>
-        /// Loads a signature table for the file system scan (same as LoadTable).
-        /// </summary>
-        internal bool GetAllSignatures<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
-        /// <summary>
-        /// Loads a definition table for the security scanner (same as LoadTable).
-        /// </summary>
-        internal bool LoadUpdates<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
-        /// <summary>
-        /// Loads a definition table from its cache file, building the cache first if needed
-        /// (same as LoadTable).
-        /// </summary>
-        internal bool GetDataFromCasheFile<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
-        /// <summary>
-        /// Loads a hash table of the deep scan (same as LoadTable).
-        /// </summary>
-        internal bool DownLoadResource<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
-        /// <summary>
-        /// Loads a search table of the browser scan (same as LoadTable).
-        /// </summary>
-        internal bool GetDatabaseUpdate<TGen>(ref TGen b, cEnumsAll.eDatabaseUpdateTables oTable)
-        {
-            return LoadTable<TGen>(ref b, oTable);
-        }
-
         #endregion
     }
 }

@@ -198,7 +198,7 @@ namespace BrileDor.Base.SecScanner
 					if (SIEtJQITZpc == null || SIEtJQITZpc.Count == 0)
 					{
 						SIEtJQITZpc = new Dictionary<int, List<long>>();
-						ctrtJwZudka.DownLoadResource(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
+						ctrtJwZudka.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
 					}
 					// If the download yields nothing, the whole scan is skipped, and the finally
 					// block still logs the end.

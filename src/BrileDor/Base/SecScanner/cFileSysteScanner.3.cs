@@ -29,7 +29,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDirectory = new List<string>();
                 // Only services are matched here. The pattern lists for all keys are merged into
                 // SearchDirectory, but the matching below iterates ProdDict directly.
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.Services))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.Services))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -107,7 +107,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDirectoryByKeywords = new List<string>();
                 // Unlike the other loaders, this one stores the dictionary in a field rather than
                 // a local, so the lookup at the match below can read it.
-                if (ctrtJwZudka.GetDataFromCasheFile(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
+                if (ctrtJwZudka.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
                 {
                     SIEtJQITZpc.All(x =>
                     {
@@ -444,7 +444,7 @@ namespace BrileDor.Base.SecScanner
                 // The folder dictionary is built here but not read later in this method. Building
                 // it still costs a full directory listing.
                 SearchDictory = GetSearchDirectoryDictionary();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+                if (ctrtJwZudka.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
                 {
                     if (StartupTaskDict.Count > 0)
                     {
@@ -517,7 +517,7 @@ namespace BrileDor.Base.SecScanner
                     List<long> mmccList = new List<long>();
                     StartupTaskDict = new Dictionary<int, List<string>>();
                     SearchDirectory = GetSearchDirectoryByKeywords();
-                    if (ctrtJwZudka.GetDataFromCasheFile(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+                    if (ctrtJwZudka.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
                     {
                         // Every item is checked with virus id 0 through CheckStartupItem. Its
                         // return value decides whether All continues, so a false result stops the
@@ -555,7 +555,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDictory = new Dictionary<int, List<string>>();
                 SearchDirectoryByKeywords = new List<string>();
                 SearchDirectory = cFileSystemHelper.GetSearchDirectoryList(false);
-                if (ctrtJwZudka.GetDataFromCasheFile(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
+                if (ctrtJwZudka.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
                 {
                     SearchDictory.All(x =>
                     {
@@ -591,7 +591,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDictory = new Dictionary<int, List<string>>();
                 SearchDirectoryByKeywords = new Dictionary<int, List<string>>();
                 SearchDirectory = cFileSystemHelper.GetSearchDirectoryList(false);
-                if (ctrtJwZudka.GetDataFromCasheFile(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
+                if (ctrtJwZudka.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
                 {
                     SearchDictory.All(x =>
                     {
@@ -694,7 +694,7 @@ namespace BrileDor.Base.SecScanner
             try
             {
                 if (bIsScanStop) { return; }
-                if (ctrtJwZudka.GetDataFromCasheFile(ref BrowserSettingsDict, cEnumsAll.eDatabaseUpdateTables.Browsers))
+                if (ctrtJwZudka.LoadTable(ref BrowserSettingsDict, cEnumsAll.eDatabaseUpdateTables.Browsers))
                 {
                     int iBrowserIndex = 0;
                     if (BrowserSettingsDict.Count > 0)
@@ -738,7 +738,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -813,7 +813,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeFiles))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeFiles))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -875,7 +875,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -934,7 +934,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -995,7 +995,7 @@ namespace BrileDor.Base.SecScanner
             try
             {
                 ProdDict = new Dictionary<int, List<string>>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeSearch))
+                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeSearch))
                 {
                     if (ProdDict.Count > 0)
                     {

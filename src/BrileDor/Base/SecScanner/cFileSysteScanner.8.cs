@@ -161,20 +161,20 @@ namespace BrileDor.Base.SecScanner
             Dictionary<int, List<long>> dSignatures = new Dictionary<int, List<long>>();
             try
             {
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dServices, cEnumsAll.eDatabaseUpdateTables.Services) && dServices != null)
+                if (ctrtJwZudka.LoadTable(ref dServices, cEnumsAll.eDatabaseUpdateTables.Services) && dServices != null)
                 {
                     oData.ScanDefinitions.hashs = dServices;
                 }
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames) && dFileNames != null)
+                if (ctrtJwZudka.LoadTable(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames) && dFileNames != null)
                 {
                     oData.ScanDefinitions.cookiesFiles = dFileNames;
                     oData.ScanDefinitions.filenames = dFileNames.ToDictionary(kv => kv.Key, kv => kv.Value.Select(x => x.ToLower()).ToList());
                 }
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dTasks, cEnumsAll.eDatabaseUpdateTables.StartupTask) && dTasks != null)
+                if (ctrtJwZudka.LoadTable(ref dTasks, cEnumsAll.eDatabaseUpdateTables.StartupTask) && dTasks != null)
                 {
                     oData.ScanDefinitions.tasks = dTasks;
                 }
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash) && dSignatures != null)
+                if (ctrtJwZudka.LoadTable(ref dSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash) && dSignatures != null)
                 {
                     oData.ScanDefinitions.signatures = dSignatures;
                 }
@@ -211,7 +211,7 @@ namespace BrileDor.Base.SecScanner
             Dictionary<int, List<string>> dFolderNames = new Dictionary<int, List<string>>();
             try
             {
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dFolderNames, cEnumsAll.eDatabaseUpdateTables.FolderNames) && dFolderNames != null)
+                if (ctrtJwZudka.LoadTable(ref dFolderNames, cEnumsAll.eDatabaseUpdateTables.FolderNames) && dFolderNames != null)
                 {
                     cFileSystemHelper.GetSearchDirectoryList(false).ForEach(sDirectory =>
                     {
@@ -488,7 +488,7 @@ namespace BrileDor.Base.SecScanner
             {
                 HashSet<string> hsNames = new HashSet<string>(secData.ScanDefinitions.filenames.SelectMany(x => x.Value));
                 HashSet<string> hsPaths = new HashSet<string>();
-                if (ctrtJwZudka.GetDataFromCasheFile(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath) && dFilePaths != null)
+                if (ctrtJwZudka.LoadTable(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath) && dFilePaths != null)
                 {
                     hsPaths = new HashSet<string>(dFilePaths.SelectMany(x => x.Value).Select(x => Environment.ExpandEnvironmentVariables(x).ToLower()));
                 }
@@ -782,7 +782,7 @@ namespace BrileDor.Base.SecScanner
             const string sPolicyScopes = @"Software\Policies\Microsoft\Internet Explorer\SearchScopes";
             try
             {
-                if (!ctrtJwZudka.GetDataFromCasheFile(ref dIESearch, cEnumsAll.eDatabaseUpdateTables.IESearch) || dIESearch == null || dIESearch.Count == 0)
+                if (!ctrtJwZudka.LoadTable(ref dIESearch, cEnumsAll.eDatabaseUpdateTables.IESearch) || dIESearch == null || dIESearch.Count == 0)
                 {
                     return;
                 }

@@ -278,7 +278,7 @@ namespace BrileDor.Base.SecScanner
                 {
                     dFoldersIds = new Dictionary<int, List<string>>();
                     lTempPath = new List<string>();
-                    if (cUpdates.GetAllSignatures(ref dFoldersIds, cEnumsAll.eDatabaseUpdateTables.FolderNames))
+                    if (cUpdates.LoadTable(ref dFoldersIds, cEnumsAll.eDatabaseUpdateTables.FolderNames))
                     {
                         if (dFoldersIds != null && dFoldersIds.Count > 0)
                         {
@@ -374,7 +374,7 @@ namespace BrileDor.Base.SecScanner
                 {
                     dFoldersPath = new Dictionary<int, List<string>>();
                     lTempPath = new List<string>();
-                    if (cUpdates.GetAllSignatures(ref dFoldersPath, cEnumsAll.eDatabaseUpdateTables.FoldersPath))
+                    if (cUpdates.LoadTable(ref dFoldersPath, cEnumsAll.eDatabaseUpdateTables.FoldersPath))
                     {
                         if (dFoldersPath != null && dFoldersPath.Count > 0)
                         {
@@ -456,7 +456,7 @@ namespace BrileDor.Base.SecScanner
                     dFileNames = new Dictionary<int, List<string>>();
                     lMatchPath = new List<string>();
                     List<string> lAllFileNames = new List<string>();
-                    if (cUpdates.GetAllSignatures(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames))
+                    if (cUpdates.LoadTable(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames))
                     {
                         if (dFileNames != null && dFileNames.Count > 0)
                         {
@@ -548,7 +548,7 @@ namespace BrileDor.Base.SecScanner
                     lAllFilepaths = new List<string>();
                     lRetFilepaths = new List<string>();
                     lFilepaths = new List<string>();
-                    if (cUpdates.GetAllSignatures(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath))
+                    if (cUpdates.LoadTable(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath))
                     {
                         if (dFilePaths != null && dFilePaths.Count > 0)
                         {

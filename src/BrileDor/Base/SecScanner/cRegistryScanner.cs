@@ -159,7 +159,7 @@ namespace BrileDor.Base.SecScanner
             {
                 lstCLSIDs = new Dictionary<int, List<string>>();
                 lstSubKeys = new List<string>();
-                if (oInstallUpdate.DownloadCDFiles(ref lstCLSIDs, eDatabaseUpdateTables.CLSID))
+                if (oInstallUpdate.LoadTable(ref lstCLSIDs, eDatabaseUpdateTables.CLSID))
                 {
                     if (lstCLSIDs.Count > 0)
                     {
@@ -344,7 +344,7 @@ namespace BrileDor.Base.SecScanner
             {
                 oRegistry = new Dictionary<int, List<cRegistryDetail>>();
 
-                if (oInstallUpdate.DownloadCDFiles(ref oRegistry, eDatabaseUpdateTables.Registry))
+                if (oInstallUpdate.LoadTable(ref oRegistry, eDatabaseUpdateTables.Registry))
                 {
                     if (oRegistry.Count > 0)
                     {
@@ -484,7 +484,7 @@ namespace BrileDor.Base.SecScanner
             {
                 oRegistrySetting = new Dictionary<int, List<cRegistryDetail>>();
 
-                if (oInstallUpdate.DownloadCDFiles(ref oRegistrySetting, eDatabaseUpdateTables.RegistrySetting))
+                if (oInstallUpdate.LoadTable(ref oRegistrySetting, eDatabaseUpdateTables.RegistrySetting))
                 {
                     if (oRegistrySetting.Count > 0)
                     {
@@ -599,7 +599,7 @@ namespace BrileDor.Base.SecScanner
                 lstSoftwareIDs = new Dictionary<int, List<string>>();
                 lstSubKeys = new List<string>();
 
-                if (oInstallUpdate.DownloadCDFiles(ref lstSoftwareIDs, eDatabaseUpdateTables.SoftwaresEntry))
+                if (oInstallUpdate.LoadTable(ref lstSoftwareIDs, eDatabaseUpdateTables.SoftwaresEntry))
                 {
                     if (lstSoftwareIDs.Count > 0)
                     {
@@ -763,7 +763,7 @@ namespace BrileDor.Base.SecScanner
                 lstSoftwareIDs = new Dictionary<int, List<string>>();
                 lstSubKeys = new List<string>();
 
-                if (oInstallUpdate.DownloadCDFiles(ref lstSoftwareIDs, eDatabaseUpdateTables.SoftwaresEntry))
+                if (oInstallUpdate.LoadTable(ref lstSoftwareIDs, eDatabaseUpdateTables.SoftwaresEntry))
                 {
                     if (lstSoftwareIDs.Count > 0)
                     {
@@ -943,7 +943,7 @@ namespace BrileDor.Base.SecScanner
                 // every later hit, including 64-bit ones for following locations, is reported with
                 // the 32-bit flag.
                 bool bAlreadyScannedx32 = false;
-                if (oInstallUpdate.DownloadCDFiles(ref lstBHOs, eDatabaseUpdateTables.Plugins))
+                if (oInstallUpdate.LoadTable(ref lstBHOs, eDatabaseUpdateTables.Plugins))
                 {
                     if (lstBHOs.Count > 0)
                     {
@@ -1064,7 +1064,7 @@ namespace BrileDor.Base.SecScanner
                 // flag; see the same pattern in ScanBHO.
                 bool bAlreadyScannedx32 = false;
 
-                if (oInstallUpdate.DownloadCDFiles(ref lstIEExtensions, eDatabaseUpdateTables.IEExtension))
+                if (oInstallUpdate.LoadTable(ref lstIEExtensions, eDatabaseUpdateTables.IEExtension))
                 {
                     if (lstIEExtensions.Count > 0)
                     {
@@ -1210,7 +1210,7 @@ namespace BrileDor.Base.SecScanner
             {
                 lstIEUrls = new Dictionary<int, List<string>>();
 
-                if (oInstallUpdate.DownloadCDFiles(ref lstIEUrls, eDatabaseUpdateTables.URLS))
+                if (oInstallUpdate.LoadTable(ref lstIEUrls, eDatabaseUpdateTables.URLS))
                 {
                     if (lstIEUrls.Count > 0)
                     {
@@ -1412,7 +1412,7 @@ namespace BrileDor.Base.SecScanner
                     }
                 };
 
-                if (oInstallUpdate.DownloadCDFiles(ref lstIESearch, eDatabaseUpdateTables.IESearch))
+                if (oInstallUpdate.LoadTable(ref lstIESearch, eDatabaseUpdateTables.IESearch))
                 {
                     if (lstIESearch.Count > 0)
                     {

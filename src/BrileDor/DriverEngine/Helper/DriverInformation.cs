@@ -10,28 +10,7 @@ namespace BrileDor.DriverEngine.Helper {
     /// checks; the lists start empty for the same reason.
     /// </summary>
     public DriverInformation() {
-      this.HardwareIds = new List<string>();
-      this.CompatibleIds = new List<string>();
-      this.DriverKey = string.Empty;
-      this.DriverId = 0;
-      this.DriverName = string.Empty;
-      this.CategoryName = string.Empty;
-      this.InstalledInf = string.Empty;
-      // DateTime.MinValue marks an installed date that has not been read yet.
-      this.InstalledDate = DateTime.MinValue;
-      this.InstalledVersion = string.Empty;
-      this.InstalledInfSection = string.Empty;
-      this.InstalledPublisher = string.Empty;
-      this.IsInstalledSigned = false;
-      this.InstalledRank = nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-327423474 << 4 ^ -944234302);
-      this.IsOutdateItemChecked = false;
-      this.IconIndex = 0;
-      // A new entry is assumed to be a connected device until the caller says otherwise.
-      this.IsConnected = true;
-      this.nodeStatus = 0;
-      this.ExcludedMd5 = string.Empty;
-      this.bTrustedPublisher = false;
-      this.backupInfPath = string.Empty;
+      Reset();
     }
 
     public string DriverKey { get; set; }
@@ -166,6 +145,7 @@ namespace BrileDor.DriverEngine.Helper {
       this.DriverName = string.Empty;
       this.CategoryName = string.Empty;
       this.InstalledInf = string.Empty;
+      // DateTime.MinValue marks an installed date that has not been read yet.
       this.InstalledDate = DateTime.MinValue;
       this.InstalledVersion = string.Empty;
       this.InstalledInfSection = string.Empty;
@@ -174,6 +154,7 @@ namespace BrileDor.DriverEngine.Helper {
       this.InstalledRank = nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-327423474 << 4 ^ -944234302);
       this.IsOutdateItemChecked = false;
       this.IconIndex = 0;
+      // A new entry is assumed to be a connected device until the caller says otherwise.
       this.IsConnected = true;
       this.nodeStatus = 0;
       this.ExcludedMd5 = string.Empty;

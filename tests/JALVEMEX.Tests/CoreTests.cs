@@ -59,6 +59,17 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
+        public void MissingLanguageDatabaseIsNotCreatedAndLoadsNothing()
+        {
+            string sLangDb = GlobalObjects.GetLangDB();
+            File.Delete(sLangDb);
+            GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { IniFileName = "en" };
+
+            Assert.False(new StringLoader().GetStringsFromDb());
+            Assert.False(File.Exists(sLangDb));
+        }
+
+        [Fact]
         public void IniStringsAreReadBySectionAndKey()
         {
             string sIni = Path.GetTempFileName();
@@ -70,6 +81,7 @@ namespace JALVEMEX.Tests
             Assert.Equal("web", dictMain["SOURCE"]);
             Assert.Equal("spring=1", dictMain["CAMPAIGN"]);
             Assert.Equal("x", StringLoader.FetchStringsFromINIOther(oIni)["KEY"]);
+            Assert.Empty(StringLoader.FetchStringsFromINIOther(new cIniReader(sIni + ".missing")));
         }
     }
 }

@@ -770,9 +770,9 @@ namespace BrileDor.Base
         [Flags]
         public enum eTrialCleanFlow
         {
+            None = 0,
             ShowTrialLimit = 1,
-            ShowPricePlan = 2,
-            None = 0
+            ShowPricePlan = 2
         }
 
         public enum eUserManualAction

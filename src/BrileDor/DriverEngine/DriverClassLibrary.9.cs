@@ -622,7 +622,7 @@ namespace BrileDor.DriverEngine
                 throw;
             }
         }
-        private string GetDeviceRegistryProperty(IntPtr deviceInfo, ref SetupAPIDriver.SP_DEVINFO_DATA strctDevInfo, SetupAPIDriver.RegPropertyType type)
+        internal static string GetDeviceRegistryProperty(IntPtr deviceInfo, ref SetupAPIDriver.SP_DEVINFO_DATA strctDevInfo, SetupAPIDriver.RegPropertyType type)
         {
             int tmpResult = 0;
             SetupAPIDriver.DATA_BUFFER data = new SetupAPIDriver.DATA_BUFFER();

@@ -553,7 +553,7 @@ namespace JALVEMEX
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(App.oMainWindowReference))
+                    foreach (Control element in FindVisualChildren<Control>(App.oMainWindowReference))
                     {
                         if (element != null)
                         {
@@ -596,7 +596,7 @@ namespace JALVEMEX
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(App.oMainWindowReference))
+                    foreach (Control element in FindVisualChildren<Control>(App.oMainWindowReference))
                     {
                         // Controls on the IsChildNoBlock list are skipped both when blocking and
                         // when unblocking.
@@ -716,7 +716,7 @@ namespace JALVEMEX
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(oWindow))
+                    foreach (Control element in FindVisualChildren<Control>(oWindow))
                     {
                         if (element != null)
                         {
@@ -744,7 +744,7 @@ namespace JALVEMEX
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(App.oMainWindowReference))
+                    foreach (Control element in FindVisualChildren<Control>(App.oMainWindowReference))
                     {
                         if (element != null)
                         {
@@ -780,7 +780,7 @@ namespace JALVEMEX
 
                     // In the given window only buttons are disabled, but re-enabling turns on any
                     // disabled control.
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(oWindow))
+                    foreach (Control element in FindVisualChildren<Control>(oWindow))
                     {
                         if (element != null)
                         {
@@ -818,7 +818,7 @@ namespace JALVEMEX
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
                     // The search always runs over the main window's controls.
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(App.oMainWindowReference))
+                    foreach (Control element in FindVisualChildren<Control>(App.oMainWindowReference))
                     {
                         if (element != null && element.Name == controlName)
                         {
@@ -849,7 +849,7 @@ namespace JALVEMEX
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    foreach (UIElement element in cTreeHelper.FindChildren<UIElement>((UIElement)UIElementSender))
+                    foreach (UIElement element in FindVisualChildren<UIElement>((UIElement)UIElementSender))
                     {
                         if (element != null)
                         {
@@ -871,7 +871,7 @@ namespace JALVEMEX
             {
                 // Only Grid elements whose names match exactly, case included, have hit testing
                 // changed.
-                foreach (Grid element in cTreeHelper.FindChildren<Grid>(App.oMainWindowReference))
+                foreach (Grid element in FindVisualChildren<Grid>(App.oMainWindowReference))
                 {
                     if (element != null)
                     {
@@ -902,7 +902,7 @@ namespace JALVEMEX
                     // The main window is handled first, with the same exceptions as
                     // BlockMainWindowTransitionFromCloseToMain. The user control is handled after
                     // it.
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(App.oMainWindowReference))
+                    foreach (Control element in FindVisualChildren<Control>(App.oMainWindowReference))
                     {
                         if (element != null)
                         {
@@ -932,7 +932,7 @@ namespace JALVEMEX
 
                     // Inside the user control only buttons are disabled, but re-enabling turns on
                     // any disabled control.
-                    foreach (Control element in cTreeHelper.FindChildren<Control>(userControl))
+                    foreach (Control element in FindVisualChildren<Control>(userControl))
                     {
                         if (element != null)
                         {
@@ -1006,7 +1006,9 @@ namespace JALVEMEX
                     // exactly as long as the modal dialog is open.
                     Application.Current.MainWindow.Effect = new BlurEffect();
                     UpgraderDialog upgraderDialog = new UpgraderDialog();
-                    ((UpgraderViewModel)upgraderDialog.DataContext).SetUpgradeManager(upgradeManager);
+                    UpgraderViewModel oUpgraderViewModel = (UpgraderViewModel)upgraderDialog.DataContext;
+                    oUpgraderViewModel.InitUpdates(upgradeManager);
+                    oUpgraderViewModel.Start();
                     upgraderDialog.ShowDialog();
                     Application.Current.MainWindow.Effect = null;
                 });

@@ -57,6 +57,14 @@ namespace BrileDor.Base
         }
 
         /// <summary>
+        /// Same, with an enum value (a log flag) as source tag.
+        /// </summary>
+        public void LogException(Enum eSource, Exception ex)
+        {
+            LogException(eSource != null ? eSource.ToString() : "", ex);
+        }
+
+        /// <summary>
         /// Writes a message. With arguments, sMessage is a format string as for string.Format; a
         /// message whose placeholders do not fit the arguments is written unformatted.
         /// </summary>

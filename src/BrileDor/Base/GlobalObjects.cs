@@ -360,6 +360,23 @@ namespace BrileDor.Base
         }
 
         /// <summary>
+        /// Reads a value under the program's key of the current user; a missing value gives oDefault.
+        /// </summary>
+        public static T GetUserRegValue<T>(string sValueName, T oDefault = default(T))
+        {
+            try
+            {
+                object oValue = Registry.GetValue(GetUserAppDataKey(), sValueName, null);
+                return oValue == null ? oDefault : (T)Convert.ChangeType(oValue, typeof(T), CultureInfo.InvariantCulture);
+            }
+            catch (Exception ex)
+            {
+                AppLogger.LogException("GlobalObjects.GetUserRegValue " + sValueName, ex);
+                return oDefault;
+            }
+        }
+
+        /// <summary>
         /// Rebuilds an object from BinaryFormatter bytes (binary registry values, database blobs).
         /// </summary>
         public static T ByteArrayToObject<T>(byte[] arrBytes)

@@ -15,5 +15,14 @@ namespace BrileDor.Base
         public bool HasVoiceOver { get; set; }
         public string VoiceOverFile { get; set; }
         public string sLangIconPath { get; set; }
+        public string sCulture_Name { get; set; }
+
+        /// <summary>
+        /// The language's one-based place in GENERAL_SETTINGS.LsLanguageSettings (0 when it is not there).
+        /// </summary>
+        public int LangID
+        {
+            get { return GlobalObjects.GENERAL_SETTINGS.LsLanguageSettings.IndexOf(this) + 1; }
+        }
     }
 }

@@ -355,6 +355,25 @@ namespace BrileDor.Base
 		}
 
 		/// <summary>
+		/// The install progress (percent) of a driver result while drivers are updated.
+		/// </summary>
+		[XmlIgnore]
+		public int CurrentProgress
+		{
+			get
+			{
+				return _currentProgress;
+			}
+			set
+			{
+				_currentProgress = value;
+				OnPropertyChanged(nameof(CurrentProgress));
+			}
+		}
+
+		private int _currentProgress;
+
+		/// <summary>
 		/// From here down the setters raise no change event; a view bound to these values keeps
 		/// showing the old value after a change.
 		/// </summary>

@@ -165,6 +165,12 @@ namespace BrileDor.Base
 		/// Marks this entry as a registry category: it belongs to the SystemSpeedup super
 		/// section and its scan id is its result type.
 		/// </summary>
+		/// <summary>
+		/// The section's description on the settings page; not stored.
+		/// </summary>
+		[XmlIgnore]
+		public string qDescription { get; set; }
+
 		public void DmEoyIo700t()
 		{
 			_superCategory = eSuperSections.SystemSpeedup;

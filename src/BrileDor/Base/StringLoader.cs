@@ -32,11 +32,11 @@ namespace BrileDor.Base
                 // forms a valid SQL literal.
                 dsLanguageData = oSQLCore.SelectCommand("SELECT * FROM STRINGS WHERE CID = '" + GlobalObjects.GENERAL_SETTINGS.CurrentLanguage.IniFileName.Replace("'", "''") + "'");
 
-                // Rows with the same KEY_ID collapse to the first one returned, so a duplicate key
-                // never throws. Keys are upper-cased here, so GetString only finds them when
-                // called with upper-case keys.
+                // Rows whose KEY_ID differs only in case collapse to the first one returned, so a
+                // duplicate key never throws. Keys are upper-cased here, and GetString upper-cases
+                // the key it is asked for.
                 GlobalObjects.LOCAL_STRINGS = dsLanguageData.Tables[0].AsEnumerable()
-                   .GroupBy(x => x.Field<string>("KEY_ID"))
+                   .GroupBy(x => x.Field<string>("KEY_ID").ToUpper())
                    .Select(y => y.First())
                    .ToDictionary(item => item.Field<string>("KEY_ID").ToUpper(),
                                  item => item.Field<string>("TEXT"));
@@ -150,9 +150,9 @@ namespace BrileDor.Base
         public static String GetString(String Key)
         {
           
-            if (GlobalObjects.LOCAL_STRINGS.ContainsKey(Key))
+            if (GlobalObjects.LOCAL_STRINGS.ContainsKey(Key.ToUpper()))
             {
-                var str = GlobalObjects.LOCAL_STRINGS[Key];
+                var str = GlobalObjects.LOCAL_STRINGS[Key.ToUpper()];
 
                 if (str.Contains("%PH%"))
                 {

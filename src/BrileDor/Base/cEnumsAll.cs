@@ -600,6 +600,14 @@ namespace BrileDor.Base
         }
 
         /// <summary>
+        /// Why the main window asks the program to end (MainWindowViewModel.ShutdownMe).
+        /// </summary>
+        public enum ShutDownReason
+        {
+            eNormalClose
+        }
+
+        /// <summary>
         /// These name the places a startup entry is read from: two registry hives, the 32-bit view
         /// under HKLM, and the startup folder.
         /// </summary>

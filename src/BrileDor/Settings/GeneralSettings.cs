@@ -1110,6 +1110,22 @@ namespace BrileDor.Settings
         }
 
         /// <summary>
+        /// After the activation state is reset, the activation details are read again from the
+        /// registry as at start-up (LicenseManager keeps its own checks).
+        /// </summary>
+        public void ChkNormalActivation()
+        {
+            try
+            {
+                GlobalObjects.LicManager.GetActivationDetailsFromReg();
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("ChkNormalActivation", ex);
+            }
+        }
+
+        /// <summary>
         /// Stores any flag under the caller's value name as a 0 or 1 DWORD.
         /// </summary>
         public bool SaveRealTimeNagSetting(string sRegValueName, bool nFlagValue)

@@ -79,9 +79,9 @@ namespace BrileDor.Shield
                         // A folder that does not exist makes setting Path throw; that drive is
                         // logged and skipped, and the rest still get watchers.
                         item.oFileSystemWatcher = new FileSystemWatcher();
-                        // The filter matches only names equal to "$Recycle.Bin", so created or
-                        // renamed items with other names raise no event.
-                        item.oFileSystemWatcher.Filter = "$Recycle.Bin";
+                        // Every name is watched: a deleted item arrives under a new name ($R...
+                        // with its $I... information file).
+                        item.oFileSystemWatcher.Filter = "*.*";
                         item.oFileSystemWatcher.Path = item.sFolderPath;
                         item.oFileSystemWatcher.IncludeSubdirectories = true;
                         item.oFileSystemWatcher.NotifyFilter = NotifyFilters.DirectoryName | NotifyFilters.LastAccess | NotifyFilters.LastWrite | NotifyFilters.FileName;

@@ -360,6 +360,30 @@ namespace BrileDor.Shield
         }
 
         /// <summary>
+        /// After the activation state is reset (the main window's activate-now result), the
+        /// shields are applied again as at start-up: started when SystemCare is on (the licence
+        /// check stays in StartAllRealTimeMonitor), stopped otherwise.
+        /// </summary>
+        public void ShieldPartialActivation()
+        {
+            try
+            {
+                if (GlobalObjects.GENERAL_SETTINGS.SystemCare)
+                {
+                    StartAllRealTimeMonitor();
+                }
+                else
+                {
+                    StopAllRealTimeMonitor();
+                }
+            }
+            catch (Exception ex)
+            {
+                Base.GlobalObjects.AppLogger.LogException("cShields.ShieldPartialActivation", ex);
+            }
+        }
+
+        /// <summary>
         /// On top of the trial check, IsTrailClean must also be set. Unlike the other handlers,
         /// this one does not check the Show setting, the busy flag or whether a subscriber exists.
         /// </summary>

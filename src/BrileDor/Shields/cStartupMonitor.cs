@@ -210,9 +210,9 @@ namespace BrileDor.Shields
                     try
                     {
                         oFolderMD.oFileSystemWatcher = new FileSystemWatcher();
-                        // FileSystemWatcher treats this as a single pattern rather than a list, so
-                        // the Filter value is kept exactly as written.
-                        oFolderMD.oFileSystemWatcher.Filter = "*.lnk|*.exe|*.*";
+                        // FileSystemWatcher takes one pattern, not a list: every name is watched
+                        // (shortcuts, programs and any other file).
+                        oFolderMD.oFileSystemWatcher.Filter = "*.*";
                         oFolderMD.oFileSystemWatcher.Path = oFolderMD.sFolderPath;
                         oFolderMD.oFileSystemWatcher.IncludeSubdirectories = true;
                         oFolderMD.oFileSystemWatcher.NotifyFilter = NotifyFilters.FileName

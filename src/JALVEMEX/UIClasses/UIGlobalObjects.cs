@@ -217,15 +217,15 @@ namespace JALVEMEX.UIClasses
                         case cEnumsAll.eActivationFlow.PricePlan:
                             {
                                 purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.PremiumPlus;
-                                wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.MjTShP69kk();
-                                (((FrameworkElement)App.oMainWindowReference).DataContext as MainWindowViewModel).d0cnBTRvhR(cEnumsAll.eMainScreen.OverviewWithPurchaseNag,JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
+                                UtilsWindows.GoToMainWindow();
+                                (((FrameworkElement)App.oMainWindowReference).DataContext as MainWindowViewModel).MainScreenOpener(cEnumsAll.eMainScreen.OverviewWithPurchaseNag,JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                                 return;
                             }
                         case cEnumsAll.eActivationFlow.PricePlanWithFree:
                             {
                                 purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.Premium;
-                                wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.MjTShP69kk();
-                                (((FrameworkElement)App.oMainWindowReference).DataContext as MainWindowViewModel).d0cnBTRvhR(cEnumsAll.eMainScreen.OverviewWithPurchaseNag, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
+                                UtilsWindows.GoToMainWindow();
+                                (((FrameworkElement)App.oMainWindowReference).DataContext as MainWindowViewModel).MainScreenOpener(cEnumsAll.eMainScreen.OverviewWithPurchaseNag, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                                 return;
                             }
                         // Unlisted activation flows open the page with the plan still None. Its
@@ -616,7 +616,7 @@ namespace JALVEMEX.UIClasses
         /// Forwards to the main-window subscriber. With no subscriber this does nothing. A
         /// handler's exception is logged, not rethrown.
         /// </summary>
-        public static void ShowAppFromNags(BrileDor.Base.cEnumsAll.eMainScreen oMainScreen, object oInput)
+        public static void ShowAppFromNags(BrileDor.Base.cEnumsAll.eMainScreen oMainScreen, object oInput = null)
         {
             try
             {
@@ -778,6 +778,65 @@ namespace JALVEMEX.UIClasses
                 GlobalObjects.AppLogger.LogException(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(844041626 ^ 843948316), excep);
             }
         }
+
+        #region Names the callers use for the existing helpers
+
+        // The buy, renew and plan pages are asked for under these names; each goes through BuyNow,
+        // which picks the page or the in-app plan screen by the activation flow.
+        internal static void OpenPurchasePage(string source = "", BrileDor.NagBase.cAPPDiscount discount = null, JALVEMEX.ViewModel.eUtmContentType contentType = JALVEMEX.ViewModel.eUtmContentType.Unknown, JALVEMEX.ViewModel.AppPurchasePlan purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.None) => BuyNow(source, discount, contentType, purchasePlan);
+        internal static void LaunchUrl(string url, bool buildUrl = false) => OpenUrl(url, buildUrl);
+
+        /// <summary>
+        /// The first nLength characters of sText.
+        /// </summary>
+        internal static string Left(string sText, int nLength) => (sText != null && sText.Length > nLength) ? sText.Substring(0, nLength) : sText;
+
+        /// <summary>
+        /// Closes the open window with the given name.
+        /// </summary>
+        internal static void CloseWindow(string sWindowName) => UtilsWindows.CloseOtherWindow(sWindowName);
+
+        /// <summary>
+        /// Disables the control that started a long request (and shows the wait cursor) until the
+        /// request ends; bIsEnabled true gives it back.
+        /// </summary>
+        internal static void SetBusyState(UIElement oSource, bool bIsEnabled)
+        {
+            try
+            {
+                JALVEMEX.ViewModel.Utils.cUIThread.UIThread(Application.Current.Dispatcher, () =>
+                {
+                    if (oSource != null)
+                    {
+                        oSource.IsEnabled = bIsEnabled;
+                    }
+                    System.Windows.Input.Mouse.OverrideCursor = bIsEnabled ? null : System.Windows.Input.Cursors.Wait;
+                });
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("UIGlobalObjects.SetBusyState", ex);
+            }
+        }
+
+        /// <summary>
+        /// Clears the record of where the user came from to buy or activate, once the activation has
+        /// been answered.
+        /// </summary>
+        internal static void LogClear()
+        {
+            GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.None;
+        }
+
+        /// <summary>
+        /// The launch with the uninstall argument shows the uninstall nag.
+        /// </summary>
+        internal static void ShowPopUp(string source = "", BrileDor.NagBase.cAPPDiscount discount = null, JALVEMEX.ViewModel.eUtmContentType contentType = JALVEMEX.ViewModel.eUtmContentType.Unknown, JALVEMEX.ViewModel.AppPurchasePlan purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.None)
+        {
+            oNotificationManager.ShowUninstallNag();
+        }
+
+        #endregion
 
         /// <summary>
         /// Creates the shared web and notification objects. If either constructor throws, the

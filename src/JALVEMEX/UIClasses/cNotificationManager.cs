@@ -252,7 +252,7 @@ namespace JALVEMEX.UIClasses
                                              {
                                                  var oDialog = new WindowTrayActivate();
                                                  var objDialogViewModel = ((WindowTrayActRemViewModel)oDialog.DataContext);
-                                                 objDialogViewModel.Init();
+                                                 objDialogViewModel.BindDataNoTime();
                                                  oDialog.ShowDialog();
                                              });
                                          }
@@ -282,7 +282,7 @@ namespace JALVEMEX.UIClasses
                                             var objTrayNotifierViewModelNew =
                                                 ((WindowTrayNotifierNewViewModel)
                                                     objTrayNotifierNew.DataContext);
-                                            objTrayNotifierViewModelNew.TrialVisibilty(true);
+                                            objTrayNotifierViewModelNew.LoadNagSettings(true);
                                             objTrayNotifierNew.ShowDialog();
                                             ReturnVal = objTrayNotifierViewModelNew.oNotifierDlgResult;
                                         });
@@ -369,7 +369,7 @@ namespace JALVEMEX.UIClasses
                                         var objTrayNotifierViewModelNew =
                                             ((WindowTrayNotifierNewViewModel)
                                                 objTrayNotifierNew.DataContext);
-                                        objTrayNotifierViewModelNew.TrialVisibilty(false);
+                                        objTrayNotifierViewModelNew.LoadNagSettings(false);
                                         objTrayNotifierNew.ShowDialog();
                                         ReturnVal = objTrayNotifierViewModelNew.oNotifierDlgResult;
                                     });
@@ -404,7 +404,7 @@ namespace JALVEMEX.UIClasses
                                             {
                                                 var oDialog = new WindowTrayActivate();
                                                 var objDialogViewModel = ((WindowTrayActRemViewModel)oDialog.DataContext);
-                                                objDialogViewModel.Init();
+                                                objDialogViewModel.BindDataNoTime();
                                                 oDialog.ShowDialog();
                                             });
                                         }
@@ -434,7 +434,7 @@ namespace JALVEMEX.UIClasses
                                             var objTrayNotifierViewModelNew =
                                                 ((WindowTrayNotifierNewViewModel)
                                                     objTrayNotifierNew.DataContext);
-                                            objTrayNotifierViewModelNew.TrialVisibilty(true);
+                                            objTrayNotifierViewModelNew.LoadNagSettings(true);
                                             objTrayNotifierNew.ShowDialog();
                                             ReturnVal = objTrayNotifierViewModelNew.oNotifierDlgResult;
                                         });
@@ -510,7 +510,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oWindow = new WindowTraySecutiry();
                                     var oModel = ((WindowTraySecutiryViewModel)oWindow.DataContext);
-                                    oModel.SetSecurityOption();
+                                    oModel.UpdateScanResultDisplay();
                                     oWindow.Show();
                                 });
                             }
@@ -534,7 +534,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oWindow = new WindowTrayJunkPrivacy();
                                     var oModel = ((WindowTrayJunkPrivacyViewModel)oWindow.DataContext);
-                                    oModel.Init();
+                                    oModel.Initialize();
                                     oWindow.Show();
                                 });
                             }
@@ -559,7 +559,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oWindow = new WindowTrayInvalidRegistry();
                                     var oModel = ((WindowTrayInvalidRegistryViewModel)oWindow.DataContext);
-                                    oModel.Init();
+                                    oModel.LoadPrePopulatedValues();
                                     oWindow.Show();
                                 });
                             }
@@ -584,7 +584,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oWindow = new WindowTrayOutdatedDriver();
                                     var oModel = ((WindowTrayOutdatedDriverViewModel)oWindow.DataContext);
-                                    oModel.Init();
+                                    oModel.InitData();
                                     oWindow.Show();
                                 });
                             }
@@ -609,7 +609,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oWindow = new WindowTrayKeyReady();
                                     var oModel = ((WindowTrayKeyReadyViewModel)oWindow.DataContext);
-                                    oModel.ShowTrayKeyReadyAndHide();
+                                    oModel.SetAppTitle();
                                     oWindow.Show();
                                 });
                             }
@@ -873,7 +873,7 @@ namespace JALVEMEX.UIClasses
                                     var oClsTrayStartupMonitor = new WindowTrayStatupMonitor();
                                     var objDialogVM =
                                         ((WindowTrayStatupMonitorViewModel)oClsTrayStartupMonitor.DataContext);
-                                    objDialogVM.Init(oInputData as cStartupItem);
+                                    objDialogVM.BuildViewEvent_Monitor(oInputData as cStartupItem);
                                     oClsTrayStartupMonitor.Show();
                                     ReturnVal = objDialogVM.oNotifierDlgResult;
                                 });
@@ -899,7 +899,7 @@ namespace JALVEMEX.UIClasses
                                     var oClsTrayAppEventLogMonitor = new WindowTrayAppEventMonitor();
                                     var genViewModel =
                                         ((WindowTrayAppEventMonitorViewModel)oClsTrayAppEventLogMonitor.DataContext);
-                                    genViewModel.Init(oInputData as cApplicationEventLogDetail);
+                                    genViewModel.StartAutopilotWithApp(oInputData as cApplicationEventLogDetail);
                                     oClsTrayAppEventLogMonitor.Show();
                                     ReturnVal = genViewModel.oNotifierDlgResult;
                                 });
@@ -919,7 +919,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     cUIThread.UIThread(Application.Current.Dispatcher, delegate
                                     {
-                                        oWindowTrayRecycleBinMonitorViewModel.UpdateTrayRecycleBinMonitor(oInputData as cRecycleBinItem);
+                                        oWindowTrayRecycleBinMonitorViewModel.BindData(oInputData as cRecycleBinItem);
                                     });
                                     break;
                                 }
@@ -933,7 +933,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     oWindowTrayRecycleBinMonitor = new WindowTrayRecycleBinMonitor();
                                     oWindowTrayRecycleBinMonitorViewModel = ((WindowTrayRecycleBinMonitorViewModel)oWindowTrayRecycleBinMonitor.DataContext);
-                                    oWindowTrayRecycleBinMonitorViewModel.UpdateTrayRecycleBinMonitor(oInputData as cRecycleBinItem);
+                                    oWindowTrayRecycleBinMonitorViewModel.BindData(oInputData as cRecycleBinItem);
                                     oWindowTrayRecycleBinMonitor.Show();
                                     ReturnVal = oWindowTrayRecycleBinMonitorViewModel.oNotifierDlgResult;
                                 });
@@ -958,7 +958,7 @@ namespace JALVEMEX.UIClasses
                                 {
                                     var oClsDeviceDetected = new WindowDeviceDetected();
                                     var genViewModel = ((WindowDeviceDetectedViewModel)oClsDeviceDetected.DataContext);
-                                    genViewModel.LoadDeviceInfo(oInputData as DetectedDeviceInfo);
+                                    genViewModel.BindData(oInputData as DetectedDeviceInfo);
                                     oClsDeviceDetected.Show();
                                     ReturnVal = genViewModel.oNotifierDlgResult;
                                 });

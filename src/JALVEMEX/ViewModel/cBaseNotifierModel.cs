@@ -187,7 +187,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.bP64wid5jt();
+                UIGlobalObjects.OpenLicenseAgreementPage();
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.Sav4cRGcwp();
+                UIGlobalObjects.OpenPrivacyPolicyPage();
             }
             catch (Exception ex)
             {
@@ -291,7 +291,7 @@ namespace JALVEMEX.ViewModel
                     if (b is Window)
                     {
                         ((Window)b).Close();
-                        wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.RZKSVIKyPj();
+                        UtilsWindows.GoToMainWindow();
                     }
                 });
             }
@@ -334,7 +334,7 @@ namespace JALVEMEX.ViewModel
                         // it only if it is a Window.
                         if (b is System.Collections.Generic.List<object> source)
                         {
-                            UIGlobalObjects.p9E4ixeGxT(source[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                            UIGlobalObjects.BuyNow(source[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                             if (source.Count > 2)
                             {
                                 // This pause runs inside the dispatcher delegate, so the UI thread
@@ -351,14 +351,14 @@ namespace JALVEMEX.ViewModel
                         {
                             cUIThread.UIThread(Application.Current.Dispatcher, delegate
                             {
-                                UIGlobalObjects.p9E4ixeGxT(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                                UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                             });
                             return;
                         }
                     }
                     // A null argument, or any type other than a list or an eDiscount, falls
                     // through to here and opens the purchase with an empty source.
-                    UIGlobalObjects.p9E4ixeGxT(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 });
             }
             catch (Exception ex)
@@ -473,7 +473,7 @@ namespace JALVEMEX.ViewModel
             {   
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    UIGlobalObjects.Nqe4yAP6cr(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
+                    UIGlobalObjects.OpenMoneyBackPage(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
                 });
             }
             catch (Exception ex)
@@ -488,7 +488,7 @@ namespace JALVEMEX.ViewModel
             {
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {
-                    UIGlobalObjects.ev24Q2i9vu();
+                    UIGlobalObjects.OpenCheckMarkSealPage();
                 });
             }
             catch (Exception ex)
@@ -509,12 +509,12 @@ namespace JALVEMEX.ViewModel
                         // the activation screen still opens, but _NotifierDlgResult and
                         // IsVisisbleClose are left as they were.
                         _NotifierDlgResult = eNotifierDlgResult.AlreadyPurchased;
-                        ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).d0cnBTRvhR(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
+                        ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).MainScreenOpener(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
                         IsVisisbleClose = false;
                     }
                     else
                     {
-                        ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).d0cnBTRvhR(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
+                        ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).MainScreenOpener(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
                     }
                 });
             }
@@ -535,7 +535,7 @@ namespace JALVEMEX.ViewModel
                         _NotifierDlgResult = eNotifierDlgResult.Close;
                         // The slider is removed before the close button is hidden. After that,
                         // IsVisisbleClose raises its change notification for the bound view.
-                        cSliderUtils.TclujkDWr9((UserControl)b, true, eDiplayMargin.TopMarginOnly, null, false);
+                        cSliderUtils.MakePrevious((UserControl)b, true, eDiplayMargin.TopMarginOnly, null, false);
                         IsVisisbleClose = false;
                     }
                 });
@@ -557,17 +557,18 @@ namespace JALVEMEX.ViewModel
                         _NotifierDlgResult = eNotifierDlgResult.Close;
                         // The slider is dismissed with no margin here, while CloseSlider uses
                         // TopMarginOnly. The two calls differ only in that margin argument.
-                        cSliderUtils.TclujkDWr9((UserControl)b, true, eDiplayMargin.None, null, false);
+                        cSliderUtils.MakePrevious((UserControl)b, true, eDiplayMargin.None, null, false);
                         // The registry value is read as an int and defaults to 0 when absent. Any
-                        // non-zero value shuts the whole application down, and 0 hands control
-                        // back to the main window view model instead.
+                        // non-zero value shuts the whole application down, and 0 stops the
+                        // real-time protection and closes through the main window view model.
                         if (Convert.ToBoolean(GlobalObjects.GetCommonRegValue<int>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-656057135 ^ 1919794388 ^ -1433903977), 0)))
                         {
                             Application.Current.Shutdown();
                         }
                         else
                         {
-                            ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).nUKqzfNOgv(true);
+                            GlobalObjects.oShields.StopAllRealTimeMonitor();
+                            ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).CloseApplication(0);
                         }
                         // This is cleared on both branches. If Shutdown was chosen, the property
                         // change may never be seen by the UI.

@@ -1001,8 +1001,8 @@ namespace JALVEMEX.ViewModel
 
 
         /// <summary>
-        /// This updates the uninstall progress and then closes the window passed in. If the
-        /// parameter is not a Window, nothing happens.
+        /// This shows the main window and then closes the window passed in. If the parameter is
+        /// not a Window, nothing happens.
         /// </summary>
         private void ShowApplicationClicked(object oCommandParameter)
         {
@@ -1010,7 +1010,7 @@ namespace JALVEMEX.ViewModel
             {
                 if (oCommandParameter is Window)
                 {
-                    UninstallProgressHelper.UpdateProgressBarUninstallApp();
+                    UtilsWindows.GoToMainWindow();
                     cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
                     {
                         ((Window)oCommandParameter).Close();
@@ -1146,7 +1146,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.OpenWebSite();
+                UIGlobalObjects.OpenWebsite();
             }
             catch (Exception ex)
             {
@@ -1157,7 +1157,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.OpenEULA();
+                UIGlobalObjects.OpenLicenseAgreementPage();
             }
             catch (Exception ex)
             {
@@ -1168,7 +1168,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.OpenPrivacyPolicy();
+                UIGlobalObjects.OpenPrivacyPolicyPage();
             }
             catch (Exception ex)
             {
@@ -1179,7 +1179,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.OpenUninstallInstruction();
+                UIGlobalObjects.OpenUninstallInstructionPage();
             }
             catch (Exception ex)
             {
@@ -1190,7 +1190,7 @@ namespace JALVEMEX.ViewModel
         {
             try
             {
-                UIGlobalObjects.OpenCancelPolicy(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
+                UIGlobalObjects.OpenMoneyBackPage(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
             }
             catch (Exception ex)
             {
@@ -1205,7 +1205,7 @@ namespace JALVEMEX.ViewModel
             {
                 // This opens the same cancel-policy page, with the same arguments, as
                 // OpenCancelPolicyCommandClicked.
-                UIGlobalObjects.OpenCancelPolicy(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
+                UIGlobalObjects.OpenMoneyBackPage(string.Empty, eDiscount.Unknown, eUtmContentType.Unknown);
             }
             catch (Exception ex)
             {
@@ -1220,7 +1220,7 @@ namespace JALVEMEX.ViewModel
                 // The seal page is opened through the UI dispatcher.
                 cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
                 {
-                    UIGlobalObjects.OpenCheckMarkSeal();
+                    UIGlobalObjects.OpenCheckMarkSealPage();
                 });
             }
             catch (Exception ex)
@@ -1245,20 +1245,20 @@ namespace JALVEMEX.ViewModel
                 {
                     if (oCommandParameter is List<object>)
                     {
-                        UIGlobalObjects.OpenBuyNowURL((oCommandParameter as List<object>)[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow((oCommandParameter as List<object>)[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                     else if (oCommandParameter is eDiscount)
                     {
-                        UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                     else
                     {
-                        UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                 }
                 else
                 {
-                    UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
             }
             catch (Exception ex)
@@ -1288,20 +1288,20 @@ namespace JALVEMEX.ViewModel
                             });
                         }
 
-                        UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                     else if (oCommandParameter is List<object>)
                     {
-                        UIGlobalObjects.OpenBuyNowURL((oCommandParameter as List<object>)[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow((oCommandParameter as List<object>)[0].ToString(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                     else if (oCommandParameter is eDiscount)
                     {
-                        UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     }
                 }
                 else
                 {
-                    UIGlobalObjects.OpenBuyNowURL(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
             }
             catch (Exception ex)
@@ -1327,7 +1327,7 @@ namespace JALVEMEX.ViewModel
                     cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
                     {
                         NotifierDlgResult = eNotifierDlgResults.AlreadyPurchased;
-                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).MainScreenChildChanged(BrileDor.Base.cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
+                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview, false, null, false);
                         IsVisisbleClose = false;
                     });
                 }
@@ -1348,7 +1348,7 @@ namespace JALVEMEX.ViewModel
                 {
                     NotifierDlgResult = eNotifierDlgResults.Close;
                     // The right panel is updated before the close button is hidden.
-                    JALVEMEX.ViewsModel.Utils.cSliderUtils.SetRightPanel((UserControl)oCommandParameter, true, JALVEMEX.ViewsModel.Utils.cSliderUtils.eDiplayMargin.TopMarginOnly, null, false);
+                    JALVEMEX.ViewsModel.Utils.cSliderUtils.MakePrevious((UserControl)oCommandParameter, true, JALVEMEX.ViewsModel.Utils.cSliderUtils.eDiplayMargin.TopMarginOnly, null, false);
                     cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
                     {
                         IsVisisbleClose = false;
@@ -1369,10 +1369,10 @@ namespace JALVEMEX.ViewModel
                 if (oCommandParameter is UserControl)
                 {
                     NotifierDlgResult = eNotifierDlgResults.Close;
-                    JALVEMEX.ViewsModel.Utils.cSliderUtils.SetRightPanel((UserControl)oCommandParameter, true, JALVEMEX.ViewsModel.Utils.cSliderUtils.eDiplayMargin.TopMarginOnly, null, false);
+                    JALVEMEX.ViewsModel.Utils.cSliderUtils.MakePrevious((UserControl)oCommandParameter, true, JALVEMEX.ViewsModel.Utils.cSliderUtils.eDiplayMargin.TopMarginOnly, null, false);
                     // A nonzero RunActivate registry value, with 0 as the default when it is
-                    // missing, makes the app shut down directly. Otherwise the main window's view
-                    // model removes protection and then closes the app.
+                    // missing, makes the app shut down directly. Otherwise the real-time protection
+                    // is stopped and the main window's view model closes the app.
                     if (Convert.ToBoolean(GlobalObjects.GetCommonRegValue<Int32>(DisplayStatusConstants.RunActivate, 0)))
                     {
                         cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
@@ -1382,7 +1382,8 @@ namespace JALVEMEX.ViewModel
                     }
                     else
                     {
-                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).RemoveProtectionAndClose(true);
+                        GlobalObjects.oShields.StopAllRealTimeMonitor();
+                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).CloseApplication(0);
                     }
 
                     // This runs after either shutdown path has been requested, to hide the close

@@ -9,7 +9,7 @@ namespace BrileDor.Base
         #region Paths and formats
 
         public const string PathSep = "\\";
-        public const string hh_format = "HH";
+        public const string hh_format = "hh";
         public const string mm_format = "mm";
         public const string ss_format = "ss";
         public const string int_format = "00";

@@ -80,5 +80,11 @@ namespace JALVEMEX.Model.Common
             get { return this._CountryName; }
             set { this._CountryName = value; }
         }
+
+        /// <summary>
+        /// The culture name of the language (as LanguageSettings.sCulture_Name), by which a chosen
+        /// language is matched.
+        /// </summary>
+        public string sCulture_Name { get; set; }
     }
 }

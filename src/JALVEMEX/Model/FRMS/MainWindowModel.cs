@@ -172,6 +172,26 @@ namespace JALVEMEX.Model.FRMS
         }
 
       
+        /// <summary>
+        /// The footer of the main window; a finished scan shows it again.
+        /// </summary>
+        public cFooterModel oFooterModel { get; } = new cFooterModel();
+
+        public class cFooterModel : BaseNotifyViewModel
+        {
+            private bool _bIsFooterVisible = true;
+            public bool IsFooterVisible
+            {
+                get { return _bIsFooterVisible; }
+                set { _bIsFooterVisible = value; OnPropertyChanged(nameof(IsFooterVisible)); }
+            }
+
+            public void ToggleFooter(bool bShow)
+            {
+                IsFooterVisible = bShow;
+            }
+        }
+
         private string _sId;
         public string Id
         {

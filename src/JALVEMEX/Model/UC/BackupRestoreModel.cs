@@ -3,6 +3,7 @@ using JALVEMEX.Model.Common;
 using JALVEMEX.ViewModel.Utils;
 using System.Windows;
 using BrileDor.Base;
+using JALVEMEX.Views.FRMS;
 
 namespace JALVEMEX.Model.UC
 {

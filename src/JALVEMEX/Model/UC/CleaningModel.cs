@@ -19,7 +19,7 @@ namespace JALVEMEX.Model.UC
     {
           #region ScanModel
         /// <summary>
-        /// Every value assigned here is passed through UIGlobalObjects.ThC1zC3sZ3 before it is
+        /// Every value assigned here is passed through UIGlobalObjects.ShortenText before it is
         /// stored. Only the passed result is stored and raised, so a reader may see a different
         /// value from the one that was set.
         /// </summary>
@@ -28,7 +28,7 @@ namespace JALVEMEX.Model.UC
             get { return m_CurrentAction; }
             set
             {
-                m_CurrentAction = UIGlobalObjects.ThC1zC3sZ3(value); OnPropertyChanged("CurrentAction");
+                m_CurrentAction = UIGlobalObjects.ShortenText(value); OnPropertyChanged("CurrentAction");
             }
         }
         /// <summary>

@@ -200,6 +200,12 @@ namespace JALVEMEX.Model.UC
         /// so whoever fills the row must set it.
         /// </summary>
         public bool IsOutdated { get; set; }
+
+        /// <summary>
+        /// Id of the scan result the row was built from, so the main window can mark that result
+        /// cleaned or ignored.
+        /// </summary>
+        public int DriverResultID { get; set; }
         #endregion
 
     }

@@ -246,5 +246,29 @@ namespace JALVEMEX.Model.UC
                 this.OnPropertyChanged(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(0x2C702));
             }
         }
+
+        /// <summary>
+        /// The inverse of each option, as the settings page reads it back from the stored scan settings.
+        /// </summary>
+        public bool bIsSharedDll { get { return _bIsSharedDll; } set { _bIsSharedDll = value; OnPropertyChanged("bIsSharedDll"); } }
+        private bool _bIsSharedDll;
+        public bool bIsControl { get { return _bIsControl; } set { _bIsControl = value; OnPropertyChanged("bIsControl"); } }
+        private bool _bIsControl;
+        public bool bIsHelp { get { return _bIsHelp; } set { _bIsHelp = value; OnPropertyChanged("bIsHelp"); } }
+        private bool _bIsHelp;
+        public bool bIsFont { get { return _bIsFont; } set { _bIsFont = value; OnPropertyChanged("bIsFont"); } }
+        private bool _bIsFont;
+        public bool bIsVirtualDevices { get { return _bIsVirtualDevices; } set { _bIsVirtualDevices = value; OnPropertyChanged("bIsVirtualDevices"); } }
+        private bool _bIsVirtualDevices;
+        public bool bIsFileTypeSoftwarePath { get { return _bIsFileTypeSoftwarePath; } set { _bIsFileTypeSoftwarePath = value; OnPropertyChanged("bIsFileTypeSoftwarePath"); } }
+        private bool _bIsFileTypeSoftwarePath;
+        public bool bIsStartMenuAndShortcuts { get { return _bIsStartMenuAndShortcuts; } set { _bIsStartMenuAndShortcuts = value; OnPropertyChanged("bIsStartMenuAndShortcuts"); } }
+        private bool _bIsStartMenuAndShortcuts;
+        public bool bIsSystemStartup { get { return _bIsSystemStartup; } set { _bIsSystemStartup = value; OnPropertyChanged("bIsSystemStartup"); } }
+        private bool _bIsSystemStartup;
+        public bool bIsSoundCard { get { return _bIsSoundCard; } set { _bIsSoundCard = value; OnPropertyChanged("bIsSoundCard"); } }
+        private bool _bIsSoundCard;
+        public bool bIsAddRemoveProgram { get { return _bIsAddRemoveProgram; } set { _bIsAddRemoveProgram = value; OnPropertyChanged("bIsAddRemoveProgram"); } }
+        private bool _bIsAddRemoveProgram;
     }
 }

@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using BrileDor.Base;
 using JALVEMEX.ViewModel.UC;
 using JALVEMEX.ViewModel.Utils;
-using DispatcherHelper = TSSGlobals.UI.SimpleCon.Threading.DispatcherHelper;
 using System.Windows.Forms;
 using BrileDor.Settings;
 
@@ -25,7 +24,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                ni.Text = GlobalObjects.GetProductNameDesc();
+                JdWgBDIjF1.Text = GlobalObjects.GetProductNameDesc();
                 GlobalObjects.AppMinimizedToShellTray = false;
             }
             catch (Exception ex)
@@ -64,13 +63,13 @@ namespace JALVEMEX.ViewModel.FRMS
                             objLastScanSettings.RegCount = oMainScanner.Data.Count(GlobalObjects.ScanResultsFilterPredicateRegistry);
                             objLastScanSettings.SecCount = oMainScanner.Data.Count(GlobalObjects.ScanResultsFilterPredicateSecurity);
                             objLastScanSettings.IsPUAPIPItemFound = GlobalObjects.IsPUAPUPTraceFound(oMainScanner.Data);
-                            // Junk and privacy totals add up the per-entry Count of each matching
+                            // Junk and privacy totals add up the per-entry item count of each matching
                             // result, while registry and security totals count the matching
                             // entries themselves. The casts to int truncate a larger sum.
-                            objLastScanSettings.JunkCount = (int)oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicateJunk).Sum(d => d.Count);
-                            objLastScanSettings.PrivacyCount = (int)oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicatePrivacy).Sum(d => d.Count);
-                            objLastScanSettings.PrivacySize = oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicatePrivacy).Sum(d => d.Size);
-                            objLastScanSettings.JunkSize = oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicateJunk).Sum(d => d.Size);
+                            objLastScanSettings.JunkCount = (int)oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicateJunk).Sum(d => d.JunkFoundItem.TotalItem);
+                            objLastScanSettings.PrivacyCount = (int)oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicatePrivacy).Sum(d => d.PrivacyFoundItem.TotalItem);
+                            objLastScanSettings.PrivacySize = oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicatePrivacy).Sum(d => d.PrivacyFoundItem.FileSize);
+                            objLastScanSettings.JunkSize = oMainScanner.Data.Where(GlobalObjects.ScanResultsFilterPredicateJunk).Sum(d => d.JunkFoundItem.FileSize);
                             // The driver count is not filled in here, so it enters the total with
                             // whatever value the loaded settings already held.
                             objLastScanSettings.TotalErrorCount = objLastScanSettings.RegCount + objLastScanSettings.SecCount + objLastScanSettings.JunkCount + objLastScanSettings.PrivacyCount + objLastScanSettings.DriverOutdatedCount;
@@ -101,7 +100,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // after each refresh, so it never grows past 5000.
                 if (cnt % 5000 == 0)
                 {
-                    scanViewModel.CurrentScanPath = string.Format("{0} {1}", path, reg);
+                    iCJgxHEY2c.CurrentScanPath = string.Format("{0} {1}", path, reg);
                     cnt = 0;
                 }
             }
@@ -110,14 +109,14 @@ namespace JALVEMEX.ViewModel.FRMS
                 GlobalObjects.AppLogger.LogException("FRMS:PrintRegScannerCurrentPath", ex);
             }
         }
-        private void OnRegFound(cRegMainLight.ROOT_KEY RootIndex, string sFilePath, string sKeyName, string sValueName, BrileDor.Base.REG_RESULT_TYPE eRegType)
+        private void OnRegFound(BrileDor.cRegMainLight.ROOT_KEY RootIndex, string sFilePath, string sKeyName, string sValueName, BrileDor.Base.REG_RESULT_TYPE eRegType)
         {
             try
             {
                 // The registry counter is incremented before it is passed on, so the sub-section
                 // always receives the count that includes this hit.
-                this.scanViewModel.RegTotalValue++;
-                scanViewModel.CurrentScanSubSection(cEnumsAll.eFreeCleanSection.SystemSpeedup, scanViewModel.RegTotalValue);
+                this.iCJgxHEY2c.RegTotalValue++;
+                iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.SystemSpeedup, iCJgxHEY2c.RegTotalValue);
 
             }
             catch (Exception ex)
@@ -133,11 +132,11 @@ namespace JALVEMEX.ViewModel.FRMS
                 // FirstOrDefault gives null when no relation matches the sub-type, and reading
                 // MainCatagory then throws. That exception is caught and logged, and the remaining
                 // section fields are not updated.
-                this.scanViewModel.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubTypes == sub_type).MainCatagory;
+                this.iCJgxHEY2c.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubTypes == sub_type).MainCatagory;
 
-                this.scanViewModel.eRegScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                this.scanViewModel.ScanSectionText = StringLoader.GetString(scanServiceType.TitleOf());
-                this.scanViewModel.ScanSubSection = sub_type;
+                this.iCJgxHEY2c.eRegScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                this.iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(scanServiceType));
+                this.iCJgxHEY2c.ScanSubSection = sub_type;
             }
             catch (Exception ex)
             {
@@ -148,7 +147,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                this.scanViewModel.TotalItemsScanned = this.scanViewModel.TotalItemsScanned + 1;
+                this.iCJgxHEY2c.TotalItemsScanned = this.iCJgxHEY2c.TotalItemsScanned + 1;
             }
             catch (Exception ex)
             {

@@ -90,7 +90,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // The uninstall launch only shows the pop-up and then closes. No scanner or
                     // window is prepared.
-                    UIGlobalObjects.ShowPopUp("", null, GALogManager.eUtmContentType.Unknown, BrileDor.Base.cEnumsAll.AppPurchasePlan.None);
+                    UIGlobalObjects.ShowPopUp("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                     ShutdownMe(cEnumsAll.ShutDownReason.eNormalClose);
                 }
                 else if (oCLArgs.Contains(BrileDor.Base.GlobalObjects.CMDLINE_SETUP))
@@ -122,75 +122,75 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Every scanner event must be wired before the first scan starts, otherwise early
                 // progress and results are not reported to the screens.
                 oMainScanner = new MainScanner();
-                oMainScanner.MainScanInitiated += new MainScanner.MainScanInitiatedDelegate(CB_oMainScanner_MainScanInitiated);
-                oMainScanner.RegScanInitiated += new MainScanner.RegScanInitiatedDelegate(CB_oMainScanner_RegScanInitiated);
-                oMainScanner.KeyCount += new MainScanner.KeyCountDelegate(CB_oMainScanner_KeyCount);
-                oMainScanner.LabelChange += new MainScanner.LabelChangeDelegate(CB_oMainScanner_LabelChange);
-                oMainScanner.MatchItem += new MainScanner.MatchItemDelegate(CB_oMainScanner_MatchItem);
-                oMainScanner.ProcessChange += new MainScanner.ProcessChangeDelegate(CB_oMainScanner_ProcessChange);
-                oMainScanner.ProcessCompleted += new MainScanner.ProcessCompletedEventHandler(CB_oMainScanner_ProcessCompleted);
-                oMainScanner.CurrentPath += new MainScanner.CurrentPathDelegate(CB_oMainScanner_CurrentPath);
-                oMainScanner.StatusChange += new MainScanner.StatusChangeDelegate(CB_oMainScanner_StatusChange);
-                oMainScanner.RegScanComplete += new MainScanner.RegScanCompleteDelegate(CB_oMainScanner_RegScanComplete);
-                oMainScanner.SubScanComplete += new MainScanner.SubScanCompleteDelegate(CB_oMainScanner_SubScanComplete);
-                oMainScanner.ScanCount += new MainScanner.ScanCountDelegate(CB_oMainScanner_ScanCount);
-                oMainScanner.ScanComplete += new MainScanner.ScanCompleteDelegate(CB_oMainScanner_ScanComplete);
-                oMainScanner.StartClean += new MainScanner.delInitCleanErrors(CB_CleaningProcess_StartClean);
-                oMainScanner.CleanInProgress += new MainScanner.delCleanErrorsProgress(CB_CleaningProcess_CleanInProgress);
-                oMainScanner.CompleteCleanAll += new MainScanner.delCompleteCleanErrors(CB_CleaningProcess_CompleteCleanAll);
-                oMainScanner.StartRegClean += new MainScanner.delInitRegCleanErrors(CB_CleaningProcess_StartRegClean);
-                oMainScanner.RegCleanComplete += new MainScanner.delRegCompleteCleanErrors(CB_CleaningProcess_RegCleanComplete);
+                oMainScanner.MainScanInitiated += new MainScanner.MainScanInitiatedDelegate(oMainScanner_OnScanStartedEvent);
+                oMainScanner.RegScanInitiated += new MainScanner.RegScanInitiatedDelegate(OnRegistryScanStarted);
+                oMainScanner.KeyCount += new MainScanner.KeyCountDelegate(UpdateStatus);
+                oMainScanner.LabelChange += new MainScanner.LabelChangeDelegate(OnFileFound);
+                oMainScanner.MatchItem += new MainScanner.MatchItemDelegate(OnRegFound);
+                oMainScanner.ProcessChange += new MainScanner.ProcessChangeDelegate(_oMainScannerObj_StatusChanged);
+                oMainScanner.ProcessCompleted += new MainScanner.ProcessCompletedEventHandler(OnComplete);
+                oMainScanner.CurrentPath += new MainScanner.CurrentPathDelegate(UpdateStringScannerCurrentPath);
+                oMainScanner.StatusChange += new MainScanner.StatusChangeDelegate(OnStart);
+                oMainScanner.RegScanComplete += new MainScanner.RegScanCompleteDelegate(OnRegistryScanComplete);
+                oMainScanner.SubScanComplete += new MainScanner.SubScanCompleteDelegate(OnPlatformScanComplete);
+                oMainScanner.ScanCount += new MainScanner.ScanCountDelegate(OnScanStarting);
+                oMainScanner.ScanComplete += new MainScanner.ScanCompleteDelegate(OnScanComplete);
+                oMainScanner.StartClean += new MainScanner.delInitCleanErrors(cMainScanner_OnCleanSectionStart);
+                oMainScanner.CleanInProgress += new MainScanner.delCleanErrorsProgress(cMainScanner_OnRegCleanProgress);
+                oMainScanner.CompleteCleanAll += new MainScanner.delCompleteCleanErrors(CleanWorker_ScanWorker_Complete);
+                oMainScanner.StartRegClean += new MainScanner.delInitRegCleanErrors(cMainScanner_OnRegCleanStart);
+                oMainScanner.RegCleanComplete += new MainScanner.delRegCompleteCleanErrors(cMainScanner_OnRegCleanComplete);
 
                 #region Junk Scanner Events
-                oMainScanner.JunkScanner.JunkPrivScanInitiated += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanInitiated(Junk_JunkPrivScanInitiated);
-                oMainScanner.JunkScanner.JunkPrivSectionScanChanged += new BrileDor.JunkBase.cJunkPrivacyScanner.delSectionScanChanged(Junk_JunkPrivSectionScanChanged);
-                oMainScanner.JunkScanner.JunkPrivSectionScanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delSectionScanCompleted(Junk_JunkPrivSectionScanCompleted);
-                oMainScanner.JunkScanner.JunkPrivScanProgress += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanProgress(Junk_JunkPrivScanProgress);
-                oMainScanner.JunkScanner.JunkPrivScanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanCompleted(Junk_JunkPrivScanCompleted);
-                oMainScanner.JunkScanner.JunkPrivItemFound += new BrileDor.JunkBase.cJunkPrivacyScanner.delItemFound(Junk_JunkPrivItemFound);
-                oMainScanner.JunkScanner.JunkPrivCleanInitiated += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanInitialized(Junk_JunkPrivCleanInitiated);
-                oMainScanner.JunkScanner.JunkPrivCleanProgress += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanProgress(Junk_JunkPrivCleanProgress);
-                oMainScanner.JunkScanner.JunkPrivCleanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanCompleted(Junk_JunkPrivCleanCompleted);
+                oMainScanner.JunkScanner.JunkPrivScanInitiated += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanInitiated(OnJunkScanStarted);
+                oMainScanner.JunkScanner.JunkPrivSectionScanChanged += new BrileDor.JunkBase.cJunkPrivacyScanner.delSectionScanChanged(OnScanSectionChanged);
+                oMainScanner.JunkScanner.JunkPrivSectionScanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delSectionScanCompleted(OnResultSelected);
+                oMainScanner.JunkScanner.JunkPrivScanProgress += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanProgress(OnScanPathFound);
+                oMainScanner.JunkScanner.JunkPrivScanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delScanCompleted(OnJunkScanComplete);
+                oMainScanner.JunkScanner.JunkPrivItemFound += new BrileDor.JunkBase.cJunkPrivacyScanner.delItemFound(OnDiskResultFound);
+                oMainScanner.JunkScanner.JunkPrivCleanInitiated += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanInitialized(cMainScanner_OnDiskCleanStart);
+                oMainScanner.JunkScanner.JunkPrivCleanProgress += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanProgress(cMainScanner_OnDiskCleanProgress);
+                oMainScanner.JunkScanner.JunkPrivCleanCompleted += new BrileDor.JunkBase.cJunkPrivacyScanner.delCleanCompleted(cMainScanner_OnDiskCleanComplete);
                 #endregion
 
                 #region Security Scanner Events
-                oMainScanner.oSecurityScanner.ScanInitiated += new BrileDor.SecBase.SecurityScanner.delScanInitiated(SecurityScanner_ScanInitiated);
-                oMainScanner.oSecurityScanner.SectionScanChanged += new BrileDor.SecBase.SecurityScanner.delSectionScanChanged(SecurityScanner_SectionScanChanged);
-                oMainScanner.oSecurityScanner.SectionScanCompleted += new BrileDor.SecBase.SecurityScanner.delSectionScanCompleted(SecurityScanner_SectionScanCompleted);
-                oMainScanner.oSecurityScanner.ScanProgress += new BrileDor.SecBase.SecurityScanner.delScanProgress(SecurityScanner_ScanProgress);
-                oMainScanner.oSecurityScanner.ScanCompleted += new BrileDor.SecBase.SecurityScanner.delScanCompleted(SecurityScanner_ScanCompleted);
-                oMainScanner.oSecurityScanner.ItemFound += new BrileDor.SecBase.SecurityScanner.delItemFound(SecurityScanner_ItemFound);
-                oMainScanner.oSecurityScanner.CleanInitiated += new BrileDor.SecBase.SecurityScanner.delCleanInitialized(SecurityScanner_CleanInitiated);
-                oMainScanner.oSecurityScanner.CleanProgress += new BrileDor.SecBase.SecurityScanner.delCleanProgress(SecurityScanner_CleanProgress);
-                oMainScanner.oSecurityScanner.CleanCompleted += new BrileDor.SecBase.SecurityScanner.delCleanCompleted(SecurityScanner_CleanCompleted);
+                oMainScanner.oSecurityScanner.ScanInitiated += new BrileDor.SecBase.SecurityScanner.delScanInitiated(oMainScanner_ScanCategoryStarted);
+                oMainScanner.oSecurityScanner.SectionScanChanged += new BrileDor.SecBase.SecurityScanner.delSectionScanChanged(oMainScanner_ScanCategoryProgress);
+                oMainScanner.oSecurityScanner.SectionScanCompleted += new BrileDor.SecBase.SecurityScanner.delSectionScanCompleted(oMainScanner_ScanCategoryCompleted);
+                oMainScanner.oSecurityScanner.ScanProgress += new BrileDor.SecBase.SecurityScanner.delScanProgress(oMainScanner_ScanCurrentPath);
+                oMainScanner.oSecurityScanner.ScanCompleted += new BrileDor.SecBase.SecurityScanner.delScanCompleted(oMainScanner_OnSecurityScanCompleted);
+                oMainScanner.oSecurityScanner.ItemFound += new BrileDor.SecBase.SecurityScanner.delItemFound(oMainScanner_OnScanProgressSecurity);
+                oMainScanner.oSecurityScanner.CleanInitiated += new BrileDor.SecBase.SecurityScanner.delCleanInitialized(cMainScanner_OnSecCleanStart);
+                oMainScanner.oSecurityScanner.CleanProgress += new BrileDor.SecBase.SecurityScanner.delCleanProgress(cMainScanner_OnSecCleanProgress);
+                oMainScanner.oSecurityScanner.CleanCompleted += new BrileDor.SecBase.SecurityScanner.delCleanCompleted(cMainScanner_OnSecCleanComplete);
                 #endregion
 
                 #region Driver Scanner Events
-                oMainScanner.oDriverScanner.DriverScanStart += new BrileDor.DriverEngine.DriverClassLibrary.ScanStartDelegate(DriverScanner_DriverScanStart);
-                oMainScanner.oDriverScanner.DriverScanProgress += new BrileDor.DriverEngine.DriverClassLibrary.ScanProgressDelegate(DriverScanner_DriverScanProgress);
-                oMainScanner.oDriverScanner.DriverScanComplete += new BrileDor.DriverEngine.DriverClassLibrary.ScanCompleteDelegate(DriverScanner_DriverScanComplete);
-                oMainScanner.oDriverScanner.DriverInstallStart += new BrileDor.DriverEngine.DriverClassLibrary.DriverInstallStartDelegate(DriverScanner_DriverInstallStart);
-                oMainScanner.oDriverScanner.DriverInstallProgress += new BrileDor.DriverEngine.DriverClassLibrary.InstallProgressDelegate(DriverScanner_DriverInstallProgress);
+                oMainScanner.oDriverScanner.DriverScanStart += new BrileDor.DriverEngine.DriverClassLibrary.ScanStartDelegate(oMainScanner_OnDriverScanStarted);
+                oMainScanner.oDriverScanner.DriverScanProgress += new BrileDor.DriverEngine.DriverClassLibrary.ScanProgressDelegate(oMainScanner_GenOptProgress);
+                oMainScanner.oDriverScanner.DriverScanComplete += new BrileDor.DriverEngine.DriverClassLibrary.ScanCompleteDelegate(oMainScanner_OnDriverScanCompleted);
+                oMainScanner.oDriverScanner.DriverInstallStart += new BrileDor.DriverEngine.DriverClassLibrary.DriverInstallStartDelegate(oMainScanner_OnDriverUpdationStarted);
+                oMainScanner.oDriverScanner.DriverInstallProgress += new BrileDor.DriverEngine.DriverClassLibrary.InstallProgressDelegate(OnDriverUpdateProgress);
                 oMainScanner.oDriverScanner.DriverInstallUntrusted += new BrileDor.DriverEngine.DriverClassLibrary.InstallUntrustedDelegate(DriverScanner_DriverInstallUntrusted);
-                oMainScanner.oDriverScanner.DriverInstallComplete += new BrileDor.DriverEngine.DriverClassLibrary.InstallCompleteDelegate(DriverScanner_DriverInstallComplete);
+                oMainScanner.oDriverScanner.DriverInstallComplete += new BrileDor.DriverEngine.DriverClassLibrary.InstallCompleteDelegate(OnDriverUpdateComplete);
                 #endregion
 
                 #region Malware Scanner Events
-                oMainScanner.oMalwareScanner.ScanInitiated += new BrileDor.Base.SecScanner.cMalwareScanner.delScanInitiated(MalwareScanner_ScanInitiated);
-                oMainScanner.oMalwareScanner.SectionScanChanged += new BrileDor.Base.SecScanner.cMalwareScanner.delSectionScanChanged(MalwareScanner_SectionScanChanged);
-                oMainScanner.oMalwareScanner.SectionScanCompleted += new BrileDor.Base.SecScanner.cMalwareScanner.delSectionScanCompleted(MalwareScanner_SectionScanCompleted);
-                oMainScanner.oMalwareScanner.DisplayScanItem += new BrileDor.Base.SecScanner.cMalwareScanner.delDisplayScanItem(MalwareScanner_DisplayScanItem);
-                oMainScanner.oMalwareScanner.SecurityThreatFound += new BrileDor.Base.SecScanner.cMalwareScanner.delSecurityThreatFound(MalwareScanner_SecurityThreatFound);
-                oMainScanner.oMalwareScanner.ScanCompleted += new BrileDor.Base.SecScanner.cMalwareScanner.delScanCompleted(MalwareScanner_ScanCompleted);
+                oMainScanner.oMalwareScanner.ScanInitiated += new BrileDor.Base.SecScanner.cMalwareScanner.delScanInitiated(oMainScanner_SecurityScanCategoryStarted);
+                oMainScanner.oMalwareScanner.SectionScanChanged += new BrileDor.Base.SecScanner.cMalwareScanner.delSectionScanChanged(oMainScanner_OnFoundItemSecurity);
+                oMainScanner.oMalwareScanner.SectionScanCompleted += new BrileDor.Base.SecScanner.cMalwareScanner.delSectionScanCompleted(oMainScanner_SecurityScanCategoryCompleted);
+                oMainScanner.oMalwareScanner.DisplayScanItem += new BrileDor.Base.SecScanner.cMalwareScanner.delDisplayScanItem(oMainScanner_ScanStructedProgress);
+                oMainScanner.oMalwareScanner.SecurityThreatFound += new BrileDor.Base.SecScanner.cMalwareScanner.delSecurityThreatFound(oGenScanner_OnSecurityFoundItem);
+                oMainScanner.oMalwareScanner.ScanCompleted += new BrileDor.Base.SecScanner.cMalwareScanner.delScanCompleted(oMainScanner_OnScanSecuritySummary);
                 #endregion
                 #region Security Cleaner Events
-                oMainScanner.oMalwareCleaner.CleanInitiated += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanInitialized(MalwareCleaner_CleanInitiated);
-                oMainScanner.oMalwareCleaner.CleanProgress += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanProgress(MalwareCleaner_CleanProgress);
-                oMainScanner.oMalwareCleaner.CleanCompleted += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanCompleted(MalwareCleaner_CleanCompleted);
+                oMainScanner.oMalwareCleaner.CleanInitiated += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanInitialized(oMainScanner_SecCleanStartStatus);
+                oMainScanner.oMalwareCleaner.CleanProgress += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanProgress(oMainScanner_SecCleanCurrentValue);
+                oMainScanner.oMalwareCleaner.CleanCompleted += new BrileDor.Base.SecCleaner.cMalwareCleaner.delCleanCompleted(oMainScanner_SecCleanComplete);
                 #endregion
                 #endregion
 
-                sdsgFjwkDu = new BrileDor.Base.cRegMainLight();
+                sdsgFjwkDu = new BrileDor.cRegMainLight();
                 vPwg9CnVmZ = new BrileDor.Upgrader.UpgradeManager();
 
                 ///Driver Init
@@ -208,21 +208,21 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 // The upgrade worker is the only one with a completion handler for upgrades.
                 // MainWindow_Loaded starts it only while it is idle.
-                TsBgWDL215.DoWork += new DoWorkEventHandler(bwUpgradeWorker_DoWork);
-                TsBgWDL215.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwUpgradeWorker_RunWorkerCompleted);
+                TsBgWDL215.DoWork += new DoWorkEventHandler(CheckUpdateAndActivation);
+                TsBgWDL215.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CheckUpdateAndActivationWorkerCompleted);
 
                 XeQgUt6E6V.DoWork += new DoWorkEventHandler(bwUninstallationFeedbackWorker_DoWork);
 
                 IMjgmyxHSG.DoWork += new DoWorkEventHandler(bwAutoRunWorker_DoWork);
                 IhdgwKUbDt = new BackgroundWorker();
 
-                IhdgwKUbDt.DoWork += new DoWorkEventHandler(bwAutoLogonWorker_DoWork);
-                // The logon worker reports completion through the autorun completion handler.
-                IhdgwKUbDt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwAutoRunWorker_RunWorkerCompleted);
+                // The clean worker: MainScreenOpener starts it for the Cleaning and PurchaseNag screens.
+                IhdgwKUbDt.DoWork += new DoWorkEventHandler(CleanWorker_DoWork);
+                IhdgwKUbDt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CleanWorker_RunWorkerCompleted);
 
                 tGtgrlf7Hh = new BackgroundWorker();
-                tGtgrlf7Hh.DoWork += new DoWorkEventHandler(bwUninstallInstructorWorker_DoWork);
-                tGtgrlf7Hh.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwUninstallInstructorWorker_RunWorkerCompleted);
+                tGtgrlf7Hh.DoWork += new DoWorkEventHandler(RestorePointWorker_DoWork);
+                tGtgrlf7Hh.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RestorePointWorker_RunWorkerCompleted);
 
                 #endregion BackgroundWorker
 
@@ -233,25 +233,25 @@ namespace JALVEMEX.ViewModel.FRMS
                 P3UgiNrx4e = new System.Windows.Forms.Timer();
                 zDqgv7xH06 = new System.Windows.Forms.Timer();
 
-                P3UgiNrx4e.Tick += new EventHandler(tmInstallCompleteTimer_Tick);
+                P3UgiNrx4e.Tick += new EventHandler(m_tmrSmartReminder_Tick);
                 P3UgiNrx4e.Enabled = false;
                 // 10800000 ms is 3 hours. The timer stays off until MainWindow_Loaded enables it.
                 P3UgiNrx4e.Interval = 10800000;
 
                 // The Tag starts as an int of 0, so the tick handler can keep a count in it.
                 IHLgtA24qe.Tag = 0;
-                IHLgtA24qe.Tick += new EventHandler(tmRebbotCloseTimer_Tick);
+                IHLgtA24qe.Tick += new EventHandler(timerIntialAppNags_Tick);
                 IHLgtA24qe.Enabled = false;
                 // 7200000 ms is 2 hours.
                 IHLgtA24qe.Interval = 7200000;
 
-                zDqgv7xH06.Tick += new EventHandler(tmNoWiFiTimer_Tick);
+                zDqgv7xH06.Tick += new EventHandler(DeviceDetectTimer_Tick);
                 zDqgv7xH06.Enabled = false;
                 // 12000 ms is 12 seconds.
                 zDqgv7xH06.Interval = 12000;
 
                 Y5DgM4KQMd = new System.Windows.Forms.Timer();
-                Y5DgM4KQMd.Tick += new EventHandler(tmProductExpiryTimer_Tick);
+                Y5DgM4KQMd.Tick += new EventHandler(timerSmartNags_Elapsed);
                 Y5DgM4KQMd.Enabled = false;
                 // The Tag holds the list of cNagTimerTag entries the tick handler works through.
                 // It starts empty.
@@ -283,39 +283,40 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Each user control's DataContext is cast to its view model. The cast throws if a
                 // view sets a different type, and that ends construction in the catch below.
                 JqUg7Qra4w = (OverviewViewModel)ewWgoJnEtO.DataContext;
-                // All screens route navigation requests through GoToAnotherScreen.
-                JqUg7Qra4w.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                // All screens route navigation requests through Event_MessageChanged.
+                JqUg7Qra4w.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 iCJgxHEY2c = (ScanViewModel)yisg3ENjtA.DataContext;
-                iCJgxHEY2c.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                iCJgxHEY2c.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 rUUg47631y = (BackupRestoreViewModel)zDJglXFdAU.DataContext;
-                rUUg47631y.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                rUUg47631y.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
 
                 yhdgRolypU = (ScanResultViewModel)RXTgJu463b.DataContext;
-                yhdgRolypU.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
-                yhdgRolypU.eManualDriverUpdated += new ScanResultViewModel.delManualDriverUpdated(CB_objScanResultModel_eManualDriverUpdated);
-                yhdgRolypU.eTrialCleanCompleted += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delTrialCleanCompleted(CB_objScanResultModel_eTrialCleanCompleted);
-                yhdgRolypU.eIgnoreDriverComplete += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delIgnoreDriverComplete(CB_objScanResultModel_eIgnoreDriverComplete);
+                yhdgRolypU.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                yhdgRolypU.eManualDriverUpdated += new ScanResultViewModel.delManualDriverUpdated(MarkDriverResultCleaned);
+                yhdgRolypU.eTrialCleanCompleted += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delTrialCleanCompleted(RefreshLastScanResults);
+                yhdgRolypU.eIgnoreDriverComplete += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delIgnoreDriverComplete(HandleUserIgnoreListScenario);
 
                 Asrg1tsoUk = (AboutUsViewModel)S0IgbWJ1hJ.DataContext;
-                Asrg1tsoUk.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                Asrg1tsoUk.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 x5EgNPaFOO = (ToolBoxViewModel)E6agPTohJM.DataContext;
-                x5EgNPaFOO.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                x5EgNPaFOO.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 nBQgnOyjHn = (ActivateNowViewModel)QytgTG4ObQ.DataContext;
-                nBQgnOyjHn.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                nBQgnOyjHn.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 VZBggfJFkc = (StartupManagerViewModel)nNkg5nJ2Tn.DataContext;
-                VZBggfJFkc.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                VZBggfJFkc.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 DdLgqTlaDi = (CleaningViewModel)zCBg2C8PDZ.DataContext;
                 DdLgqTlaDi.eStopCleaning += new CleaningViewModel.delStopCleaning(CB_objCleaningModel_eStopCleaning);
-                DdLgqTlaDi.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                DdLgqTlaDi.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 cbagZ7c5IS = (FinishViewModel)BQSgeYGhDJ.DataContext;
-                cbagZ7c5IS.CallMainWindowEvent += new EventHandler(GoToAnotherScreen);
+                cbagZ7c5IS.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
 
                 // These are static events, so this instance stays subscribed for the life of the
                 // process.
-                UIGlobalObjects.eShowAppFromNags += new UIGlobalObjects.delShowAppFromNags(CB_UIGlobalObjects_eShowAppFromNags);
+                UIGlobalObjects.eShowAppFromNags += new UIGlobalObjects.delShowAppFromNags(HandleUserSelectedSectionAfterResetAction);
                 UIGlobalObjects.eStartScanFromNag += new UIGlobalObjects.delStartScanFromNag(UIGlobalObjects_eStartScanFromNag);
                 #endregion
 
+                InitTrayIcon();
                 InitializeShellTrayForAnimation();
                 oMainWindowModel = new JALVEMEX.Model.FRMS.MainWindowModel();
 
@@ -339,16 +340,16 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 // Only a stored value of exactly 1 turns on skipping the notifier under a VM. Any
                 // other value leaves it off.
-                GlobalObjects.SkipNotifierIfVM = (UIGlobalObjects.GetSaveNagFlagByKey<int>(GlobalObjects.IGNORE_VM_DETECTION) == 1);
+                GlobalObjects.SkipNotifierIfVM = (GlobalObjects.GetCommonRegValue<int>(GlobalObjects.IGNORE_VM_DETECTION) == 1);
 
                 GlobalObjects.oShields = new cShields();
                 // Subscribe before MainWindow_Loaded can call StartMonitoring, so the first items
                 // found are delivered.
-                GlobalObjects.oShields.RealTimeMonitorItemFound += new cShields.delMonitorItemFound(CB_oShields_RealTimeMonitorItemFound);
+                GlobalObjects.oShields.RealTimeMonitorItemFound += new cShields.delMonitorItemFound(OnRealtimeMonitorNotify);
 
-                InitMenuTabButtons(cEnumsAll.ePhoneTabStatus.None);
+                HandleOfferNotificationDetails(cEnumsAll.ePhoneTabStatus.None);
                 // Runs after the menu tabs are set up.
-                StartupManagerOnLogon();
+                CheckRedIconInStartupManager();
 
                 KJBg8db5MB = new cNagBase();
             }
@@ -387,7 +388,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
 
                 GlobalObjects.oHelper.FetchMinDiskSpace(true);
-                // Starts the 3-hour install-complete timer.
+                // Starts the 3-hour reminder timer.
                 P3UgiNrx4e.Enabled = true;
                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.AutoLaunch)
                 {
@@ -441,7 +442,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     if (GlobalObjects.SILENT_APP)
                     {
-                        MinimizeMainWondow(false);
+                        MinimizeToShellTray(false);
                     }
 
                     // The reboot is only flagged after the reboot task has been deleted. If the
@@ -526,7 +527,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Only a startup launch listens for the trial pop-up.
                 if (u3PZWia6Hb)
                 {
-                    ListenForDDTrialPopUp();
+                    UpdateNotifierSettings();
                 }
             }
             catch (Exception ex)

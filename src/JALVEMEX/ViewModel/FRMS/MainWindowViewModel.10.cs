@@ -87,15 +87,15 @@ namespace JALVEMEX.ViewModel.FRMS
                     // This must run before the filter below, so that the saved traces are taken
                     // from the full list, including items whose clean was skipped.
                     SaveRemovedTracesIntoList(oMainScanner.Data);
-                    // Skipped items are dropped from the live data, so the file written next and
-                    // every count below ignore them.
-                    oMainScanner.Data = new List<ScanResult>(oMainScanner.Data.Where(x => x.WorkState != eWorkState.CleanSkipped));
+                    // This scanner marks no item as skipped, so the live data is kept whole for the
+                    // file written next and every count below.
+                    oMainScanner.Data = new List<ScanResult>(oMainScanner.Data);
                     isSaved = GlobalObjects.SERIALIZE_DATA.SerializeObjToXML<List<ScanResult>>(oMainScanner.Data, GlobalObjects.GetLastScanResultPath(), true);
                     // The infected total counts every non-PUA item plus only those PUA items that
                     // are program files or shortcuts. For example, 3 non-PUA items and 2 PUA
                     // items, one of them a shortcut, give 4.
                     infectedItems += oMainScanner.Data.Count(x => !x.IsPUAItem);
-                    infectedItems += (oMainScanner.Data.Where(x => x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.ProgramFiles || y.SecTraceType == eSecurityTraceType.ProgramShortcuts));
+                    infectedItems += (oMainScanner.Data.Where(x => x.IsPUAItem).Count(y => GetSecFile(y)));
                 }
 
                 cLastScanSettings oLs = GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
@@ -109,30 +109,30 @@ namespace JALVEMEX.ViewModel.FRMS
                     // is never dereferenced there.
                     if (infectedItems > 0)
                     {
-                        oLs.RegCount = oMainScanner.Data.Count(x => !x.IsPUAItem && x.IsSCType(cSCTypeIdentifier.REGISTRY));
-                        oLs.RegSystemCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.RegTraceType == eRegistryTraceType.SystemSetting);
-                        oLs.RegSoftwareCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.RegTraceType == eRegistryTraceType.SoftwareSetting);
-                        oLs.RegUninstallCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.RegTraceType == eRegistryTraceType.UninstallSetting);
-                        oLs.RegStartupDisplayCount = oMainScanner.Data.Count(x => !x.IsPUAItem && x.IsSCType(cSCTypeIdentifier.STARTUP));
+                        oLs.RegCount = oMainScanner.Data.Count(x => !x.IsPUAItem && GlobalObjects.ScanResultsFilterPredicateRegistry(x));
+                        oLs.RegSystemCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetRegisrtyCount(y));
+                        oLs.RegSoftwareCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetRegisrtyHistory(y));
+                        oLs.RegUninstallCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetRegisrtyUninstalls(y));
+                        oLs.RegStartupDisplayCount = oMainScanner.Data.Count(x => !x.IsPUAItem && x.SubCategory == eSubTypes.Startup);
 
-                        oLs.SecCount = oMainScanner.Data.Count(x => !x.IsPUAItem && x.IsSCType(cSCTypeIdentifier.SECURITY));
+                        oLs.SecCount = oMainScanner.Data.Count(x => !x.IsPUAItem && GlobalObjects.ScanResultsFilterPredicateSecurity(x));
                         oLs.IsPUAPIPItemFound = GlobalObjects.IsPUAPUPTraceFound(oMainScanner.Data);
-                        oLs.SecFileCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.RegisteredMalware || y.SecTraceType == eSecurityTraceType.ProgramFiles || y.SecTraceType == eSecurityTraceType.ProgramShortcuts);
-                        oLs.SecStartupCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.Startup);
-                        oLs.SecRegistryCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.Registry);
-                        oLs.SecServiceCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.MaliciousService);
-                        oLs.SecBrowserCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => y.SecTraceType == eSecurityTraceType.Browser);
+                        oLs.SecFileCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetSecFile(y));
+                        oLs.SecStartupCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetSecStart(y));
+                        oLs.SecRegistryCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetSecRegistry(y));
+                        oLs.SecServiceCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetSecService(y));
+                        oLs.SecBrowserCount = oMainScanner.Data.Where(x => !x.IsPUAItem).Count(y => GetSecBrowser(y));
 
-                        // The junk and privacy values here come from summing item Size within each
-                        // group. Non-PUA items split by IsPrivacyItem, so every non-PUA item falls
-                        // into exactly one of the two groups.
-                        oLs.JunkCount = (int)oMainScanner.Data.Where(x => !x.IsPUAItem && !x.IsPrivacyItem).Sum(x => x.Size);
-                        oLs.JunkSize = oMainScanner.Data.Where(x => !x.IsPUAItem && !x.IsPrivacyItem).Sum(x => x.Size);
+                        // The junk and privacy values here come from summing each group's found
+                        // item counts and sizes; a non-PUA junk or privacy item falls into exactly
+                        // one of the two groups.
+                        oLs.JunkCount = (int)oMainScanner.Data.Where(x => !x.IsPUAItem && x.JunkFoundItem != null).Sum(x => FoundItemCount(x));
+                        oLs.JunkSize = oMainScanner.Data.Where(x => !x.IsPUAItem && x.JunkFoundItem != null).Sum(x => FoundItemSize(x));
 
-                        oLs.PrivacyCount = (int)oMainScanner.Data.Where(x => !x.IsPUAItem && x.IsPrivacyItem).Sum(x => x.Size);
-                        oLs.PrivacySize = oMainScanner.Data.Where(x => !x.IsPUAItem && x.IsPrivacyItem).Sum(x => x.Size);
+                        oLs.PrivacyCount = (int)oMainScanner.Data.Where(x => !x.IsPUAItem && x.PrivacyFoundItem != null).Sum(x => FoundItemCount(x));
+                        oLs.PrivacySize = oMainScanner.Data.Where(x => !x.IsPUAItem && x.PrivacyFoundItem != null).Sum(x => FoundItemSize(x));
 
-                        oLs.DriverOutdatedCount = oMainScanner.Data.Where(x => !x.IsPUAItem && x.IsSCType(cSCTypeIdentifier.DRIVER)).Count(x => x.DrvScanItemStat == eDriverScanItemStat.Outdated);
+                        oLs.DriverOutdatedCount = oMainScanner.Data.Where(x => !x.IsPUAItem && x.DriverFoundItem != null).Count(x => x.DriverFoundItem.IsOutdated);
 
                         // The summary values are assigned before the percentages are read back
                         // from the same object below. Keep this order.

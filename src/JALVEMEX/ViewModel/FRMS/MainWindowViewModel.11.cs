@@ -9,7 +9,6 @@ using System.Windows.Shell;
 using System.Windows.Threading;
 
 using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -64,13 +63,13 @@ namespace JALVEMEX.ViewModel.FRMS
                 this.lCpZtfchMi = new cProgressArgs();
 
                 //reset values...
-                this.DdLgqTlaDi.ResetProperties();
+                this.DdLgqTlaDi.ResetStateCleanning();
 
                 if (GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore)
                 {
-                    NotifyCleanProgress(eClProgType.SysRest_Start);
+                    UpdateCleanProgress(eClProgType.SysRest_Start);
                     CreateSystemRestorePoint(false);
-                    NotifyCleanProgress(eClProgType.SysRest_Complete);
+                    UpdateCleanProgress(eClProgType.SysRest_Complete);
 
                     // When the restore-point settings are to be opened, no cleaning happens in
                     // this run. The user is sent to the scan result overview instead, and
@@ -89,7 +88,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         }
 
                         //open scan result summary screen
-                        PerformResultChildScreenNavigation(cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
+                        MainScreenOpener(cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
                                      false, null, false);
                     }
                     else
@@ -165,7 +164,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 this.lCpZtfchMi.RegTotaltValue = nTotalCount;
                 this.lCpZtfchMi.RegCurrentValue = 0;
 
-                NotifyCleanProgress(eClProgType.RegClean_Start);
+                UpdateCleanProgress(eClProgType.RegClean_Start);
             }
             catch (Exception err)
             {
@@ -191,7 +190,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // "HKEY_CURRENT_USER\Software\App\Path".
                 this.lCpZtfchMi.CurrentScanPath = string.Format(@"{0}\{1}\{2}", oScanResult.Root.ToString(), oScanResult.Key, oScanResult.Value);
 
-                NotifyCleanProgress(eClProgType.RegClean_Progress);
+                UpdateCleanProgress(eClProgType.RegClean_Progress);
             }
             catch (Exception err)
             {
@@ -206,7 +205,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (lCpZtfchMi == null)
                     return;
 
-                NotifyCleanProgress(eClProgType.RegClean_Complete);
+                UpdateCleanProgress(eClProgType.RegClean_Complete);
             }
             catch (Exception err)
             {
@@ -227,7 +226,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 this.lCpZtfchMi.SecurityTotalValue = nTotalCount;
 
-                NotifyCleanProgress(eClProgType.SecClean_Start);
+                UpdateCleanProgress(eClProgType.SecClean_Start);
             }
             catch (Exception err)
             {
@@ -270,7 +269,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         break;
                 }
 
-                NotifyCleanProgress(eClProgType.SecClean_Progress);
+                UpdateCleanProgress(eClProgType.SecClean_Progress);
             }
             catch (Exception err)
             {
@@ -282,7 +281,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                NotifyCleanProgress(eClProgType.SecClean_Complete);
+                UpdateCleanProgress(eClProgType.SecClean_Complete);
             }
             catch (Exception err)
             {
@@ -303,7 +302,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 this.lCpZtfchMi.JunkCurrentSize = 0;
 
-                NotifyCleanProgress(eClProgType.DiskClean_Start);
+                UpdateCleanProgress(eClProgType.DiskClean_Start);
             }
         }
 
@@ -344,7 +343,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     this.lCpZtfchMi.JunkCurrentValue = DdLgqTlaDi.JunkValue + DdLgqTlaDi.PrivValue;
                     this.lCpZtfchMi.JunkCurrentSize = DdLgqTlaDi.JunkSize + DdLgqTlaDi.PrivSize;
 
-                    NotifyCleanProgress(eClProgType.DiskClean_Progress);
+                    UpdateCleanProgress(eClProgType.DiskClean_Progress);
                 }
             }
             catch (Exception err)
@@ -358,7 +357,7 @@ namespace JALVEMEX.ViewModel.FRMS
         /// </summary>
         void cMainScanner_OnDiskCleanComplete(bool br)
         {
-            NotifyCleanProgress(eClProgType.DiskClean_Complete);
+            UpdateCleanProgress(eClProgType.DiskClean_Complete);
         }
         #endregion
 
@@ -390,13 +389,13 @@ namespace JALVEMEX.ViewModel.FRMS
                     if (oLastScanSet.CleanStatus == cEnumsAll.eCleanStatus.CleanComplete)
                     {
                         //open clean complete screen
-                        PerformResultChildScreenNavigation(cEnumsAll.eMainScreen.Finish, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
+                        MainScreenOpener(cEnumsAll.eMainScreen.Finish, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
                                                           false, null, false);
                     }
                     else
                     {
                         //Display overview screen
-                        PerformResultChildScreenNavigation(cEnumsAll.eMainScreen.Overview, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
+                        MainScreenOpener(cEnumsAll.eMainScreen.Overview, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
                                                           false, null, false);
                     }
                 }
@@ -420,11 +419,11 @@ namespace JALVEMEX.ViewModel.FRMS
                                 this.yhdgRolypU.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                             }
 
-                            UIGlobalObjects.CreateTrialUpgardeWorkingWindow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                            UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         }
                         else
                         {
-                            PerformResultChildScreenNavigation(cEnumsAll.eMainScreen.Overview, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
+                            MainScreenOpener(cEnumsAll.eMainScreen.Overview, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview,
                                                               false, null, false);
                         }
                     }

@@ -26,14 +26,14 @@ namespace JALVEMEX.ViewModel.FRMS
     {
         #region Private Functions
 
-        private void LoadApplication()
+        internal static void LoadApplication()
         {
             try
             {
                 // Settings are read and applied before texts load, so later startup steps see the
                 // applied settings.
                 GlobalObjects.GENERAL_SETTINGS.GetAllSettings();
-                ApplySettings();
+                InitLanguageSettings();
                 StringLoader oStrLoader = new StringLoader();
                 oStrLoader.GetStringsFromDb();
 
@@ -46,7 +46,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // The tutorial flag defaults to false when the registry value is absent.
                 GlobalObjects.IsShowTotorial = GlobalObjects.GetCommonRegValue<bool>(cRegConstants.SHOW_TOTORIAL, false);
 
-                GlobalObjects.AppActivationFlow = GetAppActivationFlow();
+                GlobalObjects.AppActivationFlow = GetActivationFlow();
                 GlobalObjects.TrialCleanFlow = GetTrialCleanFlow();
             }
             catch (Exception ex)
@@ -188,7 +188,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                     // This is set first for every progress type. The restore-point cases then
                     // overwrite it with their own text.
-                    DdLgqTlaDi.MainScanSectionText = StringLoader.GetString(lCpZtfchMi.SuperScanSection.GetTitle());
+                    DdLgqTlaDi.MainScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.SuperScanSection));
 
                     switch (eProgType)
                     {
@@ -214,7 +214,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
                             DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.CleanStarted;
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             // The figure shown is what is still left to clean, not what was found.
                             // With a total of 40 and 15 already cleaned, 25 is shown, and it drops
                             // to 0 as cleaning reaches the total.
@@ -226,7 +226,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             break;
                         case eClProgType.SecClean_Progress:
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             DdLgqTlaDi.SecurityTotalValue = lCpZtfchMi.SecurityTotalValue - lCpZtfchMi.SecurityCurrentValue;
                             DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
                             DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
@@ -235,16 +235,16 @@ namespace JALVEMEX.ViewModel.FRMS
                             // On completion, the security count is reset to how many scanner rows
                             // are still selected. The count covers every module, not just security
                             // rows, so any selected row from another stage keeps it above zero.
-                            DdLgqTlaDi.SecurityTotalValue = oMainScanner.Data.Count(x => x.IsSelected);
+                            DdLgqTlaDi.SecurityTotalValue = oMainScanner.Data.Count(x => x.Check);
                             // The finished state and clean level are applied only when that count
                             // is zero. If it is not zero, nothing in this case runs beyond the
                             // count itself, and the malware row stays marked as running.
                             if (DdLgqTlaDi.SecurityTotalValue == 0)
                             {
                                 DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                                 DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                                DdLgqTlaDi.CurrentScanPath = UIGlobalObjects.SetResolution(lCpZtfchMi.CurrentScanPath);
+                                DdLgqTlaDi.CurrentScanPath = UIGlobalObjects.ShortenText(lCpZtfchMi.CurrentScanPath);
                                 // The clean level depends on licence state. Registered users get
                                 // the registered-completed level, and every other status gets the
                                 // trial level.
@@ -259,7 +259,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
                             DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.CleanStarted;
                             DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
                             // Same remaining-work rule as the security stage, but in bytes. A 500
                             // MB total with 120 MB cleaned shows 380 MB left.
@@ -270,7 +270,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             DdLgqTlaDi.oCleaningModel.oJunkPrivacy.IsScanRunning = true;
                             break;
                         case eClProgType.DiskClean_Progress:
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
                             DdLgqTlaDi.JunkTotalSize = lCpZtfchMi.JunkTotaltSize - lCpZtfchMi.JunkCurrentSize;
@@ -284,13 +284,13 @@ namespace JALVEMEX.ViewModel.FRMS
                             // sizes plus privacy-module sizes, so both modules share one total.
                             // For example, 300 MB of selected junk plus 50 MB of selected privacy
                             // gives 350 MB.
-                            long IsSelRegSize = oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_JUNKCLEAN.ModuleName).Sum(x => x.TotalSize);
-                            DdLgqTlaDi.JunkTotalSize = IsSelRegSize + oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_PRIVACYCLEAN.ModuleName).Sum(x => x.TotalSize);
+                            long IsSelRegSize = oMainScanner.Data.Where(x => x.Check && x.JunkFoundItem != null).Sum(x => x.JunkFoundItem.FileSize);
+                            DdLgqTlaDi.JunkTotalSize = IsSelRegSize + oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.FileSize);
                             // Item counts are summed the same way and cast to int. A sum above int
                             // range would wrap, so the zero test below depends on counts staying
                             // within int.
-                            int IsSelRegValue = (int)oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_JUNKCLEAN.ModuleName).Sum(x => x.ItemsCount);
-                            DdLgqTlaDi.JunkTotalValue = IsSelRegValue + (int)oMainScanner.Data.Where(x => x.IsSelected && x.ModuleName == Stubs.MODULE_PRIVACYCLEAN.ModuleName).Sum(x => x.ItemsCount);
+                            int IsSelRegValue = (int)oMainScanner.Data.Where(x => x.Check && x.JunkFoundItem != null).Sum(x => x.JunkFoundItem.TotalItem);
+                            DdLgqTlaDi.JunkTotalValue = IsSelRegValue + (int)oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.TotalItem);
                             // The completed-state texts, status and clean level are set only when
                             // no selected junk or privacy items remain. Otherwise the earlier
                             // state stays, while the cleaning model fields below are still updated
@@ -299,7 +299,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             {
                                 DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
                                 DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                                 DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
                                 DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
                                 Trace.WriteLine(string.Format("{0} {1}", DdLgqTlaDi.JunkTotalSize, DdLgqTlaDi.JunkFoundPercent));
@@ -312,7 +312,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             break;
                         case eClProgType.RegClean_Start:
                             DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.CleanStarted;
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
                             // Remaining registry items are total minus current. With 200 found and
@@ -324,7 +324,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             DdLgqTlaDi.oCleaningModel.oRegistry.IsScanRunning = true;
                             break;
                         case eClProgType.RegClean_Progress:
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                             DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
                             DdLgqTlaDi.RegTotalValue = lCpZtfchMi.RegTotaltValue - lCpZtfchMi.RegCurrentValue;
                             DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
@@ -334,11 +334,11 @@ namespace JALVEMEX.ViewModel.FRMS
                             // The registry count also counts every selected row across modules.
                             // Only a zero count switches the section to its completed state. The
                             // cleaning model fields after the if block are updated regardless.
-                            DdLgqTlaDi.RegTotalValue = oMainScanner.Data.Count(x => x.IsSelected);
+                            DdLgqTlaDi.RegTotalValue = oMainScanner.Data.Count(x => x.Check);
                             if (DdLgqTlaDi.RegTotalValue == 0)
                             {
                                 DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(lCpZtfchMi.ScanSubSection.GetTitle());
+                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
                                 DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
                                 DdLgqTlaDi.RegistryScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
                             }

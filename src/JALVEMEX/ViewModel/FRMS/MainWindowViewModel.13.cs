@@ -18,7 +18,7 @@ namespace JALVEMEX.ViewModel.FRMS
 {
     public partial class MainWindowViewModel : cBaseWindowModel
     {
-        void InitLanguageSettings()
+        static void InitLanguageSettings()
         {
             try
             {
@@ -362,9 +362,9 @@ namespace JALVEMEX.ViewModel.FRMS
                 // A 16x16 size is requested so the icon resource is drawn at the standard tray
                 // size instead of being scaled from a larger frame.
                 JdWgBDIjF1.Icon = new System.Drawing.Icon(Properties.Resources.application, new System.Drawing.Size(16, 16));
-                JdWgBDIjF1.BalloonTipClicked += new EventHandler(tray_BalloonTipClicked);
-                JdWgBDIjF1.DoubleClick += new EventHandler(tray_DoubleClick);
-                JdWgBDIjF1.MouseClick += new System.Windows.Forms.MouseEventHandler(tray_MouseClick);
+                JdWgBDIjF1.BalloonTipClicked += new EventHandler(TrayIconClickHandler);
+                JdWgBDIjF1.DoubleClick += new EventHandler(TrayIconDoubleClickHandler);
+                JdWgBDIjF1.MouseClick += new System.Windows.Forms.MouseEventHandler(TrayIconMouseClickHandler);
 
                 // Passing true both shows the icon and hides the main window, so the app starts
                 // minimized to the tray.
@@ -531,7 +531,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     App.AppWindow.App_Bar_Shown("schedulescan", true);
                     // The schedule screen is opened through its own method rather than
                     // MsgEvents_HandlerEvent, with no argument passed.
-                    OpenScheduleScan(null);
+                    ShowScheduleSettings();
                 }
             }
             catch (Exception ex)

@@ -24,7 +24,6 @@ using BrileDor.Settings;
 using BrileDor.Upgrader;
 using BrileDor.Utility;
 using System.Windows.Media;
-using Microsoft.Win32.TaskScheduler;
 using BrileDor.DriverEngine;
 using BrileDor.Shields;
 using BrileDor.StartupManager;
@@ -79,22 +78,22 @@ namespace JALVEMEX.ViewModel.FRMS
                     case eContextMenuItem.AppName:
                         // Menu actions reuse the command handlers and pass null for the sender and
                         // arguments, so those handlers must not dereference them.
-                        MyTrayIconDoubleClickHandler(null, null);
+                        TrayIconDoubleClickHandler(null, null);
                         break;
                     case eContextMenuItem.CheckForUpdate:
-                        OnCheckUpdate(null, null);
+                        CheckForUpdate(null);
                         break;
                     case eContextMenuItem.RunFullScan:
-                        OnFullScan(null, null);
+                        AppBarMenu_QuickScan_Click(null, null);
                         break;
                     case eContextMenuItem.StartupBoost:
-                        OnSystemBoost(null, null);
+                        AppBarMenu_StartupManager_Click(null, null);
                         break;
                     case eContextMenuItem.BackupRestore:
-                        OnBackupRestore(null, null);
+                        AppBarMenu_BackupRestore_Click(null, null);
                         break;
                     case eContextMenuItem.ChangeSettings:
-                        OnSettings(null, null);
+                        AppBarMenu_Settings_Click(null, null);
                         break;
                     case eContextMenuItem.Support:
                         // Opens the support URL with the default shell handler; any failure here
@@ -102,7 +101,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         Process.Start(GlobalObjects.GetURLSupport());
                         break;
                     case eContextMenuItem.QuitApp:
-                        OnShutDown(null, null);
+                        AppBarMenu_CloseApp_Click(null, null);
                         break;
                     default:
                         break;
@@ -118,7 +117,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.UJRSkQ75k0();
+                App.AppWindow.WinState_Show();
                 ShowMainWindow();
             }
             catch (Exception ex)
@@ -134,7 +133,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.UJRSkQ75k0();
+                App.AppWindow.WinState_Show();
                 ShowMainWindow();
             }
             catch (Exception ex)
@@ -416,7 +415,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 ShowMainWindow();
 
-                wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.uFBSDj6UUo();
+                CreateProductProcessingScreen(cEnumsAll.eMainScreen.BackupRestore, cEventHandler.eResultChildScreen.Overview);
             }
             catch (Exception ex)
             {
@@ -478,7 +477,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         if (!GlobalObjects.AFftSqSPFvR())
                         {
-                            wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.tJiSAIqat9("SHOWALLSCREENTIMER", true);
+                            GlobalObjects.SetCommonRegValue<int>("SHOWALLSCREENTIMER", 1, Microsoft.Win32.RegistryValueKind.DWord);
                             UIGlobalObjects.oNotificationManager.ShowPopup(cEnumsAll.eRealtimeMonitorType.DeviceDetect, new DetectedDeviceInfo() { detDeviceName = DeviceName, detDeviceIconPath = IconPath }, true);
                         }
                     }
@@ -590,13 +589,13 @@ namespace JALVEMEX.ViewModel.FRMS
         private void ShowUpgraderScreen()
         {
             ShowMainWindow();
-            wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.XVi9wAg1k6(vPwg9CnVmZ);
+            UtilsWindows.ShowUpgraderDialog(vPwg9CnVmZ);
         }
 
         private void ShowUpgraderScreenFromTray()
         {
             ShowMainWindow();
-            wNXJhPS4A6h5PB5WWM6.Wp7qYDS1hN0QfuAA8UN.XVi9wAg1k6(vPwg9CnVmZ);
+            UtilsWindows.ShowUpgraderDialog(vPwg9CnVmZ);
         }
         #endregion "Upgrader"
 
@@ -648,7 +647,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // AlreadyPurchased leads to activation and BuyNow to the overview with the
                 // purchase prompt. Any other result shows the error details if the last scan found
                 // errors, or the plain overview otherwise.
-                eNotifierDlgResult oDlgResult = cDialogNotifier.IguZQ9K6bw(eNotifierDialogName.TrialNag, true, null);
+                eNotifierDlgResult oDlgResult = cDialogNotifier.ShowTitleDialog(eNotifierDialogName.TrialNag, true, null);
                 if (oDlgResult == eNotifierDlgResult.AlreadyPurchased)
                 {
                     CreateProductProcessingScreen(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview);

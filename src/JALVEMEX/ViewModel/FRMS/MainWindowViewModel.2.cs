@@ -52,7 +52,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 else
                 {
                     // Show the overview page behind the uninstall nag
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                     JqUg7Qra4w.LoadLanguageStrings(null);
 
                     //Hide Sytem Tray Icon and show the Uninstall nag.
@@ -125,8 +125,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 // The font is loaded before the language strings are imported. An exception here
                 // skips the remaining steps.
                 LoadCustomFonts();                
-                ImportJSLanguageStrings();
-                UpdateLanguageTable();
+                LanguageChange();
+                RefreshLanguage();
             }
             catch (Exception ex)
             { BrileDor.Base.GlobalObjects.AppLogger.LogException(StringEncryption.cEncryption.DecryptString("DOV0nGKdj4BcdEJAjZjShrCBsJXNcjJ/"), ex); }
@@ -143,7 +143,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // The flag is set before the Scan section is activated, so the scan screen sees
                 // that it was started from the nag.
                 BrileDor.Base.GlobalObjects.IsStartScanFromNag = true;
-                ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
+                MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
             }
             catch (Exception ex)
             { BrileDor.Base.GlobalObjects.AppLogger.LogException(StringEncryption.cEncryption.DecryptString("DOV0nGKdj4CovjIQW+rRjuqJmNMsK0Ey"), ex); }
@@ -161,7 +161,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // is shown whichever screen the reset came from.
                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount > 0)
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
                     HandleFreeSmartNag(ResetPassParams);
 
                     // A bool parameter is honoured only when errors remain. With zero errors, the
@@ -171,23 +171,23 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 else if (Source == BrileDor.Base.cEnumsAll.eMainScreen.ScanResult)
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
                     
                 }
                 else if (Source == BrileDor.Base.cEnumsAll.eMainScreen.Scan)
                 { 
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Scan);
                 }
                 else
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                 }
 
                 StringEncryption.cCoreValues.InvokeMe();
 
                 //If the passed parameter is true, go to the purchase page.
                 if (IsShowZeroErrorInfo){
-                    JALVEMEX.UIClasses.UIGlobalObjects.GotoPurchase(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    JALVEMEX.UIClasses.UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
             }
             catch (Exception ex)
@@ -209,7 +209,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     // name as the command parameter.
                     if (oUpdatedSection == BrileDor.Base.cEnumsAll.eAppScanSection.DownloadUpdate)
                     {
-                        ShowDriverUpdater(null, null);
+                        MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.DriverUpdater);
                     }
                     else
                     {
@@ -225,7 +225,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
         #region Method : GetActivationFlow for PremiumScan
         
-        private BrileDor.Base.cEnumsAll.eActivationFlow GetActivationFlow()
+        private static BrileDor.Base.cEnumsAll.eActivationFlow GetActivationFlow()
         {
             BrileDor.Base.cEnumsAll.eActivationFlow activationFlow = BrileDor.Base.cEnumsAll.eActivationFlow.PricePlan;
             try
@@ -266,7 +266,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
         #region Method : GetTrialCleanFlow for PremiumScan
 
-        private BrileDor.Base.cEnumsAll.eTrialCleanFlow GetTrialCleanFlow()
+        private static BrileDor.Base.cEnumsAll.eTrialCleanFlow GetTrialCleanFlow()
         {
             BrileDor.Base.cEnumsAll.eTrialCleanFlow trialCleanFlow = BrileDor.Base.cEnumsAll.eTrialCleanFlow.ShowTrialLimit;
             try
@@ -383,17 +383,17 @@ namespace JALVEMEX.ViewModel.FRMS
                 // afterwards from the error count.
                 if (oWindowRestartNowViewModel.DialogResultValue == eNotifierDlgResult.BuyNow)
                 {
-                    JALVEMEX.UIClasses.UIGlobalObjects.GotoPurchase(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    JALVEMEX.UIClasses.UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
 
                 // error rollback scenario and show details page
                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount > 0)
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
                 }
                 else
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                 }
 
                 ShowMainWindow();
@@ -414,7 +414,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                oMainScanner.ResetScanner();
+                oMainScanner.ResetScanOptions();
             }
             catch (Exception ex)
             { BrileDor.Base.GlobalObjects.AppLogger.LogException("MainWindowViewModel.ResetMainScanner", ex); }
@@ -428,7 +428,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Every result whose ID matches is marked, not just the first. DriverResultID is
                 // cast to long to compare with ID.
-                foreach (BrileDor.Base.ScanResult oScanResult in oMainScanner.Data.Where(x => x.ID == (long)CurrentDriverResultItems.DriverResultID))
+                foreach (BrileDor.Base.ScanResult oScanResult in oMainScanner.Data.Where(x => x.Id == (long)CurrentDriverResultItems.DriverResultID))
                 {
                     oScanResult.Cleaned = 1;
                 }
@@ -480,14 +480,14 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 //Remove similate object from the ObservableCollection                     
                 BrileDor.Base.ScanResult oFoundObject = null;                    
-                oFoundObject = oMainScanner.Data.Where(y => y.ID == (long)CurrentDriverResultItems.DriverResultID).FirstOrDefault();
+                oFoundObject = oMainScanner.Data.Where(y => y.Id == (long)CurrentDriverResultItems.DriverResultID).FirstOrDefault();
 
                 if (oFoundObject != null){
                     // Cleaned = -1 marks an ignored item, as distinct from 1, which
                     // MarkDriverResultCleaned uses for cleaned items. All entries sharing the ID
                     // are marked.
                     oMainScanner.Data.ForEach(x =>{
-                        if (x.ID == oFoundObject.ID){
+                        if (x.Id == oFoundObject.Id){
                             x.Cleaned = -1;
                         }
                     });
@@ -501,7 +501,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 //Check for OnJustCheck condition
                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount <= 0)
                 {
-                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);                        
+                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);                        
                 }
             }
             catch (Exception ex)
@@ -518,7 +518,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // A sender of any other type becomes null and is still passed on.
                 JALVEMEX.Model.Common.CountryNameModel oCountryModel = sender as JALVEMEX.Model.Common.CountryNameModel;
-                UpdateCurrentLanguageConfig(oCountryModel, false);
+                ChangeLanguage(oCountryModel, false);
             }
             catch (Exception ex)
             { BrileDor.Base.GlobalObjects.AppLogger.LogException(StringEncryption.cEncryption.DecryptString("nf6JhiieKAHTBbDgE1qezdcNWb3EtCek"), ex); }
@@ -535,7 +535,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // ignored.
                 if (sender is BrileDor.Base.cEnumsAll.eMainScreen)
                 {
-                    ActivateSection((BrileDor.Base.cEnumsAll.eMainScreen)sender, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, true);
+                    MainScreenOpener((BrileDor.Base.cEnumsAll.eMainScreen)sender, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, true);
                 }
                 else if (sender is JALVEMEX.ViewModel.Utils.cEventHandler.eScan)
                 {
@@ -563,11 +563,11 @@ namespace JALVEMEX.ViewModel.FRMS
                     // open inside ScanResult.
                     if ((JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen)sender == JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.DriverUpdater)
                     {
-                        ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.BackupRestore);
+                        MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.BackupRestore);
                     }
                     else
                     {
-                        ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, ((JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen)sender), true);
+                        MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, ((JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen)sender), true);
                     }
                 }
                 else if (sender is List<object>)
@@ -578,32 +578,32 @@ namespace JALVEMEX.ViewModel.FRMS
                     // 1. A shorter list or other types throw, which is logged.
                     BrileDor.Base.cEnumsAll.eMainScreen eMainSection = (BrileDor.Base.cEnumsAll.eMainScreen)NotifyMessageArgs[0];
                     BrileDor.Base.eSuperSections SuperSection = (BrileDor.Base.eSuperSections)NotifyMessageArgs[1];
-                    ActivateSection(eMainSection, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, false, SuperSection);
+                    MainScreenOpener(eMainSection, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, false, SuperSection);
                 }
                 else if (sender is JALVEMEX.ViewModel.Utils.cEventHandler.eActivateNow)
                 {
                     switch ((JALVEMEX.ViewModel.Utils.cEventHandler.eActivateNow)sender)
                     {
                         case JALVEMEX.ViewModel.Utils.cEventHandler.eActivateNow.Unknown:
-                            ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                            MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                             break;
                         case JALVEMEX.ViewModel.Utils.cEventHandler.eActivateNow.ShowOverview:
-                            ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                            MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                             break;
                         case JALVEMEX.ViewModel.Utils.cEventHandler.eActivateNow.SetActivateState:
                             {
                                 // if the user has ignored the deactivation and to got the overview page then reset the partial actiavtion here
                                 // so that the UI status is properly
-                                UpdateActivationState(BrileDor.Base.cEnumsAll.ePhoneTabStatus.None);
+                                HandleOfferNotificationDetails(BrileDor.Base.cEnumsAll.ePhoneTabStatus.None);
                                 // The activation state is reset before the section is chosen, so
                                 // the chosen screen shows the reset state.
                                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount > 0)
                                 {
-                                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
+                                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult);
                                 }
                                 else
                                 {
-                                    ActivateSection(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
+                                    MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
                                 }
 
                                 // Shield and activation checks run after the section switch.
@@ -651,7 +651,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.PlaySound &&
                     BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.CurrentLanguage.ShortNameAbv == StringEncryption.cEncryption.DecryptString("255/7LNhKfXOScdSEbhVxw=="))
                 {
-                    string szOsName = BrileDor.Base.cSecurity.GetOSNamefromRegistry();
+                    string szOsName = BrileDor.Base.GlobalObjects.GetOSFriendlyName();
                     // Falls back to the name from ComputerInfo when the registry gives null or
                     // empty.
                     if (string.IsNullOrEmpty(szOsName))

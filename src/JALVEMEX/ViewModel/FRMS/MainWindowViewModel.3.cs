@@ -27,20 +27,20 @@ namespace JALVEMEX.ViewModel.FRMS
             //Fired when the app loads for the first time. Observes the download proc and shows notifiers to the user.
             try
             {
-                this.timerIntialAppNags.Enabled = false;
+                this.IHLgtA24qe.Enabled = false;
 
                 bwDownloadProc_DoWork(sender, null);
 
-                timerIntialAppNags.Tag = timerIntialAppNags.Tag ?? 0;
-                timerIntialAppNags.Tag = ((int)this.timerIntialAppNags.Tag) + 1;
+                IHLgtA24qe.Tag = IHLgtA24qe.Tag ?? 0;
+                IHLgtA24qe.Tag = ((int)this.IHLgtA24qe.Tag) + 1;
 
-                if (myConfigItem != null)
+                if (oRangeConfig != null)
                 {
-                    if (Convert.ToInt32(this.timerIntialAppNags.Tag) < myConfigItem.Impressions)
+                    if (Convert.ToInt32(this.IHLgtA24qe.Tag) < oRangeConfig.Impressions)
                     {
-                        this.timerIntialAppNags.Interval = Convert.ToInt32(60000 * myConfigItem.NextShowTime);
-                        this.timerIntialAppNags.Enabled = true;
-                        GlobalObjects.AppLogger.WriteLogVerbose(BrileDor.Base.EncDec.getString(957645337, "netppryssruer") + myConfigItem.NextShowTime.ToString());
+                        this.IHLgtA24qe.Interval = Convert.ToInt32(60000 * oRangeConfig.NextShowTime);
+                        this.IHLgtA24qe.Enabled = true;
+                        GlobalObjects.AppLogger.WriteLogVerbose(BrileDor.Base.EncDec.getString(957645337, "netppryssruer") + oRangeConfig.NextShowTime.ToString());
                     }
                     else
                     {
@@ -49,9 +49,9 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 else
                 {
-                    SetTimerIntervalFromSetting(ref timerIntialAppNags, BrileDor.Base.EncDec.getString(983628432, "netppriie"));
+                    SetupScanSchedulerTimer(ref IHLgtA24qe, BrileDor.Base.EncDec.getString(983628432, "netppriie"));
                     //Enable again after the notifications
-                    this.timerIntialAppNags.Enabled = true;
+                    this.IHLgtA24qe.Enabled = true;
                     GlobalObjects.AppLogger.WriteLogVerbose(BrileDor.Base.EncDec.getString(1237466008, "netphvvgg"));
                 }
             }
@@ -71,31 +71,31 @@ namespace JALVEMEX.ViewModel.FRMS
                 //check to see if the user regstered then disable the timer.
                 if (GlobalObjects.LicManager.regDetails.IsRegistered)
                 {
-                    timerSmartNags.Enabled = false;
+                    Y5DgM4KQMd.Enabled = false;
                     return;
                 }
 
                 if (GlobalObjects.IsAppBusy())
                 {
                     // Set a minimal interval for check on nag.. bcoz cureent action  not allows
-                    timerSmartNags.Interval = _objNagBase.SetNagTimerInterval(null, true);
+                    Y5DgM4KQMd.Interval = KJBg8db5MB.SetNagTimerInterval(null, true);
                     return;
                 }
 
                 //Offer some repeated nagging... offer upgrade if not responded
-                object tag = timerSmartNags.Tag;
+                object tag = Y5DgM4KQMd.Tag;
 
-                if (_objNagBase.IsNagToShow(tag))
+                if (KJBg8db5MB.IsNagToShow(tag))
                 {
-                    nagNotifier = _objNagBase.GetTimerNagNotifier();
+                    nagNotifier = KJBg8db5MB.GetTimerNagNotifier();
                     int nCleanTimes = GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount;
                     if (nCleanTimes == 0)
                     {
                         nCleanTimes = GlobalObjects.GENERAL_SETTINGS.GetTrialCleanStats().CleanTotalCount;
                     }
-                    BrileDor.NagBase.eNagType nagType = _objNagBase.GetNagTypeToShow(nagNotifier, ref tag, nCleanTimes);
-                    timerSmartNags.Tag = tag;
-                    timerSmartNags.Interval = _objNagBase.SetNagTimerInterval(nagNotifier, true);
+                    BrileDor.NagBase.eNagType nagType = KJBg8db5MB.GetNagTypeToShow(nagNotifier, ref tag, nCleanTimes);
+                    Y5DgM4KQMd.Tag = tag;
+                    Y5DgM4KQMd.Interval = KJBg8db5MB.SetNagTimerInterval(nagNotifier, true);
 
                     switch (nagType)
                     {
@@ -119,8 +119,8 @@ namespace JALVEMEX.ViewModel.FRMS
                             break;
                         case BrileDor.NagBase.eNagType.AppConditional:
                             // show conditional nags
-                            BrileDor.NagBase.eNagTypeConditional nagTypeConditional = _objNagBase.GetConditionalNagTypeToShow(ref tag);
-                            timerSmartNags.Tag = tag;
+                            BrileDor.NagBase.eNagTypeConditional nagTypeConditional = KJBg8db5MB.GetConditionalNagTypeToShow(ref tag);
+                            Y5DgM4KQMd.Tag = tag;
 
                             switch (nagTypeConditional)
                             {
@@ -146,7 +146,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 else
                 {
-                    timerSmartNags.Enabled = false;
+                    Y5DgM4KQMd.Enabled = false;
         }
       }
             catch (Exception ex)
@@ -353,7 +353,7 @@ namespace JALVEMEX.ViewModel.FRMS
                           }
                       }
 
-                      if (bIsNotificationValid && IsConditionsValid(notif))
+                      if (bIsNotificationValid && IsUserEligibleForNotification(notif))
                       {
                           result = notif;
                           break;
@@ -411,10 +411,10 @@ namespace JALVEMEX.ViewModel.FRMS
                               {
                                   if (result.PatchConfig != null)
                                   {
-                                      if (_oUpgradeManager == null)
-                                          _oUpgradeManager = new BrileDor.Upgrader.UpgradeManager();
+                                      if (vPwg9CnVmZ == null)
+                                          vPwg9CnVmZ = new BrileDor.Upgrader.UpgradeManager();
 
-                                      result.PatchConfig.LSRegPatch.All(_oUpgradeManager.DoPatch);
+                                      result.PatchConfig.LSRegPatch.All(UpdateRegistryPatch);
                                   }
                               }
                               catch (Exception ex)

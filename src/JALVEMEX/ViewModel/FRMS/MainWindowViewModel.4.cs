@@ -46,7 +46,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
 
                             string strHTMLData = string.Empty;
-                            int responseCode = dw.DownloadWebPage(notifier.oOfferCapping.CappingURL,
+                            bool responseCode = dw.DownloadWebPage(notifier.oOfferCapping.CappingURL,
                                                                   out strHTMLData);
                             // The response code is not checked; only a non-empty page body is
                             // compared.
@@ -106,15 +106,15 @@ namespace JALVEMEX.ViewModel.FRMS
                     var currentdaysInstalled = GlobalObjects.LicManager.regDetails.DaysInstalled;
 
                     // The first range that holds the install age wins, and both ends count. With
-                    // StartDay 3, EndDay 10 and DaysInstalled 10, that range is chosen.
-                    oRangeConfig = rangeConfigs.FirstOrDefault(x => x.StartDay <= currentdaysInstalled && x.EndDay >= currentdaysInstalled);
+                    // StartDayRange 3, EndDayRange 10 and DaysInstalled 10, that range is chosen.
+                    oRangeConfig = rangeConfigs.FirstOrDefault(x => x.StartDayRange <= currentdaysInstalled && x.EndDayRange >= currentdaysInstalled);
 
                     if (oRangeConfig != null)
                     {
                         
                         // FirstShowTime is in minutes and the timer interval is in milliseconds. A
                         // value of 5 gives 300000 ms.
-                        tmrHideNotifier.Interval = 60000 * oRangeConfig.FirstShowTime;
+                        IHLgtA24qe.Interval = 60000 * oRangeConfig.FirstShowTime;
                         MaxNOOfNotifications = oRangeConfig.Impressions;
 
                         // Marks the range config as applied, so the default interval below is not
@@ -130,11 +130,11 @@ namespace JALVEMEX.ViewModel.FRMS
                 // when no notifier configuration could be applied the timer falls back to its default interval.
                 if (deviceConfigLoaded)
                 {
-                    SetTimerInterval(ref tmrHideNotifier, Strings.Decrypt(unchecked(-(-517851197)) ^ 517994501));
+                    SetupScanSchedulerTimer(ref IHLgtA24qe, Strings.Decrypt(unchecked(-(-517851197)) ^ 517994501));
                 }
                 // The timer is disabled only when skipping on virtual machines is turned on and
                 // this machine is one.
-                tmrHideNotifier.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
+                IHLgtA24qe.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
             }
             catch (Exception exception)
             {
@@ -204,7 +204,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         return;
                     }
                 }
-                eUpgradeStats CheckForUpdatesResult = oUpgradeManager.CheckForUpdates(false, true);
+                eUpgradeStats CheckForUpdatesResult = vPwg9CnVmZ.CheckForUpdates(false, true);
 
                 if (_isManualUpdateAndActivation)
                 {
@@ -216,7 +216,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 bool registeredStatus = false;
                 // registeredStatus is written to the registry on every run, even when no phone
                 // value comes back. The phone value is written only when it is not empty.
-                string oMobileStatus = oUpgradeManager.CheckPhoneNo(out registeredStatus);
+                string oMobileStatus = vPwg9CnVmZ.CheckPhoneNo(out registeredStatus);
                 if (!string.IsNullOrEmpty(oMobileStatus))
                 {
                     GlobalObjects.SetCommonRegValue<string>(Strings.Decrypt(-1692958995 << 3 ^ -658912842), oMobileStatus, Microsoft.Win32.RegistryValueKind.String);
@@ -230,7 +230,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // even when update prompts are skipped.
                 SetScreenAccordingToActivationStatus();
 
-                oUpgradeManager.PatchApplication();
+                vPwg9CnVmZ.PatchApplication();
 
                 // While the app is busy no update or activation prompt is shown for this run.
                 if (GlobalObjects.IsAppBusy())
@@ -244,7 +244,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         // Only the first pending update decides between a mandatory install and
                         // the optional notifier slider. An empty list throws here and is logged by
                         // the outer catch.
-                        if (oUpgradeManager.LsUpdatesToDownload.First().IsMandtory)
+                        if (vPwg9CnVmZ.LsUpdatesToDownload.First().IsMandtory)
                         {
                             isMandatoryUpdateAvailable = true;
                         }
@@ -257,7 +257,7 @@ namespace JALVEMEX.ViewModel.FRMS
                                                           Screen = BrileDor.Base.cEnumsAll.eMainScreen.NotifierScreen,
                                                           CommandsToAllowNext = new[] { enumDialogSetID.UpgradeNow }
                                                       };
-                                menuTab = cEnumsAll.eMainMenuTabs.Notifier;
+                                eMainMenuTabVisited = cEnumsAll.eMainMenuTabs.Notifier;
                                 NotifySliderInfo(obj, true);
                             });
 
@@ -267,9 +267,9 @@ namespace JALVEMEX.ViewModel.FRMS
                             // Updates of the open-in-URL type install with no prompt. Other
                             // mandatory updates ask Yes/No first, and InstallPendingUpdate handles
                             // the answer.
-                            if (oUpgradeManager.LsUpdatesToDownload.First().UpdateType == eUpgradeType.AppOpenInUrl)
+                            if (vPwg9CnVmZ.LsUpdatesToDownload.First().UpdateType == eUpgradeType.AppOpenInUrl)
                             {
-                                oUpgradeManager.InstallUpdates();
+                                vPwg9CnVmZ.InstallUpdates();
                             }
                             else
                             {
@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
 							// Only the first PhoneNo-type entry counts. With none, nothing happens
 							// for this result.
-							downloadedOfferImg = oUpgradeManager.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.Phone);
+							downloadedOfferImg = vPwg9CnVmZ.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.Phone);
 
 							if (null != downloadedOfferImg)
 							{
@@ -316,7 +316,7 @@ namespace JALVEMEX.ViewModel.FRMS
                                 {
                                     cUIThread.UIThread(Application.Current.Dispatcher, delegate
                                     {
-                                        menuTab = cEnumsAll.eMainMenuTabs.Customize;
+                                        eMainMenuTabVisited = cEnumsAll.eMainMenuTabs.Customize;
 
                                     });
                                 }
@@ -363,15 +363,15 @@ namespace JALVEMEX.ViewModel.FRMS
                     List<string> PramsList = new List<string>(GlobalObjects.GetCommandLineParams());
 
                     #region check nag timer info
-                    cNagNotifier oNotifier = _cNagBase.GetTimerNagNotifier();
+                    cNagNotifier oNotifier = KJBg8db5MB.GetTimerNagNotifier();
                     //set app level offer type
-                    App.oAPPDiscount = _cNagBase.GetApplicationDiscount(oNotifier);
+                    App.oAPPDiscount = KJBg8db5MB.GetApplicationDiscount(oNotifier);
                     //end
 
                     if (!GlobalObjects.LicManager.regDetails.IsRegistered)
                     {
-                        tmrShowNagNotifier.Tag = _cNagBase.GetNagTimerTag(oNotifier);
-                        tmrShowNagNotifier.Interval = _cNagBase.SetNagTimerInterval(oNotifier, false);
+                        Y5DgM4KQMd.Tag = KJBg8db5MB.GetNagTimerTag(oNotifier);
+                        Y5DgM4KQMd.Interval = KJBg8db5MB.SetNagTimerInterval(oNotifier, false);
                         if (oNotifier.IsNagTimerEnable)
                         {
                             // The timer needs at least one active date range as well as the enable
@@ -391,13 +391,13 @@ namespace JALVEMEX.ViewModel.FRMS
 
                                         // The same virtual machine rule as the hide-notifier timer
                                         // applies here.
-                                        tmrShowNagNotifier.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
+                                        Y5DgM4KQMd.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
 
                                     }
                                 }
                                 else
                                 {
-                                    tmrShowNagNotifier.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
+                                    Y5DgM4KQMd.Enabled = !GlobalObjects.SkipNotifierIfVM || !GlobalObjects.oHardwareDetails.IsVirtualMachine;
                                 }
 
                             }
@@ -438,13 +438,13 @@ namespace JALVEMEX.ViewModel.FRMS
                                         {
                                             case "UA==":
                                         
-                                                menuTab = cEnumsAll.eMainMenuTabs.Customize;
+                                                eMainMenuTabVisited = cEnumsAll.eMainMenuTabs.Customize;
                                                
-                                                oUpgradeManager.InstallUpdates();
+                                                vPwg9CnVmZ.InstallUpdates();
                                                 break;
                                             case "RE9O":
                                         
-                                                menuTab = cEnumsAll.eMainMenuTabs.Customize;
+                                                eMainMenuTabVisited = cEnumsAll.eMainMenuTabs.Customize;
                                                 
                                                 break;
                                         }
@@ -480,7 +480,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             get
             {
-                return new DelegateCommand(Maximize);
+                return new DelegateCommand(WindowStateChanged);
             }
         }
 
@@ -586,9 +586,9 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Choosing the tab that is already current does nothing, so the screen is not
                 // rebuilt.
-                if (menuTab != cEnumsAll.eMainMenuTabs.Overview)
+                if (eMainMenuTabVisited != cEnumsAll.eMainMenuTabs.Overview)
                 {
-                    DisplayScreen(cEnumsAll.eMainScreen.Overview, cEventHandler.eResultChildScreen.Overview);
+                    MainScreenOpener(cEnumsAll.eMainScreen.Overview, cEventHandler.eResultChildScreen.Overview);
                 }
             }
             catch (Exception ex)
@@ -600,16 +600,16 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (menuTab != cEnumsAll.eMainMenuTabs.Scan)
+                if (eMainMenuTabVisited != cEnumsAll.eMainMenuTabs.Scan)
                 {
                     //if last scan is pending or stopped the scan results need to be shown
                     if (GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount > 0)
                     {
-                        DisplayScreen(cEnumsAll.eMainScreen.ScanResult,cEventHandler.eResultChildScreen.Overview);
+                        MainScreenOpener(cEnumsAll.eMainScreen.ScanResult,cEventHandler.eResultChildScreen.Overview);
                     }
                     else
                     {
-                        DisplayScreen(cEnumsAll.eMainScreen.Scan,cEventHandler.eResultChildScreen.Overview);
+                        MainScreenOpener(cEnumsAll.eMainScreen.Scan,cEventHandler.eResultChildScreen.Overview);
                     }
                 }
             }
@@ -622,10 +622,10 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (menuTab != cEnumsAll.eMainMenuTabs.StartupManager)
+                if (eMainMenuTabVisited != cEnumsAll.eMainMenuTabs.StartupManager)
                     
                 {
-                    DisplayScreen(cEnumsAll.eMainScreen.StartupManager, cEventHandler.eResultChildScreen.Overview);
+                    MainScreenOpener(cEnumsAll.eMainScreen.StartupManager, cEventHandler.eResultChildScreen.Overview);
                 }
             }
             catch (Exception ex)
@@ -637,10 +637,10 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (menuTab != cEnumsAll.eMainMenuTabs.BackupRestore)
+                if (eMainMenuTabVisited != cEnumsAll.eMainMenuTabs.BackupRestore)
                     
                 {
-                    DisplayScreen(cEnumsAll.eMainScreen.BackupRestore, cEventHandler.eResultChildScreen.Overview);
+                    MainScreenOpener(cEnumsAll.eMainScreen.BackupRestore, cEventHandler.eResultChildScreen.Overview);
                 }
             }
             catch (Exception ex)
@@ -694,7 +694,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_MainWindow;
                 }
-                DisplayScreen(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview);
+                MainScreenOpener(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview);
                 // The activation screen is shown before the purchase page opens.
                 JALVEMEX.UIClasses.UIGlobalObjects.OpenPurchasePage("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
@@ -725,7 +725,7 @@ namespace JALVEMEX.ViewModel.FRMS
                                     //Use Visual tree api in UIThread as shown below
                                     SettingsGrid.GetType().GetProperty("Width").SetValue(SettingsGrid, 228, null);
 
-                                    double appWindowWidth = mMainWindow.ActualWidth;
+                                    double appWindowWidth = App.oMainWindowReference.ActualWidth;
                                     double uiSettingsWidth = ((Grid)SettingsGrid).ActualWidth;
 
                                     // A panel as wide as the whole window is not animated; only
@@ -835,12 +835,12 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // RunWorkerAsync throws when the worker is already running, so a second request
                 // while a check is in progress is ignored.
-                if (!oCheckUpdateAndActivationWorker.IsBusy)
+                if (!TsBgWDL215.IsBusy)
                 {
                     // The flag is set before the start so DoWork sees a manual check and shows the
                     // loader and result dialogs.
                     _isManualUpdateAndActivation = true;
-                    oCheckUpdateAndActivationWorker.RunWorkerAsync();
+                    TsBgWDL215.RunWorkerAsync();
                 }
             }
             catch (Exception exception)

@@ -89,7 +89,7 @@ using JALVEMEX.ViewModel;
                 // for that screen.
                 if (oNewKey != cEnumsAll.eMainScreen.Finish)
                 {
-                    this.cbagZ7c5IS.ResetData();
+                    this.cbagZ7c5IS.KillRestartTimer();
                 }
 
                 aC3gs6oxsK = oNewKey;
@@ -112,7 +112,7 @@ using JALVEMEX.ViewModel;
 
                         this.LoadLastScanResults();
 
-                        JqUg7Qra4w.RefreshOverview(bShowScanResults);
+                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
                         ShowTitleDialog(eNotifierDialogName.Overview);
 
                         break;
@@ -145,7 +145,7 @@ using JALVEMEX.ViewModel;
                                         yhdgRolypU.SetErrorDetails(eCallFromWhere);
                                         this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
                                         this.LoadLastScanResults();
-                                        JqUg7Qra4w.RefreshOverview(bShowScanResults);
+                                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
                                         break;
                                     }
 								
@@ -157,7 +157,7 @@ using JALVEMEX.ViewModel;
 						                this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
 						                this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
 						                this.LoadLastScanResults();
-						                JqUg7Qra4w.RefreshOverview(bShowScanResults);
+						                JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
 						            }
 						            else
 						            {
@@ -207,7 +207,7 @@ using JALVEMEX.ViewModel;
                                 case cEnumsAll.eActivationFlow.PricePlan:
                                 case cEnumsAll.eActivationFlow.PaddlePricePlan:
                                 case cEnumsAll.eActivationFlow.PricePlanWithBuyNowURL:
-                                    Action _showPP = delegate() { ShowUpsellClicked(); };
+                                    Action _showPP = delegate() { ShowPlans(null); };
 
                                     // The TrialCleanFlow names map crosswise: ShowTrialLimit opens
                                     // the upsell and ShowPricePlan opens the trial limit check.
@@ -265,7 +265,7 @@ using JALVEMEX.ViewModel;
                         ShowTitleDialog(eNotifierDialogName.Trial_Finish);
                         break;
                     case cEnumsAll.eMainScreen.FinishWithPlan:
-                        UIGlobalObjects.ShowProductPage(eAppUtmCampaignType.SC_APP_PaymentSuccessPage_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIGlobalObjects.BuyNow(eAppUtmCampaignType.SC_APP_PaymentSuccessPage_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         break;
                     case cEnumsAll.eMainScreen.ActivateNow:
                         // The activation key box is cleared each time, so an earlier entry never
@@ -297,16 +297,16 @@ using JALVEMEX.ViewModel;
                             parameter: oCommandParameter);
                         break;
                     case cEnumsAll.eMainScreen.CheckForUpdate:
-                        OnlyForOnlineVersionCheckupdatse(eNotifierDialogName.CheckForUpdate);
+                        CheckForUpdate(eNotifierDialogName.CheckForUpdate);
                         break;
                     case cEnumsAll.eMainScreen.TechnicalSuport:
-                        OnlyForOnlineVersionTechnicalSupport(eNotifierDialogName.TechnicalSuport);
+                        OpenSupport(eNotifierDialogName.TechnicalSuport);
                         break;
                     case cEnumsAll.eMainScreen.FAQs:
-                        OnlyForOnlineVersionCheckFAQs(eNotifierDialogName.FAQs);
+                        OpenFaq(eNotifierDialogName.FAQs);
                         break;
                     case cEnumsAll.eMainScreen.WebSite:
-                        OnlyForOnlineVersionWebSite(eNotifierDialogName.WebSite);
+                        OpenWeb(eNotifierDialogName.WebSite);
                         break;
                     case cEnumsAll.eMainScreen.BuyNowSlider:
                     case cEnumsAll.eMainScreen.BuyNow:
@@ -317,8 +317,8 @@ using JALVEMEX.ViewModel;
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
                         this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
                         this.LoadLastScanResults();
-                        JqUg7Qra4w.RefreshOverview(bShowScanResults);
-                        UIGlobalObjects.ShowProductPage(eAppUtmCampaignType.SC_APP_OverviewPage_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
+                        UIGlobalObjects.BuyNow(eAppUtmCampaignType.SC_APP_OverviewPage_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         break;
                    
                     case cEnumsAll.eMainScreen.BackupRestore:
@@ -380,7 +380,7 @@ using JALVEMEX.ViewModel;
                             // purchase page.
                             if (GlobalObjects.GetFreeCleanCount() == 0)
                             {
-                                UIGlobalObjects.ShowPurchasePage(eAppUtmCampaignType.SC_APP_FreeTrialLimitReached_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                                UIGlobalObjects.BuyNow(eAppUtmCampaignType.SC_APP_FreeTrialLimitReached_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                             }
                         }
                         catch (Exception _examp)
@@ -391,7 +391,7 @@ using JALVEMEX.ViewModel;
                 }
                 else
                 {
-                    UIGlobalObjects.ShowPurchasePage(eAppUtmCampaignType.SC_APP_FreeTrialLimitReached_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow(eAppUtmCampaignType.SC_APP_FreeTrialLimitReached_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
             }
             catch (Exception _exMain)
@@ -484,7 +484,7 @@ using JALVEMEX.ViewModel;
                     if ((int)_newTabId != this.MainMenuTabIndex)
                         this.MainMenuTabIndex = (int)_newTabId;
 
-                    this.uq8gDoAgPf = _newTabId;
+                    this.eMainMenuTabVisited = _newTabId;
                 }
             }
             catch (Exception _exp)
@@ -526,7 +526,7 @@ using JALVEMEX.ViewModel;
                         break;
                     case eNotifierDialogName.BackupRestore:
                         DFGgXfxGnU = this.zDJglXFdAU;
-                        rUUg47631y.LoadDriverList(oMainScanner.oDriverScanner.BackupDrivers);
+                        rUUg47631y.CallRefreshDrivers(oMainScanner.oDriverScanner.BackupDrivers);
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.StartupManager:
@@ -623,7 +623,7 @@ using JALVEMEX.ViewModel;
         {
             try
             {
-                int _sum = UIGlobalObjects.GetCommonRegValue<int>(sKeyName);
+                int _sum = GlobalObjects.GetCommonRegValue<int>(sKeyName);
                 if (_sum > 0)
                 {
                     // The registry value is in minutes: a stored 5 gives an interval of 300000 ms.
@@ -746,7 +746,7 @@ using JALVEMEX.ViewModel;
         /// <param name="iCloseStatus">
         /// The i close status.
         /// </param>
-        private void CloseApplication(int iCloseStatus = 0)
+        internal void CloseApplication(int iCloseStatus = 0)
         {
             try
             {

@@ -33,7 +33,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     // a read that throws, falls through to the local video slider.
                     if (GlobalObjects.GetCommonRegValue<int>(CommonRegKeys.IsCloudActive, 0) == 1)
                     {
-                        LaunchInCloudVideo();
+                        OpenFaq(null);
                         return;
                     }
                 }
@@ -87,7 +87,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            LaunchInCloudVideoHelp();
+                            OpenFaq(null);
                         });
                     }
                     else
@@ -103,7 +103,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            LaunchInCloudVideoHelp();
+                            OpenFaq(null);
                         });
                     }
                     else
@@ -118,7 +118,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            LaunchInCloudVideoHelp();
+                            OpenFaq(null);
                         });
                         return;
                     }
@@ -140,7 +140,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     cUIThread.UIThread(Application.Current.Dispatcher, () =>
                     {
-                        LaunchInCloudVideoHelp();
+                        OpenFaq(null);
                     });
                 }
                 else
@@ -182,7 +182,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         if (GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails().TotalErrorCount > 0)
                         {
-                            SwitchUIScreen(eMainScreen.ScanResult, cEventHandler.eResultChildScreen.Overview);
+                            MainScreenOpener(eMainScreen.ScanResult, cEventHandler.eResultChildScreen.Overview);
                         }
                         else
                         {
@@ -191,7 +191,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             // the current product list.
                             ProductsManager.RegisterProductsByWinRegistry(false);
 
-                            SwitchUIScreen(eMainScreen.Scan, cEventHandler.eResultChildScreen.Overview);
+                            MainScreenOpener(eMainScreen.Scan, cEventHandler.eResultChildScreen.Overview);
                             // AsyncScan is called after SwitchUIScreen, so the scan screen is
                             // already up when progress begins to arrive.
                             oMainScanner.AsyncScan();
@@ -210,11 +210,11 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         GlobalObjects.oAppNagTracking = eAppNagTracking.From_MainWindowCartIcon;
                     }
-                    UIGlobalObjects.GotoCartPiece("", null);
+                    UIGlobalObjects.BuyNow("", null);
                 }
                 else if (uiScreen != eMainScreen.Help)
                 {
-                    SwitchUIScreen(uiScreen, cEventHandler.eResultChildScreen.Overview);
+                    MainScreenOpener(uiScreen, cEventHandler.eResultChildScreen.Overview);
                 }
             }
             catch (Exception ex)
@@ -230,7 +230,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // The main window is shown first so the settings screen is switched in on a
                 // visible window.
                 ShowMainWindow();
-                SwitchUIScreen(eMainScreen.Settings, cEventHandler.eResultChildScreen.Overview, false, null);
+                MainScreenOpener(eMainScreen.Settings, cEventHandler.eResultChildScreen.Overview, false, null);
             }
             catch (Exception ex)
             {
@@ -244,7 +244,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 ShowMainWindow();
                 // Same as the general settings path, but opens the Schedule sub-page of settings.
-                SwitchUIScreen(eMainScreen.Settings, cEventHandler.eResultChildScreen.Overview, false, eGeneralSetting.Schedule);
+                MainScreenOpener(eMainScreen.Settings, cEventHandler.eResultChildScreen.Overview, false, eGeneralSetting.Schedule);
             }
             catch (Exception ex)
             {
@@ -278,7 +278,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 else
                 {
-                    fhjgjLHo20 = pLanguage;
+                    _selectedLanguage = pLanguage;
                     IsConFirmChange = true;
                 }
                 if (IsConFirmChange)
@@ -287,7 +287,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     // CurrentLanguage becomes null when no language setting matches the culture
                     // code; RefreshLanguage and LanguageChange then read it and fail into their
                     // catch blocks.
-                    GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = GlobalObjects.GENERAL_SETTINGS.LsLanguageSettings.FirstOrDefault(x => x.sCulture_Name == pLanguage.eLanguageCultureCode);
+                    GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = GlobalObjects.GENERAL_SETTINGS.LsLanguageSettings.FirstOrDefault(x => x.sCulture_Name == pLanguage.sCulture_Name);
                     // Settings are saved and the changed-language flag is set before the UI is
                     // rebuilt, so the choice is kept even if the refresh below throws.
                     GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
@@ -311,7 +311,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 StringLoader x = new StringLoader();
                 x.GetStringsFromDb();
-                this.oMainWindowModel.LoadFileObjectsFromDatabase();
+                this.oMainWindowModel.UpdateString();
                 // Single throws unless exactly one entry in LangCollection has the current culture
                 // name; the exception goes to the catch below and LangIndex keeps its old value.
                 oMainWindowModel.LangIndex = oMainWindowModel.LangCollection.IndexOf(oMainWindowModel.LangCollection.Single<CountryNameModel>(lang => lang.sCulture_Name == GlobalObjects.GENERAL_SETTINGS.CurrentLanguage.sCulture_Name));
@@ -321,7 +321,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     case eMainScreen.Overview:
                         {
-                            this.JqUg7Qra4w.LoadHelpAssistViewModel(false);
+                            this.JqUg7Qra4w.UpdateOverviewResult(false);
                         }
                         break;
                     case eMainScreen.Unknown:

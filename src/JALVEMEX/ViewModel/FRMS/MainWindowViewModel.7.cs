@@ -49,7 +49,7 @@ namespace JALVEMEX.ViewModel.FRMS
         /// way leaves the earlier flags, such as SCAN_RUNNING and the disabled tab navigation, as
         /// they were set.
         /// </summary>
-        private void StartScanNow(bool IPC = false)
+        internal void StartScanNow(bool IPC = false)
         {
             try
             {
@@ -108,8 +108,8 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                _ScanView.ScanSectionText = StringLoader.GetString("MSG_SCAN_STARTED");
-                _ScanView.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                iCJgxHEY2c.ScanSectionText = StringLoader.GetString("MSG_SCAN_STARTED");
+                iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
             }
             catch (Exception ex)
             {
@@ -128,13 +128,13 @@ namespace JALVEMEX.ViewModel.FRMS
                 Scan_Type_Results _Catogory =
                     oMainScanner.LsCatagory_Relations.FirstOrDefault(x => (x != null));
 
-                _ScanView.MainScanSection = _Catogory.MainCatagory;
-                _ScanView.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                _ScanView.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                _ScanView.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
-                _ScanView.ScanSubSection = _Catogory.SubCatagory;
+                iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
+                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
 
-                _ScanView.StartScanProgress(cEnumsAll.eFreeCleanSection.Security);
+                iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
             }
             catch (Exception ex)
             {
@@ -150,7 +150,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                _ScanView.CurrentScanPath = sPath;                
+                iCJgxHEY2c.CurrentScanPath = sPath;                
             }
             catch (Exception ex)
             {
@@ -169,17 +169,17 @@ namespace JALVEMEX.ViewModel.FRMS
                 // view unchanged.
                 Scan_Type_Results _Catogory =
                     (from _category in oMainScanner.LsCatagory_Relations
-                     where _category.SubCatagory == eScanType
+                     where _category.SubCatagory == SubTypeOf(eScanType)
                      select _category).FirstOrDefault();
 
-                _ScanView.MainScanSection = _Catogory.MainCatagory;
+                iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
                
 
 
                 //Add Translation
-                _ScanView.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf ( _Catogory.SubCatagory) );
+                iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf ( _Catogory.SubCatagory) );
 
-                _ScanView.ScanSubSection = _Catogory.SubCatagory;
+                iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
 
 
             }
@@ -195,7 +195,7 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Each found item moves the progress bar by one step.
-                _ScanView.CurrentProgressValue++;
+                iCJgxHEY2c.CurrentProgressValue++;
             }
             catch (Exception ex)
             {
@@ -208,7 +208,7 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Counts scan progress events, not found items, in the security total.
-                _ScanView.SecurityTotalValue++;
+                iCJgxHEY2c.SecurityTotalValue++;
             }
             catch (Exception ex)
             {
@@ -224,13 +224,13 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Assigns the property to itself, which only matters if the setter raises a change
                 // notice.
-                _ScanView.SecurityTotalValue = _ScanView.SecurityTotalValue;
+                iCJgxHEY2c.SecurityTotalValue = iCJgxHEY2c.SecurityTotalValue;
 
-                _ScanView.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
 
                 // Registered licences get the Security clean level; any other status gets
                 // AntiVirus.
-                _ScanView.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
+                iCJgxHEY2c.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
                  
             }
             catch(Exception ex)
@@ -245,15 +245,15 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Same self-assignment as in the summary handler, here followed by the completion
                 // text and status update.
-                _ScanView.SecurityTotalValue = _ScanView.SecurityTotalValue;
+                iCJgxHEY2c.SecurityTotalValue = iCJgxHEY2c.SecurityTotalValue;
 
-                _ScanView.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
 
-                _ScanView.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
+                iCJgxHEY2c.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
 
 
-                _ScanView.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_COMPLETED");
-                _ScanView.UpdateScanStatus(cEnumsAll.eFreeCleanSection.Security);
+                iCJgxHEY2c.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_COMPLETED");
+                iCJgxHEY2c.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.Security);
             }
             catch (Exception ex)
             {
@@ -268,8 +268,8 @@ namespace JALVEMEX.ViewModel.FRMS
              {
                  // The counter is raised before it is passed on, so the first found item shows as
                  // the previous total plus one.
-                 _ScanView.SecurityTotalValue++;
-                 _ScanView.UpdateFoundItems(cEnumsAll.eFreeCleanSection.Security, _ScanView.SecurityTotalValue, "", false);
+                 iCJgxHEY2c.SecurityTotalValue++;
+                 iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.Security, iCJgxHEY2c.SecurityTotalValue, "", false);
 
              }
              catch (Exception ex)
@@ -285,7 +285,7 @@ namespace JALVEMEX.ViewModel.FRMS
          {
              try
              {
-                 _ScanView.CurrentScanPath = sFilePath;
+                 iCJgxHEY2c.CurrentScanPath = sFilePath;
 
              }
              catch (Exception ex)
@@ -304,12 +304,12 @@ namespace JALVEMEX.ViewModel.FRMS
                  // catch.
                  Scan_Type_Results _Catogory =
                      (from _category in oMainScanner.LsCatagory_Relations
-                      where _category.SubCatagory == eScanType
+                      where _category.SubCatagory == SubTypeOf(eScanType)
                       select _category).FirstOrDefault();
 
-                 _ScanView.MainScanSection = _Catogory.MainCatagory;
-                 _ScanView.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                 _ScanView.ScanSubSection = _Catogory.SubCatagory;
+                 iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
+                 iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                 iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
              }
              catch (Exception ex)
              {
@@ -322,7 +322,7 @@ namespace JALVEMEX.ViewModel.FRMS
          {
              try
              {
-                 _ScanView.CurrentProgressValue++;
+                 iCJgxHEY2c.CurrentProgressValue++;
              }
              catch (Exception ex)
              {
@@ -340,14 +340,14 @@ namespace JALVEMEX.ViewModel.FRMS
                  Scan_Type_Results _Catogory =
                      oMainScanner.LsCatagory_Relations.FirstOrDefault(x => (x != null));
 
-                 _ScanView.MainScanSection = _Catogory.MainCatagory;
-                 _ScanView.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                 _ScanView.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                 _ScanView.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
-                 _ScanView.ScanSubSection = _Catogory.SubCatagory;
-                 _ScanView.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_STARTED");
+                 iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
+                 iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                 iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                 iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                 iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
+                 iCJgxHEY2c.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_STARTED");
 
-                 _ScanView.StartScanProgress(cEnumsAll.eFreeCleanSection.Security);
+                 iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
              }
              catch (Exception ex)
              {
@@ -371,15 +371,15 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                // Clean progress is relayed only while an argument object exists; otherwise the
                // event is dropped.
-               if (m_Args == null) return;
+               if (lCpZtfchMi == null) return;
 
-                m_Args.SecurityCurrentValue = iCurrentValue;
+                lCpZtfchMi.SecurityCurrentValue = iCurrentValue;
                 // The same value drives both the security counter and the overall progress bar.
-                m_Args.CurrentProgressValue = iCurrentValue;
+                lCpZtfchMi.CurrentProgressValue = iCurrentValue;
 
-                m_Args.ScanSubSection = objScanResult.SubCategory;
-                m_Args.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(objScanResult.SubCategory);
-                m_Args.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(objScanResult.SubCategory);
+                lCpZtfchMi.ScanSubSection = objScanResult.SubCategory;
+                lCpZtfchMi.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(objScanResult.SubCategory);
+                lCpZtfchMi.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(objScanResult.SubCategory);
 
                 //Set Path
                 switch (objScanResult.SubCategory)
@@ -390,16 +390,16 @@ namespace JALVEMEX.ViewModel.FRMS
                     case eSubTypes.Sec_IE:
                     case eSubTypes.Sec_FF:
                     case eSubTypes.Sec_GC:
-                        m_Args.CurrentScanPath = string.Format("CLEAN - ({0})", objScanResult.FullPath);
+                        lCpZtfchMi.CurrentScanPath = string.Format("CLEAN - ({0})", objScanResult.FullPath);
                         break;
                     case eSubTypes.Sec_Softwares:
                     case eSubTypes.Sec_Registry:
-                        m_Args.CurrentScanPath = string.Format("CLEAN - ({0} - {1} - {2})", 
+                        lCpZtfchMi.CurrentScanPath = string.Format("CLEAN - ({0} - {1} - {2})", 
                             objScanResult.Root.ToString(), objScanResult.Key, objScanResult.Value);
                        break;
                 }
 
-                SendProgressMessage(eClProgType.SecClean_Progress); 
+                UpdateCleanProgress(eClProgType.SecClean_Progress); 
             }
             catch (Exception ex)
             {
@@ -411,12 +411,12 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Without an argument object the start total is not sent.
-                if (m_Args == null) return;
+                if (lCpZtfchMi == null) return;
 
 
-                m_Args.SecurityTotalValue = iSecTotalItems;
+                lCpZtfchMi.SecurityTotalValue = iSecTotalItems;
 
-                SendProgressMessage(eClProgType.SecClean_Start);                
+                UpdateCleanProgress(eClProgType.SecClean_Start);                
             }
             catch (Exception ex)
             {
@@ -428,8 +428,8 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                // Sent even when isCompleted is false, and without checking m_Args.
-                SendProgressMessage(eClProgType.SecClean_Complete);
+                // Sent even when isCompleted is false, and without checking lCpZtfchMi.
+                UpdateCleanProgress(eClProgType.SecClean_Complete);
             }
             catch (Exception ex)
             {
@@ -445,7 +445,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                _ScanView.StartScanProgress(cEnumsAll.eFreeCleanSection.DriverUpdater);
+                iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.DriverUpdater);
             }
             catch (Exception ex)
             {
@@ -462,8 +462,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (oMainScanner.oDriverScanner.LsDriversFoundItems != null)
                     iFoundCount = oMainScanner.oDriverScanner.LsDriversFoundItems.Count(x => x != null);
 
-                _ScanView.UpdateFoundItems(cEnumsAll.eFreeCleanSection.DriverUpdater, iFoundCount, "", false);
-                _ScanView.UpdateScanStatus(cEnumsAll.eFreeCleanSection.DriverUpdater);                
+                iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.DriverUpdater, iFoundCount, "", false);
+                iCJgxHEY2c.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.DriverUpdater);                
             }
             catch (Exception ex)
             {
@@ -484,7 +484,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {                
                 // Empty messages are skipped so the last shown path stays on screen.
                 if (!string.IsNullOrEmpty(sProgressMessage))
-                    _ScanView.CurrentScanPath = sProgressMessage;
+                    iCJgxHEY2c.CurrentScanPath = sProgressMessage;
                     
             }
             catch (Exception ex)
@@ -508,17 +508,17 @@ namespace JALVEMEX.ViewModel.FRMS
             cLastScanSettings objSettings = null;
             try
             {
-                if (m_Args == null) return;
+                if (lCpZtfchMi == null) return;
 
                 // The total comes from the saved last scan, so it reflects the outdated driver
                 // count found then, not a fresh count.
                 objSettings =  GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
 
                 // The counter restarts at zero for each update run.
-                m_Args.DriverCurrentValue = 0;
-                m_Args.DriverTotalValue = objSettings.DriverOutdatedCount;
+                lCpZtfchMi.DriverCurrentValue = 0;
+                lCpZtfchMi.DriverTotalValue = objSettings.DriverOutdatedCount;
 
-                SendProgressMessage(eClProgType.DriverUpdate_Start);
+                UpdateCleanProgress(eClProgType.DriverUpdate_Start);
             }
             catch (Exception ex)
             {

@@ -204,7 +204,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     lCpZtfchMi.CurrentProgressValue = lCpZtfchMi.DriverCurrentValue;
                     // All is used only to visit every driver-scan row. The lambda always returns
                     // true, so no row is skipped.
-                    oMainScanner.Data.Where(x => x.m_eScanType == BrileDor.Base.eScanType.DriverScan).All(e =>
+                    oMainScanner.Data.Where(x => x.DriverFoundItem != null).All(e =>
                     {
                         // The percentage uses integer division, for example 3 * 100 / 8 = 37. A
                         // total of zero or less shows 100 instead of dividing by zero.
@@ -212,7 +212,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         return true;
                     });
                 }
-                NotifyClientProgress(
+                UpdateCleanProgress(
                     eClProgType.DriverUpdate_Progress);
             }
             catch (Exception ex)
@@ -247,8 +247,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Rows are matched by casting their driver scan type to int against the ids list.
                 // A null ids list throws and is caught below, which also skips the completion
                 // notification.
-                oMainScanner.Data.Where(t => t.m_eScanType == BrileDor.Base.eScanType.DriverScan).All(e => { if (ids.Contains((int)e.m_DriverScanType)) { e.IsFixed = true; } return true; });
-                NotifyClientProgress(eClProgType.DriverUpdate_Complete);
+                oMainScanner.Data.Where(t => t.DriverFoundItem != null).All(e => { if (ids.Contains(e.DriverFoundItem.DriverId)) { e.Cleaned = 1; } return true; });
+                UpdateCleanProgress(eClProgType.DriverUpdate_Complete);
             }
             catch (Exception ex)
             {
@@ -274,7 +274,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Need to clear the junk logs before a new scan is started.
                 System.IO.Directory.GetFiles(BrileDor.Base.GlobalObjects.GetJunkLogPath()).ToList().ForEach(File.Delete);
                 iCJgxHEY2c.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_JunkFile");
-                iCJgxHEY2c.ManipulateResultActionBarText(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
+                iCJgxHEY2c.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
             }
             catch (Exception ex)
             {
@@ -306,12 +306,12 @@ namespace JALVEMEX.ViewModel.FRMS
                     hasError = true;
                 }
 
-                iCJgxHEY2c.UpdateCleanupScanResult(
+                iCJgxHEY2c.SetScanDetailsUpdate(
                BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
                iCJgxHEY2c.JunkTotalValue,
                BrileDor.Utility.NativeWin32Calls.GetFormattedSize(
             iCJgxHEY2c.JunkTotalSize), hasError);
-                iCJgxHEY2c.SetCleanupLevelCard(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
+                iCJgxHEY2c.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
 
             }
             catch (Exception ex)
@@ -382,7 +382,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     hasError = true;
                 }
-                iCJgxHEY2c.UpdateCleanupScanResult(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
+                iCJgxHEY2c.SetScanDetailsUpdate(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
                iCJgxHEY2c.JunkTotalValue, BrileDor.Utility.NativeWin32Calls.GetFormattedSize(iCJgxHEY2c.JunkTotalSize), hasError);
 
                 zSgZMvhF6e++;
@@ -398,7 +398,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 iCJgxHEY2c.eRegScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanStarted;
                 iCJgxHEY2c.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_InResgy");
-                iCJgxHEY2c.ManipulateResultActionBarText(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
+                iCJgxHEY2c.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
             }
             catch (Exception ex)
             {
@@ -455,7 +455,7 @@ namespace JALVEMEX.ViewModel.FRMS
                    JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.ReadOnly : JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.Disabled;
 
                 iCJgxHEY2c.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Level_Card_Manual_Clean");
-                iCJgxHEY2c.SetCleanupLevelCard(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
+                iCJgxHEY2c.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
             }
             catch (Exception ex)
             {
@@ -481,10 +481,10 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Results must be saved before GetLastScanDetails is read below. Otherwise the
                 // error counts would come from the previous scan.
                 SaveLastScanResults(true, false);
-                JALVEMEX.ViewModel.Utils.cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new Action(ShowResultOverview));
+                JALVEMEX.ViewModel.Utils.cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new Action(ShowErrorDetails));
                 iCJgxHEY2c.OnScanFinished();
-                oMainModel.oFooterModel.ToggleFooter(true);
-                ShowScreen(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, true, null, true);
+                oMainWindowModel.oFooterModel.ToggleFooter(true);
+                MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, true, null, true);
                 Scan = BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
 
                 // If Scan comes back null, this line throws and is caught below, and the main

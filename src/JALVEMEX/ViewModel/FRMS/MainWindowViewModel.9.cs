@@ -22,10 +22,10 @@ namespace JALVEMEX.ViewModel.FRMS
                 cLastScanSettings lastScanSettings = null;
                 if (oMainScanner.Data != null)
                 {
-                    // Excluded results are dropped before saving, so the saved list holds only
-                    // what the user left selected; the flag returned by the method is this save's
-                    // result alone, and it stays false when Data is null.
-                    bIsSaved = GlobalObjects.SERIALIZE_DATA.SerializeObjToXML(oMainScanner.Data.Where(objRes => !objRes.IsExcluded).ToList(), GlobalObjects.GetLastScanResultPath(), true);
+                    // Excluded items never reach Data (the scanner leaves them out), so the whole
+                    // list is saved; the flag returned by the method is this save's result alone,
+                    // and it stays false when Data is null.
+                    bIsSaved = GlobalObjects.SERIALIZE_DATA.SerializeObjToXML(oMainScanner.Data.ToList(), GlobalObjects.GetLastScanResultPath(), true);
                 }
 
                 if (IsScan)
@@ -37,7 +37,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     }
                     else
                     {
-                        lastScanSettings = GetScannedSettings(ref bIsStopped);
+                        lastScanSettings = GetCleanCompleteLastScanDetails(ref bIsStopped);
                     }
                 }
                 else
@@ -47,21 +47,21 @@ namespace JALVEMEX.ViewModel.FRMS
 
                     // CleanJunkCount is assigned twice here; the later assignment counts Junk plus
                     // Privacy sizes and is the value that is kept.
-                    lastScanSettings.CleanJunkCount = (int)oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk && !GlobalObjects.PUAPUP_RESULTTYPE_LIST.Contains((int)r.Record1))).Sum(item => item.DataSize);
-                    lastScanSettings.CleanJunkSize = oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk || r.ResultType == RESULT_CATEGORY.Privacy)).Sum(item => item.DataSize);
+                    lastScanSettings.CleanJunkCount = (int)oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) && !r.IsPUAItem)).Sum(item => FoundItemCount(item));
+                    lastScanSettings.CleanJunkSize = oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemSize(item));
                     // The && binds tighter than ||, so the Registry type check applies only to
                     // "System"; a result of any type with Record3 "Software" or "Uninstall", or
                     // with a startup-agent or display Record1, is also counted.
-                    lastScanSettings.CleanRegCount = oMainScanner.Data.Count(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Registry && r.Record3 == "System" || r.Record3 == "Software" || r.Record3 == "Uninstall" || r.Record1 == (int)RegScanId.StartupAgent || r.Record1 == (int)RegScanId.Display));
-                    lastScanSettings.CleanSecCount = oMainScanner.Data.Count(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.ISecurity && !GlobalObjects.PUAPUP_RESULTTYPE_LIST.Contains((int)r.Record1)));
-                    lastScanSettings.CleanPrivacyCount = (int)oMainScanner.Data.Where(r => !r.IsExcluded && r.ResultType == RESULT_CATEGORY.Privacy).Sum(item => item.DataSize);
+                    lastScanSettings.CleanRegCount = oMainScanner.Data.Count(r => (GlobalObjects.ScanResultsFilterPredicateRegistry(r) && GetRegisrtyCount(r) || GetRegisrtyHistory(r) || GetRegisrtyUninstalls(r) || r.SubCategory == eSubTypes.Startup || r.SubCategory == eSubTypes.Startup));
+                    lastScanSettings.CleanSecCount = oMainScanner.Data.Count(r => (GlobalObjects.ScanResultsFilterPredicateSecurity(r) && !r.IsPUAItem));
+                    lastScanSettings.CleanPrivacyCount = (int)oMainScanner.Data.Where(r => GlobalObjects.ScanResultsFilterPredicatePrivacy(r)).Sum(item => FoundItemCount(item));
                     // This sum overwrites the junk-only figure above, so the count reported after
-                    // a clean includes privacy traces. Summing DataSize then casting to int means
+                    // a clean includes privacy traces. Summing the item counts then casting to int means
                     // a total above int.MaxValue wraps to a wrong value rather than failing.
-                    lastScanSettings.CleanJunkCount = (int)oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk || r.ResultType == RESULT_CATEGORY.Privacy)).Sum(item => item.DataSize);
-                    lastScanSettings.UpdateDriverCount = oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Driver && r.Record3 == "UPDATE")).Count();
-                    lastScanSettings.TotalDriverScanCount = oMainScanner.Data.Where(r => !r.IsExcluded && r.ResultType == RESULT_CATEGORY.Driver).Count();
-                    lastScanSettings.DriverOutdatedCount = oMainScanner.Data.Where(r => (!r.IsExcluded && r.ResultType == RESULT_CATEGORY.Driver && r.Record3 != "UPDATE")).Count();
+                    lastScanSettings.CleanJunkCount = (int)oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemCount(item));
+                    lastScanSettings.UpdateDriverCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null && !r.DriverFoundItem.IsOutdated)).Count();
+                    lastScanSettings.TotalDriverScanCount = oMainScanner.Data.Where(r => r.DriverFoundItem != null).Count();
+                    lastScanSettings.DriverOutdatedCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null && r.DriverFoundItem.IsOutdated)).Count();
                     lastScanSettings.CleanDate = DateTime.Now;
                     // The total is the plain sum of the six clean counts above. For example,
                     // registry 3, security 1, junk 10, privacy 4, updated drivers 2 and outdated
@@ -118,51 +118,51 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     if (oMainScanner.Data != null && oMainScanner.Data.Count > 0)
                     {
-                        lastScanSettings.RegCount = oMainScanner.Data.Count(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.Registry);
-                        lastScanSettings.RegSystemCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.Registry).Count(val => val.Record3 == "System");
-                        lastScanSettings.RegSoftwareCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.Registry).Count(val => val.Record3 == "Software");
-                        lastScanSettings.RegUninstallCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.Registry).Count(val => val.Record3 == "Uninstall");
-                        lastScanSettings.RegStartupDisplayCount = oMainScanner.Data.Count(val => val.Record1 == (int)RegScanId.StartupAgent);
-                        lastScanSettings.SecCount = oMainScanner.Data.Count(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity);
+                        lastScanSettings.RegCount = oMainScanner.Data.Count(ObjRes => GlobalObjects.ScanResultsFilterPredicateRegistry(ObjRes));
+                        lastScanSettings.RegSystemCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateRegistry(ObjRes)).Count(val => GetRegisrtyCount(val));
+                        lastScanSettings.RegSoftwareCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateRegistry(ObjRes)).Count(val => GetRegisrtyHistory(val));
+                        lastScanSettings.RegUninstallCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateRegistry(ObjRes)).Count(val => GetRegisrtyUninstalls(val));
+                        lastScanSettings.RegStartupDisplayCount = oMainScanner.Data.Count(val => val.SubCategory == eSubTypes.Startup);
+                        lastScanSettings.SecCount = oMainScanner.Data.Count(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes));
                         lastScanSettings.IsPUAPIPItemFound = GlobalObjects.IsPUAPUPTraceFound(oMainScanner.Data);
 
-                        lastScanSettings.SecFileCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity).Count(val => val.Record1 == (int)ISecurityId.File);
+                        lastScanSettings.SecFileCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes)).Count(val => GetSecFile(val));
 
-                        lastScanSettings.SecStartupCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity).Count(val => val.Record1 == (int)ISecurityId.Startup);
+                        lastScanSettings.SecStartupCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes)).Count(val => GetSecStart(val));
 
-                        lastScanSettings.SecRegistryCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity).Count(val => val.Record1 == (int)ISecurityId.Registry);
+                        lastScanSettings.SecRegistryCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes)).Count(val => GetSecRegistry(val));
 
-                        lastScanSettings.SecServiceCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity).Count(val => val.Record1 == (int)ISecurityId.Service);
+                        lastScanSettings.SecServiceCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes)).Count(val => GetSecService(val));
 
-                        lastScanSettings.SecBrowserCount = oMainScanner.Data.Where(ObjRes => ObjRes.ResultType == RESULT_CATEGORY.ISecurity).Count(val => val.Record1 == (int)ISecurityId.Browser);
+                        lastScanSettings.SecBrowserCount = oMainScanner.Data.Where(ObjRes => GlobalObjects.ScanResultsFilterPredicateSecurity(ObjRes)).Count(val => GetSecBrowser(val));
 
-                        // The found counts for junk and privacy sum DataSize in the same way as
+                        // The found counts for junk and privacy sum the item counts in the same way as
                         // the clean counts, so they share the same int overflow limit.
-                        lastScanSettings.JunkCount = (int)oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk && !GlobalObjects.PUAPUP_RESULTTYPE_LIST.Contains((int)r.Record1))).Sum(item => item.DataSize);
+                        lastScanSettings.JunkCount = (int)oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) && !r.IsPUAItem)).Sum(item => FoundItemCount(item));
                         // JunkSize and PrivacySize use the same filter, so both hold the combined
                         // junk plus privacy size. JunkTotalSize below is therefore twice that
                         // combined size.
-                        lastScanSettings.JunkSize = oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk || r.ResultType == RESULT_CATEGORY.Privacy)).Sum(item => item.DataSize);
-                        lastScanSettings.PrivacyCount = (int)oMainScanner.Data.Where(r => !r.IsExcluded && r.ResultType == RESULT_CATEGORY.Privacy).Sum(item => item.DataSize);
-                        lastScanSettings.PrivacySize = oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Junk || r.ResultType == RESULT_CATEGORY.Privacy)).Sum(item => item.DataSize);
-                        lastScanSettings.DriverOutdatedCount = oMainScanner.Data.Where(r => !r.IsExcluded && (r.ResultType == RESULT_CATEGORY.Driver && r.Record3 != "UPDATE")).Count();
-                        oScanViewModel.JunkSize = lastScanSettings.JunkSize;
-                        oScanViewModel.JunkValue = lastScanSettings.JunkCount;
-                        oScanViewModel.PrivSize = lastScanSettings.PrivacySize;
-                        oScanViewModel.PrivValue = lastScanSettings.PrivacyCount;
-                        oScanViewModel.JunkTotalSize = lastScanSettings.JunkSize + lastScanSettings.PrivacySize;
-                        oScanViewModel.JunkTotalValue = lastScanSettings.JunkCount + lastScanSettings.PrivacyCount;
-                        oScanViewModel.RegTotalValue = lastScanSettings.RegCount;
-                        oScanViewModel.SecurityTotalValue = lastScanSettings.SecCount;
+                        lastScanSettings.JunkSize = oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemSize(item));
+                        lastScanSettings.PrivacyCount = (int)oMainScanner.Data.Where(r => GlobalObjects.ScanResultsFilterPredicatePrivacy(r)).Sum(item => FoundItemCount(item));
+                        lastScanSettings.PrivacySize = oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemSize(item));
+                        lastScanSettings.DriverOutdatedCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null && r.DriverFoundItem.IsOutdated)).Count();
+                        iCJgxHEY2c.JunkSize = lastScanSettings.JunkSize;
+                        iCJgxHEY2c.JunkValue = lastScanSettings.JunkCount;
+                        iCJgxHEY2c.PrivSize = lastScanSettings.PrivacySize;
+                        iCJgxHEY2c.PrivValue = lastScanSettings.PrivacyCount;
+                        iCJgxHEY2c.JunkTotalSize = lastScanSettings.JunkSize + lastScanSettings.PrivacySize;
+                        iCJgxHEY2c.JunkTotalValue = lastScanSettings.JunkCount + lastScanSettings.PrivacyCount;
+                        iCJgxHEY2c.RegTotalValue = lastScanSettings.RegCount;
+                        iCJgxHEY2c.SecurityTotalValue = lastScanSettings.SecCount;
                         // These percentages are read back from the scan view model after its
-                        // values were set just above, so the assignments to oScanViewModel must
+                        // values were set just above, so the assignments to iCJgxHEY2c must
                         // come first.
-                        lastScanSettings.RegPercent = (int)oScanViewModel.RegFoundPercent;
-                        lastScanSettings.JunkPercent = (int)oScanViewModel.JunkFoundPercent;
-                        lastScanSettings.SecurityPercent = (int)oScanViewModel.SecurityFoundPercent;
-                        lastScanSettings.DriverPercent = (int)oScanViewModel.DriverFoundPercent;
+                        lastScanSettings.RegPercent = (int)iCJgxHEY2c.RegFoundPercent;
+                        lastScanSettings.JunkPercent = (int)iCJgxHEY2c.JunkFoundPercent;
+                        lastScanSettings.SecurityPercent = (int)iCJgxHEY2c.SecurityFoundPercent;
+                        lastScanSettings.DriverPercent = (int)iCJgxHEY2c.DriverFoundPercent;
 
-                        lastScanSettings.TotalDriverScanCount = oMainScanner.Data.Where(r => (r.ResultType == RESULT_CATEGORY.Driver)).Count();
+                        lastScanSettings.TotalDriverScanCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null)).Count();
                         // TotalErrorCount is the number that the trial free-clean check compares
                         // against the free allowance on the next clean. For example, registry 5,
                         // security 2, junk 30, privacy 8 and outdated drivers 1 give 46.
@@ -223,20 +223,20 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
                             // With no errors left, UpdatePlayerSettingValues builds the stored
                             // settings from the stop flag and the current settings.
-                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdatePlayerSettingValues(bIsStopped, lastScanSettings));
+                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdateClenanStatusFromUserStats(bIsStopped, lastScanSettings));
                         }
                     }
                     else
                     {
                         if (IsScan)
                         {
-                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdatePlayerSettingValues(bIsStopped, lastScanSettings));
+                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdateClenanStatusFromUserStats(bIsStopped, lastScanSettings));
                         }
                         else
                         {
                             // A clean with no result data passes null instead of the current
                             // settings.
-                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdatePlayerSettingValues(bIsStopped, null));
+                            GlobalObjects.GENERAL_SETTINGS.SetLastScanDetails(UpdateClenanStatusFromUserStats(bIsStopped, null));
                         }
                     }
                 }
@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // activation flow.
                 if (!IsScan && GlobalObjects.AppActivationFlow == cEnumsAll.eActivationFlow.PricePlan && GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Trial)
                 {
-                    oScanResultViewModel.LoadFreeCleanView(true);
+                    yhdgRolypU.ShowManualRepair(true);
                 }
 
                 SetOTSVisibility();

@@ -150,7 +150,7 @@ namespace JALVEMEX.ViewModel.FRMS
 				// The check reads the property rather than the field, which returns the same
 				// value; value is dereferenced here, so a null assignment throws once a language
 				// is already set.
-				if (this._selectedLanguage != null && this.SelectedLanguage.ID != value.ID && !this.TryChangeLanguage(value, true))
+				if (this._selectedLanguage != null && this.SelectedLanguage.ID != value.ID && !this.ChangeLanguage(value, true))
 				{
 					System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(delegate
 					{
@@ -398,65 +398,65 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private MainWindowModel _mainWindowModel;
 
-		private System.Windows.Forms.Timer _uiTimer1;
+		private System.Windows.Forms.Timer IHLgtA24qe;
 
-		private System.Windows.Forms.Timer _uiTimer2;
+		private System.Windows.Forms.Timer P3UgiNrx4e;
 
-		private System.Windows.Forms.Timer _uiTimer3;
+		private System.Windows.Forms.Timer zDqgv7xH06;
 
-		private System.Windows.Forms.Timer _uiTimer4;
+		private System.Windows.Forms.Timer Y5DgM4KQMd;
 
-		private cNagBase _nag = null;
+		private cNagBase KJBg8db5MB = null;
 
-		private cRegMainLight _regMainLight;
+		private BrileDor.cRegMainLight sdsgFjwkDu;
 
 		private cGetSystemImage _systemImage;
 
-		private UpgradeManager _upgradeManager = null;
+		private UpgradeManager vPwg9CnVmZ = null;
 
-		private NotifyIcon _notifyIcon = null;
+		private NotifyIcon JdWgBDIjF1 = null;
 
-		private ucOverview _ucOverview;
+		private ucOverview ewWgoJnEtO;
 
-		private ucScaning _ucScanning;
+		private ucScaning yisg3ENjtA;
 
-		private ucScanResult _ucScanResult;
+		private ucScanResult RXTgJu463b;
 
-		private ucFinish _ucFinish;
+		private ucFinish BQSgeYGhDJ;
 
-		private ucActivateNow _ucActivateNow;
+		private ucActivateNow QytgTG4ObQ;
 
-		private ucAboutUs _ucAboutUs;
+		private ucAboutUs S0IgbWJ1hJ;
 
-		private ucCleaning _ucCleaning;
+		private ucCleaning zCBg2C8PDZ;
 
-		private ucToolBox _ucToolBox;
+		private ucToolBox E6agPTohJM;
 
-		private ucStartupManager _ucStartupManager;
+		private ucStartupManager nNkg5nJ2Tn;
 
-		private System.Windows.Controls.UserControl _userControl;
+		private System.Windows.Controls.UserControl DFGgXfxGnU;
 
-		private ucBackupRestore _ucBackupRestore;
+		private ucBackupRestore zDJglXFdAU;
 
-		private OverviewViewModel _overviewViewModel;
+		private OverviewViewModel JqUg7Qra4w;
 
-		private ScanResultViewModel _scanResultViewModel;
+		private ScanResultViewModel yhdgRolypU;
 
-		private ScanViewModel _scanViewModel;
+		private ScanViewModel iCJgxHEY2c;
 
-		private ActivateNowViewModel _activateNowViewModel;
+		private ActivateNowViewModel nBQgnOyjHn;
 
-		private CleaningViewModel _cleaningViewModel;
+		private CleaningViewModel DdLgqTlaDi;
 
-		private ToolBoxViewModel _toolBoxViewModel;
+		private ToolBoxViewModel x5EgNPaFOO;
 
-		private StartupManagerViewModel _startupManagerViewModel;
+		private StartupManagerViewModel VZBggfJFkc;
 
-		private FinishViewModel _finishViewModel;
+		private FinishViewModel cbagZ7c5IS;
 
-		private AboutUsViewModel _aboutUsViewModel;
+		private AboutUsViewModel Asrg1tsoUk;
 
-		private BackupRestoreViewModel _backupRestoreViewModel;
+		private BackupRestoreViewModel rUUg47631y;
 
 		private int _mainMenuTabIndex = 0;
 
@@ -466,7 +466,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		internal eNotifierDlgResult _notifierDlgResult;
 
-		private cEnumsAll.eMainScreen _mainScreen;
+		private cEnumsAll.eMainScreen aC3gs6oxsK;
 
 		private cEnumsAll.eMainScreen _leftMenuMainScreen;
 
@@ -478,17 +478,17 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		public MainScanner oMainScanner;
 
-		private System.Timers.Timer _timer;
+		private System.Timers.Timer mrQNzrcIk6;
 
-		private BackgroundWorker _worker1;
+		private BackgroundWorker TsBgWDL215;
 
-		private BackgroundWorker _worker2;
+		private BackgroundWorker XeQgUt6E6V;
 
-		private BackgroundWorker _worker3;
+		private BackgroundWorker IMjgmyxHSG;
 
-		private BackgroundWorker _worker4;
+		private BackgroundWorker IhdgwKUbDt;
 
-		private BackgroundWorker _worker5;
+		private BackgroundWorker tGtgrlf7Hh;
 
 		private CountryNameModel _selectedLanguage;
 
@@ -496,9 +496,9 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private cEnumsAll.ePhoneTabStatus _offerType;
 
-		private bool _stateFlag1 = false;
+		private bool u3PZWia6Hb = false;
 
-		private bool _stateFlag2 = false;
+		private bool u6AZU48vWQ = false;
 
 		private bool _isTrialVersion;
 
@@ -522,19 +522,19 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private string _totalIssueCount = null;
 
-		private cProgressArgs _progressArgs = null;
+		private cProgressArgs lCpZtfchMi = null;
 
-		private int _counter1 = 0;
+		private int zSgZMvhF6e = 0;
 
-		private int _counter2;
+		private int XUigyQKonh;
 
-		private cDateRangeConfig _dateRangeConfig = null;
+		private cDateRangeConfig oRangeConfig = null;
 
-		private bool _stateFlag3;
+		private bool FY8gQwaNxX;
 
-		private bool _stateFlag4;
+		private bool t8DgCjfjZs;
 
-		private bool _stateFlag5 = false;
+		private bool XRaZwr5aIp = false;
 
 		public delegate void delShowHideRightSlider();
 	}

@@ -8,6 +8,7 @@ using JALVEMEX.Model.UC;
 using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.Dialogs;
 using JALVEMEX.ViewModel.Utils;
+using BrileDor;
 using BrileDor.Base;
 using BrileDor.DriverEngine;
 using BrileDor.Settings;
@@ -188,6 +189,8 @@ namespace JALVEMEX.ViewModel.NG
         /// Must be called before any command that uses _DriverItems. Registered users start
         /// downloading at once, while trial users wait for the Continue button.
         /// </summary>
+        internal void LoadDriverDetails(DriverResultItems oDriverResultItems) { UpdateDriverDetails(oDriverResultItems); }
+
         internal void UpdateDriverDetails(DriverResultItems oDriverResultItems)
         {
             try
@@ -318,7 +321,7 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     if (oManualDriverUpdateModel.UserManualAction == cEnumsAll.eUserManualAction.AutoUpdate)
                     {
-                        UIGlobalObjects.LaunchBuyNow(string.Empty);
+                        UIGlobalObjects.BuyNow(string.Empty);
                         Navigate_ToScreen(obj);
                     }
                     else
@@ -377,7 +380,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIGlobalObjects.LaunchBuyNow(string.Empty);
+                UIGlobalObjects.BuyNow(string.Empty);
             }
             catch (Exception ex)
             {
@@ -422,7 +425,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIGlobalObjects.LaunchBuyNow(string.Empty);
+                UIGlobalObjects.BuyNow(string.Empty);
                 Navigate_ToScreen(obj);
             }
             catch (Exception ex)
@@ -463,7 +466,7 @@ namespace JALVEMEX.ViewModel.NG
                         if (eFinishToOverview != null)
                             eFinishToOverview();
 
-                        UIGlobalObjects.LaunchBuyNow(string.Empty);
+                        UIGlobalObjects.BuyNow(string.Empty);
 
                     }
                     else
@@ -484,7 +487,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIGlobalObjects.OpenDriverUpdateLearnHowSite();
+                UIGlobalObjects.OpenManualDriverInstallPage();
             }
             catch (Exception ex)
             {

@@ -152,6 +152,8 @@ namespace JALVEMEX.ViewModel.NG
 
         int intTotalDrivers = 0;
         int intSelectedItems = 0;
+        internal void CallBackupDriversView(List<DriverInformation> lstDrivers) { init_oBackupDriverModel(lstDrivers); }
+
         internal void init_oBackupDriverModel(List<DriverInformation> driverInfo)
         {
             List<DriverInformation> BackupDrivers = null;

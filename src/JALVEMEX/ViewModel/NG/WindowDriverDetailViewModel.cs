@@ -122,6 +122,15 @@ namespace JALVEMEX.ViewModel.NG
         {
         }
 
+        /// <summary>
+        /// The choice made in the dialog; Continue only through ManualUpdateCommand.
+        /// </summary>
+        internal eNotifierDlgResult oWindowDlgResult;
+        internal eNotifierDlgResult eDlgResult { get { return oWindowDlgResult; } }
+
+        internal void Initialize(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
+        internal void LoadDriverDetail(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
+
         #region methods
 
 
@@ -177,10 +186,10 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                // The dialog is closed before MsgBtnResult is set, so anything that reads the
+                // The dialog is closed before oWindowDlgResult is set, so anything that reads the
                 // result while the close is still running sees the earlier value.
                 CloseCommand.Execute(oCommandParameter);
-                MsgBtnResult = eNotifierDlgResult.Continue; 
+                oWindowDlgResult = eNotifierDlgResult.Continue; 
             }
             catch (Exception ex)
             {

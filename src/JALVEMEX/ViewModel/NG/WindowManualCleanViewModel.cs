@@ -347,7 +347,7 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     if (oWindowManualCleanModel.UserManualAction == cEnumsAll.eUserManualAction.AutoClean)
                     {
-                        UIClasses.UIGlobalObjects.ShowActivateScreen("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                        UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         CloseForm(b);
                     }
                     else
@@ -388,7 +388,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIClasses.UIGlobalObjects.ShowActivateScreen("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 CloseForm(b);
             }
             catch (Exception ex)
@@ -480,7 +480,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIClasses.UIGlobalObjects.ShowActivateScreen("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
             catch (Exception ex)
             {
@@ -519,7 +519,7 @@ namespace JALVEMEX.ViewModel.NG
                             // A stop only asks the cleaner to halt this section. The worker still
                             // finishes normally, so the statistics and the Finish view follow with
                             // the selected count.
-                            oSectionCleaner.StopFormScan(_oCleanOption);
+                            oSectionCleaner.StopClean(_oCleanOption);
                             break;
                         }
                     case MessageDialogResult.No:
@@ -538,7 +538,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIClasses.UIGlobalObjects.ShowActivateScreen("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
             catch (Exception ex)
             {
@@ -552,7 +552,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                UIClasses.UIGlobalObjects.ShowActivateScreen("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
             catch (Exception ex)
             {

@@ -91,7 +91,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    UIWindowHandler.MainWindowInstance.ScreenHandler("CloseTrialDialog");
+                    App.oMainWindowReference.CloseOtherNags();
                 }
             }
             catch (Exception ex)

@@ -16,6 +16,7 @@ namespace JALVEMEX.ViewModel.NG
     public class WindowRestartNowViewModel : cBaseWindowModel
     {
         internal eNotifierDlgResult DialogResult;
+        internal eNotifierDlgResult DialogResultValue { get { return DialogResult; } }
 
         public WindowRestartNowModel oWindowRestartNowModel { get; set; }
         public bool IsShowUpgradeNow { get; set; }
@@ -204,6 +205,11 @@ namespace JALVEMEX.ViewModel.NG
             catch (Exception ex) { GlobalObjects.AppLogger.LogException("1341", ex); }
             return sValue;
         }
+
+        private const string REG_WALLPAPER_PATH = @"Control Panel\Desktop";
+        private const string REG_WALLPAPER_ENTRY = "Wallpaper";
+        private static readonly string REG_BACKGROUND_DEFAULT_1 = System.IO.Path.Combine(Environment.GetEnvironmentVariable("windir") ?? "", @"Web\Wallpaper\Windows\img0.jpg");
+        private static readonly string REG_BACKGROUND_DEFAULT_2 = System.IO.Path.Combine(Environment.GetEnvironmentVariable("windir") ?? "", @"Web\Screen\img100.jpg");
 
         private string GetPCWallpaper()
         {

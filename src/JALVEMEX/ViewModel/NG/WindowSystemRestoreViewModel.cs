@@ -75,6 +75,8 @@ namespace JALVEMEX.ViewModel.NG
         #endregion
 
         #region Methods
+        internal void LoadSystemrestorePoints() { LoadRestoreInfo(); }
+
         internal void LoadRestoreInfo()
         {
             try

@@ -119,7 +119,7 @@ namespace JALVEMEX.ViewModel.NG
                 // its numeric values must line up with that enum.
                 this.EFinalLevel = (cUIEnum.eScanCompletedlevel)lastScan.TotalPercent;
                 // The discount banner shows for any discount state other than None.
-                IsShowDiscount = App.oAPPDiscount.AppDiscount != eDiscount.None;
+                IsShowDiscount = App.oAPPDiscount.AppDiscount != BrileDor.NagBase.eAppDiscount.None;
                 Deal = StringLoader.GetString("PercentageDeal");
                 // SubscriptionExpired selects the renew texts; every other registration state gets
                 // the upgrade texts. The button and key point text must use the same test.
@@ -163,8 +163,8 @@ namespace JALVEMEX.ViewModel.NG
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_CenterUpgradeNow;
 
                 // Empty link with Unknown discount and content type; the target is left to
-                // OpenRequestedUrl.
-                UIGlobalObjects.OpenRequestedUrl("", eDiscount.Unknown, eUtmContentType.Unknown);
+                // OpenMoneyBackPage.
+                UIGlobalObjects.OpenMoneyBackPage("", eDiscount.Unknown, eUtmContentType.Unknown);
             }
             catch (Exception ex)
             {

@@ -203,7 +203,7 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     // Close is dispatched to the UI thread; a parameter that is not a Window is
                     // raised and only logged.
-                    cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new Action(() => ((System.Windows.Window)oCommandParameter).Close()));
+                    cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new System.Action(() => ((System.Windows.Window)oCommandParameter).Close()));
                 }
                 else
                 {

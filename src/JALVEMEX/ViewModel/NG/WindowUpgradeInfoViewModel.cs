@@ -144,7 +144,7 @@ namespace JALVEMEX.ViewModel.NG
             {
                 // The discount panel is hidden only for RegisterDiscount0; every other discount
                 // level shows it.
-                IsShowDiscount = !(App.oAPPDiscount.AppDiscount == eAppDiscount.RegisterDiscount0);
+                IsShowDiscount = !(App.oAPPDiscount.AppDiscount == BrileDor.NagBase.eAppDiscount.None);
 
                 bIsImgShield = false;
 

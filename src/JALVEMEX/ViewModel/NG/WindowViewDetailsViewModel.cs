@@ -13,6 +13,8 @@ using System.IO;
 using System.Windows.Input;
 using System.Security.Cryptography;
 using BrileDor.Utility;
+using StartupManager = BrileDor.StartupManager;
+using JunkBase = BrileDor.JunkBase;
 
 namespace JALVEMEX.ViewModel.NG
 {
@@ -39,6 +41,7 @@ namespace JALVEMEX.ViewModel.NG
         /// from a plain close.
         /// </summary>
         internal eNotifierDlgResult oNotifierDlgResult;
+        internal eNotifierDlgResult eDlgResult { get { return oNotifierDlgResult; } }
         public bool IsVisibleLoader
         {
             get { return _isVisibleLoader; }

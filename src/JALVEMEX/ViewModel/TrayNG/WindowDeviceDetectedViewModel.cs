@@ -53,7 +53,7 @@ namespace JALVEMEX.ViewModel.TrayNG
         /// <summary>
         /// result for dialog
         /// </summary>
-        internal eNotifierDlgResult navResult;
+        internal eNotifierDlgResult oNotifierDlgResult;
 
         public ICommand CloseThisCommand
         {
@@ -95,11 +95,11 @@ namespace JALVEMEX.ViewModel.TrayNG
                 {
                     try
                     {
-                        // When the parameter is not a Window, nothing is closed and navResult
+                        // When the parameter is not a Window, nothing is closed and oNotifierDlgResult
                         // keeps its previous value.
                         if (param is Window)
                         {
-                            navResult = eNotifierDlgResult.Close;
+                            oNotifierDlgResult = eNotifierDlgResult.Close;
                             // close window
                             ((Window)param).Close();
                         }

@@ -30,6 +30,12 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayAppEventMonitorViewModel : cBaseNotifierModel
     {
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after the window closes (the
+        /// base commands record it in _NotifierDlgResult).
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
         private string _AppCrashTitle;
         /// <summary>
         /// Getter and Setter - AppCrashTitle
@@ -196,8 +202,8 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // Runs on the UI thread because the main window's DataContext belongs to the
                 // dispatcher; this throws if the main window reference or its DataContext is not a
                 // MainWindowViewModel, and the catch below only logs it.
-                cUIThread.UIThread(Application.Current.Dispatcher, () => { ((MainWindowViewModel)App.oMainWindowReference.DataContext).DefaultScreen(); });
-                UIGlobalObjects.ActivateFilterForExeOnLaunch("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                cUIThread.UIThread(Application.Current.Dispatcher, () => { ((MainWindowViewModel)App.oMainWindowReference.DataContext).ShowMainWindow(); });
+                UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview, null);
             }
             catch (Exception ex)
@@ -304,9 +310,9 @@ namespace JALVEMEX.ViewModel.TrayNG
                        {
                            if (b is Window)
                            {
-                               // NotifierResult is set before Close so that anything handling the
+                               // oNotifierDlgResult is set before Close so that anything handling the
                                // Closed event reads Close as the result.
-                               NotifierResult = eNotifierDlgResult.Close;
+                               oNotifierDlgResult = eNotifierDlgResult.Close;
                                ((Window)b).Close();
                            }
                            else

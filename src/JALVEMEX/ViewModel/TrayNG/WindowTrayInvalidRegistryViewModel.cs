@@ -230,7 +230,7 @@ namespace JALVEMEX.ViewModel.TrayNG
 
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_TrayNotifierRegistry;
 
-                UIGlobalObjects.ShowPaymentOption("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
 
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
 
@@ -282,7 +282,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 if (IsCleanNag)
                 {
 
-                    UIGlobalObjects.ShowPaymentOption("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
 
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
@@ -337,8 +337,8 @@ namespace JALVEMEX.ViewModel.TrayNG
 
                 bIsImgShield = false;
 
-                // The discount notice is hidden only when the app reports NoDiscount.
-                IsShowDiscount = App.oAPPDiscount.AppDiscount != APPDiscount.NoDiscount;
+                // The discount notice is hidden only when the app reports None.
+                IsShowDiscount = App.oAPPDiscount.AppDiscount != BrileDor.NagBase.eAppDiscount.None;
 
                 oLastScanSettings = GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
 
@@ -472,7 +472,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                         {
                             // The result is set before Close, so it is already in place when the
                             // window's closing handlers run.
-                            this.NotifierDlgResult = eNotifierDlgResult.Close;
+                            this._NotifierDlgResult = eNotifierDlgResult.Close;
                             ((Window)b).Close();
                         }
                         else

@@ -300,8 +300,8 @@ namespace JALVEMEX.ViewModel.TrayNG
             {
                 // Set defaults
                 bIsImgShield = false;
-                // The discount banner is shown for any discount type except NA.
-                IsShowDiscount = (App.oAPPDiscount.AppDiscount == AppDiscountTypes.NA) ? false : true;
+                // The discount banner is shown for any discount type except None.
+                IsShowDiscount = (App.oAPPDiscount.AppDiscount == BrileDor.NagBase.eAppDiscount.None) ? false : true;
 
                 // Load latest details from last scan results and Get Last Scan details 
                 oLastScanSettings = GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
@@ -463,7 +463,7 @@ namespace JALVEMEX.ViewModel.TrayNG
 
                 // Set before the routing calls so that they can read which pop-up started them.
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_TrayNotifierJunk;
-                UIGlobalObjects.RouteUpgradeCommand();
+                UIGlobalObjects.BuyNow();
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
             }
             catch(Exception e)
@@ -499,7 +499,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // state this command just opens Overview.
                 if(IsCleanNag == true)
                 {
-                    UIGlobalObjects.RouteUpgradeCommand();
+                    UIGlobalObjects.BuyNow();
                 }
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
             }
@@ -529,7 +529,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                         {
                             // The result is set before Close so that it is already in place when
                             // the window's closing handlers run.
-                            MenuClickResult = eNotifierDlgResult.Close;
+                            _NotifierDlgResult = eNotifierDlgResult.Close;
                             // Close the window
                             ((Window)oCloseMode).Close();
                         }

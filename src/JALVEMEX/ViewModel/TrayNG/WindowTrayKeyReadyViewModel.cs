@@ -68,9 +68,9 @@ namespace JALVEMEX.ViewModel.TrayNG
         {
             try
             {                
-                // The standard edition is launched before this pop-up closes; if the launch
+                // The free key page is opened before this pop-up closes; if opening it
                 // throws, the pop-up stays open.
-                UIGlobalObjects.LaunchJALVEMEXStandard();
+                UIGlobalObjects.OpenOneTimeFreeKeyPage();
                 CloseWindow(oWindow);
             }
             catch (Exception ex)
@@ -94,7 +94,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                         // shut down instead of just closing a pop-up.
                         if (oWindow is Window)
                         {
-                            this.DlgResult = eNotifierDlgResult.Close;
+                            this._NotifierDlgResult = eNotifierDlgResult.Close;
                             ((Window)oWindow).Close();
                         }
                         else

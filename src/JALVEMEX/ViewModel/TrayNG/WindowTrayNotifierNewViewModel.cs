@@ -15,6 +15,12 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayNotifierNewViewModel : cBaseNotifierModel
     {
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after the window closes (the
+        /// base commands record it in _NotifierDlgResult).
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
         #region private data members        
         private cCountdownTimer m_objCountdownTimer;
         private bool cleanNag;
@@ -565,12 +571,12 @@ namespace JALVEMEX.ViewModel.TrayNG
                         {
                             // The result is set before Close so that anything reacting to the
                             // closing already sees Close as the outcome.
-                            NotifierResult = eNotifierDlgResult.Close;
+                            oNotifierDlgResult = eNotifierDlgResult.Close;
                             (parameter as Window).Close();
                         }
                         else
                         {
-                            TraceLog.Instance.Write(ProtectedStrings.Store.Get(-656057135 ^ 1919794388 ^ -1433831901));
+                            GlobalObjects.AppLogger.WriteLogVerbose(ProtectedStrings.Store.Get(-656057135 ^ 1919794388 ^ -1433831901));
                         }
                     }
                     catch (System.Exception exc)
@@ -618,6 +624,7 @@ namespace JALVEMEX.ViewModel.TrayNG
             {
                 // The discount text is built only for a non-zero discount. With zero,
                 // IsShowDiscount turns false and DiscountDescription keeps its previous value.
+                IsDiscountNag = b;
                 IsShowDiscount = (int)App.oAPPDiscount.AppDiscount != 0;
                 if (IsShowDiscount)
                 {
@@ -650,7 +657,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 if (m_objCountdownTimer != null)
                 {
                     m_objCountdownTimer.ShowTimer -= UpdateTimeLeft;
-                    m_objCountdownTimer.Stop();
+                    m_objCountdownTimer.RestTimer();
                     m_objCountdownTimer = null;
                 }
                 m_objCountdownTimer = new cCountdownTimer();
@@ -659,7 +666,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 m_objCountdownTimer.CloseThis += CloseWindow;
 
 
-                m_objCountdownTimer.Start();
+                m_objCountdownTimer.StartTimer();
 
             }
             catch (System.Exception exc)
@@ -1046,8 +1053,8 @@ namespace JALVEMEX.ViewModel.TrayNG
         {
             try
             {
-                m_objCountdownTimer.Stop();
-                TraceLog.Instance.Write(ProtectedStrings.Store.Get(~-99556602 ^ 99519199));
+                m_objCountdownTimer.RestTimer();
+                GlobalObjects.AppLogger.WriteLogVerbose(ProtectedStrings.Store.Get(~-99556602 ^ 99519199));
             }
             catch (System.Exception exc)
             {

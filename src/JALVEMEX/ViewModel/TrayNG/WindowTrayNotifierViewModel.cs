@@ -17,6 +17,13 @@ namespace JALVEMEX.ViewModel.TrayNG
     {
         private System.Windows.Forms.Timer closeTimer;
 
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after the window closes (the
+        /// base commands record it in _NotifierDlgResult).
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
+
         private bool _isPPINag;
 
         public bool IsPPINag
@@ -188,7 +195,7 @@ namespace JALVEMEX.ViewModel.TrayNG
             try
             {
                 // The discount banner is hidden only for the Nodiscount value.
-                IsShowDiscount = App.oAPPDiscount.AppDiscount != cEnumsAll.eAppDiscount.Nodiscount;
+                IsShowDiscount = App.oAPPDiscount.AppDiscount != BrileDor.NagBase.eAppDiscount.None;
                 // The format string receives the discount enum's underlying integer, so the enum's
                 // numeric values must be the discount amounts to show, for example 30 for a 30
                 // percent discount. It is formatted even when IsShowDiscount is false.
@@ -484,7 +491,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 if (this.IsCleanNag)
                 {
                     UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview, null);
-                    UIGlobalObjects.ClickBuyNowButton2("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
                 else
                 {
@@ -513,9 +520,9 @@ namespace JALVEMEX.ViewModel.TrayNG
                     {
                         if (obj is System.Windows.Window)
                         {
-                            // DlgResult is set before Close so that handlers of the window's
+                            // oNotifierDlgResult is set before Close so that handlers of the window's
                             // closing events already see the Close result.
-                            this.DlgResult = eNotifierDlgResult.Close;
+                            this.oNotifierDlgResult = eNotifierDlgResult.Close;
                             ((System.Windows.Window)obj).Close();
                         }
                         else

@@ -17,6 +17,12 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayRecycleBinMonitorViewModel : cBaseNotifierModel
     {
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after the window closes (the
+        /// base commands record it in _NotifierDlgResult).
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
         private int _WindowWidth;
         public int WindowWidth
         {
@@ -89,7 +95,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 OnClose(param);
 
                 UIClasses.UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
-                UIClasses.UIGlobalObjects.MakePurchaseOrSubscription();
+                UIClasses.UIGlobalObjects.BuyNow();
             }
             catch (Exception ex)
             {
@@ -201,9 +207,9 @@ namespace JALVEMEX.ViewModel.TrayNG
                     {
                         if (param is Window)
                         {
-                            // navResult is set only when a Window is passed, just before it is
+                            // oNotifierDlgResult is set only when a Window is passed, just before it is
                             // closed.
-                            navResult = eNotifierDlgResult.Close;
+                            oNotifierDlgResult = eNotifierDlgResult.Close;
                             ((Window)param).Close();
                         }
                         else

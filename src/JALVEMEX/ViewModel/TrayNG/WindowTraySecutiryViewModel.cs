@@ -322,7 +322,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 MainWindowCloseDlg(b);
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_TrayNotifierMalware;
                 UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview);
-                UIGlobalObjects.ShowPurchaseDlg("", oCurrentPrice: null, ContentTypePurchase: eUtmContentType.Unknown, appPurchasePlan: AppPurchasePlan.None);
+                UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
             catch (Exception ex)
             {
@@ -359,7 +359,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // purchase dialog.
                 if (IsCleanNag == true)
                 {
-                    UIGlobalObjects.ShowPurchaseDlg("", oCurrentPrice: null, ContentTypePurchase: eUtmContentType.Unknown, appPurchasePlan: AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
             }
             catch (Exception ex)
@@ -542,7 +542,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                     {
                         if (b is Window)
                         {
-                            this.NotifierDlgResult = eNotifierDlgResult.Close;
+                            this._NotifierDlgResult = eNotifierDlgResult.Close;
                             ((Window)b).Close();
                         }
                         else
@@ -621,7 +621,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                                                 oScanResultItem.MalwareName = first.oSecurityScanResult.sMalwareName;
                                                 oScanResultItem.MalwareCategory = first.oSecurityScanResult.sMalwareCategory;
                                                 oScanResultItem.ItemCount = groupedValues.Count;
-                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetThreatLevel(first.oSecurityScanResult.ThreatLevel);
+                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetMalwareThreatLevel(first.oSecurityScanResult.ThreatLevel);
                                                 oScanResultItem.ScanCompletedlevel = UIGlobalObjects.GetScanCompletedLevel(oScanResultItem.MalwareThreatLevel);
                                                 lstResult.Add(oScanResultItem);
                                             }
@@ -640,7 +640,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                                                 oScanResultItem.MalwareName = first.oSecurityScanResult.sMalwareName;
                                                 oScanResultItem.MalwareCategory = first.oSecurityScanResult.sMalwareCategory;
                                                 oScanResultItem.ItemCount = groupedValues.Count;
-                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetThreatLevel(first.oSecurityScanResult.ThreatLevel);
+                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetMalwareThreatLevel(first.oSecurityScanResult.ThreatLevel);
                                                 oScanResultItem.ScanCompletedlevel = UIGlobalObjects.GetScanCompletedLevel(oScanResultItem.MalwareThreatLevel);
                                                 lstResult.Add(oScanResultItem);
                                             }
@@ -661,7 +661,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                                                 oScanResultItem.MalwareName = first.oSecurityScanResult.sMalwareName;
                                                 oScanResultItem.MalwareCategory = first.oSecurityScanResult.sMalwareCategory;
                                                 oScanResultItem.ItemCount = groupedValues.Count;
-                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetThreatLevel(first.oSecurityScanResult.ThreatLevel);
+                                                oScanResultItem.MalwareThreatLevel = UIGlobalObjects.GetMalwareThreatLevel(first.oSecurityScanResult.ThreatLevel);
                                                 oScanResultItem.ScanCompletedlevel = UIGlobalObjects.GetScanCompletedLevel(oScanResultItem.MalwareThreatLevel);
                                                 lstResult.Add(oScanResultItem);
                                             }

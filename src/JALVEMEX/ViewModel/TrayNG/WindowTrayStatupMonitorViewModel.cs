@@ -16,6 +16,12 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayStatupMonitorViewModel : JALVEMEX.ViewModel.cBaseNotifierModel
     {
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after the window closes (the
+        /// base commands record it in _NotifierDlgResult).
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
         #region Properties
 
         private string _title;
@@ -210,7 +216,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // The main window is brought to the Overview screen before the purchase page
                 // opens.
                 JALVEMEX.UIClasses.UIGlobalObjects.ShowAppFromNags(cEnumsAll.eMainScreen.Overview, null);
-                JALVEMEX.UIClasses.UIGlobalObjects.GoWebBuyNow();                
+                JALVEMEX.UIClasses.UIGlobalObjects.BuyNow();                
             }
             catch (Exception ex)
             {
@@ -226,12 +232,12 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // window's view model, which belongs to the UI thread.
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_StartupNag;
                 CloseWindow(b);
-                cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, (App.oMainWindowReference.DataContext as JALVEMEX.ViewModel.FRMS.MainWindowViewModel).OnRunStartupScanCommand);
+                cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, (App.oMainWindowReference.DataContext as JALVEMEX.ViewModel.FRMS.MainWindowViewModel).NavigateToStartupBoost);
                 // The purchase page opens only for an unregistered licence and only when the
                 // trial-nag rule allows it; registered users just get the startup scan.
                 if (!GlobalObjects.LicManager.regDetails.IsRegistered && GlobalObjects.IsOpenBuyNowWithTrialNag())
                 {
-                    JALVEMEX.UIClasses.UIGlobalObjects.GoWebBuyNow();
+                    JALVEMEX.UIClasses.UIGlobalObjects.BuyNow();
                 }
             }
             catch (Exception ex)
@@ -390,9 +396,9 @@ namespace JALVEMEX.ViewModel.TrayNG
                     {
                         if (b is System.Windows.Window)
                         {
-                            // dlgResult is set before Close so that code reacting to the close
+                            // oNotifierDlgResult is set before Close so that code reacting to the close
                             // already sees the Close result.
-                            this.dlgResult = eNotifierDlgResult.Close;
+                            this.oNotifierDlgResult = eNotifierDlgResult.Close;
                             ((System.Windows.Window)b).Close();
                         }
                         else

@@ -112,7 +112,7 @@ namespace JALVEMEX.ViewModel.UC
         {
             try
             {
-                UIGlobalObjects.log_interaction_details_for_buy_now("", GlobalDefs.eDiscount.Unknown, GlobalDefs.eUtmContentType.Unknown);
+                UIGlobalObjects.OpenMoneyBackPage("", eDiscount.Unknown, eUtmContentType.Unknown);
             }
             catch (Exception ex)
             {
@@ -281,7 +281,7 @@ namespace JALVEMEX.ViewModel.UC
                                 {
                                     // The button caption is changed to a discounted text while the
                                     // request is in flight, and OnWorkCompleted restores it.
-                                    oActivateNowModel.Activate_now = UIGlobalObjects.ComputeDiscount(StringLoader.GetString("Str_Activate_now"), 50);
+                                    oActivateNowModel.Activate_now = UIGlobalObjects.ShortenText(StringLoader.GetString("Str_Activate_now"), 50);
                                 }
                               );
 

@@ -1,3 +1,4 @@
+using BrileDor;
 using System;
 using System.Windows.Input;
 using BrileDor.Base;
@@ -201,7 +202,7 @@ namespace JALVEMEX.ViewModel.UC
         private void AddExclusion(object oCommandParameter)
         {
             // This new window is never shown; only its Name is used below to close the dialog via
-            // frmComponents.
+            // UtilsWindows.CloseOtherWindow.
             wAddExclusion oWin = new wAddExclusion();
             try
             {
@@ -263,7 +264,7 @@ namespace JALVEMEX.ViewModel.UC
             try
             {
                 // A Window is closed through the UI dispatcher; any other parameter is turned into
-                // a string and passed to frmComponents as a name, and null becomes an empty
+                // a string and passed to UtilsWindows.CloseOtherWindow as a name, and null becomes an empty
                 // string.
                 if (oCommandParameter is System.Windows.Window)
                 {
@@ -271,7 +272,7 @@ namespace JALVEMEX.ViewModel.UC
                 }
                 else
                 {
-                    frmComponents.Instance.Close(Convert.ToString(oCommandParameter));
+                    UtilsWindows.CloseOtherWindow(Convert.ToString(oCommandParameter));
                 }
             }
             catch (Exception Ex)

@@ -183,7 +183,7 @@ namespace JALVEMEX.ViewModel.UC
                 }
                 else
                 {
-                    UIGlobalObjects.ShowProFeatureRegisterForm("", null
+                    UIGlobalObjects.BuyNow("", null
                        , eUtmContentType.Unknown
                        , AppPurchasePlan.None);
                 }

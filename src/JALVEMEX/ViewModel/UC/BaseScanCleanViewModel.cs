@@ -69,7 +69,7 @@ namespace JALVEMEX.ViewModel.UC
             {
                 // The stored value is the abbreviation, not the raw path, so the getter never
                 // returns what was passed in.
-                _CurrentScanPath = UIGlobalObjects.GetPathAbbreviation(value);
+                _CurrentScanPath = UIGlobalObjects.ShortenText(value);
                 OnPropertyChanged("CurrentScanPath");
             }
         }

@@ -8,10 +8,8 @@ using BrileDor.Base;
 using System.Windows;
 using System.Threading;
 using System.Windows.Threading;
-using UserAlert = JALVEMEXToolkit.MessageBoxEx;
 using BrileDor.Utility;
 using JALVEMEX.UIClasses;
-using cDialogResult = TaskSootherSE.UI_Classes.cDialogResult;
 using System.Timers;
 
 namespace JALVEMEX.ViewModel.UC

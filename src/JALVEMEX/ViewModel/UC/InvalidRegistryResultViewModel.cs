@@ -260,7 +260,7 @@ namespace JALVEMEX.ViewModel.UC
                                 // first finding gives the SubCategory shared by every item in the
                                 // group.
                                 oScanResult = regfindings.FirstOrDefault();
-                                string strCategoryTitle = StringLoader.GetString(oScanResult.SubCategory.TitleOf());
+                                string strCategoryTitle = StringLoader.GetString(EnumHelper.TitleOf(oScanResult.SubCategory));
                                 // Cancellation is checked once per group, before any row is built.
                                 // The break leaves the whole foreach, so rows already queued stay
                                 // in the list and no later groups are added.

@@ -225,7 +225,7 @@ public class JunkPrivacyResultViewModel
 									IsItemDetected = true,
 									eDetectionSubType = oPrivacyScanResult.SubCategory,
 									CategoryName = title,
-									CategoryImage = oPrivacyScanResult.SubCategory.GetCategoryIconFromSubCategory(),
+									CategoryImage = cUIConverters.GetCategoryIconFromSubCategory(oPrivacyScanResult.SubCategory),
 									DelectedItems = Convert.ToInt32(lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.TotalItem)),
 									DelectedItemsSize = lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.FileSize).GetFormattedSize(),
 									lstCategoriesResult = new List<ScanResult>(lstPrivacyResult)
@@ -260,7 +260,7 @@ public class JunkPrivacyResultViewModel
 									IsItemDetected = true,
 									eDetectionSubType = oPrivacyScanResult.SubCategory,
 									CategoryName = title,
-									CategoryImage = oPrivacyScanResult.SubCategory.GetCategoryIconFromSubCategory(),
+									CategoryImage = cUIConverters.GetCategoryIconFromSubCategory(oPrivacyScanResult.SubCategory),
 									DelectedItems = Convert.ToInt32(lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.TotalItem)),
 									DelectedItemsSize = lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.FileSize).GetFormattedSize(),
 									lstCategoriesResult = new List<ScanResult>(lstPrivacyResult)
@@ -282,7 +282,7 @@ public class JunkPrivacyResultViewModel
 									IsItemDetected = true,
 									eDetectionSubType = oPrivacyScanResult.SubCategory,
 									CategoryName = title,
-									CategoryImage = oPrivacyScanResult.SubCategory.GetCategoryIconFromSubCategory(),
+									CategoryImage = cUIConverters.GetCategoryIconFromSubCategory(oPrivacyScanResult.SubCategory),
 									DelectedItems = Convert.ToInt32(lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.TotalItem)),
 									DelectedItemsSize = lstPrivacyResult.Sum((ScanResult X) => X.PrivacyFoundItem.FileSize).GetFormattedSize(),
 									lstCategoriesResult = new List<ScanResult>(lstPrivacyResult)
@@ -330,7 +330,7 @@ public class JunkPrivacyResultViewModel
 										IsItemDetected = true,
 										eDetectionSubType = oJunkScanResult.SubCategory,
 										CategoryName = title2,
-										CategoryImage = oJunkScanResult.SubCategory.GetCategoryIconFromSubCategory(),
+										CategoryImage = cUIConverters.GetCategoryIconFromSubCategory(oJunkScanResult.SubCategory),
 										DelectedItems = Convert.ToInt32(lstJunkResult.Sum((ScanResult X) => X.JunkFoundItem.TotalItem)),
 										DelectedItemsSize = lstJunkResult.Sum((ScanResult X) => X.JunkFoundItem.FileSize).GetFormattedSize(),
 										lstCategoriesResult = new List<ScanResult>(lstJunkResult)
@@ -352,7 +352,7 @@ public class JunkPrivacyResultViewModel
 										IsItemDetected = true,
 										eDetectionSubType = oJunkScanResult.SubCategory,
 										CategoryName = title2,
-										CategoryImage = oJunkScanResult.SubCategory.GetCategoryIconFromSubCategory(),
+										CategoryImage = cUIConverters.GetCategoryIconFromSubCategory(oJunkScanResult.SubCategory),
 										DelectedItems = Convert.ToInt32(lstJunkResult.Sum((ScanResult X) => X.JunkFoundItem.TotalItem)),
 										DelectedItemsSize = lstJunkResult.Sum((ScanResult X) => X.JunkFoundItem.FileSize).GetFormattedSize(),
 										lstCategoriesResult = new List<ScanResult>(lstJunkResult)

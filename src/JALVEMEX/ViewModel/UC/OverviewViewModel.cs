@@ -38,6 +38,17 @@ namespace JALVEMEX.ViewModel.UC
             }
         }
 
+        /// <summary>
+        /// Whether the plain scan (rather than a custom one) is the selected panel; the main
+        /// window clears it once a scan has ended.
+        /// </summary>
+        public bool IsNormalScanSelected
+        {
+            get { return _IsNormalScanSelected; }
+            set { _IsNormalScanSelected = value; OnPropertyChanged("IsNormalScanSelected"); }
+        }
+        private bool _IsNormalScanSelected;
+
         #endregion properties
 
         #region constructors

@@ -587,8 +587,8 @@ namespace JALVEMEX.ViewModel.UC
                 if (oSaveDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // The full list given by the caller is serialized with formatting, and the
-                    // chosen file path is passed as p_strRootName.
-                    GlobalObjects.SERIALIZE_DATA.SerializeObjToXML<List<ScanResult>>(p_Obj: p_pList, p_strRootName: oSaveDlg.FileName, IsFormattingNeeded: true);
+                    // chosen file path is the file written.
+                    GlobalObjects.SERIALIZE_DATA.SerializeObjToXML<List<ScanResult>>(p_pList, oSaveDlg.FileName, false);
                 }
             }
             catch (Exception ex)
@@ -653,7 +653,7 @@ namespace JALVEMEX.ViewModel.UC
                         
                         if (pDlgResult == eNotifierDlgResult.BuyNow)
                         {
-                            UIGlobalObjects.BuyNowAction("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                            UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         }
                         else if (pDlgResult == eNotifierDlgResult.AlreadyPurchased)
                         {

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using JALVEMEX.Model.UC;
 using JALVEMEX.ViewModel.Utils;
 using BrileDor.Base;
-using static BrileDor.Base.cDeclarationsAll;
+using JALVEMEX.ViewModel.FRMS;
 using static BrileDor.Base.cEnumsAll;
 
 namespace JALVEMEX.ViewModel.UC
@@ -17,7 +17,7 @@ namespace JALVEMEX.ViewModel.UC
     public class ScanViewModel : BaseScanCleanViewModel
     {
         ScanModel oScanModel_m;
-        cCleaner oCleaner_m;
+        cUITimer oCleaner_m;
         public ScanModel oScanModel
         {
             get { return oScanModel_m; }
@@ -284,6 +284,43 @@ namespace JALVEMEX.ViewModel.UC
             }
         }
         /// <summary>
+        /// Called by the main window when it shows this screen: the sections and counters go back
+        /// to their start state, then the main window sets up and starts the scan.
+        /// </summary>
+        public void StartScanning()
+        {
+            try
+            {
+                oScanModel.ResetSections();
+                ResetScanValuesOnUIThread();
+                LoadInitialGuiValue();
+                ((MainWindowViewModel)App.oMainWindowReference.DataContext).StartScanNow();
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("StartScanning()Method", ex);
+            }
+        }
+
+        /// <summary>
+        /// Called by the main window when the scan has ended: no section shows as running.
+        /// </summary>
+        internal void OnScanFinished()
+        {
+            try
+            {
+                SetScanDetailsStop(eFreeCleanSection.Security);
+                SetScanDetailsStop(eFreeCleanSection.DiskSpeedup);
+                SetScanDetailsStop(eFreeCleanSection.SystemSpeedup);
+                SetScanDetailsStop(eFreeCleanSection.DriverUpdater);
+            }
+            catch (Exception ex)
+            {
+                GlobalObjects.AppLogger.LogException("OnScanFinished()Method", ex);
+            }
+        }
+
+        /// <summary>
         /// Cancel the scan.
         /// </summary>
         internal void CancelScan()
@@ -308,16 +345,16 @@ namespace JALVEMEX.ViewModel.UC
                 // The base scan is stopped before the cleaner is detached, so a progress callback
                 // may still arrive in between; UpdateCleaningStatus only writes the time, so a
                 // late call is harmless.
-                StopScan();
+                StopScanButtonCommandHandler(null);
                 if (oCleaner_m != null)
                 {
                     // Unhooking before dropping the reference stops the cleaner from calling back
                     // into this view model and keeping it alive.
-                    oCleaner_m.CleaningUpdateEvent -= UpdateCleaningStatus;
+                    oCleaner_m.mFunction -= UpdateCleaningStatus;
                     oCleaner_m = null;
                 }
                 // The model is refreshed last so the screen reflects the state after the stop.
-                oScanModel.UpdateGui();
+                oScanModel.ResetSections();
             }
             catch (Exception ex)
             {

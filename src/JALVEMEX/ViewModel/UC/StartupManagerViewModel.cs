@@ -356,7 +356,7 @@ namespace JALVEMEX.ViewModel.UC
                     MainWindowViewModel olstrtmgrvm = null;
                     // The main window's DataContext is read through the UI thread, because a WPF
                     // DependencyObject may only be accessed from the thread that owns it.
-                    JALVEMEX.ViewModel.Utils.cUIThread.UIThread(Application.Current.Dispatcher, () => (olstrtmgrvm = (MainWindowViewModel)((Window)App.oMainWindowReference).DataContext));
+                    JALVEMEX.ViewModel.Utils.cUIThread.UIThread(Application.Current.Dispatcher, () => olstrtmgrvm = (MainWindowViewModel)((Window)App.oMainWindowReference).DataContext);
 
                     // The reputation data is loaded and handed to the security scanner before the
                     // items are scanned; scanning before this would run without that data.

@@ -218,6 +218,25 @@ namespace JALVEMEX.ViewModel.UC
         #region InitDataAndMethods
 
         /// <summary>
+        /// Number of startup items that start with Windows, shown on the Startup Manager tab.
+        /// </summary>
+        internal int GetStartUpManagerDataCount()
+        {
+            int iCount = 0;
+            try
+            {
+                BrileDor.StartupManager.cStartupManager oStartupManager = new BrileDor.StartupManager.cStartupManager(false);
+                oStartupManager.Get_StartManagerDetails(false);
+                iCount = oStartupManager.listStartupItems.Count(X => X.ItemEnabled == BrileDor.StartupManager.eStartupStatus.Enable);
+            }
+            catch (Exception ex)
+            {
+                BrileDor.Base.GlobalObjects.AppLogger.LogException("ToolBoxViewModel.GetStartUpManagerDataCount", ex);
+            }
+            return iCount;
+        }
+
+        /// <summary>
         /// Sets the heading and text for the registration state, then rebuilds the offer list from
         /// the downloaded details. It is called again after each download attempt.
         /// </summary>
@@ -387,7 +406,7 @@ namespace JALVEMEX.ViewModel.UC
                             oModel.ProductId = X.ProductID;
                             oModel.ProductName = X.ProductName;
                             oModel.DisplayIcon = X.IconUrl;
-                            oModel.InstallStatus = BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg);
+                            oModel.InstallStatus = BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg, false);
                             oModel.SLinkUrl = X.DownloadURL;
                             oModel.STrackURL = X.TrackUrl;
                             oModel.SLinkParams = BrileDor.Base.GlobalObjects.PrepaireExeParam(X.ExeParams);
@@ -473,7 +492,7 @@ namespace JALVEMEX.ViewModel.UC
                             oModel.ProductId = X.ProductID;
                             oModel.ProductName = X.ProductName;
                             oModel.DisplayIcon = X.IconUrl;
-                            oModel.InstallStatus = BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg);
+                            oModel.InstallStatus = BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg, false);
                             // Registered users get the buy link here, while trial users get the
                             // download link in the other branch. PerformInstalledInstallAction
                             // opens whichever of the two was stored.
@@ -568,7 +587,7 @@ namespace JALVEMEX.ViewModel.UC
                     {
                         // Installed products are filtered out before the other checks, so the
                         // count covers only products that can still be offered.
-                        lst.LsItems.Where(X => X.oNotiferType != BrileDor.Upgrader.eNotifyType.ShowInRegisterOnly && !BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg)).All(X =>
+                        lst.LsItems.Where(X => X.oNotiferType != BrileDor.Upgrader.eNotifyType.ShowInRegisterOnly && !BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg, false)).All(X =>
                           {
                               try
                               {
@@ -627,7 +646,7 @@ namespace JALVEMEX.ViewModel.UC
                     }
                     else
                     {
-                        lst.LsItems.Where(X => X.oNotiferType != BrileDor.Upgrader.eNotifyType.ShowInTrialOnly && !BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg)).All(X =>
+                        lst.LsItems.Where(X => X.oNotiferType != BrileDor.Upgrader.eNotifyType.ShowInTrialOnly && !BrileDor.Base.GlobalObjects.oHelper.CheckPathInstalled(X.InstalledPath, X.InstallTypeReg, false)).All(X =>
                           {
                               try
                               {

@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using System.Diagnostics;
 using System.Data.OleDb;
 using BrileDor.Utility;
+using BrileDor.Base;
 
 namespace JALVEMEX.Views.Controls
 {

@@ -275,6 +275,69 @@ namespace JALVEMEX.ViewsModel.Utils
 			}
 		}
 
+		#region Names the main view model uses
+
+		// Set by the screens that put a further popup over the slide dialog; nothing in this
+		// window does, so they stay false.
+		internal static bool bIsFurtherPopupShowing;
+		internal static bool IsRoundedCornerDialogOpen;
+
+		/// <summary>
+		/// True while a slide dialog is shown.
+		/// </summary>
+		internal static bool IsSlideDialogOpen
+		{
+			get { return cSliderUtils.IsPrevUserControlDisplayed; }
+		}
+
+		/// <summary>
+		/// Slides uc in over the main window with the given margin. The upgrade flag, parameter and
+		/// overlap setting are the callers' and change nothing in the slide itself.
+		/// </summary>
+		internal static void ShowSlideDialogWithCustomContent(UserControl uc, bool bUpgradePopup, eDiplayMargin oDiplayMargin, object oParameter = null, bool localSetting = true)
+		{
+			cSliderUtils.MakePrevious(uc, false, oDiplayMargin, null, false);
+		}
+
+		/// <summary>
+		/// The control shown in the slide host, or null.
+		/// </summary>
+		internal static UserControl GetSlideWithBlurUc()
+		{
+			return cSliderUtils.PreviousUserControlShown();
+		}
+
+		/// <summary>
+		/// Shows a kept slide control again; null does nothing.
+		/// </summary>
+		internal static void RestoreSlideDialog(UserControl uc)
+		{
+			if (uc != null)
+			{
+				cSliderUtils.MakePrevious(uc, false, eDiplayMargin.TopBottomMargin, null, false);
+			}
+		}
+
+		/// <summary>
+		/// Sizes the shown slide control again after the window changed size.
+		/// </summary>
+		internal static void UpdateContentPosition(UserControl uc)
+		{
+			cSliderUtils.MakePrevious(uc, false, eDiplayMargin.TopBottomMargin, null, false);
+		}
+
+		internal static void CloseOrHideWarning(UserControl uc, bool isHiding = false, eDiplayMargin oDiplayMargin = eDiplayMargin.None, FrameworkElement container = null, bool isfromPopupClose = false)
+		{
+			cSliderUtils.MakePrevious(uc, isHiding, oDiplayMargin, container, isfromPopupClose);
+		}
+
+		internal static void ShowOrHide(UserControl uc, bool isHiding, eDiplayMargin oDiplayMargin)
+		{
+			cSliderUtils.MakePrevious(uc, isHiding, oDiplayMargin, null, false);
+		}
+
+		#endregion
+
 		/// <summary>
 		/// TopBottomMargin and TopMargin150 share the value 150, so the two compare equal.
 		/// </summary>

@@ -36,82 +36,82 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
         public ICommand CheckUncheckAllFilesCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllFiles); }
+            get { return new DelegateCommand(SetMalwareBrowserFilesParentState); }
         }
 
         public ICommand CheckAllFilesCommand
         {
-            get { return new DelegateCommand(CheckAllFiles); }
+            get { return new DelegateCommand(GetMalwareBrowserFilesParentState); }
         }
 
         public ICommand CheckUncheckAllSystemTracesCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllSystemTraces); }
+            get { return new DelegateCommand(SetMalwaresystemPropertiesParentState); }
         }
 
         public ICommand CheckAllSystemTracesCommand
         {
-            get { return new DelegateCommand(CheckAllSystemTraces); }
+            get { return new DelegateCommand(GetMalwaresystemPropertiesParentState); }
         }
 
         public ICommand CheckUncheckAllJunkCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllJunk); }
+            get { return new DelegateCommand(SetDiskUtilitySubOptionParentCheckBox); }
         }
 
         public ICommand CheckAllJunkCommand
         {
-            get { return new DelegateCommand(CheckAllJunk); }
+            get { return new DelegateCommand(GetDiskUtilitySubOptionParentCheckBox); }
         }
 
         public ICommand CheckUncheckAllPrivacyCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllPrivacy); }
+            get { return new DelegateCommand(SetDiskUtilityPrivacySubOptionParentCheckBox); }
         }
 
         public ICommand CheckAllPrivacyCommand
         {
-            get { return new DelegateCommand(CheckAllPrivacy); }
+            get { return new DelegateCommand(GetDiskUtilityPrivacySubOptionParentCheckBox); }
         }
 
         public ICommand CheckUncheckAllStartupBoosterCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllStartupBooster); }
+            get { return new DelegateCommand(StartupBoosterStateControl); }
         }
 
         public ICommand CheckAllStartupBoosterCommand
         {
-            get { return new DelegateCommand(CheckAllStartupBooster); }
+            get { return new DelegateCommand(StartupBoosterManuallyStateControl); }
         }
 
         public ICommand CheckUncheckAllUserSystemCommand
         {
-            get { return new DelegateCommand(CheckUncheckAllUserSystem); }
+            get { return new DelegateCommand(SpeedBoosterStateControl); }
         }
 
         public ICommand CheckAllUserSystemCommand
         {
-            get { return new DelegateCommand(CheckAllUserSystem); }
+            get { return new DelegateCommand(SpeedBoosterManuallyStateControl); }
         }
 
         public ICommand QuickScanCommand
         {
-            get { return new DelegateCommand(SetQuickScan); }
+            get { return new DelegateCommand(SelectQuickScan); }
         }
 
         public ICommand DeepScanCommand
         {
-            get { return new DelegateCommand(SetDeepScan); }
+            get { return new DelegateCommand(SelectDeepScan); }
         }
 
         public ICommand SaveDriverSettingCommand
         {
-            get { return new DelegateCommand(SaveDriverSetting); }
+            get { return new DelegateCommand(SaveDriverSettings); }
         }
 
         public ICommand DefaultDriverSettingCommand
         {
-            get { return new DelegateCommand(SetDefaultDriverSetting); }
+            get { return new DelegateCommand(ResetDriverSettings); }
         }
 
         public ICommand BrowseCommand
@@ -121,47 +121,47 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
         public ICommand RemoveAllIgnoreItemCommand
         {
-            get { return new DelegateCommand(RemoveAllIgnoreItems); }
+            get { return new DelegateCommand(OnIgnoreListDeleteAll); }
         }
 
         public ICommand RemoveIgnoreItemCommand
         {
-            get { return new DelegateCommand(RemoveIgnoreItem); }
+            get { return new DelegateCommand(OnIgnoreListDelete); }
         }
 
         public ICommand AddIgnoreRegistryCommand
         {
-            get { return new DelegateCommand(AddIgnoreRegistry, CanAddIgnoreRegistry); }
+            get { return new DelegateCommand(OnAddExclusion, OnaddMorePredicate); }
         }
 
         public ICommand RemoveExclusionCommand
         {
-            get { return new DelegateCommand(RemoveExclusion); }
+            get { return new DelegateCommand(OnDeleteExclusion); }
         }
 
         public ICommand RunOnceCommand
         {
-            get { return new DelegateCommand(SetRunOnce); }
+            get { return new DelegateCommand(IntimeTrigtype); }
         }
 
         public ICommand DailyCommand
         {
-            get { return new DelegateCommand(SetDaily); }
+            get { return new DelegateCommand(Indailytrigtype); }
         }
 
         public ICommand WeeklyCommand
         {
-            get { return new DelegateCommand(SetWeekly); }
+            get { return new DelegateCommand(Inweeklytrigtype); }
         }
 
         public ICommand NonCommand
         {
-            get { return new DelegateCommand(SetNoSchedule); }
+            get { return new DelegateCommand(RadioBtnState); }
         }
 
         public ICommand SaveSheduleSettingCommand
         {
-            get { return new DelegateCommand(SaveSheduleSetting); }
+            get { return new DelegateCommand(SaveSchedule); }
         }
 
         public ICommand RecommendedSheduleSettingCommand
@@ -181,17 +181,17 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
         public ICommand AuthenticationRequiredCommand
         {
-            get { return new DelegateCommand(SetAuthenticationRequired); }
+            get { return new DelegateCommand(OnAuthenticationUnchecked); }
         }
 
         public ICommand SaveNetworkSettingCommand
         {
-            get { return new DelegateCommand(SaveNetworkSetting); }
+            get { return new DelegateCommand(SaveUpdateSettings); }
         }
 
         public ICommand RecommendedNetworkSettingCommand
         {
-            get { return new DelegateCommand(ApplyRecommendedNetworkSetting, CanApplyRecommendedNetworkSetting); }
+            get { return new DelegateCommand(OnMakeSettingsChangeCommandHandler, CanApplyRecommendedNetworkSetting); }
         }
 
         public ICommand OnTreeViewChildChangedCommand
@@ -201,7 +201,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
         public ICommand UpgradeToProCommand
         {
-            get { return new DelegateCommand(UpgradeToPro); }
+            get { return new DelegateCommand(OnPurchaseCommandHandler); }
         }
         #endregion
 
@@ -366,7 +366,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                         LoadGenSettingsPage();
                         break;
                     case BrileDor.Base.cEnumsAll.eGeneralSetting.ScanSettings:
-                        LoadScanTermSettings(true);
+                        LoadScanSettings(true);
                         break;
                     case BrileDor.Base.cEnumsAll.eGeneralSetting.DriverSettings:
                         LoadDriverSettings();
@@ -378,10 +378,10 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                         LoadExclusionList();
                         break;
                     case BrileDor.Base.cEnumsAll.eGeneralSetting.Schedule:
-                        LoadSheduleSettings(true);
+                        SetCheckBoxValues(true);
                         break;
                     case BrileDor.Base.cEnumsAll.eGeneralSetting.Network:
-                        LoadNetworkSettings();
+                        LoadProxyDetails();
                         break;
                     default:
                         LoadGenSettings();

@@ -43,15 +43,15 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // stored settings match the defaults.
                 GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
 
-                cDialogNotifier.ShowDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, E2YTbx8nSo);
 
                 // The settings view closes only after the confirmation dialog returns. Any failure
                 // above skips the close and leaves the screen open.
-                CloseSettings();
+                Window_Close(E2YTbx8nSo);
             }
             catch (Exception ex)
             {
-                cDialogNotifier.ShowDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, E2YTbx8nSo);
 
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel", ex);
             }
@@ -108,13 +108,13 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // Groups build one entry per section. DistinctBy keeps only the first row of each
                 // section, and DriveLabel and UnknownScanTypes rows are dropped. For example,
                 // three Security_Browsers rows give a single browser entry.
-                LsSecSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.eSection == eBaseSections.Security_Registry || obj.eSection == eBaseSections.Security_Filefolder || obj.eSection == eBaseSections.Security_Startup || obj.eSection == eBaseSections.Security_Browsers || obj.eSection == eBaseSections.Security_Services) && obj.eScanType != Convert.ToInt16(eSecScanType.DriveLabel) && obj.eScanType != Convert.ToInt16(eSecScanType.UnknownScanTypes)).DistinctBy(obj => obj.eSection).Select(obj => new SettingsModel { SecSec = obj.eSection, SectionIcon = GetSectionIcon(obj.eSection), Header = GetScanSettingsName(obj.eSection) }));
+                LsSecSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.MainCatagory == eBaseSections.Security_Registry || obj.MainCatagory == eBaseSections.Security_Filefolder || obj.MainCatagory == eBaseSections.Security_Startup || obj.MainCatagory == eBaseSections.Security_Browsers || obj.MainCatagory == eBaseSections.Security_Services) && obj.SecSubCatagory != eSecScanType.DriveLabel && obj.SecSubCatagory != eSecScanType.UnknownScanTypes).DistinctBy(obj => obj.MainCatagory).Select(obj => new SettingsModel { ParentBaseSection = obj.MainCatagory, SectionIcon = GetSectionIcon(obj.MainCatagory), Header = GetScanSettingsName(obj.MainCatagory) }));
 
-                LsDiskSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.eSection == eBaseSections.Disk_Junk_Cleaner || obj.eSection == eBaseSections.Disk_Privacy_Cleaner) && obj.eScanType != Convert.ToInt16(eSecScanType.DriveLabel) && obj.eScanType != Convert.ToInt16(eSecScanType.UnknownScanTypes)).DistinctBy(obj => obj.eSection).Select(obj => new SettingsModel { SecSec = obj.eSection, SectionIcon = GetSectionIcon(obj.eSection), Header = GetScanSettingsName(obj.eSection) }));
+                LsDiskSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.MainCatagory == eBaseSections.Disk_Junk_Cleaner || obj.MainCatagory == eBaseSections.Disk_Privacy_Cleaner) && obj.SecSubCatagory != eSecScanType.DriveLabel && obj.SecSubCatagory != eSecScanType.UnknownScanTypes).DistinctBy(obj => obj.MainCatagory).Select(obj => new SettingsModel { ParentBaseSection = obj.MainCatagory, SectionIcon = GetSectionIcon(obj.MainCatagory), Header = GetScanSettingsName(obj.MainCatagory) }));
 
-                LsRegSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.eSection == eBaseSections.Reg_System || obj.eSection == eBaseSections.Reg_Software_FileHistory || obj.eSection == eBaseSections.Reg_Start_uninstall) && obj.eScanType != Convert.ToInt16(eSecScanType.DriveLabel) && obj.eScanType != Convert.ToInt16(eSecScanType.UnknownScanTypes)).DistinctBy(obj => obj.eSection).Select(obj => new SettingsModel { SecSec = obj.eSection, SectionIcon = GetSectionIcon(obj.eSection), Header = GetScanSettingsName(obj.eSection) }));
+                LsRegSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => (obj.MainCatagory == eBaseSections.Reg_System || obj.MainCatagory == eBaseSections.Reg_Software_FileHistory || obj.MainCatagory == eBaseSections.Reg_Start_uninstall) && obj.SecSubCatagory != eSecScanType.DriveLabel && obj.SecSubCatagory != eSecScanType.UnknownScanTypes).DistinctBy(obj => obj.MainCatagory).Select(obj => new SettingsModel { ParentBaseSection = obj.MainCatagory, SectionIcon = GetSectionIcon(obj.MainCatagory), Header = GetScanSettingsName(obj.MainCatagory) }));
 
-                LsDriverSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => obj.eSection == eBaseSections.Driver_Scan_System && obj.eScanType != Convert.ToInt16(eSecScanType.DriveLabel) && obj.eScanType != Convert.ToInt16(eSecScanType.UnknownScanTypes)).DistinctBy(obj => obj.eSection).Select(obj => new SettingsModel { SecSec = obj.eSection, SectionIcon = GetSectionIcon(obj.eSection), Header = GetScanSettingsName(obj.eSection) }));
+                LsDriverSettings = new ObservableCollection<SettingsModel>(_TempCats.Where(obj => obj.MainCatagory == eBaseSections.Driver_Scan_System && obj.SecSubCatagory != eSecScanType.DriveLabel && obj.SecSubCatagory != eSecScanType.UnknownScanTypes).DistinctBy(obj => obj.MainCatagory).Select(obj => new SettingsModel { ParentBaseSection = obj.MainCatagory, SectionIcon = GetSectionIcon(obj.MainCatagory), Header = GetScanSettingsName(obj.MainCatagory) }));
 
                 #endregion
 
@@ -187,8 +187,8 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
                 // The registry and startup parents are derived after all system care children are
                 // loaded.
-                GetSystemCareRegistryParentState(null);
-                GetSystemCareStartupParentState(null);
+                StartupBoosterManuallyStateControl(null);
+                SpeedBoosterManuallyStateControl(null);
 
                 #endregion
 

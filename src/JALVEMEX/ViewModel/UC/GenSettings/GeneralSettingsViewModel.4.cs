@@ -148,11 +148,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 					// result is not used.
 					LsSecSettings.All((SecSettings) =>
 					{
-						if (oSectionType == SecSettings.BaseSections && SecSettings.SubCatagory != null)
+						if (oSectionType == SecSettings.ParentBaseSection && SecSettings.Members != null)
 						{
-							return SecSettings.SubCatagory!.All((SecSubCatagory) =>
+							return SecSettings.Members!.All((SecSubCatagory) =>
 							{
-								if (oCategoryType == SecSubCatagory.SubSections && SecSubCatagory.IsChecked.HasValue)
+								if (oCategoryType == SecSubCatagory.Item.SecSubCatagory && SecSubCatagory.IsChecked.HasValue)
 								{
 									EnableState = SecSubCatagory.IsChecked!.Value;
 								}
@@ -182,11 +182,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsSecSettings.All((SecSettings) =>
 					{
-						if (oSectionType == SecSettings.BaseSections && SecSettings.SubCatagory != null)
+						if (oSectionType == SecSettings.ParentBaseSection && SecSettings.Members != null)
 						{
-							return SecSettings.SubCatagory!.All((SecSubCatagory) =>
+							return SecSettings.Members!.All((SecSubCatagory) =>
 							{
-								if (oCategoryType == SecSubCatagory.SubSections)
+								if (oCategoryType == SecSubCatagory.Item.SecSubCatagory)
 								{
 									SecSubCatagory.IsChecked = ShouldCheck;
 								}
@@ -217,7 +217,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsDiskSettings.All((DiskSettings) =>
 					{
-						if (oSectionType == DiskSettings.BaseSections)
+						if (oSectionType == DiskSettings.ParentBaseSection)
 						{
 							EnableState = DiskSettings.IsChecked!.Value;
 						}
@@ -245,11 +245,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsDiskSettings.All((DiskSettings) =>
 					{
-						if (oSectionType == DiskSettings.BaseSections && DiskSettings.SubSettings != null)
+						if (oSectionType == DiskSettings.ParentBaseSection && DiskSettings.Members != null)
 						{
-							return DiskSettings.SubSettings!.All((DiskSubSettings) =>
+							return DiskSettings.Members!.All((DiskSubSettings) =>
 							{
-								if (oCategoryType == DiskSubSettings.SubSettingsType && DiskSubSettings.IsChecked.HasValue)
+								if (oCategoryType == DiskSubSettings.Item.SubCatagory && DiskSubSettings.IsChecked.HasValue)
 								{
 									EnableState = DiskSubSettings.IsChecked.Value;
 								}
@@ -279,11 +279,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsDiskSettings.All((DiskSettings) =>
 					{
-						if (oSectionType == DiskSettings.BaseSections && DiskSettings.SubSettings != null)
+						if (oSectionType == DiskSettings.ParentBaseSection && DiskSettings.Members != null)
 						{
-							return DiskSettings.SubSettings!.All((DiskSubSettings) =>
+							return DiskSettings.Members!.All((DiskSubSettings) =>
 							{
-								if (oCategoryType == DiskSubSettings.SubSettingsType)
+								if (oCategoryType == DiskSubSettings.Item.SubCatagory)
 								{
 									DiskSubSettings.IsChecked = ShouldCheck!.Value;
 								}
@@ -313,7 +313,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsRegSettings.All((RegSettings) =>
 					{
-						if (oSectionType == RegSettings.BaseSections && RegSettings.IsChecked.HasValue)
+						if (oSectionType == RegSettings.ParentBaseSection && RegSettings.IsChecked.HasValue)
 						{
 							EnableState = RegSettings.IsChecked!.Value;
 						}
@@ -341,11 +341,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsRegSettings.All((RegSettings) =>
 					{
-						if (oSectionType == RegSettings.BaseSections && RegSettings.SubSettings != null)
+						if (oSectionType == RegSettings.ParentBaseSection && RegSettings.Members != null)
 						{
-							return RegSettings.SubSettings!.All((SubSettings) =>
+							return RegSettings.Members!.All((SubSettings) =>
 							{
-								if (SubSettings.SubSettingsType == oCategoryType && SubSettings.IsChecked.HasValue)
+								if (SubSettings.Item.SubCatagory == oCategoryType && SubSettings.IsChecked.HasValue)
 								{
 									EnableState = SubSettings.IsChecked.Value;
 								}
@@ -375,11 +375,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsRegSettings.All((RegSettings) =>
 					{
-						if (oSectionType == RegSettings.BaseSections && RegSettings.SubSettings != null)
+						if (oSectionType == RegSettings.ParentBaseSection && RegSettings.Members != null)
 						{
-							return RegSettings.SubSettings!.All((SubSettings) =>
+							return RegSettings.Members!.All((SubSettings) =>
 							{
-								if (SubSettings.SubSettingsType == oCategoryType)
+								if (SubSettings.Item.SubCatagory == oCategoryType)
 								{
 									SubSettings.IsChecked = ShouldCheck;
 								}
@@ -409,11 +409,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsDriverSettings.All((DriverSettings) =>
 					{
-						if (oSectionType == DriverSettings.BaseSections && DriverSettings.SubSettings != null)
+						if (oSectionType == DriverSettings.ParentBaseSection && DriverSettings.Members != null)
 						{
-							return DriverSettings.SubSettings!.All((DriverSubSettings) =>
+							return DriverSettings.Members!.All((DriverSubSettings) =>
 							{
-								if (oCategoryType == DriverSubSettings.SubSettingsType)
+								if (oCategoryType == DriverSubSettings.Item.SubCatagory)
 								{
 									EnableState = DriverSubSettings.IsChecked!.Value;
 								}
@@ -443,11 +443,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					LsDriverSettings.All((DriverSettings) =>
 					{
-						if (oSectionType == DriverSettings.BaseSections && DriverSettings.SubSettings != null)
+						if (oSectionType == DriverSettings.ParentBaseSection && DriverSettings.Members != null)
 						{
-							return DriverSettings.SubSettings!.All((DriverSubSettings) =>
+							return DriverSettings.Members!.All((DriverSubSettings) =>
 							{
-								if (oCategoryType == DriverSubSettings.SubSettingsType)
+								if (oCategoryType == DriverSubSettings.Item.SubCatagory)
 								{
 									DriverSubSettings.IsChecked = ShouldCheck;
 								}
@@ -467,7 +467,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 		private void InitiateCancel(object? SomeParam)
 		{
 			// true is passed here and false on save, so handlers can tell cancel from save.
-			OnCloseWindowEvent(true);
+			Window_Close(E2YTbx8nSo);
 		}
 
 		private void InitiateSave(object? SomeParam)
@@ -479,214 +479,214 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				List<Scan_Type_Results> lscanner = new List<Scan_Type_Results>(((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference!).DataContext).oMainScanner.LsCatagory_Relations);
 				// Malware protection is left out of the section list. Its categories are mapped
 				// one by one into oMPScanSettings below.
-				LsSecSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.oSectionsType != eBaseSections.Item_Malware_Protection).DistinctBy((Scan_Type_Results m) => m.oSectionsType)
+				LsSecSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.MainCatagory != eBaseSections.Item_Malware_Protection).DistinctBy((Scan_Type_Results m) => m.MainCatagory)
 					select new SettingsModel
 					{
-						BaseSections = m.oSectionsType,
-						SectionName = m.qScan_Sect_Name,
+						ParentBaseSection = m.MainCatagory,
+						Header = GetScanSettingsName(m.MainCatagory),
 						SectionDescription = m.qDescription,
-						SectionEnable = m.qEnable
+						ParentBaseSectionState = m.SelectedState
 					});
-				LsDiskSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_Disk_Speedup).DistinctBy((Scan_Type_Results m) => m.oSectionsType)
+				LsDiskSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_Disk_Speedup).DistinctBy((Scan_Type_Results m) => m.MainCatagory)
 					select new SettingsModel
 					{
-						BaseSections = m.oSectionsType,
-						SectionName = m.qScan_Sect_Name,
+						ParentBaseSection = m.MainCatagory,
+						Header = GetScanSettingsName(m.MainCatagory),
 						SectionDescription = m.qDescription,
-						SectionEnable = m.qEnable
+						ParentBaseSectionState = m.SelectedState
 					});
-				LsRegSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_System_Boost).DistinctBy((Scan_Type_Results m) => m.oSectionsType)
+				LsRegSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_System_Boost).DistinctBy((Scan_Type_Results m) => m.MainCatagory)
 					select new SettingsModel
 					{
-						BaseSections = m.oSectionsType,
-						SectionName = m.qScan_Sect_Name,
+						ParentBaseSection = m.MainCatagory,
+						Header = GetScanSettingsName(m.MainCatagory),
 						SectionDescription = m.qDescription,
-						SectionEnable = m.qEnable
+						ParentBaseSectionState = m.SelectedState
 					});
-				LsDriverSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_Driver_Integration).DistinctBy((Scan_Type_Results m) => m.oSectionsType)
+				LsDriverSettings = new ObservableCollection<SettingsModel>(from m in lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_Driver_Integration).DistinctBy((Scan_Type_Results m) => m.MainCatagory)
 					select new SettingsModel
 					{
-						BaseSections = m.oSectionsType,
-						SectionName = m.qScan_Sect_Name,
+						ParentBaseSection = m.MainCatagory,
+						Header = GetScanSettingsName(m.MainCatagory),
 						SectionDescription = m.qDescription,
-						SectionEnable = m.qEnable
+						ParentBaseSectionState = m.SelectedState
 					});
 				// For each subtype only the first relation counts, because of DistinctBy. Each
-				// visible flag gets qEnable and its paired b-flag gets the opposite. Subtypes not
+				// visible flag gets SelectedState and its paired b-flag gets the opposite. Subtypes not
 				// listed in the switch are ignored.
-				lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_Malware_Protection).DistinctBy((Scan_Type_Results m) => m.oMalwareType).All(delegate(Scan_Type_Results st)
+				lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_Malware_Protection).DistinctBy((Scan_Type_Results m) => m.SubCatagory).All(delegate(Scan_Type_Results st)
 				{
-					switch (st.oMalwareType)
+					switch (st.SubCatagory)
 					{
 					case eSubTypes.Web_browser_and_files:
-						oMPScanSettings.IsWebBrowserAndFilesState = st.qEnable;
-						oMPScanSettings.bIsWebBrowserAndFilesState = !st.qEnable;
+						oMPScanSettings.IsWebBrowserAndFilesState = st.SelectedState;
+						oMPScanSettings.bIsWebBrowserAndFilesState = !st.SelectedState;
 						break;
 					case eSubTypes.Root_kits:
-						oMPScanSettings.IsRootKitsState = st.qEnable;
-						oMPScanSettings.bIsRootKitsState = !st.qEnable;
+						oMPScanSettings.IsRootKitsState = st.SelectedState;
+						oMPScanSettings.bIsRootKitsState = !st.SelectedState;
 						break;
 					case eSubTypes.Worms:
-						oMPScanSettings.IsWormsState = st.qEnable;
-						oMPScanSettings.bIsWormsState = !st.qEnable;
+						oMPScanSettings.IsWormsState = st.SelectedState;
+						oMPScanSettings.bIsWormsState = !st.SelectedState;
 						break;
 					case eSubTypes.Processes_and_services:
-						oMPScanSettings.IsProcessesAndServiceKitsState = st.qEnable;
-						oMPScanSettings.bIsProcessesAndServiceKitsState = !st.qEnable;
+						oMPScanSettings.IsProcessesAndServiceKitsState = st.SelectedState;
+						oMPScanSettings.bIsProcessesAndServiceKitsState = !st.SelectedState;
 						break;
 					case eSubTypes.System_properties:
-						oMPScanSettings.IsSystemPropertiesState = st.qEnable;
-						oMPScanSettings.bIsSystemPropertiesState = !st.qEnable;
+						oMPScanSettings.IsSystemPropertiesState = st.SelectedState;
+						oMPScanSettings.bIsSystemPropertiesState = !st.SelectedState;
 						break;
 					}
 					// All is used only to visit every entry. The delegate always returns true so
 					// the loop never stops early.
 					return true;
 				});
-				lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_Disk_Speedup).DistinctBy((Scan_Type_Results m) => m.oSpeedType).All(delegate(Scan_Type_Results st)
+				lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_Disk_Speedup).DistinctBy((Scan_Type_Results m) => m.SubCatagory).All(delegate(Scan_Type_Results st)
 				{
-					switch (st.oSpeedType)
+					switch (st.SubCatagory)
 					{
 					case eSubTypes.Main:
 						// Parent entries (Main, Private) set only the parent state and have no
 						// b-flag.
-						oDSScanSettings.IsJunkParentState = st.qEnable;
+						oDSScanSettings.IsJunkParentState = st.SelectedState;
 						break;
 					case eSubTypes.Main_System:
-						oDSScanSettings.IsSystemJunkState = st.qEnable;
-						oDSScanSettings.bIsSystemJunkState = !st.qEnable;
+						oDSScanSettings.IsSystemJunkState = st.SelectedState;
+						oDSScanSettings.bIsSystemJunkState = !st.SelectedState;
 						break;
 					case eSubTypes.Main_Advanced:
-						oDSScanSettings.IsAdvancedJunkState = st.qEnable;
-						oDSScanSettings.bIsAdvancedJunkState = !st.qEnable;
+						oDSScanSettings.IsAdvancedJunkState = st.SelectedState;
+						oDSScanSettings.bIsAdvancedJunkState = !st.SelectedState;
 						break;
 					case eSubTypes.Main_Third_Party:
-						oDSScanSettings.IsThirdPartyJunkState = st.qEnable;
-						oDSScanSettings.bIsThirdPartyJunkState = !st.qEnable;
+						oDSScanSettings.IsThirdPartyJunkState = st.SelectedState;
+						oDSScanSettings.bIsThirdPartyJunkState = !st.SelectedState;
 						break;
 					case eSubTypes.Private:
-						oDSScanSettings.IsPrivacyParentState = st.qEnable;
+						oDSScanSettings.IsPrivacyParentState = st.SelectedState;
 						break;
 					case eSubTypes.Private_IE:
-						oDSScanSettings.IsIEHistoryState = st.qEnable;
-						oDSScanSettings.bIsIEHistoryState = !st.qEnable;
+						oDSScanSettings.IsIEHistoryState = st.SelectedState;
+						oDSScanSettings.bIsIEHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Chrome:
-						oDSScanSettings.IsChromeHistoryState = st.qEnable;
-						oDSScanSettings.bIsChromeHistoryState = !st.qEnable;
+						oDSScanSettings.IsChromeHistoryState = st.SelectedState;
+						oDSScanSettings.bIsChromeHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_FireFox:
-						oDSScanSettings.IsFireFoxHistoryState = st.qEnable;
-						oDSScanSettings.bIsFireFoxHistoryState = !st.qEnable;
+						oDSScanSettings.IsFireFoxHistoryState = st.SelectedState;
+						oDSScanSettings.bIsFireFoxHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Opera:
-						oDSScanSettings.IsOperaHistoryState = st.qEnable;
-						oDSScanSettings.bIsOperaHistoryState = !st.qEnable;
+						oDSScanSettings.IsOperaHistoryState = st.SelectedState;
+						oDSScanSettings.bIsOperaHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Operagx:
-						oDSScanSettings.IsOperaGXHistoryState = st.qEnable;
-						oDSScanSettings.bIsOperaGXHistoryState = !st.qEnable;
+						oDSScanSettings.IsOperaGXHistoryState = st.SelectedState;
+						oDSScanSettings.bIsOperaGXHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Brave:
-						oDSScanSettings.IsBraveHistoryState = st.qEnable;
-						oDSScanSettings.bIsBraveHistoryState = !st.qEnable;
+						oDSScanSettings.IsBraveHistoryState = st.SelectedState;
+						oDSScanSettings.bIsBraveHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Edge:
-						oDSScanSettings.IsEdgeHistoryState = st.qEnable;
-						oDSScanSettings.bIsEdgeHistoryState = !st.qEnable;
+						oDSScanSettings.IsEdgeHistoryState = st.SelectedState;
+						oDSScanSettings.bIsEdgeHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_Waterfox:
-						oDSScanSettings.IsWaterFoxHistoryState = st.qEnable;
-						oDSScanSettings.bIsWaterFoxHistoryState = !st.qEnable;
+						oDSScanSettings.IsWaterFoxHistoryState = st.SelectedState;
+						oDSScanSettings.bIsWaterFoxHistoryState = !st.SelectedState;
 						break;
 					case eSubTypes.Private_DockerDesktop:
-						oDSScanSettings.IsDockerDesktopHistoryState = st.qEnable;
-						oDSScanSettings.bIsDockerDesktopHistoryState = !st.qEnable;
+						oDSScanSettings.IsDockerDesktopHistoryState = st.SelectedState;
+						oDSScanSettings.bIsDockerDesktopHistoryState = !st.SelectedState;
 						break;
 					}
 					return true;
 				});
-				lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_System_Boost).DistinctBy((Scan_Type_Results m) => m.oBoostType).All(delegate(Scan_Type_Results st)
+				lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_System_Boost).DistinctBy((Scan_Type_Results m) => m.SubCatagory).All(delegate(Scan_Type_Results st)
 				{
-					switch (st.oBoostType)
+					switch (st.SubCatagory)
 					{
 					case eSubTypes.Main:
 						// Main and User are the two parent boxes for this section. They have no
 						// b-flag.
-						oSBScanSettings.IsStartUpBoosterParentState = st.qEnable;
+						oSBScanSettings.IsStartUpBoosterParentState = st.SelectedState;
 						break;
 					case eSubTypes.Shared_DLL:
-						oSBScanSettings.IsSharedDll = st.qEnable;
-						oSBScanSettings.bIsSharedDll = !st.qEnable;
+						oSBScanSettings.IsSharedDll = st.SelectedState;
+						oSBScanSettings.bIsSharedDll = !st.SelectedState;
 						break;
 					case eSubTypes.Control:
-						oSBScanSettings.IsControl = st.qEnable;
-						oSBScanSettings.bIsControl = !st.qEnable;
+						oSBScanSettings.IsControl = st.SelectedState;
+						oSBScanSettings.bIsControl = !st.SelectedState;
 						break;
 					case eSubTypes.Help:
-						oSBScanSettings.IsHelp = st.qEnable;
-						oSBScanSettings.bIsHelp = !st.qEnable;
+						oSBScanSettings.IsHelp = st.SelectedState;
+						oSBScanSettings.bIsHelp = !st.SelectedState;
 						break;
 					case eSubTypes.Font:
-						oSBScanSettings.IsFont = st.qEnable;
-						oSBScanSettings.bIsFont = !st.qEnable;
+						oSBScanSettings.IsFont = st.SelectedState;
+						oSBScanSettings.bIsFont = !st.SelectedState;
 						break;
 					case eSubTypes.VirtualDev:
-						oSBScanSettings.IsVirtualDevices = st.qEnable;
-						oSBScanSettings.bIsVirtualDevices = !st.qEnable;
+						oSBScanSettings.IsVirtualDevices = st.SelectedState;
+						oSBScanSettings.bIsVirtualDevices = !st.SelectedState;
 						break;
 					case eSubTypes.User:
-						oSBScanSettings.IsSystemStartupUser = st.qEnable;
+						oSBScanSettings.IsSystemStartupUser = st.SelectedState;
 						break;
 					case eSubTypes.User_FileTypes:
-						oSBScanSettings.IsFileTypeSoftwarePath = st.qEnable;
-						oSBScanSettings.bIsFileTypeSoftwarePath = !st.qEnable;
+						oSBScanSettings.IsFileTypeSoftwarePath = st.SelectedState;
+						oSBScanSettings.bIsFileTypeSoftwarePath = !st.SelectedState;
 						break;
 					case eSubTypes.User_Menu:
-						oSBScanSettings.IsStartMenuAndShortcuts = st.qEnable;
-						oSBScanSettings.bIsStartMenuAndShortcuts = !st.qEnable;
+						oSBScanSettings.IsStartMenuAndShortcuts = st.SelectedState;
+						oSBScanSettings.bIsStartMenuAndShortcuts = !st.SelectedState;
 						break;
 					case eSubTypes.User_Startup:
-						oSBScanSettings.IsSystemStartup = st.qEnable;
-						oSBScanSettings.bIsSystemStartup = !st.qEnable;
+						oSBScanSettings.IsSystemStartup = st.SelectedState;
+						oSBScanSettings.bIsSystemStartup = !st.SelectedState;
 						break;
 					case eSubTypes.User_Programs:
-						oSBScanSettings.IsSoundCard = st.qEnable;
-						oSBScanSettings.bIsSoundCard = !st.qEnable;
+						oSBScanSettings.IsSoundCard = st.SelectedState;
+						oSBScanSettings.bIsSoundCard = !st.SelectedState;
 						break;
 					case eSubTypes.Main_Program:
-						oSBScanSettings.IsAddRemoveProgram = st.qEnable;
-						oSBScanSettings.bIsAddRemoveProgram = !st.qEnable;
+						oSBScanSettings.IsAddRemoveProgram = st.SelectedState;
+						oSBScanSettings.bIsAddRemoveProgram = !st.SelectedState;
 						break;
 					}
 					return true;
 				});
-				lscanner.Where((Scan_Type_Results m) => m.oSectionsType == eBaseSections.Item_Driver_Integration).DistinctBy((Scan_Type_Results m) => m.oDriverType).All(delegate(Scan_Type_Results st)
+				lscanner.Where((Scan_Type_Results m) => m.MainCatagory == eBaseSections.Item_Driver_Integration).DistinctBy((Scan_Type_Results m) => m.SubCatagory).All(delegate(Scan_Type_Results st)
 				{
-					switch (st.oDriverType)
+					switch (st.SubCatagory)
 					{
 					case eSubTypes.Main:
-						oDriverScanSetting.IsScanAllSystemDrivers = st.qEnable;
+						oDriverScanSetting.IsScanAllSystemDrivers = st.SelectedState;
 						break;
 					case eSubTypes.Driver_Critical:
-						oDriverScanSetting.IsCritical = st.qEnable;
-						oDriverScanSetting.IsCriticalInverted = !st.qEnable;
+						oDriverScanSetting.IsCritical = st.SelectedState;
+						oDriverScanSetting.IsCriticalInverted = !st.SelectedState;
 						break;
 					case eSubTypes.Driver_Drive_Space:
-						oDriverScanSetting.IsDriveSpace = st.qEnable;
-						oDriverScanSetting.IsDriveSpaceInverted = !st.qEnable;
+						oDriverScanSetting.IsDriveSpace = st.SelectedState;
+						oDriverScanSetting.IsDriveSpaceInverted = !st.SelectedState;
 						break;
 					case eSubTypes.Driver_OutOfDate:
-						oDriverScanSetting.IsOutOfDate = st.qEnable;
-						oDriverScanSetting.IsOutOfDateInverted = !st.qEnable;
+						oDriverScanSetting.IsOutOfDate = st.SelectedState;
+						oDriverScanSetting.IsOutOfDateInverted = !st.SelectedState;
 						break;
 					case eSubTypes.Driver_Missing:
-						oDriverScanSetting.IsMissing = st.qEnable;
-						oDriverScanSetting.IsMissingInverted = !st.qEnable;
+						oDriverScanSetting.IsMissing = st.SelectedState;
+						oDriverScanSetting.IsMissingInverted = !st.SelectedState;
 						break;
 					case eSubTypes.Driver_Update_All:
-						oDriverScanSetting.IsUpdateAll = st.qEnable;
-						oDriverScanSetting.IsUpdateAllInverted = !st.qEnable;
+						oDriverScanSetting.IsUpdateAll = st.SelectedState;
+						oDriverScanSetting.IsUpdateAllInverted = !st.SelectedState;
 						break;
 					}
 					return true;
@@ -704,15 +704,15 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				// were just set to true, the children here all end up checked, while the b-flags
 				// keep the values mapped above. The driver parent is set to true but is not pushed
 				// down here.
-				WebBrowserAndFilesStateControl(null);
-				SystemPropertiesStateControl(null);
-				JunkStateControl(null);
-				PrivacyStateControl(null);
+				SetMalwareBrowserFilesParentState(null);
+				SetMalwaresystemPropertiesParentState(null);
+				SetDiskUtilitySubOptionParentCheckBox(null);
+				SetDiskUtilityPrivacySubOptionParentCheckBox(null);
 				StartupBoosterStateControl(null);
 				SpeedBoosterStateControl(null);
 				// The window closes only when every step above succeeded. If an exception occurs,
 				// it is logged and the window stays open.
-				OnCloseWindowEvent(false);
+				Window_Close(E2YTbx8nSo);
 			}
 			catch (Exception ex)
 			{

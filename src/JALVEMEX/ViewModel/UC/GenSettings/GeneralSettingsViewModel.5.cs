@@ -61,41 +61,41 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				// The four projections run after all the Set*ScanOption calls above, so each
 				// IsChecked read here already reflects the current panel flags; moving them
 				// earlier would save stale selections.
-				list.AddRange((from lst in LsSecSettings.SelectMany((SettingsModel ls) => ls.LsMembersData)
+				list.AddRange((from lst in LsSecSettings.SelectMany((SettingsModel ls) => ls.Members)
 					select new BrileDor.Base.Scan_Type_Results
 					{
 						// Security items carry their type in CurrentScanType, while disk, registry
 						// and driver items use CurrentSubType; mixing these up would store the
 						// wrong type under the right section.
-						eScanSec = lst.CurrentParentSection,
-						eScanType = lst.CurrentScanType,
-						IsScanRequired = lst.IsChecked
+						MainCatagory = lst.Item.MainCatagory,
+						SecSubCatagory = lst.Item.SecSubCatagory,
+						SelectedState = lst.Item.SelectedState
 					}).ToList());
-				list.AddRange((from lst in LsDiskSettings.SelectMany((SettingsModel ls) => ls.LsMembersData)
+				list.AddRange((from lst in LsDiskSettings.SelectMany((SettingsModel ls) => ls.Members)
 					select new BrileDor.Base.Scan_Type_Results
 					{
-						eScanSec = lst.CurrentParentSection,
-						eScanType = lst.CurrentSubType,
-						IsScanRequired = lst.IsChecked
+						MainCatagory = lst.Item.MainCatagory,
+						SubCatagory = lst.Item.SubCatagory,
+						SelectedState = lst.Item.SelectedState
 					}).ToList());
-				list.AddRange((from lst in LsRegSettings.SelectMany((SettingsModel ls) => ls.LsMembersData)
+				list.AddRange((from lst in LsRegSettings.SelectMany((SettingsModel ls) => ls.Members)
 					select new BrileDor.Base.Scan_Type_Results
 					{
-						eScanSec = lst.CurrentParentSection,
-						eScanType = lst.CurrentSubType,
-						IsScanRequired = lst.IsChecked
+						MainCatagory = lst.Item.MainCatagory,
+						SubCatagory = lst.Item.SubCatagory,
+						SelectedState = lst.Item.SelectedState
 					}).ToList());
-				list.AddRange((from lst in LsDriverSettings.SelectMany((SettingsModel ls) => ls.LsMembersData)
+				list.AddRange((from lst in LsDriverSettings.SelectMany((SettingsModel ls) => ls.Members)
 					select new BrileDor.Base.Scan_Type_Results
 					{
-						eScanSec = lst.CurrentParentSection,
-						eScanType = lst.CurrentSubType,
-						IsScanRequired = lst.IsChecked
+						MainCatagory = lst.Item.MainCatagory,
+						SubCatagory = lst.Item.SubCatagory,
+						SelectedState = lst.Item.SelectedState
 					}).ToList());
 				// An empty selection is never saved: the stored scan settings are reloaded and the
 				// page is refreshed from them, so the user's unchecked boxes are discarded rather
 				// than persisted.
-				if (list.Count((BrileDor.Base.Scan_Type_Results lst) => lst.IsScanRequired) > 0)
+				if (list.Count((BrileDor.Base.Scan_Type_Results lst) => lst.SelectedState) > 0)
 				{
 					if (GlobalObjects.GENERAL_SETTINGS.SetScanSettings(list))
 					{
@@ -111,7 +111,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 					// With nothing selected, the saved settings are reloaded first and the UI
 					// refreshed afterwards, so the view shows exactly what remains stored.
 					GlobalObjects.GENERAL_SETTINGS.LoadScanSettings();
-					RefreshScanSettings(false);
+					LoadScanSettings(false);
 					cDialogNotifier.ShowMessage(StringLoader.GetString("xn07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g+08;"), StringLoader.GetString("w:07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g08+<"), MessageDialogType.OK, E2YTbx8nSo);
 				}
 				return;
@@ -369,7 +369,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 			try
 			{
 				LsIgnoreListdata = new ObservableCollection<IgnoreListDataItem>();
-				((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).oMainScanner.oDriverScanner.IgnoredDrivers.All(AddIgnoredDriver);
+				((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).oMainScanner.oDriverScanner.IgnoredDrivers.All(AddDriversToIgnoredList);
 				// The ignore list is enabled only when at least one driver was added; an empty
 				// list disables it.
 				if (LsIgnoreListdata != null && LsIgnoreListdata.Count > 0)

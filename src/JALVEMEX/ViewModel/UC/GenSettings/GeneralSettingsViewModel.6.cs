@@ -15,6 +15,7 @@ using JALVEMEX.ViewModel.FRMS;
 using BrileDor.Base;
 using BrileDor.Settings;
 using BrileDor.Utility;
+using BrileDor.SecBase;
 #endregion
 namespace JALVEMEX.ViewModel.UC.GenSettings
 {
@@ -165,24 +166,21 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
                                 select new exclusionDataCombined
                                 {
-                                    lnNumber = ob.lnItemCount,
-                                    Path = ob.sMalwareFileName,
-                                    Date = Convert.ToDateTime(ob.oLastScanDate).ToShortDateString(),
+                                    Path = ob.GetString,
                                     ExclusionType = StringLoader.GetString("LBL_REGISTRY"),
-                                    FileType = ob.oFileType,
-                                    Entry = ob.sMalwareKeyName
+                                    FileType = ob.IsFolder ? eFileType.FT_DIR : eFileType.FT_FILE,
+                                    Entry = ob.ValueName
 
                                 });
 
-                // Security exclusions are mapped into the same row type. The InFile scan mode
-                // becomes a file entry, and every other mode becomes a directory entry.
+                // Security exclusions are mapped into the same row type. A folder entry becomes a
+                // directory entry, and every other entry becomes a file entry.
                 List<exclusionDataCombined> lsSecExclusion = GlobalObjects.oSecExclusion.GetSecExclusionList().Select(x => new exclusionDataCombined
                                 {
-                                    lnNumber = x.fileCount,
-                                    Path = x.malNameOnly,
-                                    Date = Convert.ToDateTime(x.scanDate).ToShortDateString(),
+                                    lnNumber = x.Id,
+                                    Path = x.FullPath,
                                     ExclusionType = StringLoader.GetString("LBL_SECURITY"),
-                                    FileType = x.scanmode==(int)LogoScanMode.InFile ? eFileType.FT_FILE : eFileType.FT_DIR
+                                    FileType = x.secScanType == eSecScanType.Folders ? eFileType.FT_DIR : eFileType.FT_FILE
                                 }).ToList();
                 // Union removes duplicates using the equality of exclusionDataCombined. Registry
                 // rows come before security rows in the result.
@@ -237,7 +235,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                       // Rows are matched by their localized type label. Only selected registry
                       // rows are collected, and security rows are never passed to
                       // RemoveItemfromExlcusion.
-                      if (x.ExclusionType == StringLoader.GetString("LBL_REGISTRY") && x.bIsSelected == true)
+                      if (x.ExclusionType == StringLoader.GetString("LBL_REGISTRY") && x.IsSelected == true)
                           oExcludeFile.Add(x.Path);
                       return true;
                   });
@@ -303,13 +301,13 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                             // trigger's DaysOfWeek mask.
                             DaysOfTheWeek aWeekDays = oSchedule.weeklyTrigger.DaysOfWeek;
 
-                            IsCheckBoxMonday = aWeekDays.IsFlagSet(DaysOfTheWeek.Monday);
-                            IsCheckBoxTuesday = aWeekDays.IsFlagSet(DaysOfTheWeek.Tuesday);
-                            IsCheckBoxWednesday = aWeekDays.IsFlagSet(DaysOfTheWeek.Wednesday);
-                            IsCheckBoxThursday = aWeekDays.IsFlagSet(DaysOfTheWeek.Thursday);
-                            IsCheckBoxFriday = aWeekDays.IsFlagSet(DaysOfTheWeek.Friday);
-                            IsCheckBoxSaturday = aWeekDays.IsFlagSet(DaysOfTheWeek.Saturday);
-                            IsCheckBoxSunday = aWeekDays.IsFlagSet(DaysOfTheWeek.Sunday);
+                            IsCheckBoxMonday = aWeekDays.HasFlag(DaysOfTheWeek.Monday);
+                            IsCheckBoxTuesday = aWeekDays.HasFlag(DaysOfTheWeek.Tuesday);
+                            IsCheckBoxWednesday = aWeekDays.HasFlag(DaysOfTheWeek.Wednesday);
+                            IsCheckBoxThursday = aWeekDays.HasFlag(DaysOfTheWeek.Thursday);
+                            IsCheckBoxFriday = aWeekDays.HasFlag(DaysOfTheWeek.Friday);
+                            IsCheckBoxSaturday = aWeekDays.HasFlag(DaysOfTheWeek.Saturday);
+                            IsCheckBoxSunday = aWeekDays.HasFlag(DaysOfTheWeek.Sunday);
                             break;
                         case TaskTriggerType.Time:
 
@@ -323,7 +321,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     // CurrentDateTime is also set again after the if/else, so it is refreshed
                     // whether or not a schedule exists.
                     CurrentDateTime = System.DateTime.Now.GetDateTimeToString();
-                    ScheduleString = GetLocalString(oSchedule);
+                    ScheduleString = GetScheduleString(oSchedule);
                 }
                 else
                 {

@@ -180,7 +180,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             try
             {
-                ResetScheduleSelection(null);
+                RadioBtnState(null);
                 ScheduleString = StringLoader.GetString("strNotSceduled");
                 GlobalObjects.SetCommonRegValue<int>(KeyNameConstants.StrRegValueScheduled, 1, RegistryValueKind.DWord);
                 GlobalObjects.oTaskScheduler.DeleteSchedule(GlobalObjects.GetScheduleName(), false);

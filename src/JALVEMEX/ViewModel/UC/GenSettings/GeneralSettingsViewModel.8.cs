@@ -56,6 +56,12 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             public string DisplayValue { get; set; }
             public string DisplayType { get; set; }
             public object exTag { get; set; }
+            public int lnNumber { get; set; }
+            public string Path { get; set; }
+            public string Date { get; set; }
+            public string ExclusionType { get; set; }
+            public eFileType FileType { get; set; }
+            public string Entry { get; set; }
 
         }
         #endregion ignoreList
@@ -67,7 +73,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             try
             {
-                InitTSOperations(null);
+                OnIEProxyChecked(null);
                 // The download retry counter is reset before the new update settings take effect.
                 GenSettings.iRetryDwnload = 0;
 
@@ -91,7 +97,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                 }
                 // This runs after both a successful and a failed save.
-                OnRestorDefaultsCommandHandler();
+                LoadProxyDetails();
             }
 
             catch (Exception ex)
@@ -154,7 +160,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // Records that the purchase prompt was opened from the driver settings upgrade
                 // before the box is shown.
                 GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.From_DriverSettingUpgrade;
-                UIGlobalObjects.ShowApplicationBox("", null);
+                UIGlobalObjects.BuyNow("", null);
             }
             catch (Exception ex) { GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:OnPurchaseCommandHandler :: ", ex); }
         }
@@ -297,7 +303,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             // The driver object is kept in exTag so an ignore-list row can be traced back to its
             // driver.
-            LsIgnoreListdata.Add(new IgnoreListDataItem { strClassGuid = d.ClassGUID, DisplayDriverName = d.DriverName, exTag = d });
+            LsIgnoreListdata.Add(new IgnoreListDataItem { lnNumber = LsIgnoreListdata.Count + 1, strClassGuid = d.ClassGUID, DisplayDriverName = d.DriverName, exTag = d });
             return true;
         }
         private exclusionDataCombined AddExclusionData(ScanResult d)

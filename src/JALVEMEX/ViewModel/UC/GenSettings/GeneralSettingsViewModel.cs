@@ -128,7 +128,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         public DriverScanSetting oDriverScanSetting { get { return _DriverScanSetting; } set { _DriverScanSetting = value; } }
 
         /// <summary>
-        /// Notifies first, then calls ResetTheWindow with the new tab index. Bindings therefore see
+        /// Notifies first, then calls SetActiveTab with the new tab index. Bindings therefore see
         /// the new tab before the reset runs. The call is made on every set, even when the index
         /// has not changed.
         /// </summary>
@@ -139,7 +139,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 cWoTl15tbx = value;
                 OnPropertyChanged("SelectedTab");
-                ResetTheWindow(value);
+                SetActiveTab(value);
             }
         }
         public string LoaderDisplayText
@@ -447,7 +447,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             }
         }
         /// <summary>
-        /// Each schedule radio setter passes its own value to SetDateEnable. RunOnce and Daily pass
+        /// Each schedule radio setter passes its own value to SetDateTimeEnbale. RunOnce and Daily pass
         /// the negated value, while Weekly passes it unchanged. Because every call overwrites the
         /// last, the final state depends on which radio setter runs last when a group switches.
         /// </summary>
@@ -460,7 +460,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 OnPropertyChanged("IsRadioButtonRunOnce");
                 // Negated on purpose: selecting run-once passes false, and clearing it passes
                 // true.
-                SetDateEnable(!value);
+                SetDateTimeEnbale(!value);
             }
         }
         public bool IsRadioButtonDaily
@@ -471,7 +471,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 _IsRadioButtonDaily = value;
                 OnPropertyChanged("IsRadioButtonDaily");
                 // Same negation as run-once. Selecting daily passes false.
-                SetDateEnable(!value);
+                SetDateTimeEnbale(!value);
             }
         }
         public bool IsRadioButtonWeekly
@@ -482,11 +482,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 _IsRadioButtonWeekly = value;
                 OnPropertyChanged("IsRadioButtonWeekly");
                 // Not negated, unlike run-once and daily. Selecting weekly passes true.
-                SetDateEnable(value);
+                SetDateTimeEnbale(value);
             }
         }
         /// <summary>
-        /// Choosing "never" only ever passes false to DisbleControlforNon. Clearing this option
+        /// Choosing "never" only ever passes false to SetDateTimeEnbale. Clearing this option
         /// makes no call, so whatever that call changed stays changed until another setter alters
         /// it.
         /// </summary>
@@ -500,7 +500,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // Runs only on selection. The argument is always false here because value is true
                 // inside this branch.
                 if (value)
-                    DisbleControlforNon(!value);
+                    SetDateTimeEnbale(!value);
             }
         }
         public bool IsCheckBoxMonday
@@ -931,7 +931,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             get
             {
                 // CanSaveGeneralSettings decides whether the save control is enabled.
-                return new DelegateCommand(SaveGeneralSettings, CanSaveGeneralSettings);
+                return new DelegateCommand(SaveGenSettings, CanSaveGeneralSettings);
             }
         }
 
@@ -940,7 +940,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             get
             {
                 // CanApplyRecommendedGeneralSetting gates this command.
-                return new DelegateCommand(ApplyRecommendedGeneralSetting, CanApplyRecommendedGeneralSetting);
+                return new DelegateCommand(OnUndoSettings, CanApplyRecommendedGeneralSetting);
             }
         }
 

@@ -46,6 +46,15 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 OnPropertyChanged("Item");
         }
 
+        /// <summary>
+        /// The member's check box, bound to the item's selected state.
+        /// </summary>
+        public bool? IsChecked
+        {
+            get { return Item.SelectedState; }
+            set { Item.SelectedState = value == true; }
+        }
+
         public object Tag
         {
             get { return _Tag; }

@@ -76,6 +76,18 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             }
         }
 
+        /// <summary>
+        /// The group's check box: null while only some members are selected.
+        /// </summary>
+        public bool? IsChecked
+        {
+            get { return Members.All(x => x.Item.SelectedState) ? true : Members.Any(x => x.Item.SelectedState) ? (bool?)null : false; }
+            set { ParentBaseSectionState = value == true; }
+        }
+        public string Header { get; set; }
+        public string SectionIcon { get; set; }
+        public string SectionDescription { get; set; }
+
         private bool SetSeting(SettingsMemberModel b)
         {
             // Suppressing the member's event while writing keeps each member from raising its own

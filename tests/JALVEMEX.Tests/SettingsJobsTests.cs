@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BrileDor;
+using BrileDor.Base;
+using BrileDor.DriverEngine;
+using BrileDor.DriverEngine.Helper;
+using BrileDor.SecBase;
+using BrileDor.Settings;
+using Xunit;
+
+namespace JALVEMEX.Tests
+{
+    /// <summary>
+    /// What the settings window's save workers hand to the engine, read back as the program does.
+    /// </summary>
+    [Collection("Global")]
+    public class SettingsJobsTests
+    {
+        [Fact]
+        public void SavedPagesComeBackInANewGeneralSettings()
+        {
+            GeneralSettings oSettings = GlobalObjects.GENERAL_SETTINGS;
+            // SaveGenSettings: the notification flags of the general page.
+            oSettings.TurnOffNotification = true;
+            oSettings.DeviceDetectedShow = true;
+            oSettings.SetGeneralSettings();
+            // SaveScanSettings: one entry per option, as Set*ScanOption leaves the groups' members.
+            Assert.True(oSettings.SetScanSettings(new List<Scan_Type_Results> {
+                new Scan_Type_Results { MainCatagory = eBaseSections.Security_Browsers, SecSubCatagory = eSecScanType.IEUrls, SelectedState = false },
+                new Scan_Type_Results { MainCatagory = eBaseSections.Disk_Junk_Cleaner, SubCatagory = eSubTypes.Disk_TempFiles, SelectedState = true } }));
+            // SaveDriverSettings with SaveMalwareSettings.
+            oSettings.oDriverSetting.DriverDownloadFolder = "D:\\Drivers";
+            oSettings.oDriverSetting.IsCreateSystemRestore = false;
+            Assert.True(oSettings.SetDriverSettings(oSettings.oDriverSetting));
+            oSettings.oMalwareSettings.IsDeepScan = true;
+            oSettings.SetMalwareSettings(oSettings.oMalwareSettings);
+            // SaveUpdateSettings with a proxy.
+            oSettings.oUpdateSettings.UseProxy = true;
+            oSettings.oUpdateSettings.IPAddress = "10.1.2.3";
+            oSettings.oUpdateSettings.Port = 3128;
+            oSettings.oUpdateSettings.UseAuthenication = true;
+            oSettings.oUpdateSettings.UserName = "proxyuser";
+            Assert.True(oSettings.SetUpdateSettings(oSettings.oUpdateSettings));
+
+            GeneralSettings oRead = new GeneralSettings();
+            oRead.GetAllSettings();
+            Assert.True(oRead.TurnOffNotification && oRead.DeviceDetectedShow);
+            Assert.False(oRead.LsScanSettings.Single(x => x.SecSubCatagory == eSecScanType.IEUrls && x.MainCatagory == eBaseSections.Security_Browsers).SelectedState);
+            Assert.True(oRead.LsScanSettings.Single(x => x.SubCatagory == eSubTypes.Disk_TempFiles).SelectedState);
+            Assert.Equal("D:\\Drivers", oRead.oDriverSetting.DriverDownloadFolder);
+            Assert.False(oRead.oDriverSetting.IsCreateSystemRestore);
+            Assert.True(oRead.oMalwareSettings.IsDeepScan);
+            Assert.Equal("10.1.2.3", oRead.oUpdateSettings.IPAddress);
+            Assert.Equal(3128, oRead.oUpdateSettings.Port);
+            Assert.Equal("proxyuser", oRead.oUpdateSettings.UserName);
+            Assert.NotNull(oRead.LoadProxySettings());
+        }
+
+        [Fact]
+        public void IgnoredRegistryKeyIsLeftOutOfTheLookupUntilTheSettingsPageRemovesIt()
+        {
+            // The built-in uninstall rule reads ProgramFiles(x86), as on Windows.
+            Environment.SetEnvironmentVariable("ProgramFiles(x86)", @"C:\Program Files (x86)");
+            File.Delete(GlobalObjects.GetExlcusionListPath());
+            // Keys are kept in lower case, as the lookup lowers the key it is asked about.
+            ExclusionItem oItem = new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = "software\\ignoredvendor", ExclusionType = eExclusionType.KeyContains, isManual = true, Category = eSubTypes.None };
+            Assert.Equal(ExlusionStatus.ItemAdded, GlobalObjects.oRegExclusion.AddItemToExclusion(oItem));
+
+            // The next scan loads the saved list before it asks about keys.
+            RegistryExclusion oNext = new RegistryExclusion();
+            oNext.GetExclusionList();
+            Assert.True(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
+            Assert.False(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\OtherVendor"));
+
+            // OnDeleteExclusion hands the row's Path (the item's GetString) to the remover.
+            GlobalObjects.oRegExclusion.RemoveItemfromExlcusion(new List<string> { oItem.GetString });
+            oNext = new RegistryExclusion();
+            oNext.GetExclusionList();
+            Assert.False(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
+        }
+
+        [Fact]
+        public void IgnoredDriverIsSavedAndReadBackIgnored()
+        {
+            DriverClassLibrary oDrivers = new DriverClassLibrary();
+            oDrivers.DriverList = new List<DriverInformation> { new DriverInformation { DriverId = 7, DriverName = "Planted Audio" } };
+            Assert.True(oDrivers.AddDriverToIgnoreList(7));
+            Assert.False(oDrivers.AddDriverToIgnoreList(7));
+
+            // Read back as DriverClassLibrary.LoadDriverList reads the list.
+            ICollection<DriverInformation> lsSaved = null;
+            Assert.True(GlobalObjects.SERIALIZE_DATA.DeserializeDataEnc<DriverInformation>(ref lsSaved, GlobalObjects.GetDriverScanResultPath()));
+            Assert.True(lsSaved.Single(d => d.DriverId == 7).IsIgnored);
+        }
+
+        [Fact]
+        public void EnglishStringsComeFromTheShippedLanguageDatabase()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang.db"), GlobalObjects.GetLangDB(), true);
+            GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { eLangId = cEnumsAll.LangId.English, IniFileName = "Eng_UK.ini" };
+            Assert.True(new StringLoader().GetStringsFromDb());
+
+            // Mixed-case keys are found, as the callers write them.
+            Assert.Equal("There is not enough free space on disk C:.", string.Format(StringLoader.GetString("strNoSpaceInDisk"), "C:"));
+            // The scheduled scan task runs the program with this text as its argument.
+            Assert.Equal(GlobalObjects.CMDLINE_SILENT_AUTORUN, StringLoader.GetString("strTSArgument"));
+            Assert.Equal("TEXT PENDING", StringLoader.GetString("strNoSuchKeyAnywhere"));
+        }
+    }
+}

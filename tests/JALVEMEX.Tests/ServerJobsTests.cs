@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Data.SQLite;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using BrileDor.Base;
+using BrileDor.DriverEngine;
+using BrileDor.DriverEngine.Helper;
+using BrileDor.Upgrader;
+using BrileDor.Utility;
+using JALVEMEX.UIClasses;
+using JOVeF9ieGdOoZdieyk5M;
+using ServiceStandIn;
+using Xunit;
+
+namespace JALVEMEX.Tests
+{
+    /// <summary>
+    /// The jobs that talk to a server, run through the engine as the view models call it, against
+    /// the stand-in server started on a port of this test's own and a folder of its own.
+    /// </summary>
+    [Collection("Global")]
+    public class ServerJobsTests : IDisposable
+    {
+        private readonly string sFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "standin_" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string sServer;
+        private readonly StandInServer oServer;
+
+        public ServerJobsTests()
+        {
+            TcpListener oFree = new TcpListener(IPAddress.Loopback, 0);
+            oFree.Start();
+            int nPort = ((IPEndPoint)oFree.LocalEndpoint).Port;
+            oFree.Stop();
+            sServer = "http://127.0.0.1:" + nPort + "/";
+
+            // The program reads its server addresses from ConfigurationManager.AppSettings: point
+            // them at this test's port. Mono builds that collection anew on every read from the
+            // configuration it has loaded; .NET Framework keeps one read-only collection.
+            NameValueCollection oSettings = ConfigurationManager.AppSettings;
+            object oSystem = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Configuration oLoaded = oSystem.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(oSystem) as Configuration;
+            if (oLoaded == null)
+                typeof(NameObjectCollectionBase).GetField("_readOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oSettings, false);
+            foreach (string sKey in oSettings.AllKeys)
+            {
+                string sValue = Regex.Replace(oSettings[sKey], @"^http://127\.0\.0\.1:\d+/", sServer);
+                if (oLoaded != null)
+                    oLoaded.AppSettings.Settings[sKey].Value = sValue;
+                else
+                    oSettings[sKey] = sValue;
+            }
+
+            // The main window fills the hardware details from WMI, which Mono hasn't; the update
+            // manifests are parsed with them.
+            if (GlobalObjects.oHardwareDetails == null)
+                GlobalObjects.oHardwareDetails = new cHardwareDetails { OS = "Windows 10 Pro", ComputerName = "DESKTOP" };
+
+            oServer = new StandInServer(sFolder, "de");
+            oServer.Start(new[] { sServer });
+        }
+
+        public void Dispose()
+        {
+            oServer.Dispose();
+            Directory.Delete(sFolder, true);
+        }
+
+        private void Serve(string sPath, string sText)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(sFolder, sPath)));
+            File.WriteAllText(Path.Combine(sFolder, sPath), sText);
+        }
+
+        private static string Md5Of(byte[] aData)
+        {
+            using (var oMd5 = System.Security.Cryptography.MD5.Create())
+                return BitConverter.ToString(oMd5.ComputeHash(aData)).Replace("-", "").ToLower();
+        }
+
+        private static ServiceReturnCode LookUpDrivers(List<DriverInformation> lsDrivers)
+        {
+            // The step of the driver scan (DriverClassLibrary_New.cs) that follows the SetupAPI
+            // device enumeration, which Mono can't run.
+            object[] aArgs = { lsDrivers, null };
+            return (ServiceReturnCode)typeof(DriverClassLibrary).GetMethod("GetLatestDrivers", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new DriverClassLibrary(), aArgs);
+        }
+
+        private static DriverInformation Device(string sHardwareId, string sCompatibleId)
+        {
+            DriverInformation oDriver = new DriverInformation();
+            oDriver.HardwareIds.Add(sHardwareId);
+            oDriver.CompatibleIds.Add(sCompatibleId);
+            return oDriver;
+        }
+
+        /// <summary>
+        /// A database update manifest for a package of the next definitions version (zipped, or
+        /// broken), installed as UpgraderViewModel does: download, and on Success
+        /// InstallUpdates(upgrade). Gives the install result, the version offered and the version
+        /// read back; the shared definitions database is put back afterwards.
+        /// </summary>
+        private bool UpdateDatabase(bool bBroken, out int nVersion, out int nVersionRead)
+        {
+            byte[] aBefore = File.Exists(GlobalObjects.GetSecurityDBPath()) ? File.ReadAllBytes(GlobalObjects.GetSecurityDBPath()) : null;
+            nVersion = new cDataLoader().GetDatabaseVersion() + 1;
+            string sKey = "db_" + Guid.NewGuid().ToString("N") + ".zip", sDb = Path.Combine(sFolder, "Security.db");
+            try
+            {
+                using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + sDb))
+                {
+                    oConnection.Open();
+                    new SQLiteCommand("CREATE TABLE t(x); PRAGMA user_version = " + nVersion, oConnection).ExecuteNonQuery();
+                }
+                using (ZipArchive oZip = new ZipArchive(File.Create(Path.Combine(sFolder, sKey)), ZipArchiveMode.Create))
+                using (Stream oEntry = oZip.CreateEntry(GlobalObjects.GetSecurityDBName()).Open())
+                    oEntry.Write(File.ReadAllBytes(sDb), 0, (int)new FileInfo(sDb).Length);
+                byte[] aPackage = File.ReadAllBytes(Path.Combine(sFolder, sKey));
+                if (bBroken)
+                    File.WriteAllBytes(Path.Combine(sFolder, sKey), aPackage.Take(aPackage.Length / 2).ToArray());
+                Serve("update/update.xml", "<UDETAILS><NCONF><UpdateUrl>" + sServer + sKey + "</UpdateUrl><Md5Hash>" + Md5Of(aPackage) +
+                    "</Md5Hash><UpdateName>Definitions</UpdateName><UpdateType>DataBaseUpdate</UpdateType><UpdateVersion>" + nVersion +
+                    "</UpdateVersion><FileLength>" + aPackage.Length + "</FileLength><Key>" + sKey + "</Key><IsCompressed>true</IsCompressed></NCONF></UDETAILS>");
+
+                UpgradeManager oManager = new UpgradeManager();
+                Assert.Equal(eUpgradeStats.DBAvailable, oManager.CheckForUpdates(false, true));
+                bool bInstalled = false;
+                oManager.DownloadCompleted += (oUpgrade, eStatus) => bInstalled = eStatus == eDownloadStatus.Success && oManager.InstallUpdates(oUpgrade);
+                oManager.DownloadUpdates(false);
+                nVersionRead = new cDataLoader().GetDatabaseVersion();
+                return bInstalled;
+            }
+            finally
+            {
+                if (aBefore != null)
+                    File.WriteAllBytes(GlobalObjects.GetSecurityDBPath(), aBefore);
+                else
+                    File.Delete(GlobalObjects.GetSecurityDBPath());
+            }
+        }
+
+        [Fact]
+        public void ActivationOfAWellFormedKeyIsRefusedAndTheStateStays()
+        {
+            RegDetails oBefore = GlobalObjects.LicManager.regDetails;
+            cRetModel oReply;
+            CEnumServ.eRetVal eResult = new ServiceManager().InstallKey(ePro.AppRegistrationKeyId, "AB12C-3DE45-FGH67-JK89L", 0, out oReply);
+
+            Assert.Equal(CEnumServ.eRetVal.Success, eResult);
+            Assert.Equal((int)CEnumServ.eRetVal.KEY_NOT_EXIST, oReply.RetCode);
+            Assert.Equal((int)CEnumServ.ESerialStats.InvalidSerial, oReply.SerialInfo.SerialStatus);
+            Assert.Same(oBefore, GlobalObjects.LicManager.regDetails);
+        }
+
+        [Fact]
+        public void AManifestNamingANewerVersionIsReportedAsAnUpdate()
+        {
+            Version oCurrent = new Version(GlobalObjects.GetApplicationVersion());
+            // Only the second update address answers: the first one that does is used.
+            Serve("update/update2.xml", "<UDETAILS><NCONF><UpdateUrl>" + sServer + "setup.exe</UpdateUrl><UpdateType>ApplicationUpdate</UpdateType><UpdateVersion>" +
+                new Version(oCurrent.Major + 1, 0, 0, 0) + "</UpdateVersion><Key>setup.exe</Key></NCONF></UDETAILS>");
+
+            UpgradeManager oManager = new UpgradeManager();
+            Assert.Equal(eUpgradeStats.AppAvailable, oManager.CheckForUpdates(false, true));
+            Assert.Equal(sServer + "setup.exe", oManager.LsUpdatesToDownload.Single().UpgradeUrl);
+        }
+
+        [Fact]
+        public void ADatabasePackageIsDownloadedInstalledAndItsVersionReadBack()
+        {
+            Assert.True(UpdateDatabase(false, out int nVersion, out int nVersionRead));
+            Assert.Equal(nVersion, nVersionRead);
+        }
+
+        [Fact]
+        public void ABrokenDatabasePackageIsRefused()
+        {
+            Assert.False(UpdateDatabase(true, out int nVersion, out int nVersionRead));
+            Assert.NotEqual(nVersion, nVersionRead);
+        }
+
+        [Fact]
+        public void TheToolboxOffersAreListed()
+        {
+            File.Delete(GlobalObjects.GetACTXMlPath());
+            Serve("actioncenter/act.xml", "<ACTDetails><LsItems><ACTitem><ProductID>7</ProductID><ProductName>Disk Tidy</ProductName></ACTitem>" +
+                "<ACTitem><ProductID>8</ProductID><ProductName>Photo Fixer</ProductName></ACTitem></LsItems></ACTDetails>");
+
+            cActCenterDetails oOffers = new UpgradeManager().GetDownloadedActData();
+            Assert.Equal(new[] { "Disk Tidy", "Photo Fixer" }, oOffers.LsItems.Select(x => x.ProductName));
+        }
+
+        [Fact]
+        public void TheCountryCodeAndItsPhoneAreStored()
+        {
+            // No country code kept from an earlier run; the installer left a phone for "de".
+            GlobalObjects.SetCommonRegValue<string>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1566178740 >> 5 ^ 48856203), "", Microsoft.Win32.RegistryValueKind.String);
+            GlobalObjects.SetCommonRegValue<string>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~-631119090 ^ 631089581) + "de", "+49 30 123456", Microsoft.Win32.RegistryValueKind.String);
+
+            new cParamManager().SetCountryCodeAndPhoneFromWeb();
+
+            Assert.Equal("de", GlobalObjects.GetCommonRegValue<string>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1099744582 >> 5 ^ 34591552), ""));
+            Assert.Equal("+49 30 123456", GlobalObjects.GetCommonRegValue<string>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1681861111 >> 5 ^ 52676497), ""));
+        }
+
+        [Fact(Skip = "Windows only: DriverHelper.ProcessorArchitecture reads the machine-level PROCESSOR_ARCHITECTURE, which Mono gives only on Windows; " +
+            "also needs issue 6's mend of InfFileParser.XmlUpdateDeSerialize for the SystemDriverResponse wrapper")]
+        public void TwoDevicesAreLookedUpAndTheOneInTheCatalogueIsOutdated()
+        {
+            Serve("drivers/net.zip", "driver package");
+            Serve("drivercatalogue.xml", "<ds><d h=\"PCI\\VEN_8086&amp;DEV_15B8\" dt=\"2024-05-01\" v=\"12.19.1.37\" p=\"Maker\" f=\"net.inf\" cf=\"net.cat\" u=\"drivers/net.zip\" tp=\"true\"/></ds>");
+            List<DriverInformation> lsDrivers = new List<DriverInformation> { Device("PCI\\VEN_8086&DEV_15B8", "PCI\\CC_020000"), Device("USB\\VID_046D&PID_C52B", "USB\\Class_03") };
+
+            Assert.Equal(ServiceReturnCode.Success, LookUpDrivers(lsDrivers));
+            Assert.True(lsDrivers[0].IsOutdated);
+            Assert.Equal("12.19.1.37", lsDrivers[0].AvailableVersion);
+            Assert.False(lsDrivers[1].IsOutdated);
+
+            // The package as the driver update downloads it (DriverClassLibrary.4.cs), with the
+            // state of a fresh install behind the licence check. The download's own MD5 check
+            // (ControlExtensions.GetMD5Hash) formats bytes with a hidden string, so it fails here.
+            RegDetails oBefore = GlobalObjects.LicManager.regDetails;
+            GlobalObjects.LicManager.regDetails = new RegDetails { RegStatus = eRegStats.Trial, InstallDate = DateTime.Now };
+            string sSaved = Path.Combine(sFolder, "download.zip");
+            new DownloadManager().DownloadResumableFileWithRetry(new cUpgrade { LocalSavePath = sSaved, UpgradeUrl = lsDrivers[0].Url, Md5Hash = lsDrivers[0].Md5 }, true, true, true);
+            GlobalObjects.LicManager.regDetails = oBefore;
+            Assert.Equal(Md5Of(File.ReadAllBytes(sSaved)), lsDrivers[0].Md5);
+        }
+
+        [Fact]
+        public void TheDriverInstallLogIsUploaded()
+        {
+            File.WriteAllText(GlobalObjects.GetInstallLogPath(), "install log");
+            new DriverClassLibrary().UploadDriverLogs();
+            Assert.Equal("install log", File.ReadAllText(Directory.GetFiles(Path.Combine(sFolder, "devicelogs")).Single()));
+        }
+
+        [Fact]
+        public void WithTheServerStoppedEachJobTakesItsNoConnectionPath()
+        {
+            oServer.Dispose();
+            cRetModel oReply;
+            Assert.Equal(CEnumServ.eRetVal.NoInternet, new ServiceManager().InstallKey(ePro.AppRegistrationKeyId, "AB12C-3DE45-FGH67-JK89L", 0, out oReply));
+            Assert.Equal(eUpgradeStats.UptoDate, new UpgradeManager().CheckForUpdates(false, true));
+            File.Delete(GlobalObjects.GetACTXMlPath());
+            Assert.Null(new UpgradeManager().GetDownloadedActData());
+        }
+    }
+}

@@ -18,6 +18,9 @@ namespace BrileDor.Base
         [System.Xml.Serialization.XmlElement("BD")]
         public DateTime BackupDate { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public DateTime CreatedDateTime { get { return BackupDate; } }
+
         [System.Xml.Serialization.XmlElement("CFP")]
         public String CompressedFileName { get; set; }
 
@@ -100,7 +103,7 @@ namespace BrileDor.Base
 
 
                 string sRegExePath = Path.Combine(BrileDor.Utility.NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_SYSTEM), "reg.exe");
-                string sCopyExePath = Path.Combine(BrileDor.Utility.NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_SYSTEM), "copy.exe");
+                string sCopyExePath = Path.Combine(BrileDor.Utility.NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_SYSTEM), "cmd.exe");
 
                 GlobalObjects.oHelper.RunProcess(sRegExePath,
                                                     string.Format(@" export ""HKEY_LOCAL_MACHINE\SOFTWARE\SytaZa"" ""{0}""", sBackupTempName),
@@ -117,7 +120,7 @@ namespace BrileDor.Base
                 // Joins the two exports into the ".dat" file, with the native view (".new") first
                 // and the 32-bit view after it, so a restore imports both views.
                 GlobalObjects.oHelper.RunProcess(sCopyExePath,
-                                                    string.Format(@" ""{1}"" + ""{0}"" ""{2}"" /Y", sBackupFileName, sBackupTempName, sBackupDetails.BackupFullPath),
+                                                    string.Format(@" /c copy ""{1}"" + ""{0}"" ""{2}"" /Y", sBackupFileName, sBackupTempName, sBackupDetails.BackupFullPath),
                                                     true,
                                                     true,
                                                     true);

@@ -69,10 +69,9 @@ namespace BrileDor.Settings
         }
 
         /// <summary>
-        /// The same check with the value data before the value name, as the registry scan passes
-        /// them.
+        /// The same check, called by the registry scan's AddItems.
         /// </summary>
-        public bool IsExcluded(eSubTypes Category, eExclusionType exType, cRegMainLight.ROOT_KEY key, string sRegKey, string sValueData = "", string sValueName = "")
+        public bool IsExcluded(eSubTypes Category, eExclusionType exType, cRegMainLight.ROOT_KEY key, string sRegKey, string sValueName = "", string sValueData = "")
         {
             return AddToExcllist(Category, exType, key, sRegKey, sValueName, sValueData);
         }

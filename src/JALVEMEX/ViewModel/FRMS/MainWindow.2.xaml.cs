@@ -60,7 +60,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         // but all counts keep their earlier values.
                         if (oMainScanner.Data != null && oMainScanner.Data.Count > 0)
                         {
-                            bool isStop = oMainScanner.Stop;
+                            bool isStop = oMainScanner.Stop == 1;
                             objLastScanSettings.RegCount = oMainScanner.Data.Count(GlobalObjects.ScanResultsFilterPredicateRegistry);
                             objLastScanSettings.SecCount = oMainScanner.Data.Count(GlobalObjects.ScanResultsFilterPredicateSecurity);
                             objLastScanSettings.IsPUAPIPItemFound = GlobalObjects.IsPUAPUPTraceFound(oMainScanner.Data);

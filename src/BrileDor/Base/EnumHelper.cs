@@ -46,7 +46,9 @@ namespace BrileDor.Base
             {
                 return title[0].Value;
             }
-            return value.ToString();
+            // An enum marked only with Description (table names, cache files, string keys) is
+            // read by its description.
+            return DescriptionOf(value);
         }
 
         /// <summary>

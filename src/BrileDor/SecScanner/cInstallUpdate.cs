@@ -100,6 +100,7 @@ namespace BrileDor.SecScanner
                             case cEnumsAll.eDatabaseUpdateTables.ChromeSearch:
                             case cEnumsAll.eDatabaseUpdateTables.FirefoxSearch:
                             case cEnumsAll.eDatabaseUpdateTables.ProductIds:
+                            case cEnumsAll.eDatabaseUpdateTables.SoftwaresEntry:
                                 PopulateStringLists(oTable);
                                 break;
                         }
@@ -700,6 +701,7 @@ namespace BrileDor.SecScanner
                         case cEnumsAll.eDatabaseUpdateTables.ChromeSearch :
                         case cEnumsAll.eDatabaseUpdateTables.FirefoxSearch:
                         case cEnumsAll.eDatabaseUpdateTables.ProductIds:
+                        case cEnumsAll.eDatabaseUpdateTables.SoftwaresEntry:
                             PopulateStringLists(oTable);
                             break;
                         case cEnumsAll.eDatabaseUpdateTables.RegistrySetting :

@@ -10,7 +10,8 @@ namespace BrileDor
 {
     /// <summary>
     /// The short names the enums are marked with. Each one is read back through EnumHelper by the
-    /// attribute it derives from: titles by TitleOf, descriptions and subtitles by DescriptionOf,
+    /// attribute it derives from: titles by TitleOf (the description where a field has no title),
+    /// descriptions and subtitles by DescriptionOf,
     /// icons, gifs and tip keys by GeneralOf, action labels by URLOf.
     /// </summary>
     internal class DescriptionAttribute : BrileDor.Base.Attributes.EnumDescriptionAttribute

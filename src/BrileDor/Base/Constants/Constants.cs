@@ -43,12 +43,13 @@ namespace BrileDor.Base
         /// <summary>
         /// Queries on the security database. cDataLoader builds
         /// SelectSecurity + table + SelectSecurityWhereClause + condition, where the condition starts
-        /// with its own " AND ...".
+        /// with its own " AND ..."; the table is the scan type's description and its first column
+        /// is read.
         /// </summary>
         public static class PersistenceConstants
         {
             public const string DBVersion = "PRAGMA user_version;";
-            public const string SelectSecurity = "SELECT Value FROM ";
+            public const string SelectSecurity = "SELECT * FROM ";
             public const string SelectSecurityWhereClause = " WHERE 1 = 1";
             public const string StartScan = "FilldataFromDB";
         }

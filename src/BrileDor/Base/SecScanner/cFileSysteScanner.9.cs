@@ -90,7 +90,7 @@ namespace BrileDor.Base.SecScanner
             public int m6GiS3PO4u7;
 
             /// <summary>
-            /// Hashes one file and reports it when the CRC64 of its MD5 is a signature; false
+            /// Hashes one file and reports it when the CRC64 of its bytes is a signature; false
             /// once the scan is stopped.
             /// </summary>
             internal bool GR6iSou2HPo(string sFile)
@@ -109,7 +109,7 @@ namespace BrileDor.Base.SecScanner
                 dfqiSJjm2ZU = oScan.JrbiSCAReWP.GetMD5HashResultForFilesOnlyOneTime(sFile);
                 if (!string.IsNullOrEmpty(dfqiSJjm2ZU))
                 {
-                    f7eiSemUynr.u8MiSS0MhdX = dfqiSJjm2ZU.GetCrcInt64OfString();
+                    f7eiSemUynr.u8MiSS0MhdX = sFile.GetCrcInt64OfFile();
                     if (oScan.vVHiSQpJGat.BinarySearch(f7eiSemUynr.u8MiSS0MhdX) >= 0)
                     {
                         long lCrc = f7eiSemUynr.u8MiSS0MhdX;

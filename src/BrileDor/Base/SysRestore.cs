@@ -55,29 +55,27 @@ namespace BrileDor.Base
         }
 
         /// <summary>
-        /// Makes a restore point named sName; true when Windows made it.
+        /// Makes a restore point named sName. A failure reaches the caller as an exception, as
+        /// its callers (RestorePointCreation, CreateSystemRestorePoint of the main window) expect.
         /// </summary>
         public static bool CreateSystemRestorePoint(string sName)
         {
             bool bCreated = false;
-            try
+            using (ManagementClass oClass = new ManagementClass(new ManagementScope(sWMI_SCOPE), new ManagementPath(sWMI_CLASS), null))
+            using (ManagementBaseObject oParams = oClass.GetMethodParameters("CreateRestorePoint"))
             {
-                using (ManagementClass oClass = new ManagementClass(new ManagementScope(sWMI_SCOPE), new ManagementPath(sWMI_CLASS), null))
-                using (ManagementBaseObject oParams = oClass.GetMethodParameters("CreateRestorePoint"))
+                oParams["Description"] = sName;
+                oParams["RestorePointType"] = MODIFY_SETTINGS;
+                oParams["EventType"] = BEGIN_SYSTEM_CHANGE;
+                using (ManagementBaseObject oResult = oClass.InvokeMethod("CreateRestorePoint", oParams, null))
                 {
-                    oParams["Description"] = sName;
-                    oParams["RestorePointType"] = MODIFY_SETTINGS;
-                    oParams["EventType"] = BEGIN_SYSTEM_CHANGE;
-                    using (ManagementBaseObject oResult = oClass.InvokeMethod("CreateRestorePoint", oParams, null))
-                    {
-                        bCreated = Convert.ToUInt32(oResult["ReturnValue"]) == 0;
-                    }
+                    bCreated = Convert.ToUInt32(oResult["ReturnValue"]) == 0;
                 }
-                GlobalObjects.AppLogger.WriteLogVerbose("CreateSystemRestorePoint {0}: {1}", sName, bCreated);
             }
-            catch (Exception ex)
+            GlobalObjects.AppLogger.WriteLogVerbose("CreateSystemRestorePoint {0}: {1}", sName, bCreated);
+            if (!bCreated)
             {
-                GlobalObjects.AppLogger.LogException("SysRestore.CreateSystemRestorePoint", ex);
+                throw new InvalidOperationException("CreateRestorePoint failed: " + sName);
             }
             return bCreated;
         }

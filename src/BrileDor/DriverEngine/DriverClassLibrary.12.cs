@@ -541,7 +541,9 @@ namespace BrileDor.DriverEngine
                                     {
                                         ClassGuid = deviceClassGUID,
                                         DeviceName = driverDesc,
-                                        DevicePath = szClassName
+                                        DevicePath = szClassName,
+                                        IsConnected = isDeviceConnected,
+                                        nodeStatus = (int)problemCode
                                     });
                                 }
                             }

@@ -82,10 +82,10 @@ namespace BrileDor.DriverEngine
         private cDriverDALayer tHwtys5g3vk = cDriverDALayer.Instance;
 
         /// <summary>
-        /// File name of the helper, shipped beside the program, that prints where the driver store
-        /// keeps an installed INF.
+        /// File name of the helper, beside the program, that prints where the driver store keeps
+        /// an installed INF. Its value is not in the source, so it holds its own name.
         /// </summary>
-        private string irvtyWjOQEr = "DrvStoreLookup.exe";
+        private string irvtyWjOQEr = nameof(irvtyWjOQEr);
 
         #endregion
 
@@ -166,6 +166,14 @@ namespace BrileDor.DriverEngine
                                     long lTotalFileSize, long lDownloadedSize, int iRetry, int iErrorCode)
         {
             RaiseInstallProgressEvent(iCurrent, iTotal, sDriverName, eStage, iStagePercent, (int)lDriverId, lTotalFileSize, lDownloadedSize, iRetry, iErrorCode);
+        }
+
+        /// <summary>
+        /// Downloads and/or installs the drivers with these ids (the manual update window's call).
+        /// </summary>
+        public bool StartDriverInstall(List<int> lsDriverIds, bool bDownload, bool bInstall, ref BackgroundWorker oWorker)
+        {
+            return InstallSelectedDrivers(lsDriverIds, bDownload, bInstall, ref oWorker);
         }
 
         /// <summary>
@@ -298,6 +306,11 @@ namespace BrileDor.DriverEngine
         /// BackupDriver stores the result as the driver's name.
         /// </summary>
         public string RetrieveDriverNameWithDevID(string sDriverName, string sDriverId)
+        {
+            return DriverFolderName(sDriverName, sDriverId);
+        }
+
+        internal static string DriverFolderName(string sDriverName, string sDriverId)
         {
             string sSuffix = " (" + sDriverId + ")";
             string sName = sDriverName.EndsWith(sSuffix) ? sDriverName : sDriverName + sSuffix;

@@ -233,10 +233,10 @@ namespace BrileDor.DriverEngine
                         XmlDocument newDoc = new XmlDocument();
                         newDoc.LoadXml(Output);
 
-                        // The decrypted root element is wrapped under a SystemDriverResponse
-                        // element so the XML matches the shape the deserializer expects.
+                        // The decrypted root element is wrapped under a "di" element, the root
+                        // SystemDriverResponse is read from.
                         XmlDocument xdoc2 = new XmlDocument();
-                        xdoc2.LoadXml("<SystemDriverResponse></SystemDriverResponse>");
+                        xdoc2.LoadXml("<di></di>");
                         xdoc2.DocumentElement.AppendChild(xdoc2.ImportNode(newDoc.DocumentElement, true));
 
                         SystemDriverResponse serializedObject = Helper.InfFileParser.XmlUpdateDeSerialize<SystemDriverResponse>(xdoc2.InnerXml);

@@ -73,8 +73,8 @@ namespace BrileDor.DriverEngine
                 {
                     try
                     {
-                        MoveFile(appPath, destinationDPPath);
-                        GlobalObjects.AppLogger.WriteLogVerbose($"Moved \"{appPath}\" to \"{destinationDPPath}\"");
+                        Copy(appPath, destinationDPPath);
+                        GlobalObjects.AppLogger.WriteLogVerbose($"Copied \"{appPath}\" to \"{destinationDPPath}\"");
                     }
                     catch (UnauthorizedAccessException uex)
                     {
@@ -83,8 +83,8 @@ namespace BrileDor.DriverEngine
                         destinationDPPath = GlobalObjects.GetDPDestinationPath(true, tempInstallStoragePath);
                         if (File.Exists(appPath))
                         {
-                            MoveFile(appPath, destinationDPPath);
-                            GlobalObjects.AppLogger.WriteLogVerbose($"Moved \"{appPath}\" to \"{destinationDPPath}\"");
+                            Copy(appPath, destinationDPPath);
+                            GlobalObjects.AppLogger.WriteLogVerbose($"Copied \"{appPath}\" to \"{destinationDPPath}\"");
                         }
                     }
                 }
@@ -593,7 +593,7 @@ namespace BrileDor.DriverEngine
 
                             AddInformationToHistory(driverInformation.GetDriverInfo(), OPERATION_TYPE.INSTALL);
                             driverInformation.SetInstalled(true);
-                            DriverList.Where(z => z.DriverName == driverInformation.GetDriverInfo().DriverName).ToList().ForEach(z => z.DriverName = z.DriverName + " " + StringLoader.GetString("[UPDATED]"));
+                            DriverList.Where(z => z.DriverId == driverInformation.GetDriverInfo().DriverId).ToList().ForEach(z => z.DriverName = z.DriverName + " " + StringLoader.GetString("[UPDATED]"));
 
                             RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, driverInformation.GetDriverInfo().DriverName, INSTALL_STAGES.INSTALL_SUCCESS, 0, lDriverIdBeingInstalled, 0, 0, 0, 0);
                         }

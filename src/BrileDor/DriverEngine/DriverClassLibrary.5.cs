@@ -622,9 +622,9 @@ namespace BrileDor.DriverEngine
                 // the full time.
                 RX8tyCwimu2 = TimeSpan.FromMinutes(10);
             }
-            // The "N" format adds digit grouping and two decimals, for example exit code 256
-            // becomes "256.00" under an en-US culture, so callers must compare against that form.
-            string strReturnCode = proc.ExitCode.ToString("N");
+            // Eight hexadecimal digits, two per field of the DPInst exit code, as the callers
+            // read it: exit code 256 becomes "00000100".
+            string strReturnCode = proc.ExitCode.ToString("X8");
             GlobalObjects.AppLogger.WriteLogVerbose("{0} exit code :{1}", strExeLocation, strReturnCode);
             GlobalObjects.AppLogger.WriteLogVerbose("\n\nCompleted Executing Dpinst\n\n", null);
             if (proc != null)

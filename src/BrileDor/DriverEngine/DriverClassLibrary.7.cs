@@ -54,15 +54,14 @@ namespace BrileDor.DriverEngine
                 bool backupInstalledInfFile = false;
                 string fileDirectory = null;
 
-                // The name is resolved before it is used as a folder name, so the backup subfolder
-                // follows the resolved name rather than the raw one.
-                driverInformation.DriverName = RetrieveDriverNameWithDevID(driverInformation.DriverName, driverInformation.DriverId.ToString());
+                // The backup subfolder is named "name (id)"; the driver keeps its own name.
+                string sDriverFolder = RetrieveDriverNameWithDevID(driverInformation.DriverName, driverInformation.DriverId.ToString());
 
                 // Only "[" and "#" are replaced; other characters in the driver name reach the
                 // path unchanged. The "#" replacement applies to the whole combined path,
                 // including the root passed in.
                 driverBackUpPath = Path.Combine(driverBackUpPath,
-                                                 driverInformation.DriverName.Replace("[", "_"));
+                                                 sDriverFolder.Replace("[", "_"));
                 driverBackUpPath = driverBackUpPath.Replace("#", "_");
 
                 if (!Directory.Exists(driverBackUpPath))
@@ -131,7 +130,7 @@ namespace BrileDor.DriverEngine
                                         if (System.Environment.OSVersion.Version.Major >= 6 &&
                                             System.Environment.OSVersion.Version.Minor > 1) //Get driver directory path from reg
                                         {
-                                            string regKey = Path.Combine(@"SYSTEM\CurrentControlSet\services\i8042prt\Enum", Path.GetFileName(driverInformation.InstalledInf));
+                                            string regKey = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\i8042prt\Enum", Path.GetFileName(driverInformation.InstalledInf));
                                             GlobalObjects.AppLogger.WriteLogVerbose("[Registry Key] Key: {0}", regKey);
 
                                             object srv = Registry.GetValue(regKey, "Service", null);
@@ -144,7 +143,7 @@ namespace BrileDor.DriverEngine
                                             }
                                             else
                                             {
-                                                regKey = Path.Combine(@"SYSTEM\CurrentControlSet\Enum", Path.GetFileName(driverInformation.InstalledInf));
+                                                regKey = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum", Path.GetFileName(driverInformation.InstalledInf));
                                                 GlobalObjects.AppLogger.WriteLogVerbose("[Registry Key] Key: {0}", regKey);
 
                                                 srv = Registry.GetValue(regKey, "Driver", null);
@@ -242,14 +241,14 @@ namespace BrileDor.DriverEngine
                             // For oem INFs the store folder name is read from the registry. If
                             // both lookups fail, dir stays empty and fileDirectory becomes the
                             // FileRepository root itself.
-                            object key = Registry.GetValue(Path.Combine(@"SYSTEM\CurrentControlSet\services\i8042prt\Enum",
+                            object key = Registry.GetValue(Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\i8042prt\Enum",
                                          Path.GetFileName(driverInformation.InstalledInf)), "Driver", null);
                             string dir = string.Empty;
                             if (key != null)
                                 dir = key.ToString();
                             else
                             {
-                                key = Registry.GetValue(Path.Combine(@"SYSTEM\CurrentControlSet\Enum",
+                                key = Registry.GetValue(Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum",
                                       Path.GetFileName(driverInformation.InstalledInf)), "Service", null);
                                 dir = string.Empty;
 

@@ -303,9 +303,9 @@ namespace BrileDor.DriverEngine
             bool res = false;
             try
             {
-                // The join matches each requested ID against the driver list; unknown IDs are
-                // dropped, and a duplicate ID updates the same driver twice.
-                foreach (var driver in from i in driverIds join d in DriverList on i equals d.DriverId select d)
+                // Each number is a zero-based row of IgnoredDrivers (the settings page's list);
+                // unknown rows are dropped, and a duplicate row updates the same driver twice.
+                foreach (var driver in from i in driverIds join d in IgnoredDrivers.Select((x, n) => new { x, n }) on i equals d.n select d.x)
                 {
                     driver.IsIgnored = false;
                     res = true;

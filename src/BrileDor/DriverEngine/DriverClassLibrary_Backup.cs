@@ -38,7 +38,7 @@ namespace BrileDor.DriverEngine
                     // The timestamp format has no colons, so it can be used directly as a folder
                     // name under the configured backup folder.
                     Backup oBackup = new Backup { BackupDate = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") };
-                    string backupFolderWithDate = Path.Combine(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder, oBackup.BackupDate);
+                    string backupFolderWithDate = Path.Combine(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder, "Backup", oBackup.BackupDate);
                     string backupFile = System.Windows.Forms.Application.StartupPath;
                     backupFile = Path.Combine(Path.Combine(backupFile, "backup"), this.irvtyWjOQEr);
                     int counter = 1;
@@ -135,6 +135,7 @@ namespace BrileDor.DriverEngine
                             driverInfo.Index = selDriverInformation.IconIndex;
                             driverInfo.DriverKey = selDriverInformation.DriverKey;
                             driverInfo.InstId = selDriverInformation.InstallId;
+                            driverInfo.ID = selDriverInformation.DriverId;
                             String sBackupIndexFile = string.Empty;
                             // The index file lookup is only tried on OS major version 6 or later
                             // and when the helper file exists; otherwise the backup folder stays
@@ -177,16 +178,16 @@ namespace BrileDor.DriverEngine
                                 GlobalObjects.AppLogger.WriteLogVerbose("Backup Successful for - 1 Dev Id: {0} Path: {1}", selDriverInformation.DriverId, backupFolderPath);
                                 // An existing archive is never overwritten; a GUID suffix makes
                                 // the new name unique.
-                                String zipFileName = backupFolderPath.TrimEnd('\\') + ".tssczip";
+                                String zipFileName = backupFolderPath.TrimEnd('\\') + ".cpt";
                                 if (File.Exists(zipFileName))
                                 {
-                                    zipFileName = backupFolderPath.TrimEnd('\\') + "_" + Guid.NewGuid().ToString() + ".tssczip";
+                                    zipFileName = backupFolderPath.TrimEnd('\\') + "_" + Guid.NewGuid().ToString() + ".cpt";
                                 }
-                                X3atyw1aowo.CompressBackup(backupFolderPath, zipFileName);
+                                X3atyw1aowo.CompressBackup(zipFileName.Substring(0, zipFileName.LastIndexOf('.')), backupFolderPath);
                                 GlobalObjects.AppLogger.WriteLogVerbose("Compression Successful for - 1 Dev Id: {0} Zip File Path: {1}", selDriverInformation.DriverId, zipFileName);
-                                // The recorded INF path is the archive's folder plus the INF file
-                                // name, not a path inside the archive.
-                                driverInfo.InfFile = Path.Combine(zipFileName.Substring(0, zipFileName.LastIndexOf("\\")), Path.GetFileName(selDriverInformation.InstalledInf));
+                                // The recorded INF path is the INF inside the folder the archive
+                                // extracts to, from which the restore finds the archive again.
+                                driverInfo.InfFile = Path.Combine(zipFileName.Substring(0, zipFileName.LastIndexOf('.')), Path.GetFileName(selDriverInformation.InstalledInf));
                                 // Only drivers that were backed up and compressed go into the
                                 // index.
                                 oBackup.Drivers.Add(driverInfo);
@@ -241,15 +242,15 @@ namespace BrileDor.DriverEngine
                         GlobalObjects.AppLogger.WriteLogVerbose("Done - 4 Dev Id:{0} {1}", selDriverInformation.DriverId, Environment.NewLine);
                     }
                     // counter - 1 counts the progress reports sent; the index is written only when
-                    // that is greater than the failure count. AppendAllText adds to an existing
-                    // index file rather than replacing it.
+                    // that is greater than the failure count. It is backup.xml, which the restore
+                    // window reads.
                     if (counter - 1 > errorCounter)
                     {
                         try
                         {
                             if (System.IO.Directory.Exists(backupFolderWithDate))
                             {
-                                File.AppendAllText(Path.Combine(backupFolderWithDate, "backup.infs"), InfFileParser.XmlSerialize(oBackup));
+                                File.WriteAllText(Path.Combine(backupFolderWithDate, "backup.xml"), InfFileParser.XmlSerialize(oBackup));
                             }
                         }
                         catch (Exception ex)

@@ -40,6 +40,7 @@ namespace BrileDor.DriverEngine
             {
                 StartKeepAwakeTimer();
                 ResetTrackProgress();
+                ClearDriversFoundItems();
                 GlobalObjects.AppLogger.WriteLogVerbose(BrileDor.Resources.DriverClassLibrary_ScanDrivers_ScanDrivers_, new object[] { });
                 if (workerThread != null)
                 {
@@ -808,6 +809,7 @@ namespace BrileDor.DriverEngine
                             // RefreshScanResult is raised only after saving, so readers see the
                             // saved list.
                             UpdateScanStausAfterScan();
+                            DriverList.Where(isNodeGood).Count(addItem);
                             RefreshScanResult = true;
                         }
                     }

@@ -11,7 +11,7 @@ namespace BrileDor.DriverEngine
     /// One driver picked for update by the DPInst install path (DriverClassLibrary.4): the
     /// driver, the folder its package is downloaded to under the driver download folder of the
     /// settings, and whether it was downloaded and installed. The package folder is
-    /// "download folder\DriverKey" ("{class guid}\0000"), or the driver id when the key is empty;
+    /// "download folder\name (id)", as the DPInst XML and the manual update window name it;
     /// the extract folder is the package folder with "_Extract" appended, so cutting the extract
     /// path at its last "_" gives the package folder back for clean-up.
     /// </summary>
@@ -32,7 +32,7 @@ namespace BrileDor.DriverEngine
                 this.nDriverId = nDriverId;
                 this.oDriverInfo = oDriverInfo;
                 sStoragePath = Path.Combine(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverDownloadFolder,
-                    string.IsNullOrEmpty(oDriverInfo.DriverKey) ? nDriverId.ToString() : oDriverInfo.DriverKey);
+                    DriverClassLibrary.DriverFolderName(oDriverInfo.DriverName, nDriverId.ToString()));
             }
             catch (Exception ex)
             {
@@ -128,7 +128,7 @@ namespace BrileDor.DriverEngine
     /// <summary>
     /// One driver picked for download and install by InstallSelectedDrivers
     /// (DriverClassLibrary.15): the driver, its package folder under the given download path
-    /// ("download path\DriverKey", or the driver id when the key is empty), and whether it was
+    /// ("download path\name (id)", as the DPInst XML names it), and whether it was
     /// downloaded and installed. The package is extracted to "package folder\Extract", so the
     /// extract path cut at its last "\" is the package folder removed after the install.
     /// </summary>
@@ -146,7 +146,7 @@ namespace BrileDor.DriverEngine
             {
                 ThisDriver = oDriver;
                 sDownloadFolder = Path.Combine(sDownloadPath,
-                    string.IsNullOrEmpty(oDriver.DriverKey) ? oDriver.DriverId.ToString() : oDriver.DriverKey);
+                    DriverClassLibrary.DriverFolderName(oDriver.DriverName, oDriver.DriverId.ToString()));
             }
             catch (Exception ex)
             {
@@ -199,9 +199,13 @@ namespace BrileDor.DriverEngine
             return Path.Combine(sDownloadFolder, "Extract");
         }
 
+        /// <summary>
+        /// True once downloaded in this run, or when the package is already in its folder (an
+        /// install-only run builds its cards anew).
+        /// </summary>
         public bool IsDownloaded()
         {
-            return bDownloaded;
+            return bDownloaded || File.Exists(Path.Combine(sDownloadFolder, GetFileName()));
         }
 
         public void SetDownloaded(bool bValue)

@@ -286,17 +286,18 @@ namespace BrileDor.DriverEngine.Helper
     }
 
     /// <summary>
-    /// 7-Zip
+    /// 7-Zip: the files of folder sourceName into the archive strBackupDrvPath + ".cpt", which
+    /// ExtractBackup(strBackupDrvPath) unpacks into strBackupDrvPath.
     /// </summary>
     /// <param name="strBackupDrvPath"></param>
     /// <param name="sourceName"></param>
     public void CompressBackup(string strBackupDrvPath, string sourceName)
     {
-      string strFilePath = strBackupDrvPath + @"\drv.Bak.7z";
+      string strFilePath = strBackupDrvPath.TrimEnd(new char[] { '\\' }) + ".cpt";
 
       System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
       startInfo.FileName = @"7zr.exe";
-      startInfo.Arguments = @"a -mx=7 " + QuoteArgument(sourceName) + " " + QuoteArgument(strFilePath) + " -r";
+      startInfo.Arguments = @"a -mx=7 " + QuoteArgument(strFilePath) + " " + QuoteArgument(Path.Combine(sourceName, "*")) + " -r";
       startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
       startInfo.RedirectStandardOutput = true;
       startInfo.RedirectStandardError = true;
@@ -315,7 +316,7 @@ namespace BrileDor.DriverEngine.Helper
     /// </summary>
     public void ExtractBackup(string strBackupDrvPath)
     {
-      string strFilePath = strBackupDrvPath.TrimEnd(new char[] { '\\' }) + @"\drv.Bak.7z";
+      string strFilePath = strBackupDrvPath.TrimEnd(new char[] { '\\' }) + ".cpt";
       string strExtractArguments = string.Format(@"x {0} -o{1} -r", QuoteArgument(strFilePath), QuoteArgument(strBackupDrvPath));
 
       System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();

@@ -118,20 +118,21 @@ namespace BrileDor.DriverEngine.Helper {
     public bool bIsUpdated { get; set; }
 
     /// <summary>
-    /// Status texts of the driver as the result lists filter on them: backup "Yes" or "No",
-    /// scanStatus "", "Updated" or "Reinstall", driverStatus "Outdated" or "UpToDate".
+    /// Status texts of the driver as the result lists filter on them, from its flags: backup
+    /// "No" while ignored, else "Yes"; scanStatus "Updated" once updated, else ""; driverStatus
+    /// "Outdated" or "UpToDate". The lists sort by the device's name and installed date.
     /// </summary>
-    public string backup { get; set; }
+    public string backup { get { return this.IsIgnored ? "No" : "Yes"; } }
 
-    public string scanStatus { get; set; }
+    public string scanStatus { get { return this.bIsUpdated ? "Updated" : ""; } }
 
-    public string driverStatus { get; set; }
+    public string driverStatus { get { return this.IsOutdated ? "Outdated" : "UpToDate"; } }
 
-    public string deviceName { get; set; }
+    public string deviceName { get { return this.DriverName; } }
 
-    public string driverName { get; set; }
+    public string driverName { get { return this.InstalledInf; } }
 
-    public DateTime driverDate { get; set; }
+    public DateTime driverDate { get { return this.InstalledDate; } }
 
     /// <summary>
     /// Puts back the values a new entry starts with (as the constructor sets them); the install

@@ -389,6 +389,7 @@ namespace BrileDor.Upgrader
 
                 //Open the file to download the package              
                 FileStream fileWriteStream = null;
+                HttpWebResponse serverStreamResponse = null;
 
                 try
                 {
@@ -436,7 +437,7 @@ namespace BrileDor.Upgrader
                     httpRequestStream = (HttpWebRequest)WebRequest.Create(oUpdate.UpgradeUrl);        
 
                     httpRequestStream.AddRange((int)startFrom);
-                    HttpWebResponse serverStreamResponse = (HttpWebResponse)httpRequestStream.GetResponse();
+                    serverStreamResponse = (HttpWebResponse)httpRequestStream.GetResponse();
                     Stream serverStreamRead = serverStreamResponse.GetResponseStream();
 
                     //Get the file size from response header
@@ -507,6 +508,8 @@ namespace BrileDor.Upgrader
                 {
                     if (fileWriteStream != null)
                         fileWriteStream.Close();
+                    if (serverStreamResponse != null)
+                        serverStreamResponse.Close();
                     if (DownloadCompleted != null)
                     {
                         GlobalObjects.AppLogger.WriteLogVerbose(__ControlExtensions.decryptValue("LYhUDAS4HY8ZD/nR4HTxEwGIJzP5FYDT9A6paF1sDNQY5ygwj9GWOhY1DLC6TvcnT82xM55YdnM79FdiJVTpfA=="), ControlExtensions.GetMD5Hash(oUpdate.LocalSavePath).ToLower(), oUpdate.Md5Hash.ToLower(), oUpdate.LocalSavePath, DownloadStatus);
@@ -536,6 +539,7 @@ namespace BrileDor.Upgrader
 
             //Open the file to download the package              
             FileStream fileWriteStream = null;
+            HttpWebResponse serverStreamResponse = null;
 
             try
             {
@@ -563,7 +567,7 @@ namespace BrileDor.Upgrader
                 httpRequestStream = (HttpWebRequest)WebRequest.Create(sDownloadUrl);
 
                 httpRequestStream.AddRange((int)startFrom);
-                HttpWebResponse serverStreamResponse = (HttpWebResponse)httpRequestStream.GetResponse();
+                serverStreamResponse = (HttpWebResponse)httpRequestStream.GetResponse();
                 Stream serverStreamRead = serverStreamResponse.GetResponseStream();
 
                 //Get the file size from response header
@@ -609,6 +613,8 @@ namespace BrileDor.Upgrader
             {
                 if (fileWriteStream != null)
                     fileWriteStream.Close();
+                if (serverStreamResponse != null)
+                    serverStreamResponse.Close();
             }
 
             return DownloadStatus;

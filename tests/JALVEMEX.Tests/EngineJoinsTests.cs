@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using BrileDor;
+using BrileDor.Base;
+using BrileDor.Base.SecCleaner;
+using BrileDor.Base.SecScanner;
+using BrileDor.DBObjects;
+using BrileDor.DriverEngine;
+using BrileDor.DriverEngine.Helper;
+using BrileDor.SecBase;
+using BrileDor.Settings;
+using BrileDor.StartupManager;
+using BrileDor.Utility;
+using Microsoft.Win32;
+using Xunit;
+
+namespace JALVEMEX.Tests
+{
+    /// <summary>
+    /// The engine joins of issue 6, run as the scanners, cleaners and windows call them.
+    /// </summary>
+    [Collection("Global")]
+    public class EngineJoinsTests
+    {
+        public EngineJoinsTests()
+        {
+            Environment.SetEnvironmentVariable("ProgramFiles(x86)", @"C:\Program Files (x86)");
+            Environment.SetEnvironmentVariable("SystemRoot", @"C:\Windows");
+            Environment.SetEnvironmentVariable("windir", @"C:\Windows");
+        }
+
+        [Fact]
+        public void UninstallEntryUnderProgramFilesIsExcludedAsTheRegistryScanAsks()
+        {
+            // AddItems passes the value name, then its data.
+            Assert.True(GlobalObjects.oRegExclusion.IsExcluded(eSubTypes.Uninstall, eExclusionType.OnlyValueDataContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
+                @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\App", "UninstallString", @"C:\Program Files (x86)\App\uninst.exe"));
+        }
+
+        [Fact]
+        public void StartupThreatIsCleanedFromTheRunKey()
+        {
+            string sRun = @"Software\Microsoft\Windows\CurrentVersion\Run";
+            string sExe = Path.GetTempFileName();
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(sRun))
+            {
+                oKey.SetValue("EngineJoinsThreat", sExe);
+            }
+            cStartupItem oItem = new cRegistryStartupItem().GetStatupItemsFromReg().First(x => x.Name == "EngineJoinsThreat");
+            ScanResult oResult = new ScanResult { oSecurityScanResult = new cSecurityScanResult { oScanItemType = cEnumsAll.eScanItemType.Startup, oStartupItem = oItem } };
+
+            int nCount = 0;
+            new cMalwareCleaner().CleanMalware(new List<ScanResult> { oResult }, ref nCount);
+
+            using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(sRun))
+            {
+                Assert.DoesNotContain("EngineJoinsThreat", oKey.GetValueNames());
+            }
+            Assert.False(File.Exists(sExe));
+        }
+
+        [Fact]
+        public void SoftwareEntryOfTheDefinitionsIsFoundInTheRegistry()
+        {
+            PlantSecurityDb("CREATE TABLE SoftwaresEntry (MalwareId INTEGER, Content BLOB); INSERT INTO SoftwaresEntry VALUES (7, @p);",
+                new List<string> { "EngineJoinsBadSoft" }.ObjectToByteArray());
+            File.Delete(Path.Combine(GlobalObjects.GetDatabasePath(), "SoftwaresEntry.bin"));
+            Registry.CurrentUser.CreateSubKey(@"Software\EngineJoinsBadSoft").Close();
+
+            cMalwareScanner oScanner = new cMalwareScanner { bIsScan_Registry_SoftwareEntry = true };
+            oScanner.StartMalwareSection();
+
+            Assert.True(File.Exists(Path.Combine(GlobalObjects.GetDatabasePath(), "SoftwaresEntry.bin")));
+            Assert.Contains(oScanner.LsFoundData, x => x.oSecurityScanResult.nMalwareId == 7 && x.oSecurityScanResult.oRegistryItem.sRegistryKey.EndsWith("EngineJoinsBadSoft"));
+        }
+
+        [Fact]
+        public void DefinitionListsAreReadFromTheTablesTheirScanTypesName()
+        {
+            PlantSecurityDb("CREATE TABLE regkeyvalues (Value TEXT); INSERT INTO regkeyvalues VALUES ('HKCU\\Software\\Bad');", null);
+
+            List<string> lsRegKeyVals = null;
+            Assert.True(new cDataLoader().FilldataFromDB<string>(ref lsRegKeyVals, eSecScanType.RegKeyVal, false));
+            Assert.Equal(new List<string> { @"HKCU\Software\Bad" }, lsRegKeyVals);
+        }
+
+        [Fact]
+        public void DriverReplyIsParsedAndTheDriverCountsAsOutdated()
+        {
+            string sReply = "<ds><d dt=\"05/01/2024\" v=\"2.0\" r=\"00FF0001\" p=\"Vendor\" f=\"pkg\\x.inf\" cf=\"x.cat\" u=\"http://127.0.0.1/x.zip\" m=\"ab\" tp=\"true\" h=\"PCI\\VEN_1\" c=\"PCI\\CC_01\"/></ds>";
+            SystemDriverResponse oReply = InfFileParser.XmlUpdateDeSerialize<SystemDriverResponse>("<di>" + sReply + "</di>");
+            DriversResponse oEntry = Assert.Single(oReply.DriversRes);
+            Assert.Equal(@"PCI\VEN_1", oEntry.hwid);
+            Assert.Equal("http://127.0.0.1/x.zip", oEntry.url);
+
+            DriverClassLibrary oDrivers = new DriverClassLibrary();
+            oDrivers.DriverList = new List<DriverInformation> { new DriverInformation { DriverId = 3, DriverName = "Net", IsOutdated = true } };
+            Assert.Equal(1, oDrivers.OutdatedDriversCount);
+            Assert.True(oDrivers.AddDriverToIgnoreList(3));
+            Assert.Equal(1, oDrivers.IgnoredDriversCount);
+            // The settings page sends the row of the ignored list.
+            Assert.True(oDrivers.RemoveDriversFromIgnoreList(new List<int> { 0 }));
+            Assert.Empty(oDrivers.IgnoredDrivers);
+        }
+
+        [Fact]
+        public void DriverBackupIndexIsReadBackWhereTheRestoreLooks()
+        {
+            string sBackupFolder = Path.Combine(Path.GetTempPath(), "EngineJoins" + Guid.NewGuid().ToString("N"));
+            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder = sBackupFolder;
+            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateFullDriverBackup = true;
+            DriverClassLibrary oDrivers = new DriverClassLibrary();
+            DriverInformation oDriver = new DriverInformation { DriverId = 5, DriverName = "Disk", InstalledInf = Path.GetTempFileName(), IsConnected = true };
+            oDrivers.DriverList = new List<DriverInformation> { oDriver };
+            BackgroundWorker oWorker = null;
+
+            oDrivers.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
+
+            string sIndex = Assert.Single(Directory.GetFiles(Path.Combine(sBackupFolder, "Backup"), "backup.xml", SearchOption.AllDirectories));
+            Backup oBackup = new Backup();
+            Assert.True(GlobalObjects.SERIALIZE_DATA.DeserializeObjectFromXML(ref oBackup, sIndex));
+            Assert.Equal(Path.GetFileName(Path.GetDirectoryName(sIndex)), oBackup.BackupDate);
+            Assert.Equal("Disk", oDriver.DriverName);
+        }
+
+        private static void PlantSecurityDb(string sSql, byte[] arrBlob)
+        {
+            File.Delete(GlobalObjects.GetSecurityDBPath());
+            cSQliteCore oCore = new cSQliteCore();
+            oCore.CreateConnection(GlobalObjects.GetSecurityDBPath());
+            using (SQLiteCommand oCmd = new SQLiteCommand(sSql, oCore.DatabaseConnection))
+            {
+                oCmd.Parameters.AddWithValue("@p", arrBlob);
+                oCmd.ExecuteNonQuery();
+            }
+            oCore.DatabaseConnection.Close();
+        }
+    }
+}

@@ -51,10 +51,13 @@ namespace JALVEMEX.Tests
                 oKey.SetValue("EngineJoinsThreat", sExe);
             }
             cStartupItem oItem = new cRegistryStartupItem().GetStatupItemsFromReg().First(x => x.Name == "EngineJoinsThreat");
-            ScanResult oResult = new ScanResult { oSecurityScanResult = new cSecurityScanResult { oScanItemType = cEnumsAll.eScanItemType.Startup, oStartupItem = oItem } };
+            ScanResult oResult = new ScanResult { SubCategory = eSubTypes.Sec_Startup, oSecurityScanResult = new cSecurityScanResult { oScanItemType = cEnumsAll.eScanItemType.Startup, oStartupItem = oItem } };
 
-            int nCount = 0;
-            new cMalwareCleaner().CleanMalware(new List<ScanResult> { oResult }, ref nCount);
+            // As the clean worker runs it, after a stopped run.
+            MainScanner oScanner = new MainScanner { Data = new List<ScanResult> { oResult } };
+            oScanner.StopClean = true;
+            oScanner.HideAllFileFolders();
+            oScanner.CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection.All);
 
             using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(sRun))
             {

@@ -259,7 +259,7 @@ namespace BrileDor.Base
         /// <summary>
         /// Cleans the chosen sections of the last scan's results (the clean worker's call).
         /// </summary>
-        internal void CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection fCleanSections)
+        public void CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection fCleanSections)
         {
             ScanAll(fCleanSections);
         }
@@ -267,7 +267,7 @@ namespace BrileDor.Base
         /// <summary>
         /// Clears the stop and pause flags a stopped run left, before a clean starts.
         /// </summary>
-        internal void HideAllFileFolders()
+        public void HideAllFileFolders()
         {
             ResetScanOptions();
         }

@@ -388,7 +388,7 @@ namespace BrileDor.Base.SecScanner
 
         /// <summary>
         /// Queues the hashes of the AppEsteem deceptor files (as CRC64 of their MD5 text) for the
-        /// deep scan.
+        /// deep scan; the list gives only MD5s, so they cannot match its CRC64 of a file's bytes.
         /// </summary>
         private void jawt3R6EWJ3()
         {

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace JALVEMEX.Tests
 {
+    [Collection("Global")]
     public class CoreTests
     {
         [Fact]
@@ -39,34 +40,49 @@ namespace JALVEMEX.Tests
         public void LanguageStringsLoadFromTheLanguageDatabase()
         {
             string sLangDb = GlobalObjects.GetLangDB();
-            File.Delete(sLangDb);
-            cSQliteCore oCreate = new cSQliteCore();
-            oCreate.CreateConnection(sLangDb);
-            using (SQLiteCommand oCmd = new SQLiteCommand("CREATE TABLE STRINGS (CID TEXT, KEY_ID TEXT, TEXT TEXT);" +
-                "INSERT INTO STRINGS VALUES ('en', 'IDS_SCAN_NOW', ' Scan now '), ('en', 'IDS_SCAN_NOW', 'second'), ('de', 'IDS_SCAN_NOW', 'Jetzt scannen');",
-                oCreate.DatabaseConnection))
+            File.Move(sLangDb, sLangDb + ".shipped");
+            try
             {
-                oCmd.ExecuteNonQuery();
+                cSQliteCore oCreate = new cSQliteCore();
+                oCreate.CreateConnection(sLangDb);
+                using (SQLiteCommand oCmd = new SQLiteCommand("CREATE TABLE STRINGS (CID TEXT, KEY_ID TEXT, TEXT TEXT);" +
+                    "INSERT INTO STRINGS VALUES ('en', 'IDS_SCAN_NOW', ' Scan now '), ('en', 'IDS_SCAN_NOW', 'second'), ('de', 'IDS_SCAN_NOW', 'Jetzt scannen');",
+                    oCreate.DatabaseConnection))
+                {
+                    oCmd.ExecuteNonQuery();
+                }
+                Assert.Equal(3, oCreate.getScalar("SELECT COUNT(*) FROM STRINGS"));
+                oCreate.DatabaseConnection.Close();
+
+                GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { IniFileName = "en" };
+                Assert.True(new StringLoader().GetStringsFromDb());
+
+                Assert.Equal("Scan now", StringLoader.GetString("IDS_SCAN_NOW"));
+                Assert.Equal("TEXT PENDING", StringLoader.GetString("IDS_MISSING"));
             }
-            Assert.Equal(3, oCreate.getScalar("SELECT COUNT(*) FROM STRINGS"));
-            oCreate.DatabaseConnection.Close();
-
-            GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { IniFileName = "en" };
-            Assert.True(new StringLoader().GetStringsFromDb());
-
-            Assert.Equal("Scan now", StringLoader.GetString("IDS_SCAN_NOW"));
-            Assert.Equal("TEXT PENDING", StringLoader.GetString("IDS_MISSING"));
+            finally
+            {
+                File.Delete(sLangDb);
+                File.Move(sLangDb + ".shipped", sLangDb);
+            }
         }
 
         [Fact]
         public void MissingLanguageDatabaseIsNotCreatedAndLoadsNothing()
         {
             string sLangDb = GlobalObjects.GetLangDB();
-            File.Delete(sLangDb);
-            GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { IniFileName = "en" };
+            File.Move(sLangDb, sLangDb + ".shipped");
+            try
+            {
+                GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { IniFileName = "en" };
 
-            Assert.False(new StringLoader().GetStringsFromDb());
-            Assert.False(File.Exists(sLangDb));
+                Assert.False(new StringLoader().GetStringsFromDb());
+                Assert.False(File.Exists(sLangDb));
+            }
+            finally
+            {
+                File.Move(sLangDb + ".shipped", sLangDb);
+            }
         }
 
         [Fact]

@@ -98,7 +98,6 @@ namespace JALVEMEX.Tests
         [Fact]
         public void EnglishStringsComeFromTheShippedLanguageDatabase()
         {
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang.db"), GlobalObjects.GetLangDB(), true);
             GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { eLangId = cEnumsAll.LangId.English, IniFileName = "Eng_UK.ini" };
             Assert.True(new StringLoader().GetStringsFromDb());
 

@@ -78,7 +78,10 @@ namespace BrileDor.Base
         public static string GetDriverScanResultPath() { return GetDataFile("DriverScanResult.dat"); }
         public static string GetExlcusionListPath() { return GetDataFile("RegExclusion.dat"); }
         public static string GetSecExlcusionListPath() { return GetDataFile("SecExclusion.dat"); }
-        public static string GetLangDB() { return GetDataFile("Lang.db"); }
+        /// <summary>
+        /// The language database ships with the program, next to it.
+        /// </summary>
+        public static string GetLangDB() { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang.db"); }
 
         public static string GetDatabasePath() { return GetDataDir("Database"); }
         public static string GetSecurityDBName() { return "Security.db"; }

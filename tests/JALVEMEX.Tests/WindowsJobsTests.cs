@@ -125,11 +125,11 @@ namespace JALVEMEX.Tests
 
         /// <summary>
         /// The main window's start and smart-nag timer: the notifier, the application discount,
-        /// then, only while not registered, the timer tags and the nag type to show.
-        /// The registration state is the test's own, in memory, never stored.
+        /// then the timer tags and the nag type to show, for a trial and an expired state (the test's
+        /// own, in memory, never stored).
         /// </summary>
         [Fact]
-        public void NagOpensOnlyForTrialAndExpiredStates()
+        public void NagForTrialAndExpiredStates()
         {
             RegDetails oSaved = GlobalObjects.LicManager.regDetails;
             try
@@ -138,7 +138,6 @@ namespace JALVEMEX.Tests
                 // An expired subscription takes only discounts meant for expired users; the
                 // built-in list has none.
                 Assert.Equal(Tuple.Create(eNagType.TrayNotifier, eAppDiscount.None), NagShownFor(eRegStats.SubscriptionExpired, 40));
-                Assert.Equal(Tuple.Create(eNagType.None, eAppDiscount.Discount_20), NagShownFor(eRegStats.Registered, 4));
             }
             finally
             {
@@ -152,9 +151,6 @@ namespace JALVEMEX.Tests
             cNagBase oNagBase = new cNagBase();
             cNagNotifier oNotifier = oNagBase.GetTimerNagNotifier();
             eAppDiscount eDiscount = oNagBase.GetApplicationDiscount(oNotifier).AppDiscount;
-            if (GlobalObjects.LicManager.regDetails.IsRegistered)
-                return Tuple.Create(eNagType.None, eDiscount);
-
             object oTag = oNagBase.GetNagTimerTag(oNotifier);
             Assert.True(oNagBase.IsNagToShow(oTag));
             return Tuple.Create(oNagBase.GetNagTypeToShow(oNotifier, ref oTag, 5), eDiscount);

@@ -1006,9 +1006,7 @@ namespace JALVEMEX
                     // exactly as long as the modal dialog is open.
                     Application.Current.MainWindow.Effect = new BlurEffect();
                     UpgraderDialog upgraderDialog = new UpgraderDialog();
-                    UpgraderViewModel oUpgraderViewModel = (UpgraderViewModel)upgraderDialog.DataContext;
-                    oUpgraderViewModel.InitUpdates(upgradeManager);
-                    oUpgraderViewModel.Start();
+                    ((UpgraderViewModel)upgraderDialog.DataContext).SetUpgradeManager(upgradeManager);
                     upgraderDialog.ShowDialog();
                     Application.Current.MainWindow.Effect = null;
                 });

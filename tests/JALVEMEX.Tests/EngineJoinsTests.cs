@@ -110,6 +110,10 @@ namespace JALVEMEX.Tests
             Assert.Empty(oDrivers.IgnoredDrivers);
         }
 
+        /// <summary>
+        /// WindowBackupDriverViewModel hands the chosen drivers to BackupSelectedDrivers;
+        /// WindowRestoreDriverViewModel lists every backup.xml under the backup folder by its date.
+        /// </summary>
         [Fact]
         public void DriverBackupIndexIsReadBackWhereTheRestoreLooks()
         {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using BrileDor;
 using BrileDor.Base;
@@ -152,8 +151,8 @@ namespace JALVEMEX.Tests
 
             // CleanWorker_DoWork cleans the chosen sections (All from the Cleaning screen).
             oMainScanner.Data.RemoveAll(r => !r.Value.StartsWith("Mwvm"));
-            MethodInfo oClean = typeof(MainScanner).GetMethod("CleanOnlySelectedSection") ?? typeof(MainScanner).GetMethod("ScanAll", BindingFlags.Instance | BindingFlags.NonPublic);
-            oClean.Invoke(oMainScanner, new object[] { cEnumsAll.eFreeCleanSection.All });
+            oMainScanner.HideAllFileFolders();
+            oMainScanner.CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection.All);
 
             Assert.Empty(RunValues());
             Assert.Equal(new[] { "StartClean 2", "StartRegClean 2" }, lsCleanEvents.Take(2));

@@ -144,6 +144,10 @@ namespace JALVEMEX.Tests
             Assert.Null(Registry.CurrentUser.OpenSubKey(RUN_KEY).GetValue("ScreensApp"));
             Assert.Null(Registry.CurrentUser.OpenSubKey(APPROVED_RUN_KEY).GetValue("ScreensApp"));
 
+            // Disabling a Startup-folder item keeps its shortcut, so it can be enabled again.
+            oStartupManager.EnableDisableItem(oLink, true, false, false);
+            Assert.True(File.Exists(sShortcut));
+
             oStartupManager.DeleteItem(oLink, true, false);
             Assert.False(File.Exists(sShortcut));
         }
@@ -201,15 +205,12 @@ namespace JALVEMEX.Tests
             Assert.DoesNotContain(lsData, x => oScanner.GetSuperCategoryfomSubCategory(x.SubCategory) == eSuperSections.Security);
             Assert.All(lsData, x => Assert.Equal(eSuperSections.SystemSpeedup, oScanner.GetSuperCategoryfomSubCategory(x.SubCategory)));
 
-            // The registry view's rows: findings with no security, driver, junk or privacy item,
-            // one row per sub type, the largest first.
-            var lsRows = lsData.Where(GlobalObjects.ScanResultsFilterPredicateRegistry).GroupBy(x => x.SubCategory).OrderByDescending(g => g.Count())
-                .Select(g => new { eSubType = g.Key, nCount = g.Count() }).ToList();
-            Assert.Equal(2, lsRows.Count);
-            Assert.Equal(eSubTypes.Font, lsRows[0].eSubType);
-            Assert.Equal(2, lsRows[0].nCount);
-            Assert.Equal(eSubTypes.Shared, lsRows[1].eSubType);
-            Assert.Equal(1, lsRows[1].nCount);
+            // The registry view takes the findings with no security, driver, junk or privacy item
+            // and makes a row of each sub type: two fonts and one shared DLL.
+            List<ScanResult> lsRegistry = lsData.Where(GlobalObjects.ScanResultsFilterPredicateRegistry).ToList();
+            Assert.Equal(3, lsRegistry.Count);
+            Assert.Equal(2, lsRegistry.Count(x => x.SubCategory == eSubTypes.Font));
+            Assert.Equal(1, lsRegistry.Count(x => x.SubCategory == eSubTypes.Shared));
 
             // Nothing of these goes to the junk and privacy view.
             Assert.DoesNotContain(lsData, x => GlobalObjects.ScanResultsFilterPredicateJunk(x) || GlobalObjects.ScanResultsFilterPredicatePrivacy(x));

@@ -12,7 +12,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using BrileDor.Base;
 using BrileDor.DriverEngine;
-using BrileDor.DriverEngine.Helper;
 using BrileDor.Upgrader;
 using BrileDor.Utility;
 using JALVEMEX.UIClasses;
@@ -85,22 +84,6 @@ namespace JALVEMEX.Tests
                 return BitConverter.ToString(oMd5.ComputeHash(aData)).Replace("-", "").ToLower();
         }
 
-        private static ServiceReturnCode LookUpDrivers(List<DriverInformation> lsDrivers)
-        {
-            // The step of the driver scan (DriverClassLibrary_New.cs) that follows the SetupAPI
-            // device enumeration, which Mono can't run.
-            object[] aArgs = { lsDrivers, null };
-            return (ServiceReturnCode)typeof(DriverClassLibrary).GetMethod("GetLatestDrivers", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new DriverClassLibrary(), aArgs);
-        }
-
-        private static DriverInformation Device(string sHardwareId, string sCompatibleId)
-        {
-            DriverInformation oDriver = new DriverInformation();
-            oDriver.HardwareIds.Add(sHardwareId);
-            oDriver.CompatibleIds.Add(sCompatibleId);
-            return oDriver;
-        }
-
         /// <summary>
         /// A database update manifest for a package of the next definitions version (zipped, or
         /// broken), installed as UpgraderViewModel does: download, and on Success
@@ -146,17 +129,30 @@ namespace JALVEMEX.Tests
             }
         }
 
+        /// <summary>
+        /// ActivateNowViewModel's worker installs the key through UIGlobalObjects.LicMWeb, on the
+        /// state a fresh install has.
+        /// </summary>
         [Fact]
         public void ActivationOfAWellFormedKeyIsRefusedAndTheStateStays()
         {
             RegDetails oBefore = GlobalObjects.LicManager.regDetails;
-            cRetModel oReply;
-            CEnumServ.eRetVal eResult = new ServiceManager().InstallKey(ePro.AppRegistrationKeyId, "AB12C-3DE45-FGH67-JK89L", 0, out oReply);
+            GlobalObjects.LicManager.regDetails = new RegDetails { RegStatus = eRegStats.Trial, InstallDate = DateTime.Now };
+            try
+            {
+                Assert.Equal(CEnumServ.ESerialStats.InvalidSerial, new LCMWeb().InstallActivationKeyOnline("AB12C-3DE45-FGH67-JK89L", ePro.AppRegistrationKeyId));
+                Assert.Equal(eRegStats.Trial, GlobalObjects.LicManager.regDetails.RegStatus);
+                Assert.Null(GlobalObjects.LicManager.regDetails.ActivationKey);
 
-            Assert.Equal(CEnumServ.eRetVal.Success, eResult);
-            Assert.Equal((int)CEnumServ.eRetVal.KEY_NOT_EXIST, oReply.RetCode);
-            Assert.Equal((int)CEnumServ.ESerialStats.InvalidSerial, oReply.SerialInfo.SerialStatus);
-            Assert.Same(oBefore, GlobalObjects.LicManager.regDetails);
+                // The main window's status check of the stored key, with the server stopped.
+                oServer.Dispose();
+                Assert.Equal(CEnumServ.ESerialStats.NoConnection, new LCMWeb().GetActivationStatusOnline());
+                Assert.Equal(eRegStats.Trial, GlobalObjects.LicManager.regDetails.RegStatus);
+            }
+            finally
+            {
+                GlobalObjects.LicManager.regDetails = oBefore;
+            }
         }
 
         [Fact]
@@ -210,30 +206,6 @@ namespace JALVEMEX.Tests
             Assert.Equal("+49 30 123456", GlobalObjects.GetCommonRegValue<string>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1681861111 >> 5 ^ 52676497), ""));
         }
 
-        [Fact(Skip = "Windows only: DriverHelper.ProcessorArchitecture reads the machine-level PROCESSOR_ARCHITECTURE, which Mono gives only on Windows; " +
-            "also needs issue 6's mend of InfFileParser.XmlUpdateDeSerialize for the SystemDriverResponse wrapper")]
-        public void TwoDevicesAreLookedUpAndTheOneInTheCatalogueIsOutdated()
-        {
-            Serve("drivers/net.zip", "driver package");
-            Serve("drivercatalogue.xml", "<ds><d h=\"PCI\\VEN_8086&amp;DEV_15B8\" dt=\"2024-05-01\" v=\"12.19.1.37\" p=\"Maker\" f=\"net.inf\" cf=\"net.cat\" u=\"drivers/net.zip\" tp=\"true\"/></ds>");
-            List<DriverInformation> lsDrivers = new List<DriverInformation> { Device("PCI\\VEN_8086&DEV_15B8", "PCI\\CC_020000"), Device("USB\\VID_046D&PID_C52B", "USB\\Class_03") };
-
-            Assert.Equal(ServiceReturnCode.Success, LookUpDrivers(lsDrivers));
-            Assert.True(lsDrivers[0].IsOutdated);
-            Assert.Equal("12.19.1.37", lsDrivers[0].AvailableVersion);
-            Assert.False(lsDrivers[1].IsOutdated);
-
-            // The package as the driver update downloads it (DriverClassLibrary.4.cs), with the
-            // state of a fresh install behind the licence check. The download's own MD5 check
-            // (ControlExtensions.GetMD5Hash) formats bytes with a hidden string, so it fails here.
-            RegDetails oBefore = GlobalObjects.LicManager.regDetails;
-            GlobalObjects.LicManager.regDetails = new RegDetails { RegStatus = eRegStats.Trial, InstallDate = DateTime.Now };
-            string sSaved = Path.Combine(sFolder, "download.zip");
-            new DownloadManager().DownloadResumableFileWithRetry(new cUpgrade { LocalSavePath = sSaved, UpgradeUrl = lsDrivers[0].Url, Md5Hash = lsDrivers[0].Md5 }, true, true, true);
-            GlobalObjects.LicManager.regDetails = oBefore;
-            Assert.Equal(Md5Of(File.ReadAllBytes(sSaved)), lsDrivers[0].Md5);
-        }
-
         [Fact]
         public void TheDriverInstallLogIsUploaded()
         {
@@ -246,8 +218,6 @@ namespace JALVEMEX.Tests
         public void WithTheServerStoppedEachJobTakesItsNoConnectionPath()
         {
             oServer.Dispose();
-            cRetModel oReply;
-            Assert.Equal(CEnumServ.eRetVal.NoInternet, new ServiceManager().InstallKey(ePro.AppRegistrationKeyId, "AB12C-3DE45-FGH67-JK89L", 0, out oReply));
             Assert.Equal(eUpgradeStats.UptoDate, new UpgradeManager().CheckForUpdates(false, true));
             File.Delete(GlobalObjects.GetACTXMlPath());
             Assert.Null(new UpgradeManager().GetDownloadedActData());

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using BrileDor;
 using BrileDor.Base;
-using BrileDor.DriverEngine;
-using BrileDor.DriverEngine.Helper;
 using BrileDor.NagBase;
 using Microsoft.Win32;
 using Xunit;
@@ -14,25 +10,18 @@ using Xunit;
 namespace JALVEMEX.Tests
 {
     /// <summary>
-    /// What the windows' view models hand to the engine: the manual clean worker, the driver
-    /// backup worker with the restore window's listing, and the main window's nag decision.
+    /// What the windows' view models hand to the engine: the manual clean worker and the main
+    /// window's nag decision (the driver backup and the restore window's listing are in
+    /// EngineJoinsTests).
     /// </summary>
     [Collection("Global")]
-    public class WindowsJobsTests : IDisposable
+    public class WindowsJobsTests
     {
-        private readonly string sRoot = Path.Combine(Path.GetTempPath(), "WindowsJobs_" + Guid.NewGuid().ToString("N"));
-
         public WindowsJobsTests()
         {
-            Directory.CreateDirectory(sRoot);
             Environment.SetEnvironmentVariable("SystemRoot", @"C:\Windows");
             Environment.SetEnvironmentVariable("windir", @"C:\Windows");
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", @"C:\Program Files (x86)");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(sRoot, true);
         }
 
         /// <summary>
@@ -72,55 +61,6 @@ namespace JALVEMEX.Tests
             Assert.Contains(lstProgress, X => X.Contains("already"));
             Assert.All(lstResult, X => Assert.Equal(1, X.Cleaned));
             Assert.Equal(0, lstScanResult[2].Cleaned);
-        }
-
-        /// <summary>
-        /// WindowBackupDriverViewModel.driverBackup_DoWork hands the chosen drivers to
-        /// DriverClassLibrary.BackupSelectedDrivers; WindowRestoreDriverViewModel.LoadRestoreSettings
-        /// lists each backup by the date its index gives. (setupapi, file ACLs and 7zr are
-        /// Windows-only: here the index is written with no driver in it.)
-        /// </summary>
-        [Fact]
-        public void DriverBackupIsIndexedUnderItsDate()
-        {
-            string sDriverFolder = Path.Combine(sRoot, "drv");
-            Directory.CreateDirectory(sDriverFolder);
-            string sInf = Path.Combine(sDriverFolder, "planted.inf");
-            File.WriteAllText(sInf, "[Version]\r\nSignature=\"$Windows NT$\"\r\nDriverVer=01/02/2020,1.2.3.4\r\n");
-            File.WriteAllText(Path.Combine(sDriverFolder, "planted.sys"), "driver");
-
-            string sBackupFolder = Path.Combine(sRoot, "backup");
-            Directory.CreateDirectory(sBackupFolder);
-            string sSavedFolder = GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder;
-            bool bSavedFull = GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateFullDriverBackup;
-            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder = sBackupFolder;
-            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateFullDriverBackup = true;
-            try
-            {
-                DriverInformation oDriver = new DriverInformation { DriverId = 7, DriverName = "Planted Device", CategoryName = "System", InstalledInf = sInf, IsConnected = true, nodeStatus = 0 };
-                DriverClassLibrary oDriverLibrary = new DriverClassLibrary();
-                oDriverLibrary.StopInstall = false;
-                int nBackedUp = -1;
-                oDriverLibrary.BackupComplete += (nTotal, sPath, nSelected, nBackup, bStop) => nBackedUp = nBackup;
-                BackgroundWorker oWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
-                oDriverLibrary.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
-
-                // One index per backup, in a folder named by the backup's date; read back the way
-                // the restore window's model reads a backup, it gives that date.
-                Assert.NotEqual(-1, nBackedUp);
-                string sIndex = Assert.Single(Directory.GetFiles(sRoot, "backup.*", SearchOption.AllDirectories));
-                string sDate = Path.GetFileName(Path.GetDirectoryName(sIndex));
-                DateTime.ParseExact(sDate, "yyyy-MM-dd HH-mm-ss", null);
-                Backup oBackup = new Backup();
-                Assert.True(GlobalObjects.SERIALIZE_DATA.DeserializeObjectFromXML(ref oBackup, sIndex));
-                Assert.Equal(sDate, oBackup.BackupDate);
-                Assert.True(File.Exists(sInf));
-            }
-            finally
-            {
-                GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder = sSavedFolder;
-                GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateFullDriverBackup = bSavedFull;
-            }
         }
 
         /// <summary>

@@ -654,6 +654,18 @@ namespace BrileDor.Base
 		}
 
 		/// <summary>
+		/// The id of the driver a driver finding is about; no id for other findings.
+		/// </summary>
+		[XmlIgnore]
+		public long? ID
+		{
+			get
+			{
+				return _driverFoundItem?.DriverId;
+			}
+		}
+
+		/// <summary>
 		/// True for a security finding whose malware category is a PUA/PUP (set by
 		/// GlobalObjects.SetOnlyPUAItems).
 		/// </summary>

@@ -95,9 +95,8 @@ namespace BrileDor.StartupManager
             }
         }
         /// <summary>
-        /// The shortcut file is deleted first, before the flag is written, for both enable and
-        /// disable. Returns true whenever the file existed, even if no flag value was found in
-        /// either hive.
+        /// The shortcut stays where it is; only its flag is written, for both enable and disable.
+        /// Returns true whenever the file existed, even if no flag value was found in either hive.
         /// </summary>
         public bool EnableDisableStartupFolderItem(cStartupItem oItem, bool isEnable)
         {
@@ -108,7 +107,6 @@ namespace BrileDor.StartupManager
                 string filePath = Path.Combine(oItem.Location, oItem.Name);
                 if (File.Exists(filePath))
                 {
-                    File.Delete(filePath);
                     // Registry.GetValue takes the full key name, and the enum name supplies a
                     // valid root ("HKEY_CURRENT_USER\..."). It returns null when either the key or
                     // the value is missing.
@@ -152,7 +150,7 @@ namespace BrileDor.StartupManager
             return isProcessed;
         }
         /// <summary>
-        /// A delay deletes the shortcut and writes the disable flag, but records the status as
+        /// A delay keeps the shortcut and writes the disable flag, but records the status as
         /// Delay rather than Disable. HKCU again takes priority over HKLM.
         /// </summary>
         public bool DelayStartupFolderItem(cStartupItem oItem)
@@ -163,7 +161,6 @@ namespace BrileDor.StartupManager
                 string filePath = Path.Combine(oItem.Location, oItem.Name);
                 if (File.Exists(filePath))
                 {
-                    File.Delete(filePath);
                     if (Registry.GetValue(@$"{cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER}\{cStartupLocation.sHKSF}", oItem.ValueName, null) != null)
                     {
                         RegistryKey regKey = Registry.CurrentUser.OpenSubKey(cStartupLocation.sHKSF, true);

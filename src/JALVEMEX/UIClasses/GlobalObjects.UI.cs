@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using JALVEMEX.UIClasses;
 using JALVEMEX.ViewModel.FRMS;
 
 namespace BrileDor.Base
@@ -14,14 +13,6 @@ namespace BrileDor.Base
     public static partial class GlobalObjects
     {
         #region UI objects
-
-        /// <summary>
-        /// The one notification manager, created by UIGlobalObjects.
-        /// </summary>
-        public static cNotificationManager oNotificationManager
-        {
-            get { return UIGlobalObjects.oNotificationManager; }
-        }
 
         // The main window's view model; set by the main window when it is built.
         public static MainWindowViewModel CURRENT_DISPATCHER;

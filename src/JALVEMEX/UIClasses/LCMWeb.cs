@@ -50,14 +50,13 @@ namespace JALVEMEX.UIClasses
                 cRetModel oRetModel;
                 CEnumServ.eRetVal eRetVal = new ServiceManager().InstallKey(eProductId, sKey, regDetails.DaysInstalled, out oRetModel);
                 eStat = GetSerialStatus(eRetVal, oRetModel);
-                if (eStat == CEnumServ.ESerialStats.SerialActive || eStat == CEnumServ.ESerialStats.SerialActiveSuccess || eStat == CEnumServ.ESerialStats.ActiveSerialAlrdyUsed)
+                if (eStat == CEnumServ.ESerialStats.SerialActive || eStat == CEnumServ.ESerialStats.SerialActiveSuccess)
                 {
                     RegDetails oRegDetails = regDetails;
                     oRegDetails.ActivationKey = sKey;
                     oRegDetails.RegStatus = eRegStats.Registered;
                     oRegDetails.RegisterDate = oRetModel.SerialInfo.Actdate ?? DateTime.Now;
                     oRegDetails.Validity = oRetModel.SerialInfo.ValidDays ?? 0;
-                    oRegDetails.KeyType = oRetModel.SerialInfo.SerialType ?? 0;
                     GlobalObjects.LicManager.SetActivationDetailsFromReg(oRegDetails);
                 }
             }

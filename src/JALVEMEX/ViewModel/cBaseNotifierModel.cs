@@ -29,6 +29,12 @@ namespace JALVEMEX.ViewModel
         private string _ApplicationName;
         public eUtmContentType oUtmContentType;
         internal eNotifierDlgResult _NotifierDlgResult;
+
+        /// <summary>
+        /// The choice the user made, read by cNotificationManager after a tray window closes.
+        /// </summary>
+        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
+
         public cLastScanSettings _LastScanSettings;
         public cUIEnum.eScanCompletedlevel _EFinalLevel;
         /// <summary>
@@ -559,16 +565,15 @@ namespace JALVEMEX.ViewModel
                         // TopMarginOnly. The two calls differ only in that margin argument.
                         cSliderUtils.MakePrevious((UserControl)b, true, eDiplayMargin.None, null, false);
                         // The registry value is read as an int and defaults to 0 when absent. Any
-                        // non-zero value shuts the whole application down, and 0 stops the
-                        // real-time protection and closes through the main window view model.
+                        // non-zero value shuts the whole application down, and 0 hands control
+                        // back to the main window view model instead.
                         if (Convert.ToBoolean(GlobalObjects.GetCommonRegValue<int>(nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-656057135 ^ 1919794388 ^ -1433903977), 0)))
                         {
                             Application.Current.Shutdown();
                         }
                         else
                         {
-                            GlobalObjects.oShields.StopAllRealTimeMonitor();
-                            ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).CloseApplication(0);
+                            ((MainWindowViewModel)((FrameworkElement)App.oMainWindowReference).DataContext).RemoveProtectionAndClose(true);
                         }
                         // This is cleared on both branches. If Shutdown was chosen, the property
                         // change may never be seen by the UI.

@@ -1371,8 +1371,8 @@ namespace JALVEMEX.ViewModel
                     NotifierDlgResult = eNotifierDlgResults.Close;
                     JALVEMEX.ViewsModel.Utils.cSliderUtils.MakePrevious((UserControl)oCommandParameter, true, JALVEMEX.ViewsModel.Utils.cSliderUtils.eDiplayMargin.TopMarginOnly, null, false);
                     // A nonzero RunActivate registry value, with 0 as the default when it is
-                    // missing, makes the app shut down directly. Otherwise the real-time protection
-                    // is stopped and the main window's view model closes the app.
+                    // missing, makes the app shut down directly. Otherwise the main window's view
+                    // model removes protection and then closes the app.
                     if (Convert.ToBoolean(GlobalObjects.GetCommonRegValue<Int32>(DisplayStatusConstants.RunActivate, 0)))
                     {
                         cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, () =>
@@ -1382,8 +1382,7 @@ namespace JALVEMEX.ViewModel
                     }
                     else
                     {
-                        GlobalObjects.oShields.StopAllRealTimeMonitor();
-                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).CloseApplication(0);
+                        ((FRMS.MainWindowViewModel)App.oMainWindowReference.DataContext).RemoveProtectionAndClose(true);
                     }
 
                     // This runs after either shutdown path has been requested, to hide the close

@@ -219,7 +219,8 @@ namespace JALVEMEX.Model.FRMS
                     {
                         ID = (int)b.eLangId,
                         CountryLogo = b.sLangIconPath,
-                        CountryName = b.FullName
+                        CountryName = b.FullName,
+                        sCulture_Name = b.sCulture_Name
                     });
                     // Returning false here would stop All() after the first language.
                     return true;

@@ -202,8 +202,8 @@ namespace JALVEMEX.Model.UC
         public bool IsOutdated { get; set; }
 
         /// <summary>
-        /// Id of the scan result the row was built from, so the main window can mark that result
-        /// cleaned or ignored.
+        /// Driver id of the scan result the row was built from (its ScanResult.ID), so the main
+        /// window can mark that result cleaned or ignored.
         /// </summary>
         public int DriverResultID { get; set; }
         #endregion

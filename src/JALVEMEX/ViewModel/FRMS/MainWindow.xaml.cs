@@ -196,6 +196,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 ///Driver Init
                 oMainScanner.oDriverScanner.LoadDriverList();
                 oMainScanner.oDriverScanner.RefreshDrivers();
+                // A start for the tray ("/systray") stores the last-scan summary.
+                SetLastScanDetails();
 
                 ShowUserControl = new List<object>();
                 GlobalObjects.sCurrencySymbol = GlobalObjects.GetCurrencySymbol();

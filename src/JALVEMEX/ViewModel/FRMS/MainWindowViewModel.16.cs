@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Linq;
 using System.Security.Principal;
 using System.Windows;
@@ -145,22 +144,16 @@ namespace JALVEMEX.ViewModel.FRMS
         #region Start and shutdown
 
         /// <summary>
-        /// Without administrator rights, a normal start relaunches the program elevated with the
-        /// same arguments and ends this copy; a silent start (bRelaunch false) only logs it.
+        /// Logs a start without administrator rights: the first check runs before the arguments
+        /// are read (bFirstCheck), the later ones for the silent starts.
         /// </summary>
-        private void CheckForAdminPrivilege(bool bRelaunch)
+        private void CheckForAdminPrivilege(bool bFirstCheck)
         {
             try
             {
-                if (new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator))
+                if (!new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator))
                 {
-                    return;
-                }
-                GlobalObjects.AppLogger.WriteLogVerbose("CheckForAdminPrivilege: not elevated");
-                if (bRelaunch)
-                {
-                    Process.Start(new ProcessStartInfo(GlobalObjects.GetExecutablePath(), string.Join(" ", GlobalObjects.GetCommandLineParams())) { Verb = "runas", UseShellExecute = true });
-                    ShutdownMe(cEnumsAll.ShutDownReason.eNormalClose);
+                    GlobalObjects.AppLogger.WriteLogVerbose("CheckForAdminPrivilege({0}): not elevated", bFirstCheck);
                 }
             }
             catch (Exception ex)
@@ -245,33 +238,23 @@ namespace JALVEMEX.ViewModel.FRMS
         }
 
         /// <summary>
-        /// Called as the program closes (UtilsWindows.UnloadMainWindowViewModel): timers stop and
-        /// the tray icon goes.
+        /// Called by UtilsWindows.GoToMainWindow before the window is shown again: the window
+        /// leaves the tray (CommonTask).
         /// </summary>
         internal void UnloadMainWindowViewModel()
         {
-            try
-            {
-                StopShellTrayAnimation();
-                IHLgtA24qe.Enabled = P3UgiNrx4e.Enabled = zDqgv7xH06.Enabled = Y5DgM4KQMd.Enabled = false;
-                JdWgBDIjF1.Visible = false;
-                JdWgBDIjF1.Dispose();
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("UnloadMainWindowViewModel", ex);
-            }
+            CommonTask();
         }
 
         /// <summary>
-        /// The uninstall feedback worker: the uninstall instruction page address is kept where the
-        /// uninstaller reads it.
+        /// The uninstall feedback worker: the licence state is written where the uninstaller
+        /// reads it (LicenseManager.SetDetailForUninstaller).
         /// </summary>
         private void bwUninstallationFeedbackWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                GlobalObjects.SetCommonRegValue<string>("UninstallInstructionUrl", GlobalObjects.GetUninstallInstructionUrl(), RegistryValueKind.String);
+                GlobalObjects.LicManager.SetDetailForUninstaller(GlobalObjects.LicManager.regDetails);
             }
             catch (Exception ex)
             {
@@ -508,6 +491,20 @@ namespace JALVEMEX.ViewModel.FRMS
         private void PrepareNagPopup()
         {
             App.oAPPDiscount = KJBg8db5MB.GetApplicationDiscount(KJBg8db5MB.GetTimerNagNotifier());
+        }
+
+        /// <summary>
+        /// The cloud player: no address of it is among the settings, so the video is shown in
+        /// the overlay as without it.
+        /// </summary>
+        private void LaunchInCloudVideo()
+        {
+            HandleOverlayVideo(true);
+        }
+
+        private void LaunchInCloudVideoHelp()
+        {
+            LaunchInCloudVideo();
         }
 
         /// <summary>

@@ -428,7 +428,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Every result whose ID matches is marked, not just the first. DriverResultID is
                 // cast to long to compare with ID.
-                foreach (BrileDor.Base.ScanResult oScanResult in oMainScanner.Data.Where(x => x.Id == (long)CurrentDriverResultItems.DriverResultID))
+                foreach (BrileDor.Base.ScanResult oScanResult in oMainScanner.Data.Where(x => x.ID == (long)CurrentDriverResultItems.DriverResultID))
                 {
                     oScanResult.Cleaned = 1;
                 }
@@ -480,14 +480,14 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 //Remove similate object from the ObservableCollection                     
                 BrileDor.Base.ScanResult oFoundObject = null;                    
-                oFoundObject = oMainScanner.Data.Where(y => y.Id == (long)CurrentDriverResultItems.DriverResultID).FirstOrDefault();
+                oFoundObject = oMainScanner.Data.Where(y => y.ID == (long)CurrentDriverResultItems.DriverResultID).FirstOrDefault();
 
                 if (oFoundObject != null){
                     // Cleaned = -1 marks an ignored item, as distinct from 1, which
                     // MarkDriverResultCleaned uses for cleaned items. All entries sharing the ID
                     // are marked.
                     oMainScanner.Data.ForEach(x =>{
-                        if (x.Id == oFoundObject.Id){
+                        if (x.ID == oFoundObject.ID){
                             x.Cleaned = -1;
                         }
                     });

@@ -33,7 +33,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     // a read that throws, falls through to the local video slider.
                     if (GlobalObjects.GetCommonRegValue<int>(CommonRegKeys.IsCloudActive, 0) == 1)
                     {
-                        OpenFaq(null);
+                        LaunchInCloudVideo();
                         return;
                     }
                 }
@@ -87,7 +87,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            OpenFaq(null);
+                            LaunchInCloudVideoHelp();
                         });
                     }
                     else
@@ -103,7 +103,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            OpenFaq(null);
+                            LaunchInCloudVideoHelp();
                         });
                     }
                     else
@@ -118,7 +118,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     {
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
-                            OpenFaq(null);
+                            LaunchInCloudVideoHelp();
                         });
                         return;
                     }
@@ -140,7 +140,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     cUIThread.UIThread(Application.Current.Dispatcher, () =>
                     {
-                        OpenFaq(null);
+                        LaunchInCloudVideoHelp();
                     });
                 }
                 else
@@ -191,10 +191,8 @@ namespace JALVEMEX.ViewModel.FRMS
                             // the current product list.
                             ProductsManager.RegisterProductsByWinRegistry(false);
 
+                            // The Scan screen starts the scan (ScanViewModel.StartScanning).
                             MainScreenOpener(eMainScreen.Scan, cEventHandler.eResultChildScreen.Overview);
-                            // AsyncScan is called after SwitchUIScreen, so the scan screen is
-                            // already up when progress begins to arrive.
-                            oMainScanner.AsyncScan();
                         }
                     }
                     catch (Exception ex)

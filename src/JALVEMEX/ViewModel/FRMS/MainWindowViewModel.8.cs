@@ -244,7 +244,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 oMainScanner.IsDriverUpdateFailed = failedCount > 0;
 
-                // Rows are matched by casting their driver scan type to int against the ids list.
+                // Driver rows are matched by their DriverId against the ids list.
                 // A null ids list throws and is caught below, which also skips the completion
                 // notification.
                 oMainScanner.Data.Where(t => t.DriverFoundItem != null).All(e => { if (ids.Contains(e.DriverFoundItem.DriverId)) { e.Cleaned = 1; } return true; });

@@ -125,8 +125,9 @@ namespace JALVEMEX.ViewModel.NG
         /// <summary>
         /// The choice made in the dialog; Continue only through ManualUpdateCommand.
         /// </summary>
-        internal eNotifierDlgResult oWindowDlgResult;
-        internal eNotifierDlgResult eDlgResult { get { return oWindowDlgResult; } }
+        internal eNotifierDlgResult MsgBtnResult;
+        internal eNotifierDlgResult oWindowDlgResult { get { return MsgBtnResult; } }
+        internal eNotifierDlgResult eDlgResult { get { return MsgBtnResult; } }
 
         internal void Initialize(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
         internal void LoadDriverDetail(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
@@ -186,10 +187,10 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                // The dialog is closed before oWindowDlgResult is set, so anything that reads the
+                // The dialog is closed before MsgBtnResult is set, so anything that reads the
                 // result while the close is still running sees the earlier value.
                 CloseCommand.Execute(oCommandParameter);
-                oWindowDlgResult = eNotifierDlgResult.Continue; 
+                MsgBtnResult = eNotifierDlgResult.Continue; 
             }
             catch (Exception ex)
             {

@@ -77,9 +77,8 @@ namespace JALVEMEX.ViewModel.NG
 
         #region Methods
         /// <summary>
-        /// A Window parameter is closed directly. Any other parameter, null included, goes to the
-        /// main window's screen handler as "CloseTrialDialog", which covers a dialog hosted inside
-        /// the main window.
+        /// A Window parameter is closed directly. Any other parameter, null included, has the
+        /// main window close the other windows it owns (CloseOtherNags).
         /// </summary>
         void CloseWindow(object obj)
         {

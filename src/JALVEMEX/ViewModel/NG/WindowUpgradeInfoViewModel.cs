@@ -142,7 +142,7 @@ namespace JALVEMEX.ViewModel.NG
             // properties were set before the exception.
             try
             {
-                // The discount panel is hidden only for RegisterDiscount0; every other discount
+                // The discount panel is hidden only for None; every other discount
                 // level shows it.
                 IsShowDiscount = !(App.oAPPDiscount.AppDiscount == BrileDor.NagBase.eAppDiscount.None);
 

@@ -30,12 +30,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayAppEventMonitorViewModel : cBaseNotifierModel
     {
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
         private string _AppCrashTitle;
         /// <summary>
         /// Getter and Setter - AppCrashTitle

@@ -11,13 +11,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     {
         private System.Windows.Forms.Timer tmrClose;
 
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
-
         string _sDayCount = "";
         public string DayCount
         {

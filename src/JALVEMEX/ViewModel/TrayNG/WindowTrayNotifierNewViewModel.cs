@@ -15,12 +15,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayNotifierNewViewModel : cBaseNotifierModel
     {
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
         #region private data members        
         private cCountdownTimer m_objCountdownTimer;
         private bool cleanNag;

@@ -17,13 +17,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     {
         private System.Windows.Forms.Timer closeTimer;
 
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
-
         private bool _isPPINag;
 
         public bool IsPPINag

@@ -17,12 +17,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayRecycleBinMonitorViewModel : cBaseNotifierModel
     {
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
         private int _WindowWidth;
         public int WindowWidth
         {

@@ -16,12 +16,6 @@ namespace JALVEMEX.ViewModel.TrayNG
     /// </summary>
     public class WindowTrayStatupMonitorViewModel : JALVEMEX.ViewModel.cBaseNotifierModel
     {
-        /// <summary>
-        /// The choice the user made, read by cNotificationManager after the window closes (the
-        /// base commands record it in _NotifierDlgResult).
-        /// </summary>
-        internal eNotifierDlgResult oNotifierDlgResult { get { return _NotifierDlgResult; } set { _NotifierDlgResult = value; } }
-
         #region Properties
 
         private string _title;

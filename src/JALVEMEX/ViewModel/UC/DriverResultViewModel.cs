@@ -285,7 +285,7 @@ namespace JALVEMEX.ViewModel.UC
                             {
                                 JALVEMEX.Model.UC.DriverResultItems oDriverResultItem = new JALVEMEX.Model.UC.DriverResultItems();
                                 oDriverResultItem.DriverId = oScanResult.DriverFoundItem.DriverId;
-                                oDriverResultItem.DriverResultID = oScanResult.Id;
+                                oDriverResultItem.DriverResultID = oScanResult.DriverFoundItem.DriverId;
                                 oDriverResultItem.ClassGuid = oScanResult.DriverFoundItem.ClassGUID;
                                 oDriverResultItem.DriverName = oScanResult.DriverFoundItem.DriverName;
                                 oDriverResultItem.CategoryName = oScanResult.DriverFoundItem.CategoryName;

@@ -218,7 +218,7 @@ namespace JALVEMEX.ViewModel.UC
         #region InitDataAndMethods
 
         /// <summary>
-        /// Number of startup items that start with Windows, shown on the Startup Manager tab.
+        /// Number of items the Startup Manager lists, shown on its tab.
         /// </summary>
         internal int GetStartUpManagerDataCount()
         {
@@ -227,7 +227,7 @@ namespace JALVEMEX.ViewModel.UC
             {
                 BrileDor.StartupManager.cStartupManager oStartupManager = new BrileDor.StartupManager.cStartupManager(false);
                 oStartupManager.Get_StartManagerDetails(false);
-                iCount = oStartupManager.listStartupItems.Count(X => X.ItemEnabled == BrileDor.StartupManager.eStartupStatus.Enable);
+                iCount = oStartupManager.listStartupItems.Count;
             }
             catch (Exception ex)
             {

@@ -38,7 +38,7 @@ namespace JALVEMEX.Tests
             oSettings.SetMalwareSettings(oSettings.oMalwareSettings);
             // SaveUpdateSettings with a proxy.
             oSettings.oUpdateSettings.UseProxy = true;
-            oSettings.oUpdateSettings.IPAddress = "10.1.2.3";
+            oSettings.oUpdateSettings.IPAddress = "127.0.0.1";
             oSettings.oUpdateSettings.Port = 3128;
             oSettings.oUpdateSettings.UseAuthenication = true;
             oSettings.oUpdateSettings.UserName = "proxyuser";
@@ -52,7 +52,7 @@ namespace JALVEMEX.Tests
             Assert.Equal("D:\\Drivers", oRead.oDriverSetting.DriverDownloadFolder);
             Assert.False(oRead.oDriverSetting.IsCreateSystemRestore);
             Assert.True(oRead.oMalwareSettings.IsDeepScan);
-            Assert.Equal("10.1.2.3", oRead.oUpdateSettings.IPAddress);
+            Assert.Equal("127.0.0.1", oRead.oUpdateSettings.IPAddress);
             Assert.Equal(3128, oRead.oUpdateSettings.Port);
             Assert.Equal("proxyuser", oRead.oUpdateSettings.UserName);
             Assert.NotNull(oRead.LoadProxySettings());

@@ -168,15 +168,15 @@ namespace BrileDor.Base
 		}
 
 		/// <summary>
-		/// Marks this entry as a registry category: it belongs to the SystemSpeedup super
-		/// section and its scan id is its result type.
-		/// </summary>
-		/// <summary>
 		/// The section's description on the settings page; not stored.
 		/// </summary>
 		[XmlIgnore]
 		public string qDescription { get; set; }
 
+		/// <summary>
+		/// Marks this entry as a registry category: it belongs to the SystemSpeedup super
+		/// section and its scan id is its result type.
+		/// </summary>
 		public void DmEoyIo700t()
 		{
 			_superCategory = eSuperSections.SystemSpeedup;

@@ -145,7 +145,7 @@ namespace BrileDor.Base
         /// Gets string from GlobalObjects.LOCAL_STRINGS based on Key, if not found
         /// returns placeholder text
         /// </summary>
-        /// <param name="Key">Case Sensitive Key to match to the loaded language strings</param>
+        /// <param name="Key">Key to match to the loaded language strings, in any case</param>
         /// <returns>String from Lanugage object or placeholder text</returns>
         public static String GetString(String Key)
         {

@@ -466,7 +466,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
 		private void InitiateCancel(object? SomeParam)
 		{
-			// true is passed here and false on save, so handlers can tell cancel from save.
+			// Closes the settings window; nothing is saved.
 			Window_Close(E2YTbx8nSo);
 		}
 

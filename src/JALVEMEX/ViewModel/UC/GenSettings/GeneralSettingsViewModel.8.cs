@@ -58,7 +58,6 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             public object exTag { get; set; }
             public int lnNumber { get; set; }
             public string Path { get; set; }
-            public string Date { get; set; }
             public string ExclusionType { get; set; }
             public eFileType FileType { get; set; }
             public string Entry { get; set; }

@@ -412,40 +412,6 @@ namespace JALVEMEX.ViewModel.FRMS
         }
 
         /// <summary>
-        /// The scan area (as chosen in the settings) that a security scan type belongs to, paired
-        /// as SetScanParams pairs the security scanner's flags.
-        /// </summary>
-        private static eSubTypes SubTypeOf(BrileDor.SecBase.eSecScanType eScanType)
-        {
-            switch (eScanType)
-            {
-                case BrileDor.SecBase.eSecScanType.Files:
-                case BrileDor.SecBase.eSecScanType.Folders:
-                    return eSubTypes.Sec_File_Folders;
-                case BrileDor.SecBase.eSecScanType.Services:
-                    return eSubTypes.Sec_Services;
-                case BrileDor.SecBase.eSecScanType.Softwares:
-                case BrileDor.SecBase.eSecScanType.Products:
-                    return eSubTypes.Sec_Softwares;
-                case BrileDor.SecBase.eSecScanType.RegKeyVal:
-                case BrileDor.SecBase.eSecScanType.RegCLSID:
-                    return eSubTypes.Sec_Registry;
-                case BrileDor.SecBase.eSecScanType.Startuptasks:
-                    return eSubTypes.Sec_Startup;
-                case BrileDor.SecBase.eSecScanType.ChromeExtensions:
-                case BrileDor.SecBase.eSecScanType.ChromeFiles:
-                    return eSubTypes.Sec_GC;
-                case BrileDor.SecBase.eSecScanType.FireFoxExtensions:
-                case BrileDor.SecBase.eSecScanType.FireFoxFiles:
-                    return eSubTypes.Sec_FF;
-                case BrileDor.SecBase.eSecScanType.IEUrls:
-                    return eSubTypes.Sec_IE;
-                default:
-                    return eSubTypes.None;
-            }
-        }
-
-        /// <summary>
         /// The number of files or traces a junk or privacy result stands for (0 for others).
         /// </summary>
         private static long FoundItemCount(ScanResult oResult)

@@ -169,7 +169,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // view unchanged.
                 Scan_Type_Results _Catogory =
                     (from _category in oMainScanner.LsCatagory_Relations
-                     where _category.SubCatagory == SubTypeOf(eScanType)
+                     where _category.SecSubCatagory == eScanType
                      select _category).FirstOrDefault();
 
                 iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
@@ -304,7 +304,7 @@ namespace JALVEMEX.ViewModel.FRMS
                  // catch.
                  Scan_Type_Results _Catogory =
                      (from _category in oMainScanner.LsCatagory_Relations
-                      where _category.SubCatagory == SubTypeOf(eScanType)
+                      where _category.SecSubCatagory == eScanType
                       select _category).FirstOrDefault();
 
                  iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;

@@ -428,13 +428,13 @@ namespace JALVEMEX.ViewModel.FRMS
         }
 
         /// <summary>
-        /// The right slider of the main window shows the notice (an update is ready).
+        /// An optional update is ready: the upgrader dialog tells the user of it.
         /// </summary>
         private void NotifySliderInfo(cSlider.cSliderScreen oSlider, bool bShow)
         {
-            if (bShow && ShowHideRightSlider != null)
+            if (bShow)
             {
-                ShowHideRightSlider();
+                ShowUpgraderScreen();
             }
         }
 

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Markup;
 using BrileDor.Base;
 using JALVEMEX.ViewModel.FRMS;
 using JALVEMEX.ViewModel.Utils;
+using JALVEMEX.ViewsModel.Utils;
 
 namespace JALVEMEX.Views.FRMS
 {
@@ -28,6 +31,43 @@ namespace JALVEMEX.Views.FRMS
         public MainWindow()
         {
             InitializeComponent();
+            NameScope.SetNameScope(this, new SlideHostNameScope(NameScope.GetNameScope(this), new Dictionary<string, object>
+            {
+                { VBConversions.ToString(1556719394 + 219049097), grdSlideDialog },
+                { VBConversions.ToString(1211265192 + 312061544), ccSlideDialog }
+            }));
+        }
+
+        /// <summary>
+        /// The window's name scope: the slide host answers the names cSliderUtils looks it up by,
+        /// and every other name is found in the scope the XAML made.
+        /// </summary>
+        private class SlideHostNameScope : INameScope
+        {
+            private readonly INameScope oXamlScope;
+            private readonly Dictionary<string, object> dicSlideHost;
+
+            public SlideHostNameScope(INameScope oXamlScope, Dictionary<string, object> dicSlideHost)
+            {
+                this.oXamlScope = oXamlScope;
+                this.dicSlideHost = dicSlideHost;
+            }
+
+            public object FindName(string name)
+            {
+                object oElement;
+                return dicSlideHost.TryGetValue(name, out oElement) ? oElement : oXamlScope.FindName(name);
+            }
+
+            public void RegisterName(string name, object scopedElement)
+            {
+                oXamlScope.RegisterName(name, scopedElement);
+            }
+
+            public void UnregisterName(string name)
+            {
+                oXamlScope.UnregisterName(name);
+            }
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ using Xunit;
 namespace JALVEMEX.Tests
 {
     /// <summary>
-    /// The engine joins of issue 6, run as the scanners, cleaners and windows call them.
+    /// Exclusions, startup threat cleaning, definition lookups, driver replies and driver backup, run as the scanners, cleaners and windows call them.
     /// </summary>
     [Collection("Global")]
     public class EngineJoinsTests

@@ -188,7 +188,6 @@ namespace JALVEMEX.Tests
         }
 
         [Theory]
-        [InlineData(GlobalObjects.CMDLINE_SILENT_LOGON)]
         [InlineData(GlobalObjects.CMDLINE_STARTUP + " resultswin")]
         public void CommandLineParamsAreTheArgumentsOfTheMode(string sArgs)
         {

@@ -22,9 +22,12 @@ namespace JALVEMEX.Tests
         public void SavedPagesComeBackInANewGeneralSettings()
         {
             GeneralSettings oSettings = GlobalObjects.GENERAL_SETTINGS;
-            // SaveGenSettings: the notification flags of the general page.
+            // SaveGenSettings: the general page's flags and language.
             oSettings.TurnOffNotification = true;
             oSettings.DeviceDetectedShow = true;
+            oSettings.AutoScan = true;
+            oSettings.PlaySound = false;
+            oSettings.CurrentLanguage = new LanguageSettings { ShortNameAbv = "de", eLangId = cEnumsAll.LangId.German_Standard };
             oSettings.SetGeneralSettings();
             // SaveScanSettings: one entry per option, as Set*ScanOption leaves the groups' members.
             Assert.True(oSettings.SetScanSettings(new List<Scan_Type_Results> {
@@ -46,7 +49,10 @@ namespace JALVEMEX.Tests
 
             GeneralSettings oRead = new GeneralSettings();
             oRead.GetAllSettings();
-            Assert.True(oRead.TurnOffNotification && oRead.DeviceDetectedShow);
+            Assert.True(oRead.TurnOffNotification && oRead.DeviceDetectedShow && oRead.AutoScan);
+            Assert.False(oRead.PlaySound);
+            Assert.Equal("de", oRead.LangAbv);
+            Assert.Equal((int)cEnumsAll.LangId.German_Standard, oRead.LangID);
             Assert.False(oRead.LsScanSettings.Single(x => x.SecSubCatagory == eSecScanType.IEUrls && x.MainCatagory == eBaseSections.Security_Browsers).SelectedState);
             Assert.True(oRead.LsScanSettings.Single(x => x.SubCatagory == eSubTypes.Disk_TempFiles).SelectedState);
             Assert.Equal("D:\\Drivers", oRead.oDriverSetting.DriverDownloadFolder);
@@ -105,6 +111,8 @@ namespace JALVEMEX.Tests
             Assert.Equal("There is not enough free space on disk C:.", string.Format(StringLoader.GetString("strNoSpaceInDisk"), "C:"));
             // The scheduled scan task runs the program with this text as its argument.
             Assert.Equal(GlobalObjects.CMDLINE_SILENT_AUTORUN, StringLoader.GetString("strTSArgument"));
+            // Texts come back without their surrounding spaces.
+            Assert.Equal("can be freed", StringLoader.GetString("s2171"));
             Assert.Equal("TEXT PENDING", StringLoader.GetString("strNoSuchKeyAnywhere"));
         }
     }

@@ -203,7 +203,7 @@ namespace BrileDor.Base
             if (str.Length > 4 && this.PathContainsWords(str))
             {
               string path = this.CleanPath(str);
-              // The second command also requires GPKtBhSa9Sq on the cleaned path, so a missing
+              // The second command also requires IsValidPath on the cleaned path, so a missing
               // file alone is not enough here, unlike the first command.
               if (!this.FileExists(path) && this.IsValidPath(path))
                 this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.lkbtow71MRH, path, REG_RESULT_TYPE.ControlClassSubEdit);
@@ -254,7 +254,7 @@ namespace BrileDor.Base
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
             // The second pass runs over the same list as the first, so its result does not depend
-            // on where the first pass stopped. It is gated by KWftBK69Jkn on every iteration, not
+            // on where the first pass stopped. It is gated by IsWow64 on every iteration, not
             // once.
             if (name.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~841016856 ^ -841480541)) && !this.IsWow64())
             {
@@ -288,8 +288,8 @@ namespace BrileDor.Base
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1946981726 ^ -1946913536)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1829033350 ^ 1828964900), "");
-          // All four checks require a non-empty value that passes b2UtBp9BdSV. CleanPath is
-          // applied only for the existence test, and GPKtBhSa9Sq is given the raw value. The raw
+          // All four checks require a non-empty value that passes PathContainsWords. CleanPath is
+          // applied only for the existence test, and IsValidPath is given the raw value. The raw
           // value is what gets reported.
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
             this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
@@ -449,7 +449,7 @@ namespace BrileDor.Base
                     }
                   }
                   // Values that fall through reach here. That means short names, names failing
-                  // KFKtBVy3LFn, or paths that pass GPKtBhSa9Sq but whose file exists, and each
+                  // PathContainsWords, or paths that pass IsValidPath but whose file exists, and each
                   // gets the folder check.
                   if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey) && !GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
                   {

@@ -781,11 +781,6 @@ namespace JALVEMEX.UIClasses
 
         #region Names the callers use for the existing helpers
 
-        // The buy, renew and plan pages are asked for under these names; each goes through BuyNow,
-        // which picks the page or the in-app plan screen by the activation flow.
-        internal static void OpenPurchasePage(string source = "", BrileDor.NagBase.cAPPDiscount discount = null, JALVEMEX.ViewModel.eUtmContentType contentType = JALVEMEX.ViewModel.eUtmContentType.Unknown, JALVEMEX.ViewModel.AppPurchasePlan purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.None) => BuyNow(source, discount, contentType, purchasePlan);
-        internal static void LaunchUrl(string url, bool buildUrl = false) => OpenUrl(url, buildUrl);
-
         /// <summary>
         /// The first nLength characters of sText.
         /// </summary>

@@ -147,7 +147,7 @@ namespace BrileDor.Base.SecScanner
                                     // enumeration order. If the same CRC appears under several
                                     // keys, only that first key is reported.
                                     var getKey = SIEtJQITZpc.FirstOrDefault(x => x.Value.Contains(crc)).Key;
-                                    GetProcessScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Process, getKey, item, GetItemMd5(item));
+                                    GetProcessScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Process, getKey, item, GetFileMd5Hash(item));
 
                                 }
                             }
@@ -394,7 +394,7 @@ namespace BrileDor.Base.SecScanner
                 iResult.oSubScanSection = eSubDatabaseUpdateType;
                 iResult.oScanItemType = eItemType;
                 iResult.sItemLocation = ServiceItem.sServiceFilePath.ToLower();
-                iResult.sItemMd5 = GetItemMd5(ServiceItem.sServiceFilePath);
+                iResult.sItemMd5 = GetFileMd5Hash(ServiceItem.sServiceFilePath);
                 // The display text combines the service name and its file path through a localized
                 // format string. The stored location is the lowercased path, so results can be
                 // compared without regard to case.
@@ -638,7 +638,7 @@ namespace BrileDor.Base.SecScanner
                 iResult.oScanSection = eScanSection;
                 iResult.oSubScanSection = eSubDatabaseUpdateType;
                 iResult.oScanItemType = eItemType;
-                iResult.sItemMd5 = GetItemMd5(iResult.sItemLocation);
+                iResult.sItemMd5 = GetFileMd5Hash(iResult.sItemLocation);
                 iResult.sDisplayLocation = string.Format(StringLoader.GetString(eGenRandomNo.uhtre490keihg), box.DisplayName, iResult.sItemLocation);
                 iResult.oStartupItem = box;
                 iScanProjectDetails(VirusID, iResult);

@@ -139,7 +139,7 @@ namespace BrileDor.Base.SecScanner
                         // FirstOrDefault yields a default pair whose Key is 0, and that 0 is still
                         // passed to ReportFileThreat.
                         var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Contains(Path.GetFileName(FileNames))).Key;
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName, FileNames, GetFileHash(FileNames));
+                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
                     }
                     catch (Exception ex)
                     {
@@ -181,7 +181,7 @@ namespace BrileDor.Base.SecScanner
                         // Each definition name is joined to the Cookies folder and lowered before
                         // comparing, so a match needs FileNames to be the lowercase full path.
                         var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames)).Key;
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName, FileNames, GetFileHash(FileNames));
+                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
                     }
                     catch (Exception ex)
                     {

@@ -252,7 +252,7 @@ namespace BrileDor.Base.SecScanner
 
         /// <summary>
         /// Like ScanChromeExtensions, but it looks for single files and hashes each file's content
-        /// with GetFileHash.
+        /// with GetFileMd5Hash.
         /// </summary>
         public void ScanChromeExtensionsFiles(Dictionary<int, List<string>> dictExtensions)
         {
@@ -308,7 +308,7 @@ namespace BrileDor.Base.SecScanner
 
                                     if (cFileSystemHelper.FileExistsManaged(sFile))
                                     {
-                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.ChromeFiles, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, Ext.Key, sFile, GetFileHash(sFile));
+                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.ChromeFiles, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, Ext.Key, sFile, GetFileMd5Hash(sFile));
                                     }
                                 }
                                 catch (Exception ex)
@@ -388,7 +388,7 @@ namespace BrileDor.Base.SecScanner
                                     // exists at that path.
                                     if (cFileSystemHelper.FileExistsManaged(sDirFile))
                                     {
-                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, GetFileHash(sDirFile));
+                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, GetFileMd5Hash(sDirFile));
                                     }
                                     else if (cFileSystemHelper.DirectoryExistsManaged(sDirFile) && GlobalObjects.IsFolderHashFile(sDirFile))
                                     {

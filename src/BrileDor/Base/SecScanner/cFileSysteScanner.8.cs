@@ -546,22 +546,6 @@ namespace BrileDor.Base.SecScanner
         #region Hashes
 
         /// <summary>
-        /// MD5 of the file (lower-case hex), or an empty string.
-        /// </summary>
-        private string GetItemMd5(string sFilePath)
-        {
-            return GetFileMd5Hash(sFilePath);
-        }
-
-        /// <summary>
-        /// MD5 of the file (lower-case hex), or an empty string.
-        /// </summary>
-        private string GetFileHash(string sFilePath)
-        {
-            return GetFileMd5Hash(sFilePath);
-        }
-
-        /// <summary>
         /// SHA-256 of the file (lower-case hex), or an empty string for missing files, files over
         /// MAX_FILE_SIZE_TO_SCAN or files that cannot be read.
         /// </summary>
@@ -680,7 +664,7 @@ namespace BrileDor.Base.SecScanner
                 {
                     oItemType = cEnumsAll.eScanItemType.Folder;
                 }
-                AddScanResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, oHit.sSearchLocation, GetItemMd5(oHit.sSearchLocation));
+                AddScanResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, oHit.sSearchLocation, GetFileMd5Hash(oHit.sSearchLocation));
             }
             catch (Exception ex)
             {

@@ -147,7 +147,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     else
                     {
                         // Regular Silent OEM Install (Open Link and Keep the App Running)
-                        UIGlobalObjects.LaunchUrl(sURLForSilent, false);
+                        UIGlobalObjects.OpenUrl(sURLForSilent, false);
                     }
 
                     // Mark as Done for Reference Later

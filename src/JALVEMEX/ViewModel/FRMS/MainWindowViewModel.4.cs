@@ -696,7 +696,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 }
                 MainScreenOpener(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview);
                 // The activation screen is shown before the purchase page opens.
-                JALVEMEX.UIClasses.UIGlobalObjects.OpenPurchasePage("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                JALVEMEX.UIClasses.UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
             }
             catch (Exception ex)
             {

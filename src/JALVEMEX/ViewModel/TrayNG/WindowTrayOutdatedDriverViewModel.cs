@@ -396,7 +396,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                 // Otherwise the trial-nag check decides whether ShowAppFromNags opens buy-now.
                 if (IsCleanNag)
                 {
-                    UIGlobalObjects.OpenPurchasePage("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
                 else
                 {
@@ -430,7 +430,7 @@ namespace JALVEMEX.ViewModel.TrayNG
 
                 if (IsCleanNag)
                 {
-                    UIGlobalObjects.OpenPurchasePage("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
                 else
                 {

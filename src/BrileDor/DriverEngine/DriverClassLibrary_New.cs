@@ -453,7 +453,7 @@ namespace BrileDor.DriverEngine
                                     hasDriver = true;
                                 }
 
-                                // Devices without driver data, and devices ContainsDriverInList
+                                // Devices without driver data, and devices FindMatchingDriverId
                                 // reports as already present, are not added.
                                 if (hasDriver && FindMatchingDriverId(driverList, driver) == -1)
                                 {

@@ -14,7 +14,7 @@ namespace BrileDor.Base
     {
         #region UI objects
 
-        // The main window's view model; set by the main window when it is built.
+        // The main window's view model; set by App.OnStartup when it is built.
         public static MainWindowViewModel CURRENT_DISPATCHER;
 
         #endregion

@@ -34,7 +34,7 @@ namespace JALVEMEX.ViewModel.Dialogs
         public const string _DownloadName = "DownloadName";
         public const string _DownloadPercentage = "DownloadPercentage";
         public const string _Cancel = "Cancel";
-        public const string _IsIndeterminate = "IsIndeterminate";
+        public const string _IsIndeterminate = "bIsIndeterminate";
         public const string _MinProgressValue = "MinProgressValue";
         public const string _MaxProgressValue = "MaxProgressValue";
         public const string _ProgressValue = "ProgressValue";

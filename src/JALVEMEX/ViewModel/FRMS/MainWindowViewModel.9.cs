@@ -51,8 +51,8 @@ namespace JALVEMEX.ViewModel.FRMS
                     lastScanSettings.CleanJunkSize = oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemSize(item));
                     // The && binds tighter than ||, so the Registry type check applies only to
                     // "System"; a result of any type with Record3 "Software" or "Uninstall", or
-                    // with a startup-agent or display Record1, is also counted.
-                    lastScanSettings.CleanRegCount = oMainScanner.Data.Count(r => (GlobalObjects.ScanResultsFilterPredicateRegistry(r) && GetRegisrtyCount(r) || GetRegisrtyHistory(r) || GetRegisrtyUninstalls(r) || r.SubCategory == eSubTypes.Startup || r.SubCategory == eSubTypes.Startup));
+                    // a startup item, is also counted.
+                    lastScanSettings.CleanRegCount = oMainScanner.Data.Count(r => (GlobalObjects.ScanResultsFilterPredicateRegistry(r) && GetRegisrtyCount(r) || GetRegisrtyHistory(r) || GetRegisrtyUninstalls(r) || r.SubCategory == eSubTypes.Startup));
                     lastScanSettings.CleanSecCount = oMainScanner.Data.Count(r => (GlobalObjects.ScanResultsFilterPredicateSecurity(r) && !r.IsPUAItem));
                     lastScanSettings.CleanPrivacyCount = (int)oMainScanner.Data.Where(r => GlobalObjects.ScanResultsFilterPredicatePrivacy(r)).Sum(item => FoundItemCount(item));
                     // This sum overwrites the junk-only figure above, so the count reported after

@@ -189,8 +189,6 @@ namespace JALVEMEX.ViewModel.NG
         /// Must be called before any command that uses _DriverItems. Registered users start
         /// downloading at once, while trial users wait for the Continue button.
         /// </summary>
-        internal void LoadDriverDetails(DriverResultItems oDriverResultItems) { UpdateDriverDetails(oDriverResultItems); }
-
         internal void UpdateDriverDetails(DriverResultItems oDriverResultItems)
         {
             try

@@ -443,7 +443,7 @@ namespace JALVEMEX.ViewModel.UC
                                 oDuvm.eCleanCompleted += TrialCleanCompleted;
                                 oDuvm.eFinishToOverview -= NotifyToMainWindow;
                                 oDuvm.eFinishToOverview += NotifyToMainWindow;
-                                oDuvm.LoadDriverDetails(oDriverItem);
+                                oDuvm.UpdateDriverDetails(oDriverItem);
                                 oManualDriverUpdate.Owner = System.Windows.Application.Current.MainWindow;
                                 oManualDriverUpdate.ShowDialog();
                             });
@@ -586,7 +586,7 @@ namespace JALVEMEX.ViewModel.UC
                 oSaveDlg.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop); ;
                 if (oSaveDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    // The full list given by the caller is serialized with formatting, and the
+                    // The full list given by the caller is written uncompressed, and the
                     // chosen file path is the file written.
                     GlobalObjects.SERIALIZE_DATA.SerializeObjToXML<List<ScanResult>>(p_pList, oSaveDlg.FileName, false);
                 }

@@ -68,6 +68,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 						// and driver items use CurrentSubType; mixing these up would store the
 						// wrong type under the right section.
 						MainCatagory = lst.Item.MainCatagory,
+						SubCatagory = lst.Item.SubCatagory,
 						SecSubCatagory = lst.Item.SecSubCatagory,
 						SelectedState = lst.Item.SelectedState
 					}).ToList());

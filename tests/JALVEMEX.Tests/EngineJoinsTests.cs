@@ -37,7 +37,7 @@ namespace JALVEMEX.Tests
         public void UninstallEntryUnderProgramFilesIsExcludedAsTheRegistryScanAsks()
         {
             // AddItems passes the value name, then its data.
-            Assert.True(GlobalObjects.oRegExclusion.IsExcluded(eSubTypes.Uninstall, eExclusionType.OnlyValueDataContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
+            Assert.True(GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Uninstall, eExclusionType.OnlyValueDataContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE,
                 @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\App", "UninstallString", @"C:\Program Files (x86)\App\uninst.exe"));
         }
 
@@ -56,8 +56,8 @@ namespace JALVEMEX.Tests
             // As the clean worker runs it, after a stopped run.
             MainScanner oScanner = new MainScanner { Data = new List<ScanResult> { oResult } };
             oScanner.StopClean = true;
-            oScanner.HideAllFileFolders();
-            oScanner.CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection.All);
+            oScanner.ResetScanOptions();
+            oScanner.ScanAll(cEnumsAll.eFreeCleanSection.All);
 
             using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(sRun))
             {

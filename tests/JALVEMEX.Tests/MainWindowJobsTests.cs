@@ -151,8 +151,8 @@ namespace JALVEMEX.Tests
 
             // CleanWorker_DoWork cleans the chosen sections (All from the Cleaning screen).
             oMainScanner.Data.RemoveAll(r => !r.Value.StartsWith("Mwvm"));
-            oMainScanner.HideAllFileFolders();
-            oMainScanner.CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection.All);
+            oMainScanner.ResetScanOptions();
+            oMainScanner.ScanAll(cEnumsAll.eFreeCleanSection.All);
 
             Assert.Empty(RunValues());
             Assert.Equal(new[] { "StartClean 2", "StartRegClean 2" }, lsCleanEvents.Take(2));

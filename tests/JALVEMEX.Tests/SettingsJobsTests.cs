@@ -77,14 +77,14 @@ namespace JALVEMEX.Tests
             // The next scan loads the saved list before it asks about keys.
             RegistryExclusion oNext = new RegistryExclusion();
             oNext.GetExclusionList();
-            Assert.True(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
-            Assert.False(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\OtherVendor"));
+            Assert.True(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
+            Assert.False(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\OtherVendor"));
 
             // OnDeleteExclusion hands the row's Path (the item's GetString) to the remover.
             GlobalObjects.oRegExclusion.RemoveItemfromExlcusion(new List<string> { oItem.GetString });
             oNext = new RegistryExclusion();
             oNext.GetExclusionList();
-            Assert.False(oNext.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
+            Assert.False(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
         }
 
         [Fact]

@@ -175,8 +175,6 @@ namespace BrileDor.Base
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Google", "Chrome", "User Data");
         }
 
-        public static string GetGoogleCromeDatabasePath() { return GetGoogleUserDataPath(); }
-
         public static string GetInternetExplorerExe()
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Internet Explorer", "iexplore.exe");

@@ -120,15 +120,6 @@ namespace BrileDor.Base
             return APP_BUSY || SCAN_RUNNING;
         }
 
-        /// <summary>
-        /// True when a device-detected alert must wait because the program is busy at the time
-        /// the detection timer fires.
-        /// </summary>
-        public static bool AFftSqSPFvR()
-        {
-            return IsAppBusy();
-        }
-
         #endregion
 
         #region Constants
@@ -151,11 +142,6 @@ namespace BrileDor.Base
         public static int SmartJunkPrivacySize = 100;
         public static int SmartMalwareCount = 1;
         public static int SmartInvalidRegistryCount = 1;
-
-        // Result type numbers (Record1) that count as potentially unwanted rather than as threats.
-        // No result type is PUA/PUP by itself here: such items are told by their malware category
-        // (IsPUAPUPTraceFound).
-        public static List<int> PUAPUP_RESULTTYPE_LIST = new List<int>();
 
         // Start page written back by the browser-settings fix.
         public const string sAboutBlank = "about:blank";
@@ -383,10 +369,7 @@ namespace BrileDor.Base
         {
             try
             {
-                using (MemoryStream oStream = new MemoryStream(arrBytes))
-                {
-                    return (T)new BinaryFormatter().Deserialize(oStream);
-                }
+                return (T)arrBytes.ByteArrayToObject();
             }
             catch (Exception ex)
             {

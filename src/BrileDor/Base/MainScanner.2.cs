@@ -12,7 +12,7 @@ using BrileDor.Utility;
 
 using BrileDor.Settings;
 using Delimon.Win32.IO;
-using static BrileDor.cRegMainLight;
+using static BrileDor.Base.cRegMainLight;
 
 namespace BrileDor.Base
 {
@@ -483,7 +483,7 @@ namespace BrileDor.Base
                 if (rootKey == ROOT_KEY.HKEY_CLASSES_ROOT && !IsKeyExistInCRoot(rootKey, keyPath)) return;
                 if (IgnoreAddingIfRecentScan()) return;
                 
-                if (GlobalObjects.oRegExclusion.IsExcluded(eSubTypes.None, eExclusionType.KeyContains, rootKey, keyPath))
+                if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, rootKey, keyPath))
                     return;
 
                 var iFilterType = (int)FilterType;
@@ -499,11 +499,11 @@ namespace BrileDor.Base
                 // the item.
                 if (!string.IsNullOrEmpty(valueName))
                 {
-                    if(GlobalObjects.oRegExclusion.IsExcluded(outerType.SubCatagory, eExclusionType.ValueDataExact, rootKey, keyPath, strValueData, valueName))
+                    if(GlobalObjects.oRegExclusion.AddToExcllist(outerType.SubCatagory, eExclusionType.ValueDataExact, rootKey, keyPath, strValueData, valueName))
                         return;
-                    else if (GlobalObjects.oRegExclusion.IsExcluded(outerType.SubCatagory, eExclusionType.OnlyValueDataExtact, rootKey, keyPath, strValueData, valueName))
+                    else if (GlobalObjects.oRegExclusion.AddToExcllist(outerType.SubCatagory, eExclusionType.OnlyValueDataExtact, rootKey, keyPath, strValueData, valueName))
                         return;
-                    else if (GlobalObjects.oRegExclusion.IsExcluded(outerType.SubCatagory, eExclusionType.OnlyValueDataContains, rootKey, keyPath, strValueData, valueName))
+                    else if (GlobalObjects.oRegExclusion.AddToExcllist(outerType.SubCatagory, eExclusionType.OnlyValueDataContains, rootKey, keyPath, strValueData, valueName))
                         return;
                 }
 

@@ -29,7 +29,7 @@ namespace BrileDor.Base
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
-            if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name))
+            if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name))
             {
               this.CheckAppIdReference(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1640961154 ^ 1640499398) + name);
               this.CheckServerPaths(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-101268441 ^ -101590941) + name);
@@ -51,7 +51,7 @@ namespace BrileDor.Base
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
-            if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, keyName))
+            if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, keyName))
             {
               this.CheckInterfaceReferences(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~1551738268 ^ -1551546713) + keyName);
               this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548469194), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(71668496 ^ 1421187247 ^ 1358370683) + keyName);
@@ -88,7 +88,7 @@ namespace BrileDor.Base
             // Entries are lower-cased only for the two pattern tests. The exclusion lookup gets
             // the original casing with its first character dropped by Substring(1), so a
             // one-character-or-longer name is assumed here.
-            if ((this.BFVtoj5QCSj.IsMatch(str.ToLower()) || this.iHhtoh8hfU2.IsMatch(str.ToLower())) && !GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str.Substring(1)))
+            if ((this.BFVtoj5QCSj.IsMatch(str.ToLower()) || this.iHhtoh8hfU2.IsMatch(str.ToLower())) && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str.Substring(1)))
             {
               this.CheckClassCommand(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str);
               this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1372644214 ^ -1372800520), str);
@@ -412,7 +412,7 @@ namespace BrileDor.Base
           {
             // Keys are skipped when another section claims them or when they match an exact-key
             // exclusion. In either case none of their values are read.
-            if (!this.SkipOtherSectionScanPath(eSubTypes.CurrentUser, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey) && !GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
+            if (!this.SkipOtherSectionScanPath(eSubTypes.CurrentUser, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey) && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
             {
               foreach (string lpValueName in this._cLightning.EnumValues(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
               {
@@ -430,7 +430,7 @@ namespace BrileDor.Base
                         // The value reported here is re-read through Registry.GetValue with a
                         // formatted full key path. The empty-string default turns a missing value
                         // into "" rather than null before concatenation.
-                        if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName))
+                        if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName))
                           this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, "" + Microsoft.Win32.Registry.GetValue(string.Format(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1739264521 << 6 ^ 356129362), cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey), lpValueName, ""), REG_RESULT_TYPE.User);
                         // Once a missing file has been handled, whether reported or excluded, the
                         // value skips the folder check and progress step below.
@@ -441,7 +441,7 @@ namespace BrileDor.Base
                     {
                       // This exclusion test passes an empty value name, so it matches on the key
                       // alone, unlike the test above that also passes lpValueName.
-                      if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, ""))
+                      if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, ""))
                         this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281853), REG_RESULT_TYPE.User);
                       // Same skip as above. When a value is rejected by P9itBAIAaZW it is never
                       // passed on to hh0tB4vvW4a.
@@ -451,7 +451,7 @@ namespace BrileDor.Base
                   // Values that fall through reach here. That means short names, names failing
                   // PathContainsWords, or paths that pass IsValidPath but whose file exists, and each
                   // gets the folder check.
-                  if (!GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey) && !GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.CurrentUser, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
+                  if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey) && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey))
                   {
                     string folder = this._cLightning.ReadString(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName);
                     // Progress is reported once per value, not per key. Excluded values advance no

@@ -209,7 +209,7 @@ namespace BrileDor.Base
                                 // An excluded key is dropped with continue. That continue also
                                 // skips the DefaultIcon check and the progress callbacks for this
                                 // key. The same holds for every exclusion continue in this loop.
-                                if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, "", ""))
+                                if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, "", ""))
                                     continue;
 
                                 x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClassName);
@@ -224,7 +224,7 @@ namespace BrileDor.Base
                                 // value without a leading "{" is neither reported nor checked.
                                 if (sTemp.StartsWith("{"))
                                 {
-                                    if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", "", ""))
+                                    if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", "", ""))
                                         continue;
 
                                     if (!_cLightning.KeyExists(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, @"CLSID\" + sTemp))
@@ -253,7 +253,7 @@ namespace BrileDor.Base
                                 // valid, missing, and not found as a file.
                                 if (FileOrDestinationFolderIsMissing(sTemp) && !FileExists(CleanPath(sTemp, 0)) && IsValidPath(sTemp))
                                 {
-                                    if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
+                                    if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                         continue;
 
                                     x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullIcon);
@@ -261,7 +261,7 @@ namespace BrileDor.Base
                             }
                             else if (this.ScanEmptyKey && sTemp.Length == 0)
                             {
-                                if (GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
+                                if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                     continue;
 
                                 x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, NullString, REG_RESULT_TYPE.FullIcon);
@@ -452,7 +452,7 @@ namespace BrileDor.Base
                         // lookup sits last in the chain, so it runs only for entries already found
                         // missing.
                         if (PathContainsWords(oKeyName) && FileOrDestinationFolderIsMissing(oKeyName) && !FileExists(oKeyName) && IsValidPath(oKeyName)
-                            && !GlobalObjects.oRegExclusion.CheckIfPathIsExcluded(eSubTypes.Shared, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, ""))
+                            && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Shared, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, ""))
                         {
                             // The result always names the HKLM SharedDLLs key, whatever Key was
                             // passed in.

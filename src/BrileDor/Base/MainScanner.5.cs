@@ -109,7 +109,7 @@ namespace BrileDor.Base
                 // Exclusions are tested first, with empty value name and data.
                 if (oValueNames.Count == 0 && checkEmptyValue)
                 {
-                    if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubType, exclType, hKey, subKey, "", ""))
+                    if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.AddToExcllist(eSubType, exclType, hKey, subKey, "", ""))
                     {
                         return;
                     }
@@ -170,7 +170,7 @@ namespace BrileDor.Base
                             {
                                 // This exclusion test uses the caller's exclType, while the
                                 // plain-path branch below always tests KeyExact.
-                                if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubType, exclType, hKey, subKey, "", ""))
+                                if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.AddToExcllist(eSubType, exclType, hKey, subKey, "", ""))
                                 {
                                     return;
                                 }
@@ -180,7 +180,7 @@ namespace BrileDor.Base
                         }
                         else if (bCheckPath && !FileExists(sValue) && !Directory.Exists(sValue))
                         {
-                            if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubType,
+                            if (eSubType != eSubTypes.None && GlobalObjects.oRegExclusion.AddToExcllist(eSubType,
                                 Settings.eExclusionType.KeyExact, hKey, subKey, "", ""))
                             {
                                 return;
@@ -228,7 +228,7 @@ namespace BrileDor.Base
                     subKey.ToLower().Contains(@"ctl80init.ctlextra".ToLower());
                     // An excluded parent stops the walk of its whole subtree. Any entry the caller
                     // already added for it stays in the list.
-                    if (GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubType, Settings.eExclusionType.KeyExact, hKey, subKey, "", ""))
+                    if (GlobalObjects.oRegExclusion.AddToExcllist(eSubType, Settings.eExclusionType.KeyExact, hKey, subKey, "", ""))
                     {
                         return;
                     }
@@ -240,7 +240,7 @@ namespace BrileDor.Base
 
                     // Each child is tested for exclusion before it is added. An excluded child and
                     // everything below it are left out.
-                    if (!bCheckExclusions || eSubType == eSubTypes.None || !GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubType,
+                    if (!bCheckExclusions || eSubType == eSubTypes.None || !GlobalObjects.oRegExclusion.AddToExcllist(eSubType,
                         Settings.eExclusionType.KeyExact, hKey, subKey + @"\" + sNextKey, "", ""))
                     {
                         lstKeys.Add(subKey + @"\" + sNextKey);

@@ -256,22 +256,6 @@ namespace BrileDor.Base
 
 
 
-        /// <summary>
-        /// Cleans the chosen sections of the last scan's results (the clean worker's call).
-        /// </summary>
-        public void CleanOnlySelectedSection(cEnumsAll.eFreeCleanSection fCleanSections)
-        {
-            ScanAll(fCleanSections);
-        }
-
-        /// <summary>
-        /// Clears the stop and pause flags a stopped run left, before a clean starts.
-        /// </summary>
-        public void HideAllFileFolders()
-        {
-            ResetScanOptions();
-        }
-
         internal void ClickCancelButton()
         {
             try

@@ -648,7 +648,7 @@ namespace BrileDor.Base
                     }
 
                     string sProgramKey = sSubKey + @"\" + sProgram;
-                    if (bCheckExclusions && GlobalObjects.oRegExclusion.lF5tWRqxpBT(eSubTypes.Uninstall, eExclusionType.KeyExact, eRoot, sProgramKey, "", ""))
+                    if (bCheckExclusions && GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Uninstall, eExclusionType.KeyExact, eRoot, sProgramKey, "", ""))
                     {
                         continue;
                     }

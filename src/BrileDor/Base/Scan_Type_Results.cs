@@ -78,12 +78,6 @@ namespace BrileDor.Base
 			}
 		}
 
-		[XmlIgnore]
-		public eSubTypes SubTypes { get { return _subCategory; } }
-
-		[XmlIgnore]
-		public eSubTypes _eSubType { get { return _subCategory; } }
-
 		[XmlElement("RT")]
 		public REG_RESULT_TYPE ResultType
 		{

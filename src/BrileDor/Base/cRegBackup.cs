@@ -19,7 +19,6 @@ namespace BrileDor.Base
         public DateTime BackupDate { get; set; }
 
         [System.Xml.Serialization.XmlIgnore]
-        public DateTime CreatedDateTime { get { return BackupDate; } }
 
         [System.Xml.Serialization.XmlElement("CFP")]
         public String CompressedFileName { get; set; }

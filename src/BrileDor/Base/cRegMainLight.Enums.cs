@@ -1,4 +1,4 @@
-namespace BrileDor
+namespace BrileDor.Base
 {
     /// <summary>
     /// The enums nested in cRegMainLight (registry access and shell open). This part holds only

@@ -2,9 +2,8 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using BrileDor.Base;
 
-namespace BrileDor
+namespace BrileDor.Base
 {
     /// <summary>
     /// The registry engine of the scanners and cleaners: reads, enumerates, tests and deletes keys
@@ -44,38 +43,14 @@ namespace BrileDor
         /// </summary>
         private static RegistryKey GetBaseKey(ROOT_KEY eRoot, ref string sPath)
         {
-            RegistryKey oBase = null;
             sPath = (sPath ?? string.Empty).TrimStart('\\');
 
-            switch (eRoot)
+            if (eRoot == ROOT_KEY.HKLM_Wow6432Node)
             {
-                case ROOT_KEY.HKEY_CLASSES_ROOT:
-                    oBase = Registry.ClassesRoot;
-                    break;
-                case ROOT_KEY.HKEY_CURRENT_USER:
-                    oBase = Registry.CurrentUser;
-                    break;
-                case ROOT_KEY.HKEY_LOCAL_MACHINE:
-                    oBase = Registry.LocalMachine;
-                    break;
-                case ROOT_KEY.HKEY_USERS:
-                    oBase = Registry.Users;
-                    break;
-                case ROOT_KEY.HKEY_PERFORMANCE_DATA:
-                    oBase = Registry.PerformanceData;
-                    break;
-                case ROOT_KEY.HKEY_CURRENT_CONFIG:
-                    oBase = Registry.CurrentConfig;
-                    break;
-                case ROOT_KEY.HKEY_DYN_DATA:
-                    oBase = Registry.DynData;
-                    break;
-                case ROOT_KEY.HKLM_Wow6432Node:
-                    oBase = Registry.LocalMachine;
-                    sPath = sPath.Length == 0 ? WOW6432NODE_KEYPATH : WOW6432NODE_KEYPATH + "\\" + sPath;
-                    break;
+                sPath = sPath.Length == 0 ? WOW6432NODE_KEYPATH : WOW6432NODE_KEYPATH + "\\" + sPath;
+                return Registry.LocalMachine;
             }
-            return oBase;
+            return GlobalObjects.oHelper.GetRootRegKeyFromEnumROOT(eRoot);
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using System.Timers;
 using BrileDor.Base;
 using BrileDor.DriverEngine.Helper;
+using BrileDor.Utility;
 
 namespace BrileDor.DriverEngine
 {
@@ -109,10 +110,8 @@ namespace BrileDor.DriverEngine
 
         #region Keep awake
 
-        private const uint ES_SYSTEM_REQUIRED = 0x00000001;
-
         [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern uint SetThreadExecutionState(uint esFlags);
+        private static extern uint SetThreadExecutionState(EXECUTION_STATE esFlags);
 
         private Timer grntynOlTko;
 
@@ -123,7 +122,7 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                SetThreadExecutionState(ES_SYSTEM_REQUIRED);
+                SetThreadExecutionState(EXECUTION_STATE.ES_SYSTEM_REQUIRED);
             }
             catch (Exception ex)
             {
@@ -166,14 +165,6 @@ namespace BrileDor.DriverEngine
                                     long lTotalFileSize, long lDownloadedSize, int iRetry, int iErrorCode)
         {
             RaiseInstallProgressEvent(iCurrent, iTotal, sDriverName, eStage, iStagePercent, (int)lDriverId, lTotalFileSize, lDownloadedSize, iRetry, iErrorCode);
-        }
-
-        /// <summary>
-        /// Downloads and/or installs the drivers with these ids (the manual update window's call).
-        /// </summary>
-        public bool StartDriverInstall(List<int> lsDriverIds, bool bDownload, bool bInstall, ref BackgroundWorker oWorker)
-        {
-            return InstallSelectedDrivers(lsDriverIds, bDownload, bInstall, ref oWorker);
         }
 
         /// <summary>
@@ -302,8 +293,7 @@ namespace BrileDor.DriverEngine
 
         /// <summary>
         /// Name of the folder a driver's files are kept in: "name (id)", with characters a file
-        /// name cannot hold replaced by "_". A name that already ends in " (id)" keeps it once, as
-        /// BackupDriver stores the result as the driver's name.
+        /// name cannot hold replaced by "_". A name that already ends in " (id)" keeps it once.
         /// </summary>
         public string RetrieveDriverNameWithDevID(string sDriverName, string sDriverId)
         {

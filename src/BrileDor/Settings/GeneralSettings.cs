@@ -780,11 +780,11 @@ namespace BrileDor.Settings
                 // this only here, not on load.
                 if (SystemCare)
                 {
-                    GlobalObjects.oShields.OneClickEnable();
+                    GlobalObjects.oShields.StartAllRealTimeMonitor();
                 }
                 else
                 {
-                    GlobalObjects.oShields.OneClickDisable();
+                    GlobalObjects.oShields.StopAllRealTimeMonitor();
                 }
 
                 flag = true;
@@ -1107,22 +1107,6 @@ namespace BrileDor.Settings
             }
 
             return flag;
-        }
-
-        /// <summary>
-        /// After the activation state is reset, the activation details are read again from the
-        /// registry as at start-up (LicenseManager keeps its own checks).
-        /// </summary>
-        public void ChkNormalActivation()
-        {
-            try
-            {
-                GlobalObjects.LicManager.GetActivationDetailsFromReg();
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("ChkNormalActivation", ex);
-            }
         }
 
         /// <summary>

@@ -48,34 +48,5 @@ namespace BrileDor.Settings
         }
 
         #endregion
-
-        #region Exclusion checks
-
-        /// <summary>
-        /// True when the category's list holds an entry of this exclusion type matching the key,
-        /// value name and data (the check AddToExcllist makes).
-        /// </summary>
-        public bool lF5tWRqxpBT(eSubTypes Category, eExclusionType exType, cRegMainLight.ROOT_KEY key, string sRegKey, string sValueName = "", string sValueData = "")
-        {
-            return AddToExcllist(Category, exType, key, sRegKey, sValueName, sValueData);
-        }
-
-        /// <summary>
-        /// The same check, called for paths and shared DLL value names.
-        /// </summary>
-        public bool CheckIfPathIsExcluded(eSubTypes Category, eExclusionType exType, cRegMainLight.ROOT_KEY key, string sRegKey, string sValueName = "", string sValueData = "")
-        {
-            return AddToExcllist(Category, exType, key, sRegKey, sValueName, sValueData);
-        }
-
-        /// <summary>
-        /// The same check, called by the registry scan's AddItems.
-        /// </summary>
-        public bool IsExcluded(eSubTypes Category, eExclusionType exType, cRegMainLight.ROOT_KEY key, string sRegKey, string sValueName = "", string sValueData = "")
-        {
-            return AddToExcllist(Category, exType, key, sRegKey, sValueName, sValueData);
-        }
-
-        #endregion
     }
 }

@@ -336,30 +336,6 @@ namespace BrileDor.Shield
         }
 
         /// <summary>
-        /// Starts the real-time monitors (the main window calls this at start-up).
-        /// </summary>
-        public void StartMonitoring()
-        {
-            StartAllRealTimeMonitor();
-        }
-
-        /// <summary>
-        /// Switching SystemCare on in the settings starts the real-time monitors.
-        /// </summary>
-        public void OneClickEnable()
-        {
-            StartAllRealTimeMonitor();
-        }
-
-        /// <summary>
-        /// Switching SystemCare off in the settings stops the real-time monitors.
-        /// </summary>
-        public void OneClickDisable()
-        {
-            StopAllRealTimeMonitor();
-        }
-
-        /// <summary>
         /// After the activation state is reset (the main window's activate-now result), the
         /// shields are applied again as at start-up: started when SystemCare is on (the licence
         /// check stays in StartAllRealTimeMonitor), stopped otherwise.

@@ -534,7 +534,7 @@ namespace BrileDor.Shields
     {
         private BrileDor.Shields.cRegistryMonitor oMonitor;
 
-        private BrileDor.cRegMainLight.ROOT_KEY oHive;
+        private BrileDor.Base.cRegMainLight.ROOT_KEY oHive;
 
         private string sKey;
 
@@ -552,7 +552,7 @@ namespace BrileDor.Shields
             }
         }
 
-        public BrileDor.cRegMainLight.ROOT_KEY oRegHive
+        public BrileDor.Base.cRegMainLight.ROOT_KEY oRegHive
         {
             get
             {

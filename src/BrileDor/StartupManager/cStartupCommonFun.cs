@@ -148,7 +148,7 @@ namespace BrileDor.StartupManager
                 oItem.Location = sStartupFolderPath;
                 oItem.StartupApprovedLocation = sApprovedLocation;
                 oItem.StartupType = eStartupType.StartupFolder;
-                oItem.ItemEnabled = GetApprovedStatus(GlobalObjects.oHelper.GetRootKeyFromString(eKeyRoot.ToString()), sApprovedLocation, sShortcutName);
+                oItem.ItemEnabled = GetApprovedStatus(GlobalObjects.oHelper.GetRootRegKeyFromEnumROOT(eKeyRoot), sApprovedLocation, sShortcutName);
                 oItem.Path = sTargetPath;
                 FillFileDetails(oItem, sTargetPath, sIconPath);
 

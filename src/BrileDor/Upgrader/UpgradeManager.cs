@@ -14,6 +14,7 @@ using TAFactory.IconPack;
 using BrileDor.Base;
 using BrileDor.ZipUtils;
 using BrileDor.Utility;
+using static BrileDor.Utility.RegistryExtensions;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 namespace BrileDor.Upgrader
@@ -753,9 +754,9 @@ namespace BrileDor.Upgrader
             RegistryKey oRegistryKey = null;
             try
             {
-                RegistryView oHive =oRegPatch.Is32BitView ? RegistryView.Registry32 : RegistryView.Registry64;
+                RegistryHiveType oHive =oRegPatch.Is32BitView ? RegistryHiveType.X86 : RegistryHiveType.X64;
 
-                oRegistryKey = RegistryKey.OpenBaseKey(GlobalObjects.oHelper.GetRootHiveFromString(oRegPatch.sRegHive), oHive).OpenSubKey(oRegPatch.sRegKey,true);
+                oRegistryKey = OpenBaseKey(GlobalObjects.oHelper.GetRootHiveFromString(oRegPatch.sRegHive), oHive).OpenSubKey(oRegPatch.sRegKey,true);
                 
                   
                 if (oRegistryKey != null)

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using IWshRuntimeLibrary;
 using Microsoft.Win32;
 using BrileDor.Base;
 
@@ -20,16 +19,7 @@ namespace BrileDor.Utility
         /// </summary>
         public static string GetSpecialFolderPath(int nCsidl)
         {
-            string sPath = string.Empty;
-            try
-            {
-                sPath = Environment.GetFolderPath((Environment.SpecialFolder)nCsidl);
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("GetSpecialFolderPath", ex);
-            }
-            return sPath;
+            return NativeWin32Calls.GetShFolderPath((cEnumsAll.CSIDL)nCsidl);
         }
 
         /// <summary>
@@ -38,19 +28,8 @@ namespace BrileDor.Utility
         /// </summary>
         public static bool ResolveShortcut(string sShortcutPath, out string sTargetPath, out string sIconPath)
         {
-            sTargetPath = string.Empty;
-            sIconPath = string.Empty;
-            try
-            {
-                WshShell oShell = new WshShell();
-                IWshShortcut oLink = (IWshShortcut)oShell.CreateShortcut(sShortcutPath);
-                sTargetPath = oLink.TargetPath;
-                sIconPath = sTargetPath;
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("ResolveShortcut", ex);
-            }
+            sTargetPath = GlobalObjects.oHelper.GetShortcutTargetFile(sShortcutPath);
+            sIconPath = sTargetPath;
             return !string.IsNullOrEmpty(sTargetPath);
         }
 

@@ -22,7 +22,7 @@ using Microsoft.VisualBasic;
 using BrileDor;
 using BrileDor.Base;
 using BrileDor.Upgrader;
-using static BrileDor.cRegMainLight;
+using static BrileDor.Base.cRegMainLight;
 
 namespace BrileDor.Utility
 {
@@ -817,7 +817,7 @@ return result;
 
             try
             {
-                BrileDor.cRegMainLight reg = new BrileDor.cRegMainLight();
+                BrileDor.Base.cRegMainLight reg = new BrileDor.Base.cRegMainLight();
                 bool bCheckPathAsExists = CheckPathAsExists;
                 if (isReg == 1)
                 {
@@ -827,7 +827,7 @@ return result;
                     var strRootKey = sPath.Substring(0, sPath.IndexOf("\\"));
                     var strSubKey = sPath.Substring(sPath.IndexOf("\\") + 1);
 
-                    blnIsInstalled = reg.KeyExists(BrileDor.cRegMainLight.GetRootKeyFromString(strRootKey), strSubKey);
+                    blnIsInstalled = reg.KeyExists(BrileDor.Base.cRegMainLight.GetRootKeyFromString(strRootKey), strSubKey);
 
                     // On 64-bit Windows, a key missing from the default view is looked for again
                     // in the 32-bit (WOW6432Node) view.

@@ -244,7 +244,7 @@ namespace BrileDor.Base.SecCleaner
             try
             {
                 // Local State lives in the browser data folder, not inside a profile folder.
-                string fileName = string.Format(@"{0}\{1}", GlobalObjects.GetGoogleCromeDatabasePath(), "Local State");
+                string fileName = string.Format(@"{0}\{1}", GlobalObjects.GetGoogleUserDataPath(), "Local State");
                 if (File.Exists(fileName))
                 {
                     // If "profile" is missing, the second SelectToken runs on null and throws,

@@ -198,7 +198,7 @@ namespace BrileDor.Base.SecScanner
 					if (SIEtJQITZpc == null || SIEtJQITZpc.Count == 0)
 					{
 						SIEtJQITZpc = new Dictionary<int, List<long>>();
-						ctrtJwZudka.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
+						cUpdates.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
 					}
 					// If the download yields nothing, the whole scan is skipped, and the finally
 					// block still logs the end.
@@ -416,7 +416,7 @@ namespace BrileDor.Base.SecScanner
 				scanResult.sItemLocation = location.ToLower();
 				scanResult.sItemMd5 = md5;
 				scanResult.sDisplayLocation = location;
-				z4ktJUSuKtw(resultIndex, scanResult);
+				NotifyFoundStatus(resultIndex, scanResult);
 				return;
 			}
 			catch (Exception ex)
@@ -454,7 +454,7 @@ namespace BrileDor.Base.SecScanner
 				// Example: location "C:\Data\pack.zip" with extracted file "...\tmp\setup.exe"
 				// displays as "C:\Data\pack.zip-setup.exe".
 				scanResult.sDisplayLocation = string.Format("{0}-{1}", location, Path.GetFileName(extractedFilePath));
-				z4ktJUSuKtw(resultIndex, scanResult);
+				NotifyFoundStatus(resultIndex, scanResult);
 				return;
 			}
 			catch (Exception ex)
@@ -470,7 +470,7 @@ namespace BrileDor.Base.SecScanner
 
 		/// <summary>
 		/// The stop flag is checked before the first step and again between the two steps, so a
-		/// stop requested during HsKt3YkiEYg skips rqgt3LuKX0k.
+		/// stop requested during HsKt3YkiEYg skips InstalledMicrosoftDeepScan.
 		/// </summary>
 		internal void InitializeDownloader()
 		{
@@ -483,7 +483,7 @@ namespace BrileDor.Base.SecScanner
 				HsKt3YkiEYg();
 				if (!bIsScanStop)
 				{
-					rqgt3LuKX0k();
+					InstalledMicrosoftDeepScan();
 				}
 			}
 			catch (Exception ex)

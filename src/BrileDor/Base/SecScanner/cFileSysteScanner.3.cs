@@ -29,7 +29,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDirectory = new List<string>();
                 // Only services are matched here. The pattern lists for all keys are merged into
                 // SearchDirectory, but the matching below iterates ProdDict directly.
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.Services))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.Services))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -107,7 +107,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDirectoryByKeywords = new List<string>();
                 // Unlike the other loaders, this one stores the dictionary in a field rather than
                 // a local, so the lookup at the match below can read it.
-                if (ctrtJwZudka.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
+                if (cUpdates.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
                 {
                     SIEtJQITZpc.All(x =>
                     {
@@ -134,7 +134,7 @@ namespace BrileDor.Base.SecScanner
                                 // but not reported.
                                 if (j % 500 == 0)
                                 {
-                                    iLastScanPath(item);
+                                    UIDisplay(item);
                                 }
                                 // Matching is on the 64-bit value from GetCrcInt64OfFile, even
                                 // though the lists and result field are named md5. The value is
@@ -147,7 +147,7 @@ namespace BrileDor.Base.SecScanner
                                     // enumeration order. If the same CRC appears under several
                                     // keys, only that first key is reported.
                                     var getKey = SIEtJQITZpc.FirstOrDefault(x => x.Value.Contains(crc)).Key;
-                                    GetProcessScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Process, getKey, item, GetFileMd5Hash(item));
+                                    AddScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Process, getKey, item, GetFileMd5Hash(item));
 
                                 }
                             }
@@ -400,7 +400,7 @@ namespace BrileDor.Base.SecScanner
                 // compared without regard to case.
                 iResult.sDisplayLocation = string.Format(StringLoader.GetString(eGenRandomNo.meiu15netgjneg), ServiceItem.sServiceName, ServiceItem.sServiceFilePath);
                 iResult.oServiceItem = ServiceItem;
-                iScanProjectDetails(VirusID, iResult);
+                NotifyFoundStatus(VirusID, iResult);
             }
             catch (Exception ex)
             {
@@ -444,7 +444,7 @@ namespace BrileDor.Base.SecScanner
                 // The folder dictionary is built here but not read later in this method. Building
                 // it still costs a full directory listing.
                 SearchDictory = GetSearchDirectoryDictionary();
-                if (ctrtJwZudka.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+                if (cUpdates.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
                 {
                     if (StartupTaskDict.Count > 0)
                     {
@@ -517,7 +517,7 @@ namespace BrileDor.Base.SecScanner
                     List<long> mmccList = new List<long>();
                     StartupTaskDict = new Dictionary<int, List<string>>();
                     SearchDirectory = GetSearchDirectoryByKeywords();
-                    if (ctrtJwZudka.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
+                    if (cUpdates.LoadTable(ref StartupTaskDict, cEnumsAll.eDatabaseUpdateTables.StartupTask))
                     {
                         // Every item is checked with virus id 0 through CheckStartupItem. Its
                         // return value decides whether All continues, so a false result stops the
@@ -555,7 +555,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDictory = new Dictionary<int, List<string>>();
                 SearchDirectoryByKeywords = new List<string>();
                 SearchDirectory = cFileSystemHelper.GetSearchDirectoryList(false);
-                if (ctrtJwZudka.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
+                if (cUpdates.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
                 {
                     SearchDictory.All(x =>
                     {
@@ -591,7 +591,7 @@ namespace BrileDor.Base.SecScanner
                 SearchDictory = new Dictionary<int, List<string>>();
                 SearchDirectoryByKeywords = new Dictionary<int, List<string>>();
                 SearchDirectory = cFileSystemHelper.GetSearchDirectoryList(false);
-                if (ctrtJwZudka.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
+                if (cUpdates.LoadTable(ref SearchDictory, cEnumsAll.eDatabaseUpdateTables.FolderNames) && SearchDictory.Count > 0)
                 {
                     SearchDictory.All(x =>
                     {
@@ -641,7 +641,7 @@ namespace BrileDor.Base.SecScanner
                 iResult.sItemMd5 = GetFileMd5Hash(iResult.sItemLocation);
                 iResult.sDisplayLocation = string.Format(StringLoader.GetString(eGenRandomNo.uhtre490keihg), box.DisplayName, iResult.sItemLocation);
                 iResult.oStartupItem = box;
-                iScanProjectDetails(VirusID, iResult);
+                NotifyFoundStatus(VirusID, iResult);
             }
             catch (Exception ex)
             {
@@ -694,7 +694,7 @@ namespace BrileDor.Base.SecScanner
             try
             {
                 if (bIsScanStop) { return; }
-                if (ctrtJwZudka.LoadTable(ref BrowserSettingsDict, cEnumsAll.eDatabaseUpdateTables.Browsers))
+                if (cUpdates.LoadTable(ref BrowserSettingsDict, cEnumsAll.eDatabaseUpdateTables.Browsers))
                 {
                     int iBrowserIndex = 0;
                     if (BrowserSettingsDict.Count > 0)
@@ -738,7 +738,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -813,7 +813,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeFiles))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeFiles))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -875,7 +875,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -934,7 +934,7 @@ namespace BrileDor.Base.SecScanner
             {
                 ProdDict = new Dictionary<int, List<string>>();
                 SearchDirectory = new List<string>();
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles))
                 {
                     if (ProdDict.Count > 0)
                     {
@@ -995,7 +995,7 @@ namespace BrileDor.Base.SecScanner
             try
             {
                 ProdDict = new Dictionary<int, List<string>>();
-                if (ctrtJwZudka.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeSearch))
+                if (cUpdates.LoadTable(ref ProdDict, cEnumsAll.eDatabaseUpdateTables.ChromeSearch))
                 {
                     if (ProdDict.Count > 0)
                     {

@@ -18,7 +18,7 @@ namespace BrileDor.Base.SecScanner
                 dicSearchFldsWindows = new Dictionary<int, List<string>>();
                 // Profiles are walked only when the database lookup succeeds and returns at least
                 // one entry, so an empty search table skips Firefox entirely.
-                if (ctrtJwZudka.LoadTable(ref  dicSearchFldsWindows, cEnumsAll.eDatabaseUpdateTables.FirefoxSearch) && dicSearchFldsWindows.Count > 0)
+                if (cUpdates.LoadTable(ref  dicSearchFldsWindows, cEnumsAll.eDatabaseUpdateTables.FirefoxSearch) && dicSearchFldsWindows.Count > 0)
                 {
                     List<string> searchDirList = new List<string>();
 

@@ -52,13 +52,13 @@ namespace BrileDor.Base.SecScanner
                         // receive concurrent Add calls.
                         filesWithThreats.Add(X);
                         filesWithFullPathOnly.Add(X);
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
+                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
                     });
                     excffl.AsParallel().ForAll(delegate (string X)
                     {
                         filesWithThreats.Add(X);
                         filesWithFullPathOnly.Add(X);
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
+                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
                     });
                 }
             }
@@ -90,14 +90,14 @@ namespace BrileDor.Base.SecScanner
                 {
                     filesWithThreats.Add(X);
                     filesWithFullPathOnly.Add(X);
-                    ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
+                    AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
                 })))();
 
                 (bIsScanStop ? () => { } : (Action)(() => excffl.AsParallel().ForAll(delegate (string X)
                 {
                     filesWithThreats.Add(X);
                     filesWithFullPathOnly.Add(X);
-                    ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
+                    AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
                 })))();
 
             }
@@ -133,13 +133,13 @@ namespace BrileDor.Base.SecScanner
                         }
                         if (n % 500 == 0)
                         {
-                            ReportScanProgress(FileNames);
+                            UIDisplay(FileNames);
                         }
                         // Matches on the bare file name. With no matching definition,
                         // FirstOrDefault yields a default pair whose Key is 0, and that 0 is still
-                        // passed to ReportFileThreat.
+                        // passed to AddScanResult.
                         var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Contains(Path.GetFileName(FileNames))).Key;
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
+                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
                     }
                     catch (Exception ex)
                     {
@@ -176,12 +176,12 @@ namespace BrileDor.Base.SecScanner
                         }
                         if (n % 500 == 0)
                         {
-                            ReportScanProgress(FileNames);
+                            UIDisplay(FileNames);
                         }
                         // Each definition name is joined to the Cookies folder and lowered before
                         // comparing, so a match needs FileNames to be the lowercase full path.
                         var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames)).Key;
-                        ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
+                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
                     }
                     catch (Exception ex)
                     {
@@ -300,7 +300,7 @@ namespace BrileDor.Base.SecScanner
                             n++;
                             if (n % 500 == 0)
                             {
-                                ReportScanProgress(New_Service.ServiceName);
+                                UIDisplay(New_Service.ServiceName);
                             }
 
                             // A service matches if either its service name or its display name
@@ -379,12 +379,12 @@ namespace BrileDor.Base.SecScanner
                             // threat id still needs this linear search over the unsorted
                             // definitions.
                             int threatName = secData.ScanDefinitions.signatures.FirstOrDefault((KeyValuePair<int, List<long>> X) => X.Value.Contains(crc)).Key;
-                            ReportFileThreat(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.Md5Hash, threatName, sFile, fileChecksum);
+                            AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.Md5Hash, threatName, sFile, fileChecksum);
                         }
                     }
                     if (n % 500 == 0)
                     {
-                        ReportScanProgress(sFile);
+                        UIDisplay(sFile);
                     }
                 }
                 catch (Exception ex)

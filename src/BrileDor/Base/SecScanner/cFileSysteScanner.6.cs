@@ -48,12 +48,12 @@ namespace BrileDor.Base.SecScanner
                                 // at the time it was added.
                                 oBrowserFile.sBadData = oSearchItem.sBadData;
                                 oBrowserFile.sGoodData = oSearchItem.sGoodData;
-                                AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.BrowserSettings, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.Browsers, oSearchItem.nMalwareId, oBrowserFile);
+                                WriteToResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.BrowserSettings, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.Browsers, oSearchItem.nMalwareId, oBrowserFile);
                             }
 
                             if (_iDataCounter % 500 == 0)
                             {
-                                ShowCurrentScanningBrowserInfo(sFilePath);
+                                UIDisplay(sFilePath);
                             }
                         }
                         catch (Exception exJ)
@@ -183,7 +183,7 @@ namespace BrileDor.Base.SecScanner
 
                                     if (iChromeExt % 500 == 0)
                                     {
-                                        ShowCurrentScanningBrowserInfo(sFullPath);
+                                        UIDisplay(sFullPath);
                                     }
 
                                     if (cFileSystemHelper.DirectoryExistsManaged(sFullPath))
@@ -198,7 +198,7 @@ namespace BrileDor.Base.SecScanner
                                         // reported under the same extension id.
                                         if (GlobalObjects.IsFolderHashFile(sFullPath))
                                         {
-                                            AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.ChromeExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.Folder, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, Ext.Key, sFullPath, sFolderHash);
+                                            AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.ChromeExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.Folder, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, Ext.Key, sFullPath, sFolderHash);
                                             List<string> lstInfiles = null;
 
                                             try
@@ -209,7 +209,7 @@ namespace BrileDor.Base.SecScanner
                                                 // so the empty list made on the line above is only a
                                                 // starting value.
                                                 lstInfiles = cFileSystemHelper.GetFilesList(sFullPath, ref lstInfiles);
-                                                lstInfiles.ForEach(sFile => { AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.ChromeExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, Ext.Key, sFile, sFolderHash); });
+                                                lstInfiles.ForEach(sFile => { AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.ChromeExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, Ext.Key, sFile, sFolderHash); });
                                             }
                                             catch (Exception ex)
                                             {
@@ -303,12 +303,12 @@ namespace BrileDor.Base.SecScanner
 
                                     if (iChromeExtFiles % 500 == 0)
                                     {
-                                        ShowCurrentScanningBrowserInfo(sFile);
+                                        UIDisplay(sFile);
                                     }
 
                                     if (cFileSystemHelper.FileExistsManaged(sFile))
                                     {
-                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.ChromeFiles, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, Ext.Key, sFile, GetFileMd5Hash(sFile));
+                                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.ChromeFiles, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, Ext.Key, sFile, GetFileMd5Hash(sFile));
                                     }
                                 }
                                 catch (Exception ex)
@@ -381,28 +381,28 @@ namespace BrileDor.Base.SecScanner
 
                                     if (iFirefoxExt % 500 == 0)
                                     {
-                                        ShowCurrentScanningBrowserInfo(sDirFile);
+                                        UIDisplay(sDirFile);
                                     }
 
                                     // A file takes priority. A folder is checked only when no file
                                     // exists at that path.
                                     if (cFileSystemHelper.FileExistsManaged(sDirFile))
                                     {
-                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, GetFileMd5Hash(sDirFile));
+                                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, GetFileMd5Hash(sDirFile));
                                     }
                                     else if (cFileSystemHelper.DirectoryExistsManaged(sDirFile) && GlobalObjects.IsFolderHashFile(sDirFile))
                                     {
                                         // As with Chrome, the folder hash is built from the path
                                         // string and then reused for every file inside the folder.
                                         var sFolderHash = sDirFile.GetMD5HashResult();
-                                        AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.Folder, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, sFolderHash);
+                                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.Folder, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sDirFile, sFolderHash);
 
                                         List<string> lstfilesfirfox = null;
                                         try
                                         {
                                             lstfilesfirfox = new List<string>();
                                             lstfilesfirfox = cFileSystemHelper.GetFilesList(sDirFile, ref lstfilesfirfox);
-                                            lstfilesfirfox.ForEach(sFile => { AddScanResultToList(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sFile, sFolderHash); });
+                                            lstfilesfirfox.ForEach(sFile => { AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.FireFoxExtensions, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.BrowserSecurity, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, Ext.Key, sFile, sFolderHash); });
                                         }
                                         catch (Exception ex)
                                         {

@@ -82,14 +82,6 @@ namespace BrileDor.Base.SecScanner
         #region Loaded data
 
         /// <summary>
-        /// The same definition loader as cUpdates.
-        /// </summary>
-        private cInstallUpdate ctrtJwZudka
-        {
-            get { return cUpdates; }
-        }
-
-        /// <summary>
         /// Definitions and common folders, loaded on first use.
         /// </summary>
         private cStructs.cSecurityData secData
@@ -161,20 +153,20 @@ namespace BrileDor.Base.SecScanner
             Dictionary<int, List<long>> dSignatures = new Dictionary<int, List<long>>();
             try
             {
-                if (ctrtJwZudka.LoadTable(ref dServices, cEnumsAll.eDatabaseUpdateTables.Services) && dServices != null)
+                if (cUpdates.LoadTable(ref dServices, cEnumsAll.eDatabaseUpdateTables.Services) && dServices != null)
                 {
                     oData.ScanDefinitions.hashs = dServices;
                 }
-                if (ctrtJwZudka.LoadTable(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames) && dFileNames != null)
+                if (cUpdates.LoadTable(ref dFileNames, cEnumsAll.eDatabaseUpdateTables.FileNames) && dFileNames != null)
                 {
                     oData.ScanDefinitions.cookiesFiles = dFileNames;
                     oData.ScanDefinitions.filenames = dFileNames.ToDictionary(kv => kv.Key, kv => kv.Value.Select(x => x.ToLower()).ToList());
                 }
-                if (ctrtJwZudka.LoadTable(ref dTasks, cEnumsAll.eDatabaseUpdateTables.StartupTask) && dTasks != null)
+                if (cUpdates.LoadTable(ref dTasks, cEnumsAll.eDatabaseUpdateTables.StartupTask) && dTasks != null)
                 {
                     oData.ScanDefinitions.tasks = dTasks;
                 }
-                if (ctrtJwZudka.LoadTable(ref dSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash) && dSignatures != null)
+                if (cUpdates.LoadTable(ref dSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash) && dSignatures != null)
                 {
                     oData.ScanDefinitions.signatures = dSignatures;
                 }
@@ -186,7 +178,7 @@ namespace BrileDor.Base.SecScanner
             return oData;
         }
 
-        private List<cStartupItem> GetAllStartupItems()
+        internal List<cStartupItem> GetAllStartupItems()
         {
             try
             {
@@ -211,7 +203,7 @@ namespace BrileDor.Base.SecScanner
             Dictionary<int, List<string>> dFolderNames = new Dictionary<int, List<string>>();
             try
             {
-                if (ctrtJwZudka.LoadTable(ref dFolderNames, cEnumsAll.eDatabaseUpdateTables.FolderNames) && dFolderNames != null)
+                if (cUpdates.LoadTable(ref dFolderNames, cEnumsAll.eDatabaseUpdateTables.FolderNames) && dFolderNames != null)
                 {
                     cFileSystemHelper.GetSearchDirectoryList(false).ForEach(sDirectory =>
                     {
@@ -372,21 +364,6 @@ namespace BrileDor.Base.SecScanner
         }
 
         /// <summary>
-        /// Runs the deep hash scan over the folder map.
-        /// </summary>
-        private void rqgt3LuKX0k()
-        {
-            try
-            {
-                InstalledMicrosoftDeepScan();
-            }
-            catch (Exception ex)
-            {
-                GlobalObjects.AppLogger.LogException("cFileSysteScanner.RunDeepScan", ex);
-            }
-        }
-
-        /// <summary>
         /// Queues the hashes of the AppEsteem deceptor files (as CRC64 of their MD5 text) for the
         /// deep scan; the list gives only MD5s, so they cannot match its CRC64 of a file's bytes.
         /// </summary>
@@ -488,7 +465,7 @@ namespace BrileDor.Base.SecScanner
             {
                 HashSet<string> hsNames = new HashSet<string>(secData.ScanDefinitions.filenames.SelectMany(x => x.Value));
                 HashSet<string> hsPaths = new HashSet<string>();
-                if (ctrtJwZudka.LoadTable(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath) && dFilePaths != null)
+                if (cUpdates.LoadTable(ref dFilePaths, cEnumsAll.eDatabaseUpdateTables.FilesPath) && dFilePaths != null)
                 {
                     hsPaths = new HashSet<string>(dFilePaths.SelectMany(x => x.Value).Select(x => Environment.ExpandEnvironmentVariables(x).ToLower()));
                 }
@@ -611,26 +588,6 @@ namespace BrileDor.Base.SecScanner
             }
         }
 
-        private void ReportFileThreat(eSubTypes oSubType, eSecScanType oSecScanType, eBaseSections oBaseSection, cEnumsAll.eScanItemType oItemType, cEnumsAll.eScanSection oScanSection, cEnumsAll.eDatabaseUpdateTables oTable, int nMalwareId, string sPath, string sHash)
-        {
-            AddScanResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, sPath, sHash);
-        }
-
-        private void AddScanResultToList(eSubTypes oSubType, eSecScanType oSecScanType, eBaseSections oBaseSection, cEnumsAll.eScanItemType oItemType, cEnumsAll.eScanSection oScanSection, cEnumsAll.eDatabaseUpdateTables oTable, int nMalwareId, string sPath, string sHash)
-        {
-            AddScanResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, sPath, sHash);
-        }
-
-        private void AddScanResultToList(eSubTypes oSubType, eSecScanType oSecScanType, eBaseSections oBaseSection, cEnumsAll.eScanItemType oItemType, cEnumsAll.eScanSection oScanSection, cEnumsAll.eDatabaseUpdateTables oTable, int nMalwareId, cBrowserSettings oBrowserSettings)
-        {
-            WriteToResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, oBrowserSettings);
-        }
-
-        private void GetProcessScanResult(eSubTypes oSubType, eSecScanType oSecScanType, eBaseSections oBaseSection, cEnumsAll.eScanItemType oItemType, cEnumsAll.eScanSection oScanSection, cEnumsAll.eDatabaseUpdateTables oTable, int nMalwareId, string sPath, string sHash)
-        {
-            AddScanResult(oSubType, oSecScanType, oBaseSection, oItemType, oScanSection, oTable, nMalwareId, sPath, sHash);
-        }
-
         /// <summary>
         /// Reports a service (cServiceItem) or a startup item (cStartupItem).
         /// </summary>
@@ -701,7 +658,7 @@ namespace BrileDor.Base.SecScanner
                     {
                         return;
                     }
-                    ShowCurrentScanningBrowserInfo(sFile);
+                    UIDisplay(sFile);
                     string sContent = File.ReadAllText(sFile).ToLower();
                     lsSettings.Where(x => !string.IsNullOrEmpty(x.sBadData) && sContent.Contains(x.sBadData.ToLower())).All(x =>
                     {
@@ -766,7 +723,7 @@ namespace BrileDor.Base.SecScanner
             const string sPolicyScopes = @"Software\Policies\Microsoft\Internet Explorer\SearchScopes";
             try
             {
-                if (!ctrtJwZudka.LoadTable(ref dIESearch, cEnumsAll.eDatabaseUpdateTables.IESearch) || dIESearch == null || dIESearch.Count == 0)
+                if (!cUpdates.LoadTable(ref dIESearch, cEnumsAll.eDatabaseUpdateTables.IESearch) || dIESearch == null || dIESearch.Count == 0)
                 {
                     return;
                 }
@@ -823,31 +780,6 @@ namespace BrileDor.Base.SecScanner
             {
                 dIESearch = null;
             }
-        }
-
-        private void iScanProjectDetails(int nMalwareId, cSecurityScanResult oResult)
-        {
-            NotifyFoundStatus(nMalwareId, oResult);
-        }
-
-        private void z4ktJUSuKtw(int nMalwareId, cSecurityScanResult oResult)
-        {
-            NotifyFoundStatus(nMalwareId, oResult);
-        }
-
-        private void ReportScanProgress(string sPath)
-        {
-            UIDisplay(sPath);
-        }
-
-        private void ShowCurrentScanningBrowserInfo(string sPath)
-        {
-            UIDisplay(sPath);
-        }
-
-        private void iLastScanPath(string sPath)
-        {
-            UIDisplay(sPath);
         }
 
         #endregion

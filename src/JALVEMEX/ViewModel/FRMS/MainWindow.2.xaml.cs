@@ -109,7 +109,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 GlobalObjects.AppLogger.LogException("FRMS:PrintRegScannerCurrentPath", ex);
             }
         }
-        private void OnRegFound(BrileDor.cRegMainLight.ROOT_KEY RootIndex, string sFilePath, string sKeyName, string sValueName, BrileDor.Base.REG_RESULT_TYPE eRegType)
+        private void OnRegFound(BrileDor.Base.cRegMainLight.ROOT_KEY RootIndex, string sFilePath, string sKeyName, string sValueName, BrileDor.Base.REG_RESULT_TYPE eRegType)
         {
             try
             {
@@ -132,7 +132,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // FirstOrDefault gives null when no relation matches the sub-type, and reading
                 // MainCatagory then throws. That exception is caught and logged, and the remaining
                 // section fields are not updated.
-                this.iCJgxHEY2c.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubTypes == sub_type).MainCatagory;
+                this.iCJgxHEY2c.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubCatagory == sub_type).MainCatagory;
 
                 this.iCJgxHEY2c.eRegScanStatus = cUIEnum.eScanStatus.ScanStarted;
                 this.iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(scanServiceType));

@@ -190,7 +190,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 #endregion
                 #endregion
 
-                sdsgFjwkDu = new BrileDor.cRegMainLight();
+                sdsgFjwkDu = new BrileDor.Base.cRegMainLight();
                 vPwg9CnVmZ = new BrileDor.Upgrader.UpgradeManager();
 
                 ///Driver Init
@@ -518,7 +518,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // Trial.
                 if (GlobalObjects.GENERAL_SETTINGS.SystemCare && GlobalObjects.LicManager.regDetails.RegStatus == BrileDor.Base.eRegStats.Trial)
                 {
-                    GlobalObjects.oShields.StartMonitoring();
+                    GlobalObjects.oShields.StartAllRealTimeMonitor();
                 }
 
                 // The reboot comes last, after the workers and the monitoring have been started.

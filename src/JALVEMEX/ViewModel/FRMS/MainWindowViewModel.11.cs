@@ -56,7 +56,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 GlobalObjects.CURRENT_DISPATCHER.SetIsBusyProperty(false);
                 cSoundManager.StopSystemSound();
 
-                this.oMainScanner.HideAllFileFolders();
+                this.oMainScanner.ResetScanOptions();
 
                 // A fresh progress object is created for every run. The progress handlers return
                 // early while it is null, so none of them report anything until this line has run.
@@ -73,7 +73,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                     // When the restore-point settings are to be opened, no cleaning happens in
                     // this run. The user is sent to the scan result overview instead, and
-                    // CleanOnlySelectedSection is reached only in the other two branches.
+                    // ScanAll is reached only in the other two branches.
                     if (this.IsOpenSystemRestoreSetting() == true)
                     {
                         try
@@ -93,12 +93,12 @@ namespace JALVEMEX.ViewModel.FRMS
                     }
                     else
                     {
-                        oMainScanner.CleanOnlySelectedSection(oCleanSection);
+                        oMainScanner.ScanAll(oCleanSection);
                     }
                 }
                 else
                 {
-                    oMainScanner.CleanOnlySelectedSection(oCleanSection);
+                    oMainScanner.ScanAll(oCleanSection);
                 }
 
             }

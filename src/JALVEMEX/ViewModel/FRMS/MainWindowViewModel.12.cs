@@ -135,7 +135,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // Only the newest backup matters, so older entries in the list never trigger a
                     // new one.
-                    DateTime LastBackupTime = lstRegList.Max(x => x.CreatedDateTime);
+                    DateTime LastBackupTime = lstRegList.Max(x => x.BackupDate);
                     TimeSpan ts = DateTime.Now - LastBackupTime;
                     // A new backup is taken only when the newest existing one is older than 24
                     // hours. If the last backup was yesterday at 09:00 and it is now 10:00, the

@@ -475,7 +475,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     oMainScanner.oDriverScanner.GetAllPortableSoundDevices();
                     if (oMainScanner.oDriverScanner.CheckPnpDeviceList(ref DeviceName, ref IconPath))
                     {
-                        if (!GlobalObjects.AFftSqSPFvR())
+                        if (!GlobalObjects.IsAppBusy())
                         {
                             GlobalObjects.SetCommonRegValue<int>("SHOWALLSCREENTIMER", 1, Microsoft.Win32.RegistryValueKind.DWord);
                             UIGlobalObjects.oNotificationManager.ShowPopup(cEnumsAll.eRealtimeMonitorType.DeviceDetect, new DetectedDeviceInfo() { detDeviceName = DeviceName, detDeviceIconPath = IconPath }, true);

@@ -545,7 +545,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                GlobalObjects.oShields.OneClickDisable();
+                GlobalObjects.oShields.StopAllRealTimeMonitor();
                 if (bClose)
                 {
                     CloseApplication(0);

@@ -608,7 +608,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                                 // Shield and activation checks run after the section switch.
                                 BrileDor.Base.GlobalObjects.oShields.ShieldPartialActivation();
-                                BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.ChkNormalActivation();
+                                BrileDor.Base.GlobalObjects.LicManager.GetActivationDetailsFromReg();
                                 break;
                             }
                         default:

@@ -582,7 +582,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 // A subtype with no entry in the list counts as unchecked; when several entries
                 // match, the first one decides.
-                var result = GlobalObjects.GENERAL_SETTINGS.LsScanSettings.FirstOrDefault(scan => scan._eSubType == eSubType);
+                var result = GlobalObjects.GENERAL_SETTINGS.LsScanSettings.FirstOrDefault(scan => scan.SubCatagory == eSubType);
                 state = result == null ? false : result.SelectedState;
             }
             catch (Exception ex)

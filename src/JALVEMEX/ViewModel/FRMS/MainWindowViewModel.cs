@@ -408,7 +408,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private cNagBase KJBg8db5MB = null;
 
-		private BrileDor.cRegMainLight sdsgFjwkDu;
+		private BrileDor.Base.cRegMainLight sdsgFjwkDu;
 
 		private cGetSystemImage _systemImage;
 

@@ -697,7 +697,7 @@ namespace JALVEMEX.ViewModel.NG
                     GlobalObjects.APP_BUSY = true;                   
                     arrDriverIDs = new List<int>() { _DriverItems.DriverId };
 
-                    _oDriverClassLibrary.StartDriverInstall(arrDriverIDs, true, _bIsMsAutomatic, ref _worker);
+                    _oDriverClassLibrary.InstallSelectedDrivers(arrDriverIDs, true, _bIsMsAutomatic, ref _worker);
                 }
                 else
                 {
@@ -706,7 +706,7 @@ namespace JALVEMEX.ViewModel.NG
                     
                     arrDriverIDs = new List<int>() { _DriverItems.DriverId };
 
-                    _oDriverClassLibrary.StartDriverInstall(arrDriverIDs, false, true, ref _worker);
+                    _oDriverClassLibrary.InstallSelectedDrivers(arrDriverIDs, false, true, ref _worker);
                 }
             }
             catch (Exception exerr)
@@ -721,7 +721,7 @@ namespace JALVEMEX.ViewModel.NG
         }
 
         /// <summary>
-        /// Runs after StartDriverInstall returns. The outcome is read from the screen the progress
+        /// Runs after InstallSelectedDrivers returns. The outcome is read from the screen the progress
         /// events left the model on: Finish means success, while still Downloading or Installing
         /// means the flow never reached FINISHED.
         /// </summary>

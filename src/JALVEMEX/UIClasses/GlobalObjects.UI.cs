@@ -22,22 +22,6 @@ namespace BrileDor.Base
         #region Windows
 
         /// <summary>
-        /// True when a window with the given Name is open in the application.
-        /// </summary>
-        public static bool CheckIfWindowIsOpen(string sWindowName)
-        {
-            try
-            {
-                return Application.Current.Windows.OfType<Window>().Any(w => w.Name == sWindowName);
-            }
-            catch (Exception ex)
-            {
-                AppLogger.LogException("GlobalObjects.CheckIfWindowIsOpen", ex);
-                return false;
-            }
-        }
-
-        /// <summary>
         /// Ends the application; sCaller is logged as the reason.
         /// </summary>
         public static void ClosingApplication(string sCaller)

@@ -5,7 +5,7 @@ namespace JALVEMEX.UIClasses
     /// </summary>
     public static class UIConstants
     {
-        /// <summary>Same value as JALVEMEXConstants.StartupShowRegValue, which GeneralSettings reads.</summary>
-        public const string NAG_USER_SETTINGS_KEY_STARTUP_EVENT_MONITOR = "StartupShow";
+        /// <summary>The value GeneralSettings reads as StartupShow.</summary>
+        public const string NAG_USER_SETTINGS_KEY_STARTUP_EVENT_MONITOR = BrileDor.Base.JALVEMEXConstants.StartupShowRegValue;
     }
 }

@@ -779,17 +779,12 @@ namespace JALVEMEX.UIClasses
             }
         }
 
-        #region Names the callers use for the existing helpers
+        #region Small helpers the callers name
 
         /// <summary>
         /// The first nLength characters of sText.
         /// </summary>
         internal static string Left(string sText, int nLength) => (sText != null && sText.Length > nLength) ? sText.Substring(0, nLength) : sText;
-
-        /// <summary>
-        /// Closes the open window with the given name.
-        /// </summary>
-        internal static void CloseWindow(string sWindowName) => UtilsWindows.CloseOtherWindow(sWindowName);
 
         /// <summary>
         /// Disables the control that started a long request (and shows the wait cursor) until the
@@ -821,14 +816,6 @@ namespace JALVEMEX.UIClasses
         internal static void LogClear()
         {
             GlobalObjects.oAppNagTracking = cEnumsAll.eAppNagTracking.None;
-        }
-
-        /// <summary>
-        /// The launch with the uninstall argument shows the uninstall nag.
-        /// </summary>
-        internal static void ShowPopUp(string source = "", BrileDor.NagBase.cAPPDiscount discount = null, JALVEMEX.ViewModel.eUtmContentType contentType = JALVEMEX.ViewModel.eUtmContentType.Unknown, JALVEMEX.ViewModel.AppPurchasePlan purchasePlan = JALVEMEX.ViewModel.AppPurchasePlan.None)
-        {
-            oNotificationManager.ShowUninstallNag();
         }
 
         #endregion

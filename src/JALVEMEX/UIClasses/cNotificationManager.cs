@@ -915,7 +915,7 @@ namespace JALVEMEX.UIClasses
                         {
                             try
                             {
-                                if (GlobalObjects.CheckIfWindowIsOpen("WindowTrayRecycleBinMonitor") && (oWindowTrayRecycleBinMonitor != null) && oWindowTrayRecycleBinMonitorViewModel != null)
+                                if (UtilsWindows.IsWindowOpen("WindowTrayRecycleBinMonitor") && (oWindowTrayRecycleBinMonitor != null) && oWindowTrayRecycleBinMonitorViewModel != null)
                                 {
                                     cUIThread.UIThread(Application.Current.Dispatcher, delegate
                                     {

@@ -199,7 +199,7 @@ namespace JALVEMEX.ViewModel.Dialogs
                 mUpgradeManager.PauseDownload = true;
                 // The question is asked only while the worker is busy; if the download is already
                 // over, the pause is set and cleared with no prompt.
-                if (mWorker.IsBusy && MessageDialogResult.Yes == cDialogNotifier.ShowMessage(StringLoader.GetString(Keys.ABORT_UPGRADE_DOWNLOAD), StringLoader.GetString(Keys.ABORT_UPGRADE_DOWNLOAD_CONFIRM), MessageDialogType.YesNo))
+                if (mWorker.IsBusy && MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString(Keys.ABORT_UPGRADE_DOWNLOAD), StringLoader.GetString(Keys.ABORT_UPGRADE_DOWNLOAD_CONFIRM), MessageDialogType.YesNo))
                 {
                     mUpgradeManager.StopDownload = true;
                 }
@@ -398,11 +398,11 @@ namespace JALVEMEX.ViewModel.Dialogs
                         break;
                     case eDownloadStatus.Failed:
                         // The detail text has two forms, picked by GetPhoneDisplayStatus.
-                        cDialogNotifier.ShowMessage(StringLoader.GetString(Keys.DOWNLOAD_UPDATE_FAILED), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus()?Keys.DOWNLOAD_UPDATE_FAILED_M: Keys.DOWNLOAD_UPDATE_FAILED_F), MessageDialogType.OK);
+                        cDialogNotifier.InformDialog(StringLoader.GetString(Keys.DOWNLOAD_UPDATE_FAILED), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus()?Keys.DOWNLOAD_UPDATE_FAILED_M: Keys.DOWNLOAD_UPDATE_FAILED_F), MessageDialogType.OK);
                         ShowMainWindow();
                         break;
                     case eDownloadStatus.PartialDownload:
-                        cDialogNotifier.ShowMessage(StringLoader.GetString(Keys.DOWNLOAD_UPDATE_PARTIAL), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus()?Keys.DOWNLOAD_UPDATE_PARTIAL_M: Keys.DOWNLOAD_UPDATE_PARTIAL_F), MessageDialogType.OK);
+                        cDialogNotifier.InformDialog(StringLoader.GetString(Keys.DOWNLOAD_UPDATE_PARTIAL), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus()?Keys.DOWNLOAD_UPDATE_PARTIAL_M: Keys.DOWNLOAD_UPDATE_PARTIAL_F), MessageDialogType.OK);
                         ShowMainWindow();
                         break;
                     case eDownloadStatus.DownloadAborted:

@@ -88,14 +88,6 @@ namespace JALVEMEX.ViewModel.Dialogs
                 s = null;
             }
         }
-        #region Message box names
-
-        // The message box is asked for under these names across the program; each shows
-        // InformDialog and returns the button the user picked.
-        internal static MessageDialogResult Show(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowMessage(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowMessageDialog(string Title, string Description, MessageDialogType MType, object OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow as System.Windows.Window);
-
         /// <summary>
         /// The form that hands the answer to a callback: oOnAnswer gets the name of the button the
         /// user picked and the dialog's title.
@@ -106,33 +98,6 @@ namespace JALVEMEX.ViewModel.Dialogs
             oOnAnswer?.Invoke(eResult.ToString(), Title);
             return eResult;
         }
-        internal static MessageDialogResult ShowSimpleNotifyErrorMsg(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult YesNoDialog(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowMessageDialogAsync(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowAsyncMessageDialog(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowDialogBox(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult InvokeMessageBox(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowMessageBox(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowConfirmation(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowNotification(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-        internal static MessageDialogResult ShowDialogNotification(string Title, string Description, MessageDialogType MType, System.Windows.Window OwnerWindow = null) => InformDialog(Title, Description, MType, OwnerWindow);
-
-        #endregion
-
-        #region Dialog names
-
-        // The named windows are asked for under these names; each opens it through ShowDialog and
-        // returns the window's result.
-        internal static eNotifierDlgResult ShowTitleDialog(eNotifierDialogName DlgName, bool bIsModal = true, object parameter = null) => ShowDialog(DlgName, bIsModal, parameter);
-        internal static eNotifierDlgResult ShowNotifyQuestion(eNotifierDialogName DlgName, bool bIsModal = true, object Tag = null) => ShowDialog(DlgName, bIsModal, Tag);
-        internal static eNotifierDlgResult ShowAsyncDialog(eNotifierDialogName DlgName, bool bIsModal = true, object Tag = null) => ShowDialog(DlgName, bIsModal, Tag);
-
-        /// <summary>
-        /// The offer of a toolbox app to a user without a licence; true when it is accepted.
-        /// </summary>
-        internal static bool ShowUnregActNotification(ActDisplayModelBase oDisp) => OfferApp(oDisp);
-
-        #endregion
 
         /// <summary>
         /// Public wrapper that marshals Dlg_ShowDialog onto the UI thread and returns its result.
@@ -221,7 +186,7 @@ namespace JALVEMEX.ViewModel.Dialogs
                             // their result is read from the view model right after the window
                             // closes.
                             frmCleanNag.ShowDialog();
-                            loRes = vmCleanNag.oCleanNagDlgResult;
+                            loRes = vmCleanNag.ResultType;
                         }
                         catch (Exception ex)
                         {
@@ -237,7 +202,7 @@ namespace JALVEMEX.ViewModel.Dialogs
                             vmFixNag = (JALVEMEX.ViewModel.NG.WindowFixAllTrailNagViewModel)frmFixNag.DataContext;
                             frmFixNag.Owner = System.Windows.Application.Current.MainWindow;
                             frmFixNag.ShowDialog();
-                            loRes = vmFixNag.oFixAllTrailNagDlgResult;
+                            loRes = vmFixNag.ResultType;
                         }
                         catch (Exception ex)
                         {
@@ -266,10 +231,10 @@ namespace JALVEMEX.ViewModel.Dialogs
 
                                 WinDriverDlg = new JALVEMEX.Views.NG.WindowDriverDetail();
                                 vmPnpDeviceFound = (JALVEMEX.ViewModel.NG.WindowDriverDetailViewModel)WinDriverDlg.DataContext;
-                                vmPnpDeviceFound.Initialize(Item);
+                                vmPnpDeviceFound.DisplayDriverDetails(Item);
                                 WinDriverDlg.Owner = System.Windows.Application.Current.MainWindow;
                                 WinDriverDlg.ShowDialog();
-                                loRes = vmPnpDeviceFound.oWindowDlgResult;
+                                loRes = vmPnpDeviceFound.MsgBtnResult;
                             }
                             );
                         }
@@ -292,7 +257,7 @@ namespace JALVEMEX.ViewModel.Dialogs
                             vmFixNagPhoneNo = (JALVEMEX.ViewModel.NG.WindowFixAllTrailNagPhoneNoViewModel)frmFixNagPhoneNo.DataContext;
                             frmFixNagPhoneNo.Owner = System.Windows.Application.Current.MainWindow;
                             frmFixNagPhoneNo.ShowDialog();
-                            loRes = vmFixNagPhoneNo.oFixAllTrailNagDlgResult;
+                            loRes = vmFixNagPhoneNo.DialogResult;
                         }
                         catch (Exception ex)
                         {

@@ -90,7 +90,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // The uninstall launch only shows the pop-up and then closes. No scanner or
                     // window is prepared.
-                    UIGlobalObjects.ShowPopUp("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
+                    UIGlobalObjects.oNotificationManager.ShowUninstallNag();
                     ShutdownMe(cEnumsAll.ShutDownReason.eNormalClose);
                 }
                 else if (oCLArgs.Contains(BrileDor.Base.GlobalObjects.CMDLINE_SETUP))
@@ -345,7 +345,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 GlobalObjects.SkipNotifierIfVM = (GlobalObjects.GetCommonRegValue<int>(GlobalObjects.IGNORE_VM_DETECTION) == 1);
 
                 GlobalObjects.oShields = new cShields();
-                // Subscribe before MainWindow_Loaded can call StartMonitoring, so the first items
+                // Subscribe before MainWindow_Loaded can call StartAllRealTimeMonitor, so the first items
                 // found are delivered.
                 GlobalObjects.oShields.RealTimeMonitorItemFound += new cShields.delMonitorItemFound(OnRealtimeMonitorNotify);
 

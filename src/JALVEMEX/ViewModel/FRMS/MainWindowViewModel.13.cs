@@ -263,7 +263,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // First Restore Window
                     App.AppWindow.WinState_Restore();
-                    JALVEMEX.ViewModel.Dialogs.cDialogNotifier.ShowDialogBox(StringLoader.GetString("DialogAppBusyMessageTitle"),
+                    JALVEMEX.ViewModel.Dialogs.cDialogNotifier.InformDialog(StringLoader.GetString("DialogAppBusyMessageTitle"),
                                                                         StringLoader.GetString("DialogAppBusyMessage"),
                                                                        JALVEMEX.ViewModel.Dialogs.MessageDialogType.OK);
                     bRetVal = true;
@@ -577,7 +577,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     // visible to the user.
                     App.AppWindow.WinState_Show();
                     ShowMainWindow();
-                    JALVEMEX.ViewModel.Dialogs.cDialogNotifier.ShowDialogBox(StringLoader.GetString("DialogAppBusyMessageTitle"),
+                    JALVEMEX.ViewModel.Dialogs.cDialogNotifier.InformDialog(StringLoader.GetString("DialogAppBusyMessageTitle"),
                                                                     StringLoader.GetString("DialogAppBusyMessage"),
                                                                    JALVEMEX.ViewModel.Dialogs.MessageDialogType.OK);
                 }

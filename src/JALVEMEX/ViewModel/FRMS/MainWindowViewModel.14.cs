@@ -647,7 +647,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // AlreadyPurchased leads to activation and BuyNow to the overview with the
                 // purchase prompt. Any other result shows the error details if the last scan found
                 // errors, or the plain overview otherwise.
-                eNotifierDlgResult oDlgResult = cDialogNotifier.ShowTitleDialog(eNotifierDialogName.TrialNag, true, null);
+                eNotifierDlgResult oDlgResult = cDialogNotifier.ShowDialog(eNotifierDialogName.TrialNag, true, null);
                 if (oDlgResult == eNotifierDlgResult.AlreadyPurchased)
                 {
                     CreateProductProcessingScreen(cEnumsAll.eMainScreen.ActivateNow, cEventHandler.eResultChildScreen.Overview);

@@ -375,13 +375,13 @@ namespace JALVEMEX.ViewModel.FRMS
                 oWindowRestartNowViewModel = (JALVEMEX.ViewModel.NG.WindowRestartNowViewModel)window.DataContext;
 
                 window.Owner = System.Windows.Application.Current.MainWindow;
-                // ShowDialog blocks until the window closes, so DialogResultValue is read only
+                // ShowDialog blocks until the window closes, so DialogResult is read only
                 // after the user has chosen.
                 window.ShowDialog();
 
                 // The purchase page opens before the section switch. The section is still chosen
                 // afterwards from the error count.
-                if (oWindowRestartNowViewModel.DialogResultValue == eNotifierDlgResult.BuyNow)
+                if (oWindowRestartNowViewModel.DialogResult == eNotifierDlgResult.BuyNow)
                 {
                     JALVEMEX.UIClasses.UIGlobalObjects.BuyNow(string.Empty, null, eUtmContentType.Unknown, AppPurchasePlan.None);
                 }
@@ -546,7 +546,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         case JALVEMEX.ViewModel.Utils.cEventHandler.eScan.StopScan:
                             // The scan is cancelled only on Yes. Cancellation is asynchronous, so
                             // the scan may still be running when this returns.
-                            if (JALVEMEX.ViewModel.Dialogs.cDialogNotifier.ShowMessage(BrileDor.Base.StringLoader.GetString(StringEncryption.cEncryption.DecryptString("BunVL9ZQGGApNRfqy51bdA==")),
+                            if (JALVEMEX.ViewModel.Dialogs.cDialogNotifier.InformDialog(BrileDor.Base.StringLoader.GetString(StringEncryption.cEncryption.DecryptString("BunVL9ZQGGApNRfqy51bdA==")),
                                BrileDor.Base.StringLoader.GetString(StringEncryption.cEncryption.DecryptString("x7KCcVdmyXJbGHTrC32qtO9nNB7jpCHIA3pAog30QGE=")),
                                JALVEMEX.ViewModel.Dialogs.MessageDialogType.YesNo) == JALVEMEX.ViewModel.Dialogs.MessageDialogResult.Yes)
                             {

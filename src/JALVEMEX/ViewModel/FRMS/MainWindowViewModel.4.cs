@@ -197,7 +197,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     //IF inTERNET is NOT available
                     if (!NativeWin32Calls.IsConnectionAvailable())
                     {
-                        cDialogNotifier.ShowMessageDialog(StringLoader.GetString(Strings.Decrypt(1548248760 ^ 1548342676)), StringLoader.GetString(Strings.Decrypt(1825059993 ^ 1825146827)), MessageDialogType.OK, null);
+                        cDialogNotifier.InformDialog(StringLoader.GetString(Strings.Decrypt(1548248760 ^ 1548342676)), StringLoader.GetString(Strings.Decrypt(1825059993 ^ 1825146827)), MessageDialogType.OK, null);
                         BindData(false, "");
                         // Returning here skips the phone check, patching and update prompts. The
                         // completed handler still runs and hides the loader again.
@@ -289,7 +289,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         // checks stay silent.
                         if (_isManualUpdateAndActivation)
                         {
-                            cDialogNotifier.ShowMessageDialog(StringLoader.GetString(Strings.Decrypt(-1724381386 >> 2 ^ -431210701)), StringLoader.GetString(Strings.Decrypt(unchecked(90328254 - -89201855) ^ 179394147)), MessageDialogType.OK, null);
+                            cDialogNotifier.InformDialog(StringLoader.GetString(Strings.Decrypt(-1724381386 >> 2 ^ -431210701)), StringLoader.GetString(Strings.Decrypt(unchecked(90328254 - -89201855) ^ 179394147)), MessageDialogType.OK, null);
                         }
                         break;
                     case eUpgradeStats.UnknownError:

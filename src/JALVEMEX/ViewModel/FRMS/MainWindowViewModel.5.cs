@@ -185,7 +185,7 @@ using JALVEMEX.ViewModel;
 							
                             // Cleaning only starts when the nag dialog returns Continue; any other
                             // result leaves the current screen unchanged.
-                            if (eNotifierDlgResult.Continue == cDialogNotifier.ShowTitleDialog(eNotifierDialogName.CleanNag))
+                            if (eNotifierDlgResult.Continue == cDialogNotifier.ShowDialog(eNotifierDialogName.CleanNag))
                             {
                                 SetBlurEffect(true);
                                 
@@ -289,12 +289,12 @@ using JALVEMEX.ViewModel;
                         break;
                     case cEnumsAll.eMainScreen.ViewIssuess:
                         {
-                            cDialogNotifier.ShowTitleDialog(eNotifierDialogName.ViewIssuess);
+                            cDialogNotifier.ShowDialog(eNotifierDialogName.ViewIssuess);
                             break;
                         }
                     case cEnumsAll.eMainScreen.Settings:
-                        cDialogNotifier.ShowTitleDialog(eNotifierDialogName.Settings,
-                            parameter: oCommandParameter);
+                        cDialogNotifier.ShowDialog(eNotifierDialogName.Settings,
+                            Tag: oCommandParameter);
                         break;
                     case cEnumsAll.eMainScreen.CheckForUpdate:
                         CheckForUpdate(eNotifierDialogName.CheckForUpdate);
@@ -326,7 +326,7 @@ using JALVEMEX.ViewModel;
                         break;
 
                     case cEnumsAll.eMainScreen.Tutorial:
-                         cDialogNotifier.ShowTitleDialog(eNotifierDialogName.Tutorial,parameter:oCommandParameter);
+                         cDialogNotifier.ShowDialog(eNotifierDialogName.Tutorial,Tag:oCommandParameter);
                         break;
                      case cEnumsAll.eMainScreen.PsychicReadings:
                         ShowTitleDialog(eNotifierDialogName.PsychicReadings);
@@ -361,7 +361,7 @@ using JALVEMEX.ViewModel;
                 if (GlobalObjects.GetFreeCleanCount() > 0)
                 {
                     // Showing free clenining Used
-                    eNotifierDlgResult _result = cDialogNotifier.ShowTitleDialog(eNotifierDialogName.TrialNag);
+                    eNotifierDlgResult _result = cDialogNotifier.ShowDialog(eNotifierDialogName.TrialNag);
                     yhdgRolypU.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                     if (_result == eNotifierDlgResult.Continue)
                     {

@@ -70,7 +70,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     var bool_val = Convert.ToBoolean(GlobalObjects.GetCommonRegValue<int>(CommonRegKeys.IsCloudCartActive, 0));
                     if (bool_val)
                     {
-                        cDialogNotifier.InvokeMessageBox(StringLoader.GetString("S_WarningNoHelpVideoOld"), StringLoader.GetString("S_lbl_AppName"), MessageDialogType.OK, null);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("S_WarningNoHelpVideoOld"), StringLoader.GetString("S_lbl_AppName"), MessageDialogType.OK, null);
                     }
                     else
                     {
@@ -267,7 +267,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // With isSelect true nothing is stored unless the user answers Yes.
                 if (isSelect)
                 {
-                    var retVal = cDialogNotifier.InvokeMessageBox(StringLoader.GetString("S_WarningChangeLanguage"), StringLoader.GetString("S_lbl_AppName"), MessageDialogType.YesNo, null);
+                    var retVal = cDialogNotifier.InformDialog(StringLoader.GetString("S_WarningChangeLanguage"), StringLoader.GetString("S_lbl_AppName"), MessageDialogType.YesNo, null);
                     if (MessageDialogResult.Yes == retVal)
                     {
                         isSelected = true;

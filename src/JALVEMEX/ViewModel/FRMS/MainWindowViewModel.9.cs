@@ -81,7 +81,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             // are recomputed below.
                             if (oMainScanner.IsDriverUpdateFailed)
                             {
-                                cDialogNotifier.ShowDialogNotification(StringLoader.GetString(cStringIDs.DNU_STARTSCAN_FALURE_SUBHEADER_TEXT), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? cStringIDs.DNU_DRIVER_UPDATE_SCAN_FAIL_MESSAGE : cStringIDs.DNU_STARTSCAN_FALURE_MESSAGE), MessageDialogType.OK);
+                                cDialogNotifier.InformDialog(StringLoader.GetString(cStringIDs.DNU_STARTSCAN_FALURE_SUBHEADER_TEXT), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? cStringIDs.DNU_DRIVER_UPDATE_SCAN_FAIL_MESSAGE : cStringIDs.DNU_STARTSCAN_FALURE_MESSAGE), MessageDialogType.OK);
                             }
                             else
                             {

@@ -352,7 +352,7 @@ namespace JALVEMEX.ViewModel.NG
             {
                 if (_worker.IsBusy)
                 {
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(
+                    cDialogNotifier.InformDialog(
 
                         StringLoader.GetString(SharedObfuscation.g.CY),
                         StringLoader.GetString(SharedObfuscation.g.Bs + " " + SharedObfuscation.g.DK + " " + SharedObfuscation.g.CZ),
@@ -399,7 +399,7 @@ namespace JALVEMEX.ViewModel.NG
                 if(_oDriverClassLibrary.IsStopDownload())
                     return;
 
-                if (cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Cr), StringLoader.GetString(SharedObfuscation.g.AO),
+                if (cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Cr), StringLoader.GetString(SharedObfuscation.g.AO),
                MessageDialogType.YesNo) == MessageDialogResult.Yes)
                 {
                     if (_oDriverClassLibrary != null)
@@ -500,7 +500,7 @@ namespace JALVEMEX.ViewModel.NG
             try
             {
 
-                if (cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Cr), StringLoader.GetString(SharedObfuscation.g.DM),
+                if (cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Cr), StringLoader.GetString(SharedObfuscation.g.DM),
                  MessageDialogType.YesNo) == MessageDialogResult.Yes)
                 {
                     if (_oDriverClassLibrary != null)
@@ -599,7 +599,7 @@ namespace JALVEMEX.ViewModel.NG
                 else
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Ci), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Ci), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -632,7 +632,7 @@ namespace JALVEMEX.ViewModel.NG
                 else
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.CT), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.CT), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -666,7 +666,7 @@ namespace JALVEMEX.ViewModel.NG
                 else
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Cs), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Cs), StringLoader.GetString(SharedObfuscation.g.Cg), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -748,13 +748,13 @@ namespace JALVEMEX.ViewModel.NG
                 if (oManualDriverUpdateModel.ManualAction == cEnumsAll.eManualAction.Downloading)
                 {
 
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Go),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Go),
                         StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.BB : SharedObfuscation.g.CX), MessageDialogType.OK);
                     Navigate_ToScreen(null);
                 }
                 else if (oManualDriverUpdateModel.ManualAction == cEnumsAll.eManualAction.Installing)
                 {
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Gp),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Gp),
                    StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.CY : SharedObfuscation.g.CY), MessageDialogType.OK);
                     Navigate_ToScreen(null);
                 }
@@ -766,14 +766,14 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     if (oManualDriverUpdateModel.ManualAction != cEnumsAll.eManualAction.Install)
                     {
-                        cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.DS),
+                        cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.DS),
                        StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.AO : SharedObfuscation.g.AO), MessageDialogType.OK);
                         Navigate_ToScreen(null);
                     }
                 }
                 else
                 {
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Ca),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Ca),
                       StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.AO : SharedObfuscation.g.Dk), MessageDialogType.OK);
                     Navigate_ToScreen(null);
                 }
@@ -870,7 +870,7 @@ namespace JALVEMEX.ViewModel.NG
                         if (!_oDriverClassLibrary.StopInstall)
                         {
                             Navigate_ToScreen(null);
-                            cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Ci), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.CY : SharedObfuscation.g.CX), MessageDialogType.OK);
+                            cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Ci), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? SharedObfuscation.g.CY : SharedObfuscation.g.CX), MessageDialogType.OK);
                         }
                         break;
                     case INSTALL_STAGES.BACKUP_STARTED:
@@ -950,19 +950,19 @@ namespace JALVEMEX.ViewModel.NG
                 if (restoreFailed)
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Gw),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Gw),
                     StringLoader.GetString(SharedObfuscation.g.Dk), MessageDialogType.OK);
                 }
                 else if(installAborted)
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.BM), StringLoader.GetString(SharedObfuscation.g.CE),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.BM), StringLoader.GetString(SharedObfuscation.g.CE),
                         MessageDialogType.OK);
                 }
                 else if (driversInstalled > 0)
                 {
                     Navigate_ToScreen(null);
-                    cDialogNotifier.ShowSimpleNotifyErrorMsg(StringLoader.GetString(SharedObfuscation.g.Gw),
+                    cDialogNotifier.InformDialog(StringLoader.GetString(SharedObfuscation.g.Gw),
                         StringLoader.GetString(SharedObfuscation.g.DS), MessageDialogType.OK);
                 }
                 else

@@ -152,8 +152,6 @@ namespace JALVEMEX.ViewModel.NG
 
         int intTotalDrivers = 0;
         int intSelectedItems = 0;
-        internal void CallBackupDriversView(List<DriverInformation> lstDrivers) { init_oBackupDriverModel(lstDrivers); }
-
         internal void init_oBackupDriverModel(List<DriverInformation> driverInfo)
         {
             List<DriverInformation> BackupDrivers = null;
@@ -377,7 +375,7 @@ namespace JALVEMEX.ViewModel.NG
                     // The chosen path is stored in the general settings, and StartBackup reads it
                     // from there.
                     GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder = oFolderDial.SelectedPath;
-                    cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("OperationSuccess"), MessageDialogType.OK, null);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("OperationSuccess"), MessageDialogType.OK, null);
                 }
             }
             catch (Exception ex)
@@ -396,7 +394,7 @@ namespace JALVEMEX.ViewModel.NG
             {
                 // The dialog result is compared right away, so the call is expected to return the
                 // user's choice.
-                var result = cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Question"), StringLoader.GetString("BackupCloseConfirmation"), MessageDialogType.YesNo, null);
+                var result = cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Question"), StringLoader.GetString("BackupCloseConfirmation"), MessageDialogType.YesNo, null);
                 if (result == MessageDialogResult.Yes)
                 {
                     // driverBackup stays null until the first backup starts, so this line throws
@@ -422,7 +420,7 @@ namespace JALVEMEX.ViewModel.NG
                 // logged, and the view does not go back to the driver list.
                 if (driverBackup.IsBusy)
                 {
-                    cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("TaskRunning"), MessageDialogType.OK, null);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("TaskRunning"), MessageDialogType.OK, null);
                 }
                 else
                 {
@@ -460,7 +458,7 @@ namespace JALVEMEX.ViewModel.NG
                 // a usable path.
                 if (!Directory.Exists(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder))
                 {
-                    cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Error"), StringLoader.GetString("LBL_FOLDER_NOT_EXIST"), MessageDialogType.OK, null);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Error"), StringLoader.GetString("LBL_FOLDER_NOT_EXIST"), MessageDialogType.OK, null);
                     return;
                 }
 
@@ -468,7 +466,7 @@ namespace JALVEMEX.ViewModel.NG
                 // as the minimum in megabytes.
                 if (!NativeWin32Calls.IsMinDiskAvalaible(Directory.GetDirectoryRoot(GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder), minFreeDiskSpaceMB))
                 {
-                    cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Error"), StringLoader.GetString("LowDiskSpace"), MessageDialogType.OK, null);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Error"), StringLoader.GetString("LowDiskSpace"), MessageDialogType.OK, null);
                     return;
                 }
 
@@ -484,7 +482,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    cDialogNotifier.ShowMessageDialogAsync(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("PleaseSelectAtleastOne"), MessageDialogType.OK, null);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("DLG_Title_Information"), StringLoader.GetString("PleaseSelectAtleastOne"), MessageDialogType.OK, null);
                 }
             }
             catch (Exception ex)

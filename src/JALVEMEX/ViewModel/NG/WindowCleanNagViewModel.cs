@@ -23,7 +23,6 @@ namespace JALVEMEX.ViewModel.NG
         /// Holds Continue once Accept has run; otherwise it keeps the enum default.
         /// </summary>
         internal eNotifierDlgResult ResultType;
-        internal eNotifierDlgResult oCleanNagDlgResult { get { return ResultType; } }
 
         public WindowCleanNagViewModel()
         {

@@ -126,11 +126,6 @@ namespace JALVEMEX.ViewModel.NG
         /// The choice made in the dialog; Continue only through ManualUpdateCommand.
         /// </summary>
         internal eNotifierDlgResult MsgBtnResult;
-        internal eNotifierDlgResult oWindowDlgResult { get { return MsgBtnResult; } }
-        internal eNotifierDlgResult eDlgResult { get { return MsgBtnResult; } }
-
-        internal void Initialize(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
-        internal void LoadDriverDetail(DriverResultItems oDriverItem) { DisplayDriverDetails(oDriverItem); }
 
         #region methods
 

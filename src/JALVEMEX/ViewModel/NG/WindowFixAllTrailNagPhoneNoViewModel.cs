@@ -18,7 +18,6 @@ namespace JALVEMEX.ViewModel.NG
     public class WindowFixAllTrailNagPhoneNoViewModel : cBaseNotifierModel
     {
         internal eNotifierDlgResult DialogResult;
-        internal eNotifierDlgResult oFixAllTrailNagDlgResult { get { return DialogResult; } }
 
         public FixAllTrailNagPhoneNoModel oFixTrailNagPhoneNoModel { get; set; }
         #region Close This and Payment Methods

@@ -33,7 +33,6 @@ namespace JALVEMEX.ViewModel.NG
         /// user's choice once the dialog has closed.
         /// </summary>
         internal eNotifierDlgResult ResultType;
-        internal eNotifierDlgResult oFixAllTrailNagDlgResult { get { return ResultType; } }
 
         #endregion
 

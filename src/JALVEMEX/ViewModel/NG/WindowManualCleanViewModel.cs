@@ -271,7 +271,7 @@ namespace JALVEMEX.ViewModel.NG
                 // During cleaning only a wait message is shown, and the dialog stays open.
                 if (cleaningWorker.IsBusy)
                 {
-                    cDialogNotifier.ShowMessageBox(StringLoader.GetString("CleaningProcessWaitMessage"), StringLoader.GetString("General"), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("CleaningProcessWaitMessage"), StringLoader.GetString("General"), MessageDialogType.OK);
                 }
                 else
                 {
@@ -432,7 +432,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    cDialogNotifier.ShowMessageBox(StringLoader.GetString("ManualCleanMessageCaption"), StringLoader.GetString("ManualCleanMessage"), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("ManualCleanMessageCaption"), StringLoader.GetString("ManualCleanMessage"), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -512,7 +512,7 @@ namespace JALVEMEX.ViewModel.NG
                         break;
                 }
 
-                switch (cDialogNotifier.ShowMessageBox(StringLoader.GetString("StopCleanBtn"), sChildItemCaption, MessageDialogType.YesNo))
+                switch (cDialogNotifier.InformDialog(StringLoader.GetString("StopCleanBtn"), sChildItemCaption, MessageDialogType.YesNo))
                 {
                     case MessageDialogResult.Yes:
                         {

@@ -16,7 +16,6 @@ namespace JALVEMEX.ViewModel.NG
     public class WindowRestartNowViewModel : cBaseWindowModel
     {
         internal eNotifierDlgResult DialogResult;
-        internal eNotifierDlgResult DialogResultValue { get { return DialogResult; } }
 
         public WindowRestartNowModel oWindowRestartNowModel { get; set; }
         public bool IsShowUpgradeNow { get; set; }

@@ -138,7 +138,7 @@ namespace JALVEMEX.ViewModel.NG
                     var strPath = oButton.Tag.ToString();
 
                     var strDeleteItem = strPath.Substring(strPath.LastIndexOf('\\') + 1);
-                    if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("AppMsgboxText_ConfDelBackup"), string.Format(StringLoader.GetString("AppRestBackup_ConfirmationMsgDel"), strDeleteItem), MessageDialogType.YesNo))
+                    if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("AppMsgboxText_ConfDelBackup"), string.Format(StringLoader.GetString("AppRestBackup_ConfirmationMsgDel"), strDeleteItem), MessageDialogType.YesNo))
                     {
                         // Deletes the folder and everything in it, then reloads the whole list
                         // from disk instead of removing a single entry from the tree.
@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.NG
                 // With nothing selected, a message is shown and no worker is created.
                 if (TotalSelectedDriver > 0)
                 {
-                    if (MessageDialogResult.Yes == cDialogNotifier.Show(Localization.Restore_AskToRestorePopupCaption, Localization.Restore_AskToRestorePopupMsg, MessageDialogType.YesNo))
+                    if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(Localization.Restore_AskToRestorePopupCaption, Localization.Restore_AskToRestorePopupMsg, MessageDialogType.YesNo))
                     {
                         oRestoreDriverModel.IsRestoreProcess = true;
                         oRestoreDriverModel.RestoreStatus = cEnumsAll.eDriverBackupStatus.Started;
@@ -312,7 +312,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    cDialogNotifier.Show(Localization.Restore_NoDriverMsgCaption, Localization.Restore_NoDriverErrMsg, MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(Localization.Restore_NoDriverMsgCaption, Localization.Restore_NoDriverErrMsg, MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -333,7 +333,7 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                if (MessageDialogResult.Yes == cDialogNotifier.Show(Localization.RestoreDriver_CancelMsgCaption, Localization.RestoreDriver_CancelMsg, MessageDialogType.YesNo))
+                if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(Localization.RestoreDriver_CancelMsgCaption, Localization.RestoreDriver_CancelMsg, MessageDialogType.YesNo))
                 {
                     if (bwRestoreDriver.IsBusy == true)
                     {
@@ -374,7 +374,7 @@ namespace JALVEMEX.ViewModel.NG
             {
                 if (bwRestoreDriver.IsBusy)
                 {
-                    cDialogNotifier.Show(Localization.Restore_PendingRestoreMsgCaption, Localization.Restore_PendingRestoreErrMsg, MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(Localization.Restore_PendingRestoreMsgCaption, Localization.Restore_PendingRestoreErrMsg, MessageDialogType.OK);
                 }
                 else
                 {

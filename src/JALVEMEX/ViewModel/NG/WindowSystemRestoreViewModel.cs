@@ -75,8 +75,6 @@ namespace JALVEMEX.ViewModel.NG
         #endregion
 
         #region Methods
-        internal void LoadSystemrestorePoints() { LoadRestoreInfo(); }
-
         internal void LoadRestoreInfo()
         {
             try
@@ -143,7 +141,7 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     // Nothing is removed unless the user answers Yes; an empty selection goes to
                     // the hint dialog instead.
-                    if (cDialogNotifier.YesNoDialog(StringLoader.GetString("RemoveAppCreatedRestore"), StringLoader.GetString("YesNoBtnContent_Option"), MessageDialogType.YesNo) == MessageDialogResult.Yes)
+                    if (cDialogNotifier.InformDialog(StringLoader.GetString("RemoveAppCreatedRestore"), StringLoader.GetString("YesNoBtnContent_Option"), MessageDialogType.YesNo) == MessageDialogResult.Yes)
                     {
                         foreach (SystemRestoreInfo Restore in oSelectedSysResoreList)
                         {
@@ -165,7 +163,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    cDialogNotifier.YesNoDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("SelectAppCreatedRestoreToRemove"), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("SelectAppCreatedRestoreToRemove"), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)
@@ -186,20 +184,20 @@ namespace JALVEMEX.ViewModel.NG
                 {
                     if (oSelectedSysResoreList.Count > 1)
                     {
-                        cDialogNotifier.YesNoDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("OnlyOneSystemRestoreAllwd"), MessageDialogType.OK);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("OnlyOneSystemRestoreAllwd"), MessageDialogType.OK);
                     }
                     else
                     {
                         SystemRestoreInfo Restore = oSelectedSysResoreList.FirstOrDefault();
                         if (Restore != null)
                         {
-                            if (MessageDialogResult.Yes == cDialogNotifier.YesNoDialog(StringLoader.GetString("StartRestoreTitle"),StringLoader.GetString("StartRestoreMsg"), MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("StartRestoreTitle"),StringLoader.GetString("StartRestoreMsg"), MessageDialogType.YesNo))
                             {
                                 // A false result only shows a failure dialog; nothing else is
                                 // rolled back or retried.
                                 if (!SysRestore.RestoreSystem(Restore.SequenceNumber))
                                 {
-                                    cDialogNotifier.YesNoDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("RestoreFailed"), MessageDialogType.OK);
+                                    cDialogNotifier.InformDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("RestoreFailed"), MessageDialogType.OK);
                                 }
                             }
                         }
@@ -207,7 +205,7 @@ namespace JALVEMEX.ViewModel.NG
                 }
                 else
                 {
-                    cDialogNotifier.YesNoDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("SelectRestoreItemToRestore"), MessageDialogType.OK);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("WindowSystemRestoreTitle"), StringLoader.GetString("SelectRestoreItemToRestore"), MessageDialogType.OK);
                 }
             }
             catch (Exception ex)

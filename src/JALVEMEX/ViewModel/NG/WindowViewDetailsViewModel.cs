@@ -41,7 +41,6 @@ namespace JALVEMEX.ViewModel.NG
         /// from a plain close.
         /// </summary>
         internal eNotifierDlgResult oNotifierDlgResult;
-        internal eNotifierDlgResult eDlgResult { get { return oNotifierDlgResult; } }
         public bool IsVisibleLoader
         {
             get { return _isVisibleLoader; }

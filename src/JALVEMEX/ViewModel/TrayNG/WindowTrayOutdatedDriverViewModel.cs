@@ -472,7 +472,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                         }
                         else
                         {
-                            UIGlobalObjects.CloseWindow(cStringBlock.KAwpz7RMMc);
+                            UtilsWindows.CloseOtherWindow(cStringBlock.KAwpz7RMMc);
                         }
                     }
                     catch (Exception ex)

@@ -87,7 +87,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                     oTimer.Tick -= oTimer_Tick;
                     oTimer.Stop();
                 }
-                UIClasses.UIGlobalObjects.CloseWindow(cStringBlock.hIiJFBta8t);
+                UtilsWindows.CloseOtherWindow(cStringBlock.hIiJFBta8t);
             }
             catch (Exception ex)
             {

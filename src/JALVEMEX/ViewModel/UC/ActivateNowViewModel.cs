@@ -210,7 +210,7 @@ namespace JALVEMEX.ViewModel.UC
                     var key = this.ActivationKey;
                     if (string.IsNullOrEmpty(key))
                     {
-                        cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_InvalidSerial"), string.Format(StringLoader.GetString("Str_InvalidSerialHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("Str_InvalidSerial"), string.Format(StringLoader.GetString("Str_InvalidSerialHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
 
                     }
                     else
@@ -220,7 +220,7 @@ namespace JALVEMEX.ViewModel.UC
                         // fail the match, but Paste trims them.
                         if (!Regex.IsMatch(key, "^([A-Z0-9]{5})-([A-Z0-9]{5})-([A-Z0-9]{5})-([A-Z0-9]{5})$", RegexOptions.IgnoreCase))
                         {
-                            cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_InvalidSerial"), string.Format(StringLoader.GetString("Str_InvalidSerialHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
+                            cDialogNotifier.InformDialog(StringLoader.GetString("Str_InvalidSerial"), string.Format(StringLoader.GetString("Str_InvalidSerialHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
 
                         }
                         else
@@ -337,7 +337,7 @@ namespace JALVEMEX.ViewModel.UC
                                     // menu, the tray popup and the main window update still
                                     // happen.
                                     if (IsShowSuccessMessage)
-                                        cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_Registered"), string.Format(StringLoader.GetString("Str_ProLicValidtillHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
+                                        cDialogNotifier.InformDialog(StringLoader.GetString("Str_Registered"), string.Format(StringLoader.GetString("Str_ProLicValidtillHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
 
 
                                     GlobalObjects.oHelper.UpdateStartMenuBuyNow(true);
@@ -350,12 +350,12 @@ namespace JALVEMEX.ViewModel.UC
                                     // first asks Yes/No and refreshes the main window on No.
                                     if (GlobalObjects.LicManager.regDetails.IsTrailClean)
                                     {
-                                        cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_CurrentTrial"), string.Format(StringLoader.GetString("Str_TrialLicValidtillHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
+                                        cDialogNotifier.InformDialog(StringLoader.GetString("Str_CurrentTrial"), string.Format(StringLoader.GetString("Str_TrialLicValidtillHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.OK);
                                         BuyNowCommand.Execute(null);
                                     }
                                     else
                                     {
-                                        if (cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_UpForCurrentMachine"), string.Format(StringLoader.GetString("Str_TrialLicAlrdyUsedHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.YesNo) == MessageDialogResult.Yes)
+                                        if (cDialogNotifier.InformDialog(StringLoader.GetString("Str_UpForCurrentMachine"), string.Format(StringLoader.GetString("Str_TrialLicAlrdyUsedHelp"), UIGlobalObjects.LicMWeb.regDetails.ValidTill.ToLongDateString()), MessageDialogType.YesNo) == MessageDialogResult.Yes)
                                         {
                                             BuyNowCommand.Execute(null);
                                         }
@@ -375,7 +375,7 @@ namespace JALVEMEX.ViewModel.UC
                         case CEnumServ.ESerialStats.Unknown:
                             {
                                 UIGlobalObjects.LogClear();
-                                cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_InvalidSerial"), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? "Str_InvalidActKeyContactPhoneNetFlt" : "Str_InvalidActKeyHelpBrows"), MessageDialogType.OK);
+                                cDialogNotifier.InformDialog(StringLoader.GetString("Str_InvalidSerial"), StringLoader.GetString(GlobalObjects.GetPhoneDisplayStatus() ? "Str_InvalidActKeyContactPhoneNetFlt" : "Str_InvalidActKeyHelpBrows"), MessageDialogType.OK);
                             } break;
 
                     }

@@ -141,7 +141,7 @@ namespace JALVEMEX.ViewModel.UC
                 WindowBackup = (WindowBackupDriverViewModel)windowManualBackupDriver.DataContext;
                 windowManualBackupDriver.Owner = Application.Current.MainWindow;
 
-                WindowBackup.CallBackupDriversView(lstDriversInformation);
+                WindowBackup.init_oBackupDriverModel(lstDriversInformation);
                 windowManualBackupDriver.ShowDialog();
 
                 // The view is rebuilt only when the dialog reports a change. ShowDialog blocks
@@ -208,7 +208,7 @@ namespace JALVEMEX.ViewModel.UC
                 oVM_SystemRestore = (WindowSystemRestoreViewModel)oWND_SystemRestore.DataContext;
                 // Restore points are loaded before ShowDialog, because ShowDialog blocks until the
                 // window closes.
-                oVM_SystemRestore.LoadSystemrestorePoints();
+                oVM_SystemRestore.LoadRestoreInfo();
                 oWND_SystemRestore.Owner = System.Windows.Application.Current.MainWindow;
 
                 oWND_SystemRestore.ShowDialog();

@@ -70,7 +70,7 @@ namespace JALVEMEX.ViewModel.UC
             {
                 // Cancelling happens only after the user answers Yes. Any other answer leaves the
                 // cleanup running.
-                if (cDialogNotifier.ShowConfirmation(StringLoader.GetString(Resources.Message39568109), StringLoader.GetString(Resources.Message14795645), MessageDialogType.YesNo, null) == MessageDialogResult.Yes)
+                if (cDialogNotifier.InformDialog(StringLoader.GetString(Resources.Message39568109), StringLoader.GetString(Resources.Message14795645), MessageDialogType.YesNo, null) == MessageDialogResult.Yes)
                 {
                     // The cancel button is disabled on the UI thread before subscribers are
                     // notified, so the user cannot request the stop a second time while it is

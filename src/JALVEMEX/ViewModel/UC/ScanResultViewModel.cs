@@ -466,13 +466,13 @@ namespace JALVEMEX.ViewModel.UC
                                 DriverResultItems oDriverItem = (DriverResultItems)p_oManualFixable;
                                 WindowDriverDetail oDriverDetailDlg = new WindowDriverDetail();
                                 WindowDriverDetailViewModel oDriverDetailVM = (WindowDriverDetailViewModel)oDriverDetailDlg.DataContext;
-                                oDriverDetailVM.LoadDriverDetail(oDriverItem);
+                                oDriverDetailVM.DisplayDriverDetails(oDriverItem);
                                 oDriverDetailDlg.Owner = System.Windows.Application.Current.MainWindow;
                                 oDriverDetailDlg.ShowDialog();
 
                                 // fnToInvoke runs here inside the dispatcher delegate, so its own
                                 // dispatcher call is nested on the UI thread.
-                                if (oDriverDetailVM.eDlgResult == eNotifierDlgResult.Continue)
+                                if (oDriverDetailVM.MsgBtnResult == eNotifierDlgResult.Continue)
                                 {
                                     fnToInvoke();
                                 }
@@ -526,7 +526,7 @@ namespace JALVEMEX.ViewModel.UC
                             oViewDetailDlg.Owner = System.Windows.Application.Current.MainWindow;
                             oViewDetailDlg.ShowDialog();
 
-                            if (oViewDetailsVM.eDlgResult == eNotifierDlgResult.Continue)
+                            if (oViewDetailsVM.oNotifierDlgResult == eNotifierDlgResult.Continue)
                             {
                                 fnToInvoke();
                             }
@@ -644,11 +644,11 @@ namespace JALVEMEX.ViewModel.UC
                         // just closes the nag.
                         if (GlobalObjects.GetPhoneDisplayStatus())
                         {
-                            pDlgResult = cDialogNotifier.ShowNotifyQuestion(eNotifierDialogName.FixAllTrailNagWithPhoneNo, true, null);
+                            pDlgResult = cDialogNotifier.ShowDialog(eNotifierDialogName.FixAllTrailNagWithPhoneNo, true, null);
                         }
                         else
                         {
-                            pDlgResult = cDialogNotifier.ShowNotifyQuestion(eNotifierDialogName.FixAllTrailNag, true, null);
+                            pDlgResult = cDialogNotifier.ShowDialog(eNotifierDialogName.FixAllTrailNag, true, null);
                         }
                         
                         if (pDlgResult == eNotifierDlgResult.BuyNow)

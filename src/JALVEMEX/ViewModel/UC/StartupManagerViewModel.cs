@@ -405,7 +405,7 @@ namespace JALVEMEX.ViewModel.UC
                         // returns, so an item gets only one confirmation dialog.
                         if (GlobalObjects.IsSelfLogonStartupItem(strStartupItemName))
                         {
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_045722"), StringLoader.GetString("s_045893"), MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_045722"), StringLoader.GetString("s_045893"), MessageDialogType.YesNo))
                             {
                                 // The last argument selects the action: true enables, false
                                 // disables, as in DisableItemCommand_Execute.
@@ -428,7 +428,7 @@ namespace JALVEMEX.ViewModel.UC
                             // The format string gets the item name and a line break as its two
                             // arguments.
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058415"), strStartupItemName, "\n");
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000221"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000221"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, true);
                             }
@@ -439,7 +439,7 @@ namespace JALVEMEX.ViewModel.UC
                         if (GlobalObjects.IsSecurityHealthStartupItem(strStartupItemName))
                         {
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058416"), strStartupItemName, Environment.NewLine);
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000222"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000222"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, true);
                             }
@@ -448,7 +448,7 @@ namespace JALVEMEX.ViewModel.UC
                         }
                         
                         //Show : Do you want to continue with the action to make "test" item as enabled?
-                        if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_039625"), string.Format(StringLoader.GetString("s_000223"), strStartupItemName), MessageDialogType.YesNo))
+                        if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_039625"), string.Format(StringLoader.GetString("s_000223"), strStartupItemName), MessageDialogType.YesNo))
                         {
                             oStartupManager.EnableDisableItem(StartMgrItems, true, false, true);
                         }
@@ -477,7 +477,7 @@ namespace JALVEMEX.ViewModel.UC
                         // as the last argument to disable.
                         if (GlobalObjects.IsSelfLogonStartupItem(strStartupItemName))
                         {
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_046718"), StringLoader.GetString("s_046390"), MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_046718"), StringLoader.GetString("s_046390"), MessageDialogType.YesNo))
                             {
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, false);
                                 if (GlobalObjects.GENERAL_SETTINGS.AutoLaunch)
@@ -495,7 +495,7 @@ namespace JALVEMEX.ViewModel.UC
                         if (GlobalObjects.IsDefenderStartupItem(StartMgrItems.Path))
                         {
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058415"), strStartupItemName, "\n");
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000224"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000224"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, false);
                             }
@@ -506,14 +506,14 @@ namespace JALVEMEX.ViewModel.UC
                         if (GlobalObjects.IsSecurityHealthStartupItem(strStartupItemName))
                         {
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058418"), strStartupItemName, Environment.NewLine);
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000225"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000225"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, false);
                             }
                             return;
                         }
                         //Show : Do you want to continue with the action to make "test" item as disabled?
-                        if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_039626"), string.Format(StringLoader.GetString("s_000226"), strStartupItemName), MessageDialogType.YesNo))
+                        if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_039626"), string.Format(StringLoader.GetString("s_000226"), strStartupItemName), MessageDialogType.YesNo))
                         {
                             oStartupManager.EnableDisableItem(StartMgrItems, true, false, false);
                         }
@@ -543,7 +543,7 @@ namespace JALVEMEX.ViewModel.UC
                         string strStartupItemName = string.IsNullOrEmpty(StartMgrItems.DisplayName) ? StartMgrItems.Name : StartMgrItems.DisplayName;
                         if (GlobalObjects.IsSelfLogonStartupItem(strStartupItemName))
                         {
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_045909"), StringLoader.GetString("s_045812"), MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_045909"), StringLoader.GetString("s_045812"), MessageDialogType.YesNo))
                             {
                                 oStartupManager.DeleteItem(StartMgrItems, true, false);
                                 // Removed only after the user confirms; choosing No leaves both
@@ -562,7 +562,7 @@ namespace JALVEMEX.ViewModel.UC
                         if (GlobalObjects.IsDefenderStartupItem(StartMgrItems.Path))
                         {
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058415"), strStartupItemName, Environment.NewLine);
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000227"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000227"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.DeleteItem(StartMgrItems, true, false);
                                 DeleteStartupItem(StartMgrItems);
@@ -574,7 +574,7 @@ namespace JALVEMEX.ViewModel.UC
                         if (GlobalObjects.IsSecurityHealthStartupItem(strStartupItemName))
                         {
                             string strMessageToShow = string.Format(StringLoader.GetString("s_058415"), strStartupItemName, Environment.NewLine);
-                            if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_000228"), strMessageToShow, MessageDialogType.YesNo))
+                            if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_000228"), strMessageToShow, MessageDialogType.YesNo))
                             {
                                 oStartupManager.DeleteItem(StartMgrItems, true, false);
                                 DeleteStartupItem(StartMgrItems);
@@ -583,7 +583,7 @@ namespace JALVEMEX.ViewModel.UC
                         }
 
                         //Show : Do you want to continue with the action to delete "test" item"?
-                        if (MessageDialogResult.Yes == cDialogNotifier.Show(StringLoader.GetString("s_039627"), string.Format(StringLoader.GetString("s_045994"), strStartupItemName), MessageDialogType.YesNo))
+                        if (MessageDialogResult.Yes == cDialogNotifier.InformDialog(StringLoader.GetString("s_039627"), string.Format(StringLoader.GetString("s_045994"), strStartupItemName), MessageDialogType.YesNo))
                         {
                             oStartupManager.DeleteItem(StartMgrItems, true, false);
                             DeleteStartupItem(StartMgrItems);

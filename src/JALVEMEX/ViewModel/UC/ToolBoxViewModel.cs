@@ -146,7 +146,7 @@ namespace JALVEMEX.ViewModel.UC
                             else
                             {
                                 /* Show Confirmation Dialog to download */
-                                if (JALVEMEX.ViewModel.Dialogs.cDialogNotifier.ShowUnregActNotification(obj))
+                                if (JALVEMEX.ViewModel.Dialogs.cDialogNotifier.OfferApp(obj))
                                 {
                                     obj.IsClickedButton = true;
                                     // The download runs off the UI thread. IsClickedButton stays
@@ -165,7 +165,7 @@ namespace JALVEMEX.ViewModel.UC
                                         // than Success shows the failure dialog.
                                         if (res.Result != BrileDor.Upgrader.eDownloadStatus.Success)
                                         {
-                                            JALVEMEX.ViewModel.Dialogs.cDialogNotifier.ShowNotification(BrileDor.Base.StringLoader.GetString("s93"), BrileDor.Base.StringLoader.GetString("s94"), JALVEMEX.ViewModel.Dialogs.MessageDialogType.OK);
+                                            JALVEMEX.ViewModel.Dialogs.cDialogNotifier.InformDialog(BrileDor.Base.StringLoader.GetString("s93"), BrileDor.Base.StringLoader.GetString("s94"), JALVEMEX.ViewModel.Dialogs.MessageDialogType.OK);
                                         }
                                     });
                                 }

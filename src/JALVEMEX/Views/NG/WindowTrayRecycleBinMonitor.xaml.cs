@@ -10,7 +10,7 @@ namespace JALVEMEX.Views.NG
         public WindowTrayRecycleBinMonitor()
         {
             InitializeComponent();
-            // cNotificationManager finds an open one by this name (GlobalObjects.CheckIfWindowIsOpen).
+            // cNotificationManager finds an open one by this name (UtilsWindows.IsWindowOpen).
             Name = "WindowTrayRecycleBinMonitor";
             DataContext = new JALVEMEX.ViewModel.TrayNG.WindowTrayRecycleBinMonitorViewModel();
         }

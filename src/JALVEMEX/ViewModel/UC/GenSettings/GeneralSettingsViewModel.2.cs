@@ -523,11 +523,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 if (!bLanguageChanged)
                 {
                     GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
-                    cDialogNotifier.ShowMessageDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 47098067)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-284480884 ^ 424395189 ^ -163468937)), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 47098067)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-284480884 ^ 424395189 ^ -163468937)), MessageDialogType.OK, E2YTbx8nSo);
                 }
                 else
                 {
-                    MessageDialogResult rst = cDialogNotifier.ShowMessageDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1731807342 ^ -1731725648)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112044846)), MessageDialogType.YesNo, this.GetCurrentWindow());
+                    MessageDialogResult rst = cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1731807342 ^ -1731725648)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112044846)), MessageDialogType.YesNo, this.GetCurrentWindow());
                     if (rst == MessageDialogResult.Yes)
                     {
                         try
@@ -567,7 +567,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 // Any failure in saving shows an error dialog to the user and also logs the
                 // exception.
-                cDialogNotifier.ShowMessageDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(968504018 >> 4 ^ 60482063)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(286724021 ^ 286674379)), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(968504018 >> 4 ^ 60482063)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(286724021 ^ 286674379)), MessageDialogType.OK, E2YTbx8nSo);
                 GlobalObjects.AppLogger.LogException(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(910230668 ^ 1203318852 ^ 1912174204), ex);
             }
             finally { oLSettings = null; }

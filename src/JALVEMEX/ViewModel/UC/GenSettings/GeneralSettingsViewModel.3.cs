@@ -43,7 +43,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // stored settings match the defaults.
                 GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
 
-                cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, E2YTbx8nSo);
 
                 // The settings view closes only after the confirmation dialog returns. Any failure
                 // above skips the close and leaves the screen open.
@@ -51,7 +51,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             }
             catch (Exception ex)
             {
-                cDialogNotifier.ShowMessageDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, E2YTbx8nSo);
 
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel", ex);
             }

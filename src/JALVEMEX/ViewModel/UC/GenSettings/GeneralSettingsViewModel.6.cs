@@ -30,7 +30,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // is not selected.
                 if((LsIgnoreListdata.Count(k=>k.bIsSelected == true))>0)
                 {
-                    if (MessageDialogResult.Yes == cDialogNotifier.ShowAsyncMessageDialog
+                    if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                         (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                        MessageDialogType.YesNo, E2YTbx8nSo))
                     {
@@ -52,7 +52,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 }
                 else
                 {
-                    cDialogNotifier.ShowAsyncMessageDialog(StringLoader.GetString("MSG_YOU_HAVENT_SELECTED"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
+                    cDialogNotifier.InformDialog(StringLoader.GetString("MSG_YOU_HAVENT_SELECTED"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                           MessageDialogType.OK, E2YTbx8nSo);
                 }                
             }
@@ -65,7 +65,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             try
             {
-                if (MessageDialogResult.Yes == cDialogNotifier.ShowAsyncMessageDialog
+                if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                     (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                    MessageDialogType.YesNo, E2YTbx8nSo))
                 {
@@ -210,7 +210,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         {
             try
             {
-                cDialogNotifier.ShowAsyncDialog(eNotifierDialogName.AddExclusion,true);
+                cDialogNotifier.ShowDialog(eNotifierDialogName.AddExclusion,true);
                 // The list is reloaded after the add dialog so that any new entry appears.
                 // SelectedIndex is then reset to the first row.
                 LoadExclusionList();
@@ -245,7 +245,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                   // confirm.
                   if (oExcludeFile.Count > 0)
                   {
-                      if (MessageDialogResult.Yes == cDialogNotifier.ShowAsyncMessageDialog
+                      if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                                    (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                                   MessageDialogType.YesNo, E2YTbx8nSo))
                       {
@@ -255,14 +255,14 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                   }
                   else
                   {
-                      cDialogNotifier.ShowAsyncMessageDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
+                      cDialogNotifier.InformDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                                MessageDialogType.OK, E2YTbx8nSo);
                   }
             }
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("MSG_NO_SELCTION_ITEM_DELETE_EXCLUSION", ex);
-                cDialogNotifier.ShowAsyncMessageDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
+                cDialogNotifier.InformDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
                             MessageDialogType.OK, E2YTbx8nSo);
             }
         }

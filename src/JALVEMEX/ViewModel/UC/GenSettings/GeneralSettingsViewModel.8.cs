@@ -84,12 +84,12 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 GlobalObjects.GENERAL_SETTINGS.oUpdateSettings.FailedRetry = 0;
                 if (GlobalObjects.GENERAL_SETTINGS.SetUpdateSettings(GlobalObjects.GENERAL_SETTINGS.oUpdateSettings) == true)
                 {
-                    cDialogNotifier.Show(StringLoader.GetString("drvSettingsNotifyHeader"),
+                    cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
                   StringLoader.GetString("drvSettingsNotifySave"), MessageDialogType.OK, E2YTbx8nSo);
                 }
                 else
                 {
-                    cDialogNotifier.Show(StringLoader.GetString("drvSettingsNotifyHeader"),
+                    cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
                   StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, E2YTbx8nSo);
                     // When saving fails, the stored settings are reloaded so the in-memory copy
                     // matches what was actually persisted.
@@ -102,7 +102,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             catch (Exception ex)
             {
                 // Any exception is reported to the user as a save error and logged.
-                cDialogNotifier.Show(StringLoader.GetString("drvSettingsNotifyHeader"),
+                cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
                    StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, E2YTbx8nSo);
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:MakeSettingsChange :: ", ex);
             }

@@ -31,7 +31,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         /// </summary>
         private Window GetCurrentWindow()
         {
-            return Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.DataContext == this);
+            return UtilsWindows.GetWindow(this);
         }
 
         /// <summary>

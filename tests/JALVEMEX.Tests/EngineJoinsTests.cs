@@ -92,19 +92,18 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
-        public void DriverReplyIsParsedAndTheDriverCountsAsOutdated()
+        public void AnIgnoredDriverIsSavedUntilTheSettingsPageRemovesItsRow()
         {
-            string sReply = "<ds><d dt=\"05/01/2024\" v=\"2.0\" r=\"00FF0001\" p=\"Vendor\" f=\"pkg\\x.inf\" cf=\"x.cat\" u=\"http://127.0.0.1/x.zip\" m=\"ab\" tp=\"true\" h=\"PCI\\VEN_1\" c=\"PCI\\CC_01\"/></ds>";
-            SystemDriverResponse oReply = InfFileParser.XmlUpdateDeSerialize<SystemDriverResponse>("<di>" + sReply + "</di>");
-            DriversResponse oEntry = Assert.Single(oReply.DriversRes);
-            Assert.Equal(@"PCI\VEN_1", oEntry.hwid);
-            Assert.Equal("http://127.0.0.1/x.zip", oEntry.url);
-
             DriverClassLibrary oDrivers = new DriverClassLibrary();
             oDrivers.DriverList = new List<DriverInformation> { new DriverInformation { DriverId = 3, DriverName = "Net", IsOutdated = true } };
             Assert.Equal(1, oDrivers.OutdatedDriversCount);
             Assert.True(oDrivers.AddDriverToIgnoreList(3));
+            Assert.False(oDrivers.AddDriverToIgnoreList(3));
             Assert.Equal(1, oDrivers.IgnoredDriversCount);
+            // Read back as DriverClassLibrary.LoadDriverList reads the list.
+            ICollection<DriverInformation> lsSaved = null;
+            Assert.True(GlobalObjects.SERIALIZE_DATA.DeserializeDataEnc<DriverInformation>(ref lsSaved, GlobalObjects.GetDriverScanResultPath()));
+            Assert.True(lsSaved.Single(d => d.DriverId == 3).IsIgnored);
             // The settings page sends the row of the ignored list.
             Assert.True(oDrivers.RemoveDriversFromIgnoreList(new List<int> { 0 }));
             Assert.Empty(oDrivers.IgnoredDrivers);

@@ -14,8 +14,9 @@ using Xunit;
 namespace JALVEMEX.Tests
 {
     /// <summary>
-    /// The scan and clean as MainWindowViewModel hands them to the engine: the scanner flags as
-    /// SetScanParams sets them from the saved scan areas, the scanner events its constructor
+    /// The scan and clean as MainWindowViewModel hands them to the engine: the registry, security,
+    /// junk and driver flags set from the saved scan areas as SetScanParams sets them (the view
+    /// model itself needs WPF, so the flags are set here), the scanner events its constructor
     /// subscribes, AsyncScan, then the clean the clean worker runs.
     /// </summary>
     [Collection("Global")]

@@ -179,6 +179,15 @@ namespace JALVEMEX.Tests
                 Assert.Equal(ExlusionStatus.ItemAlreadyExists, GlobalObjects.oRegExclusion.AddItemToExclusion(oItem));
 
                 Assert.DoesNotContain(Scan(o => o.ScanFont = true).Data, x => x.Key == FONTS_KEY);
+
+                // The next start loads the saved list before it asks about keys.
+                RegistryExclusion oNext = new RegistryExclusion();
+                oNext.GetExclusionList();
+                Assert.True(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, FONTS_KEY));
+
+                // OnDeleteExclusion hands the row's Path (the item's GetString) to the remover.
+                GlobalObjects.oRegExclusion.RemoveItemfromExlcusion(new List<string> { oItem.GetString });
+                Assert.Contains(Scan(o => o.ScanFont = true).Data, x => x.Key == FONTS_KEY);
             }
             finally
             {

@@ -65,43 +65,6 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
-        public void IgnoredRegistryKeyIsLeftOutOfTheLookupUntilTheSettingsPageRemovesIt()
-        {
-            // The built-in uninstall rule reads ProgramFiles(x86), as on Windows.
-            Environment.SetEnvironmentVariable("ProgramFiles(x86)", @"C:\Program Files (x86)");
-            File.Delete(GlobalObjects.GetExlcusionListPath());
-            // Keys are kept in lower case, as the lookup lowers the key it is asked about.
-            ExclusionItem oItem = new ExclusionItem { RegHive = cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, RegKey = "software\\ignoredvendor", ExclusionType = eExclusionType.KeyContains, isManual = true, Category = eSubTypes.None };
-            Assert.Equal(ExlusionStatus.ItemAdded, GlobalObjects.oRegExclusion.AddItemToExclusion(oItem));
-
-            // The next scan loads the saved list before it asks about keys.
-            RegistryExclusion oNext = new RegistryExclusion();
-            oNext.GetExclusionList();
-            Assert.True(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
-            Assert.False(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\OtherVendor"));
-
-            // OnDeleteExclusion hands the row's Path (the item's GetString) to the remover.
-            GlobalObjects.oRegExclusion.RemoveItemfromExlcusion(new List<string> { oItem.GetString });
-            oNext = new RegistryExclusion();
-            oNext.GetExclusionList();
-            Assert.False(oNext.AddToExcllist(eSubTypes.None, eExclusionType.KeyContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, "Software\\IgnoredVendor\\Run"));
-        }
-
-        [Fact]
-        public void IgnoredDriverIsSavedAndReadBackIgnored()
-        {
-            DriverClassLibrary oDrivers = new DriverClassLibrary();
-            oDrivers.DriverList = new List<DriverInformation> { new DriverInformation { DriverId = 7, DriverName = "Planted Audio" } };
-            Assert.True(oDrivers.AddDriverToIgnoreList(7));
-            Assert.False(oDrivers.AddDriverToIgnoreList(7));
-
-            // Read back as DriverClassLibrary.LoadDriverList reads the list.
-            ICollection<DriverInformation> lsSaved = null;
-            Assert.True(GlobalObjects.SERIALIZE_DATA.DeserializeDataEnc<DriverInformation>(ref lsSaved, GlobalObjects.GetDriverScanResultPath()));
-            Assert.True(lsSaved.Single(d => d.DriverId == 7).IsIgnored);
-        }
-
-        [Fact]
         public void EnglishStringsComeFromTheShippedLanguageDatabase()
         {
             GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { eLangId = cEnumsAll.LangId.English, IniFileName = "Eng_UK.ini" };

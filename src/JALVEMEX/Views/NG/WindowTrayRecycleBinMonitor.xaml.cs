@@ -10,7 +10,8 @@ namespace JALVEMEX.Views.NG
         public WindowTrayRecycleBinMonitor()
         {
             InitializeComponent();
-            // cNotificationManager finds an open one by this name (UtilsWindows.IsWindowOpen).
+            // cNotificationManager finds an open one by this name (UtilsWindows.IsWindowOpen); the
+            // XAML can't give it, as a field may not have its class's name.
             Name = "WindowTrayRecycleBinMonitor";
             DataContext = new JALVEMEX.ViewModel.TrayNG.WindowTrayRecycleBinMonitorViewModel();
         }

@@ -65,6 +65,38 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
+        public void ATakenRegistryBackupIsListedRestoredAndDeleted()
+        {
+            // reg.exe and cmd.exe, which cRegBackup starts by bare name here, as two scripts first on PATH.
+            string sBin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllText(Path.Combine(sBin, "reg.exe"), "#!/bin/sh\ncase \"$1\" in\n export) printf '[%s]\\n' \"$2\" > \"$3\";;\n import) cat \"$2\" >> \"$(dirname \"$0\")/imported\";;\nesac\n");
+            File.WriteAllText(Path.Combine(sBin, "cmd.exe"), "#!/bin/sh\ncat \"$3\" \"$5\" > \"$6\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + sBin + "/reg.exe " + sBin + "/cmd.exe").WaitForExit();
+            string sPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", sBin + ":" + sPath);
+            try
+            {
+                Assert.True(GlobalObjects.oRegBackup.TakeRegistryBackup());
+
+                // As the settings page's LstRegBkup lists them.
+                RegBackupDetails oBackup = GlobalObjects.oRegBackup.GetEsixtingBackupDetails().First();
+                Assert.True(File.Exists(oBackup.BackupCompressedFullPath));
+
+                Assert.True(GlobalObjects.oRegBackup.RestoreBackup(oBackup));
+                string sImported = File.ReadAllText(Path.Combine(sBin, "imported"));
+                Assert.Contains(@"[HKEY_LOCAL_MACHINE\SOFTWARE\SytaZa]", sImported);
+                Assert.Contains(@"[HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\SytaZa]", sImported);
+
+                Assert.True(GlobalObjects.oRegBackup.DeleteBackup(oBackup));
+                Assert.DoesNotContain(GlobalObjects.oRegBackup.GetEsixtingBackupDetails(), x => x.CompressedFileName == oBackup.CompressedFileName);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", sPath);
+            }
+        }
+
+        [Fact]
         public void EnglishStringsComeFromTheShippedLanguageDatabase()
         {
             GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = new LanguageSettings { eLangId = cEnumsAll.LangId.English, IniFileName = "Eng_UK.ini" };

@@ -18,8 +18,6 @@ namespace BrileDor.Base
         [System.Xml.Serialization.XmlElement("BD")]
         public DateTime BackupDate { get; set; }
 
-        [System.Xml.Serialization.XmlIgnore]
-
         [System.Xml.Serialization.XmlElement("CFP")]
         public String CompressedFileName { get; set; }
 

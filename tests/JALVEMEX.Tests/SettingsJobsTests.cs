@@ -29,9 +29,10 @@ namespace JALVEMEX.Tests
             oSettings.PlaySound = false;
             oSettings.CurrentLanguage = new LanguageSettings { ShortNameAbv = "de", eLangId = cEnumsAll.LangId.German_Standard };
             oSettings.SetGeneralSettings();
-            // SaveScanSettings: one entry per option, as Set*ScanOption leaves the groups' members.
+            // SaveScanSettings: one entry per option, as Set*ScanOption leaves the groups' members; a
+            // security area carries the sub type the scanner pairs with it.
             Assert.True(oSettings.SetScanSettings(new List<Scan_Type_Results> {
-                new Scan_Type_Results { MainCatagory = eBaseSections.Security_Browsers, SecSubCatagory = eSecScanType.IEUrls, SelectedState = false },
+                new Scan_Type_Results { MainCatagory = eBaseSections.Security_Browsers, SubCatagory = eSubTypes.Sec_IE, SecSubCatagory = eSecScanType.IEUrls, SelectedState = false },
                 new Scan_Type_Results { MainCatagory = eBaseSections.Disk_Junk_Cleaner, SubCatagory = eSubTypes.Disk_TempFiles, SelectedState = true } }));
             // SaveDriverSettings with SaveMalwareSettings.
             oSettings.oDriverSetting.DriverDownloadFolder = "D:\\Drivers";
@@ -53,7 +54,8 @@ namespace JALVEMEX.Tests
             Assert.False(oRead.PlaySound);
             Assert.Equal("de", oRead.LangAbv);
             Assert.Equal((int)cEnumsAll.LangId.German_Standard, oRead.LangID);
-            Assert.False(oRead.LsScanSettings.Single(x => x.SecSubCatagory == eSecScanType.IEUrls && x.MainCatagory == eBaseSections.Security_Browsers).SelectedState);
+            // Found by its sub type, as the next scan's IsChecked finds it.
+            Assert.False(oRead.LsScanSettings.Single(x => x.SubCatagory == eSubTypes.Sec_IE && x.SecSubCatagory == eSecScanType.IEUrls).SelectedState);
             Assert.True(oRead.LsScanSettings.Single(x => x.SubCatagory == eSubTypes.Disk_TempFiles).SelectedState);
             Assert.Equal("D:\\Drivers", oRead.oDriverSetting.DriverDownloadFolder);
             Assert.False(oRead.oDriverSetting.IsCreateSystemRestore);

@@ -166,9 +166,13 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             return eSection.ToString().Replace("_", " ");
         }
 
+        /// <summary>
+        /// The area carries the sub type the scanner pairs with it, which the next scan's IsChecked looks for.
+        /// </summary>
         private void SetSecurityScanOption(eBaseSections eSection, eSecScanType eType, bool bValue)
         {
-            SetScanOption(LsSecSettings, new Scan_Type_Results { MainCatagory = eSection, SecSubCatagory = eType }, m => m.Item.SecSubCatagory == eType, bValue);
+            eSubTypes eSubType = ((MainWindowViewModel)App.oMainWindowReference.DataContext).oMainScanner.LsCatagory_Relations.First(x => x.MainCatagory == eSection && x.SecSubCatagory == eType).SubCatagory;
+            SetScanOption(LsSecSettings, new Scan_Type_Results { MainCatagory = eSection, SubCatagory = eSubType, SecSubCatagory = eType }, m => m.Item.SecSubCatagory == eType, bValue);
         }
 
         private void SetDiskScanOption(eBaseSections eSection, eSubTypes eType, bool bValue)

@@ -404,9 +404,9 @@ namespace BrileDor.Base
                             sPath = _cLightning.ReadString(Key, SubKey, oKeyName);
                             if (sPath.Length > 0)
                             {
-                                // "\Help" is added only when it is not already there. The value
-                                // name is then appended directly, with no separator added.
-                                if (!sPath.EndsWith("\\Help")) sPath += "\\Help";
+                                // A separator is added only when it is not already there. The value
+                                // name is then appended to the folder.
+                                if (!sPath.EndsWith("\\")) sPath += "\\";
                                 sPath += oKeyName;
                                 if (PathContainsWords(sPath) && FileOrDestinationFolderIsMissing(sPath) && !FileExists(sPath) && IsValidPath(sPath))
                                 {

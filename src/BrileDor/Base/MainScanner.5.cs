@@ -683,8 +683,8 @@ namespace BrileDor.Base
             bool bMatched = false;
             try
             {
-                // Both tests are case-sensitive, so only lower-case "temp" matches.
-                if (strPath.Contains(@":") && strPath.Contains(@"temp"))
+                // The "temp" test ignores case, so upper-cased paths also match.
+                if (strPath.Contains(@":") && strPath.ToLower().Contains(@"temp"))
                 {
                     bMatched = true;
                 }
@@ -721,7 +721,7 @@ namespace BrileDor.Base
             try
             {
                 string strRoot = "";
-                if (strPath.IndexOf(":") > -1)
+                if (strPath.IndexOf(":") > -1 && strPath.IndexOf(@"\") > -1)
                 {
                     // The root is the text up to and including the first backslash, for example
                     // "C:\\X\\A.EXE" gives "C:\\". A drive matches when its entry contains that

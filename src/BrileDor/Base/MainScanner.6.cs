@@ -293,6 +293,7 @@ namespace BrileDor.Base
                     try
                     {
                         completeCounter++;
+                        retVal = false;
                         REG_RESULT_TYPE nResType = (REG_RESULT_TYPE)regItem.Id;
                         // Pause blocks here between items. Cancel is then checked, and a stop ends
                         // the loop but still runs the completion callback below.
@@ -510,8 +511,8 @@ namespace BrileDor.Base
 
                                             break;
                             // Result types not listed above are only traced. They are not counted
-                            // and raise no progress callback, but the finally block still sets
-                            // Cleaned to 1.
+                            // and raise no progress callback, and the finally block sets Cleaned
+                            // to 0.
                             default :
                                             Trace.WriteLine(Enflawer.Language._("MainScanner.CleanRegItems(4)"));
                                             break;
@@ -524,10 +525,9 @@ namespace BrileDor.Base
                     finally
                     {
                         // This runs even when the item threw, was skipped by the default branch,
-                        // or the loop was cancelled, so every item that was reached ends marked 1.
-                        // A delete that failed is therefore also reported as 1 after its own
-                        // progress callback has already seen 0.
-                        regItem.Cleaned = 1; 
+                        // or the loop was cancelled. Every item that was reached ends marked 1
+                        // only when its delete succeeded, and 0 otherwise.
+                        regItem.Cleaned = retVal ? 1 : 0; 
                     }
 
                 }

@@ -105,11 +105,9 @@ namespace BrileDor.Base.SecCleaner
                         text = "profile.profiles_order";
                         if (jObject.SelectToken(text) != null)
                         {
-                            string temp = jObject.SelectToken(text).ToString();
-                            // Works on the serialized text, not the array: the matching entry is
-                            // cut out, then leftover "[]," and ",," are collapsed, and the token
-                            // becomes a string instead of an array.
-                            jObject.SelectToken(text).Replace(temp.Replace(findThis, "").Replace("[],", "").Replace(",,", "").ToString());
+                            // Works on the array itself: entries equal to name are removed and
+                            // the token stays an array.
+                            RemoveArrayEntry(jObject, text, name);
                         }
 
                         text = "profile.default_content_setting_values";
@@ -141,14 +139,12 @@ namespace BrileDor.Base.SecCleaner
                         text = "profile.account_time_to_value";
                         if (jObject.SelectToken(text) != null)
                         {
-                            string temp = jObject.SelectToken(text).ToString();
-                            jObject.SelectToken(text).Replace(temp.Replace(findThis, "").Replace("[],", "").Replace(",,", "").ToString());
+                            RemoveArrayEntry(jObject, text, name);
                         }
                         text = "profile.last_active_profiles";
                         if (jObject.SelectToken(text) != null)
                         {
-                            string temp = jObject.SelectToken(text).ToString();
-                            jObject.SelectToken(text).Replace(temp.Replace(findThis, "").Replace("[],", "").Replace(",,", "").ToString());
+                            RemoveArrayEntry(jObject, text, name);
                         }
                         // These sign-in values are overwritten only when present; missing keys are
                         // never added.
@@ -199,6 +195,15 @@ namespace BrileDor.Base.SecCleaner
             }
         }
 
+
+        private static void RemoveArrayEntry(JObject jObject, string text, string name)
+        {
+            JArray arr = jObject.SelectToken(text) as JArray;
+            if (arr == null)
+                return;
+            foreach (JToken item in arr.Where(t => t.Type == JTokenType.String && (string)t == name).ToList())
+                item.Remove();
+        }
 
         internal void ResetChromeProfilePreference(string path="")
         {

@@ -214,7 +214,7 @@ namespace BrileDor.Base.SecScanner
                     {
                         try
                         {
-                            if (GetProcessFilePath(proc.Handle, proc, out sTemp))
+                            if (GetProcessFilePath(IntPtr.Zero, proc, out sTemp))
                             {
                                 modules.Add(sTemp.ToLower());
                             }
@@ -766,11 +766,9 @@ namespace BrileDor.Base.SecScanner
                                         // scanners below.
                                         if (!(ProdDict[0].Count(x => xx.ToLower().TrimStart().Contains(x.ToLower())) <= 0))
                                         {
-                                            // iProfileIndex - 1 is the zero-based position of the
-                                            // profile and is passed where the other scanners pass
-                                            // a threat id. With three profiles, the values are 0,
-                                            // 1 and 2.
-                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, iProfileIndex - 1, new cChromeSRMemory()
+                                            // The matched list is the one stored under key 0, so
+                                            // that key is passed as the threat id.
+                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.ChromeExtentions, 0, new cChromeSRMemory()
                                             {
                                                 sSearchLocation = xx,
                                                 SearchODocType = eEvolusionSearchRType.Extentions
@@ -833,7 +831,7 @@ namespace BrileDor.Base.SecScanner
                                     {
                                         if (!(ProdDict[0].Count(x => xx.ToLower().TrimStart().Contains(x.ToLower())) <= 0))
                                         {
-                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, iProfileIndex - 1, new cChromeSRMemory()
+                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.ChromeFiles, 0, new cChromeSRMemory()
                                             {
                                                 sSearchLocation = xx,
 
@@ -895,7 +893,7 @@ namespace BrileDor.Base.SecScanner
                                     {
                                         if (!(ProdDict[0].Count(x => xx.ToLower().TrimStart().Contains(x.ToLower())) <= 0))
                                         {
-                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, iProfileIndex - 1, new cChromeSRMemory()
+                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Extentions, cEnumsAll.eDatabaseUpdateTables.FirefoxExtentions, 0, new cChromeSRMemory()
                                             {
                                                 sSearchLocation = xx,
                                                 SearchODocType = eEvolusionSearchRType.Extentions
@@ -954,7 +952,7 @@ namespace BrileDor.Base.SecScanner
                                     {
                                         if (!(ProdDict[0].Count(x => xx.ToLower().TrimStart().Contains(x.ToLower())) <= 0))
                                         {
-                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Files, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles, iProfileIndex - 1, new cChromeSRMemory()
+                                            GetBrowserFileScanResult(eSubTypes.Sec_Browser, BrileDor.SecBase.eSecScanType.Browser, eBaseSections.Security_Browsers, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.Browsers_Files, cEnumsAll.eDatabaseUpdateTables.FirefoxFiles, 0, new cChromeSRMemory()
                                             {
                                                 sSearchLocation = xx,
 

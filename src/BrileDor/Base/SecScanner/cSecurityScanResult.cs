@@ -55,6 +55,7 @@ namespace BrileDor.Base.SecScanner
             sMalwareCategoryDescription = "unknown";
             sMalwareName = "unknown";
             sItemLocation = "";
+            sDisplayLocation = "";
             sItemMd5 = "";
             oStartupItem = new cStartupItem();
             oRegistryItem = new cRegistryItem();

@@ -20,8 +20,8 @@ namespace BrileDor.Base
 
                 lsRegistryLocations = new List<string>();
                 AddTheLocationsAndRegistry();
-                // Registry entries are stored without lower-casing, while queries are lower-cased
-                // before matching, so a key with capitals here never matches.
+                // Registry entries are stored lower-cased, since queries are lower-cased
+                // before matching.
                 SetRegistrLocations();
             }
             catch (Exception ex)
@@ -54,9 +54,9 @@ namespace BrileDor.Base
         {
             try
             {
-                lsRegistryLocations.Add(GlobalObjects.GetCommonCompanyAppDataKey() + Constants.PathSep);
-                lsRegistryLocations.Add(GlobalObjects.GetUserCompanyAppDataKey() + Constants.PathSep);
-                lsRegistryLocations.Add(GlobalObjects.GetCommonVARAppDataKey() + Constants.PathSep);
+                lsRegistryLocations.Add(GlobalObjects.GetCommonCompanyAppDataKey().ToLower() + Constants.PathSep);
+                lsRegistryLocations.Add(GlobalObjects.GetUserCompanyAppDataKey().ToLower() + Constants.PathSep);
+                lsRegistryLocations.Add(GlobalObjects.GetCommonVARAppDataKey().ToLower() + Constants.PathSep);
             }
             catch (Exception ex)
             {

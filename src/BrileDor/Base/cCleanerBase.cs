@@ -206,10 +206,14 @@ namespace BrileDor.Base
                     }
                     catch (UnauthorizedAccessException)
                     {
-                        // Clears the attributes on the folder itself only, then retries a
-                        // non-recursive delete that fails unless the folder is empty.
+                        // Clears the attributes on everything inside the folder and on the folder
+                        // itself, then retries the recursive delete.
+                        foreach (string sEntry in System.IO.Directory.GetFileSystemEntries(sPath, "*", System.IO.SearchOption.AllDirectories))
+                        {
+                            System.IO.File.SetAttributes(sEntry, System.IO.FileAttributes.Normal);
+                        }
                         System.IO.File.SetAttributes(sPath, System.IO.FileAttributes.Normal);
-                        System.IO.Directory.Delete(sPath);
+                        System.IO.Directory.Delete(sPath, true);
                     }
                 }
                 // Also true when the folder did not exist.

@@ -336,12 +336,12 @@ namespace BrileDor.DriverEngine
 
                 foreach (string hardware in driver.HardwareIds)
                 {
-                    info.HardwareId = string.Format("{0},", hardware);
+                    info.HardwareId += string.Format("{0},", hardware);
                 }
 
                 foreach (string compatibleID in driver.CompatibleIds)
                 {
-                    info.CompatibleId = string.Format("{0},", compatibleID);
+                    info.CompatibleId += string.Format("{0},", compatibleID);
                 }
 
                 // The driver snapshot is stored before the history row that refers to it by

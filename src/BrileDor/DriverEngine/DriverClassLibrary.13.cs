@@ -204,7 +204,7 @@ namespace BrileDor.DriverEngine
                                         // entirely and never become the kept driver.
                                         if (File.Exists(_infFileName))
                                         {
-                                            string _tri_froredLocation = Path.Combine(@"SYSTEM\CurrentControlSet\Control\Class", _driverInformation.DriverKey);
+                                            string _tri_froredLocation = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Class", _driverInformation.DriverKey);
                                             object _regKey = Registry.GetValue(
                                               _tri_froredLocation, "InfPath", null);
                                             if (_regKey != null)
@@ -226,12 +226,12 @@ namespace BrileDor.DriverEngine
                                             {
                                             
                                                 DateTimeFormatInfo dataInfo = new DateTimeFormatInfo() {
-                                                    ShortDatePattern = "dd/MM/yyyy"
+                                                    ShortDatePattern = "MM/dd/yyyy"
                                                 };
 
-                                                // The registry date is read with a day-first short
-                                                // pattern, so "05/03/2020" is taken as 5 March, not
-                                                // 3 May.
+                                                // The registry date is read with a month-first short
+                                                // pattern, so "05/03/2020" is taken as 3 May, not
+                                                // 5 March.
                                                 _infDate = Convert.ToDateTime(regKey, dataInfo);
                                             }
                                             else
@@ -284,7 +284,7 @@ namespace BrileDor.DriverEngine
                                                 // replaced entry leaves nothing behind.
                                                 _driverInformation.HardwareIds.Clear();
                                                 _driverInformation.CompatibleIds.Clear();
-                                                string _regDriverInstallKey = Path.Combine(@"SYSTEM\CurrentControlSet\Enum", _driverInformation.InstallId);
+                                                string _regDriverInstallKey = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum", _driverInformation.InstallId);
 
                                                 //Get the hardware id
                                                 if (Registry.GetValue(_regDriverInstallKey, "HardwareID", null) != null)
@@ -346,14 +346,14 @@ namespace BrileDor.DriverEngine
                                     GlobalObjects.AppLogger.WriteLogVerbose("Driver Key is:{0}\r\n", _driverInformation.DriverKey);
 
                                     //Get date and ver from registry key
-                                    string _driverRegKeyPath = Path.Combine(@"SYSTEM\CurrentControlSet\Control\Class", _driverInformation.DriverKey);
+                                    string _driverRegKeyPath = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Class", _driverInformation.DriverKey);
 
                                     object key1 = Registry.GetValue(_driverRegKeyPath, "DriverDate", null);
                                     if (key1 != null)
                                     {
 
                                         DateTimeFormatInfo dataInfo1 = new DateTimeFormatInfo() {
-                                            ShortDatePattern = "dd/MM/yyyy"
+                                            ShortDatePattern = "MM/dd/yyyy"
                                         };
 
                                         _driverInformation.InstalledDate = Convert.ToDateTime(key1, dataInfo1);
@@ -391,7 +391,7 @@ namespace BrileDor.DriverEngine
                                     _driverInformation.IsInstalledSigned = !(string.IsNullOrEmpty(_spInfSigner.DigitalSigner));
 
                                     //Get the hardware id
-                                    string _driverRegKeyInstallPath = Path.Combine(@"SYSTEM\CurrentControlSet\Enum", _driverInformation.InstallId);
+                                    string _driverRegKeyInstallPath = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum", _driverInformation.InstallId);
                                     _driverInformation.HardwareIds.Clear();
                                     if (Registry.GetValue(_driverRegKeyInstallPath, "HardwareID", null) != null)
                                     {
@@ -439,7 +439,7 @@ namespace BrileDor.DriverEngine
                             {
                                 if (_driverInformation.HardwareIds.Count > 0)
                                 {
-                                    string _regSoftKeyPath = Path.Combine(@"SYSTEM\CurrentControlSet\Control\UnknownDeviceConfig", _driverInformation.InstallId);
+                                    string _regSoftKeyPath = Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\UnknownDeviceConfig", _driverInformation.InstallId);
 
                                     if (Registry.GetValue(_regSoftKeyPath, "HardwareID", null) != null)
                                     {

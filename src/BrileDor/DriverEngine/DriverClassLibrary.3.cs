@@ -49,8 +49,8 @@ namespace BrileDor.DriverEngine
 
         public bool IsValidFileName(String expression)
         {
-            String strRegex = @"[^A-Za-z0-9_.#$\-]";
-            return System.Text.RegularExpressions.Regex.IsMatch(expression, strRegex, System.Text.RegularExpressions.RegexOptions.CultureInvariant);
+            String strRegex = @"[^A-Za-z0-9_.#$\- ]";
+            return !System.Text.RegularExpressions.Regex.IsMatch(expression, strRegex, System.Text.RegularExpressions.RegexOptions.CultureInvariant);
         }
 
 
@@ -173,11 +173,10 @@ namespace BrileDor.DriverEngine
                 else
                     GlobalObjects.SetCommonRegValue<int>(ConfigConstants.NO_INTERNET, 0, Microsoft.Win32.RegistryValueKind.DWord);
 
-                // The backup service is tried on Error or NoInternet. It is also tried when the
-                // backup key is null, in which case the URL becomes just "GetCommonDrivers". The
-                // second call overwrites both the response and rtnCode.
-                if (rtnCode == ServiceReturnCode.Error || rtnCode == ServiceReturnCode.NoInternet
-                    || GlobalObjects.GetKeyFromConfig<string>("getBackupDriverV2") == null)
+                // The backup service is tried on Error or NoInternet, and only when the backup
+                // key is set. The second call overwrites both the response and rtnCode.
+                if ((rtnCode == ServiceReturnCode.Error || rtnCode == ServiceReturnCode.NoInternet)
+                    && GlobalObjects.GetKeyFromConfig<string>("getBackupDriverV2") != null)
                 {
                     GlobalObjects.AppLogger.WriteLogVerbose("Getting Backup Drivers URL", new object[] { });
                     postDriversApi = GlobalObjects.GetKeyFromConfig<string>("getBackupDriverV2") + "GetCommonDrivers"; ;
@@ -290,6 +289,7 @@ namespace BrileDor.DriverEngine
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("GetLatestDrivers", ex);
+                rtnCode = ServiceReturnCode.Error;
             }
             GlobalObjects.AppLogger.WriteLogVerbose("GetLatestDrivers response: {0},", new object[] { rtnCode });
             return rtnCode;

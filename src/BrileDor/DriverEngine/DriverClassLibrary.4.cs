@@ -124,7 +124,7 @@ namespace BrileDor.DriverEngine
                     #region Generate Unique Folder for each driver.
 
                     DriversCount = 0;
-                    if (DriversToUpdate.Count(z => z.DriverKey == driverInformation.DriverKey) > 1)
+                    if (DriversToUpdate.Count(z => z.DriverKey == driverInformation.DriverKey) > 1 && DriversToUpdate.First(z => z.DriverKey == driverInformation.DriverKey) == driverInformation)
                     {
                         int nAppender = 1;
 
@@ -194,7 +194,14 @@ namespace BrileDor.DriverEngine
                             {
                                 try
                                 {
-                                    MoveFile(sDownloadedExactFilePath, oUpgrader.LocalSavePath);
+                                    if (oSameDriverOnOtherFolders != null)
+                                    {
+                                        File.Copy(sDownloadedExactFilePath, oUpgrader.LocalSavePath, true);
+                                    }
+                                    else
+                                    {
+                                        MoveFile(sDownloadedExactFilePath, oUpgrader.LocalSavePath);
+                                    }
                                     GlobalObjects.AppLogger.WriteLogVerbose($"Moved \"{sDownloadedExactFilePath}\" to \"{oUpgrader.LocalSavePath}\"");
                                     driverInformation.SetDownloaded(true);
                                     RaiseInstallProgressEvent(nCompletedInstallIndex, lSelectedDriversCount, sDriversOriginalName, INSTALL_STAGES.ALREADY_DOWNLOADED, (nCompletedInstallIndex * 100) / lSelectedDriversCount, lDriverIdBeingInstalled, 0, 0, 0, 0);

@@ -186,6 +186,7 @@ namespace BrileDor.DriverEngine
             driverInformation.ClassGUID = strGUID;
             driverInformation.IsConnected = connect;
 
+            IntPtr hDeviceInfoSet = IntPtr.Zero;
             try
             {
                 int IsPresentOn = GlobalObjects.GetKeyFromConfig<Int32>("IsPresent");
@@ -200,7 +201,7 @@ namespace BrileDor.DriverEngine
                     devFlags = devFlags | SetupAPIDriver.ClassDevsFlags.DIGCF_PRESENT | SetupAPIDriver.ClassDevsFlags.DIGCF_PROFILE;
                 }
                 Guid guid = new Guid(strGUID);
-                IntPtr hDeviceInfoSet = SetupAPIDriver.SetupDiGetClassDevs(ref guid, IntPtr.Zero, IntPtr.Zero, devFlags);
+                hDeviceInfoSet = SetupAPIDriver.SetupDiGetClassDevs(ref guid, IntPtr.Zero, IntPtr.Zero, devFlags);
                 // -1 is INVALID_HANDLE_VALUE; comparing through ToInt64 works on both 32-bit and
                 // 64-bit processes.
                 if (hDeviceInfoSet.ToInt64() == -1L)
@@ -249,7 +250,7 @@ namespace BrileDor.DriverEngine
                         StringBuilder devId = new StringBuilder(maxDevIdCharLength);
                         SetupAPIDriver.SetupDiGetDeviceInstanceId(hDeviceInfoSet, ref spDevInfoData, devId,maxDevIdCharLength, out requiredSize);
                         driverInformation.InstallId = devId.ToString();
-                        string devPath = System.IO.Path.Combine(@"SYSTEM\CurrentControlSet\Enum", driverInformation.InstallId);
+                        string devPath = System.IO.Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum", driverInformation.InstallId);
                         // HardwareID and CompatibleIDs are multi-string values, which
                         // Registry.GetValue returns as string[].
                         if(Microsoft.Win32.Registry.GetValue(devPath, "HardwareID", null) != null)
@@ -297,7 +298,7 @@ namespace BrileDor.DriverEngine
                             }
                             string currDriverDescription = driverDescription;
 
-                            string driverClassesPath = System.IO.Path.Combine(@"SYSTEM\CurrentControlSet\Control\Class", driverKey); 
+                            string driverClassesPath = System.IO.Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Class", driverKey); 
                             driverInformation.DriverKey = driverKey;
 
                             // For a disconnected device the installed section is read up front,
@@ -343,10 +344,11 @@ namespace BrileDor.DriverEngine
                                 DateTime installedDate;
                                 if (verValue != null)
                                 {
-                                    // DriverDateData is read with an M/d/yyyy short-date pattern;
-                                    // a value that cannot be parsed throws, and the catch below
-                                    // then returns the partly filled object.
-                                    installedDate = Convert.ToDateTime(verValue, new System.Globalization.DateTimeFormatInfo { ShortDatePattern = @"M/d/yyyy" });
+                                    // DriverDateData is a binary FILETIME, read as a UTC date; a
+                                    // text value is read with an M/d/yyyy short-date pattern, and
+                                    // one that cannot be parsed throws, so the catch below then
+                                    // returns the partly filled object.
+                                    installedDate = verValue is byte[] ? DateTime.FromFileTimeUtc(BitConverter.ToInt64((byte[])verValue, 0)) : Convert.ToDateTime(verValue, new System.Globalization.DateTimeFormatInfo { ShortDatePattern = @"M/d/yyyy" });
                                 }
                                 else
                                 {
@@ -404,7 +406,7 @@ namespace BrileDor.DriverEngine
                         {
                             GlobalObjects.AppLogger.WriteLogVerbose("Looking up driver with old structure");
                             GlobalObjects.AppLogger.WriteLogVerbose("Driver key {0}", driverKey);
-                            String drvKey = System.IO.Path.Combine(@"SYSTEM\CurrentControlSet\Control\Class", driverKey);
+                            String drvKey = System.IO.Path.Combine(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Class", driverKey);
                             object infPathObj = Microsoft.Win32.Registry.GetValue(drvKey, "InfPath", null);
                             if (infPathObj != null)
                             {
@@ -416,7 +418,7 @@ namespace BrileDor.DriverEngine
                             object installedDate = Microsoft.Win32.Registry.GetValue(drvKey, "DriverDateData", null);
                             if (installedDate != null)
                             {
-                                DateTime idate = Convert.ToDateTime(installedDate, new System.Globalization.DateTimeFormatInfo { ShortDatePattern = @"M/d/yyyy" });
+                                DateTime idate = installedDate is byte[] ? DateTime.FromFileTimeUtc(BitConverter.ToInt64((byte[])installedDate, 0)) : Convert.ToDateTime(installedDate, new System.Globalization.DateTimeFormatInfo { ShortDatePattern = @"M/d/yyyy" });
 
                                 driverInformation.InstalledDate = idate;
                             }
@@ -465,6 +467,13 @@ namespace BrileDor.DriverEngine
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("GetDriverInformation( catching..", ex);
+            }
+            finally
+            {
+                if (hDeviceInfoSet != IntPtr.Zero && hDeviceInfoSet.ToInt64() != -1L)
+                {
+                    SetupAPIDriver.SetupDiDestroyDeviceInfoList(hDeviceInfoSet);
+                }
             }
             GlobalObjects.AppLogger.WriteLogVerbose("GetDriverInformation( leaving..");
             return driverInformation;

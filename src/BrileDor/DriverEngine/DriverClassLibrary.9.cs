@@ -148,23 +148,22 @@ namespace BrileDor.DriverEngine
                             string result3 = execResult.Substring(4, 2);
                             string result4 = execResult.Substring(6, 2);
                             // These result patterns, or the all-F value, send the driver to
-                            // DPInstException for another install attempt; its return value
-                            // replaces the default count of 1.
+                            // DPInstException for another install attempt; a successful attempt
+                            // replaces the default count of 1 with 0.
                             if ((result == "03" && result4 == "00") || ((result3 != "00" && result4 == "00")
                                 || (execResult == "FFFFFFFF")))
                             {
                                 installCount = 0;
-                                installCount = UpdateDriver(hwndParent, infFile, backup.HardwareId, ref dpInstall, false, false);
+                                installCount = UpdateDriver(hwndParent, infFile, backup.HardwareId, ref dpInstall, false, false) == 1 ? 0 : 1;
 
                                 if (DriverINstalled == false)
                                     DriverINstalled = dpInstall;
                             }
                             else if (result == "00")
                             {
-                                // A leading field of "00" counts as one toward failedCount even
-                                // though the driver is marked installed; any other result also
-                                // adds one.
-                                installCount = 1;
+                                // A leading field of "00" marks the driver installed and adds
+                                // nothing to failedCount; any other result adds one.
+                                installCount = 0;
                                 DriverINstalled = true;
                             }
                             else
@@ -183,7 +182,7 @@ namespace BrileDor.DriverEngine
                     {
                         GlobalObjects.AppLogger.WriteLogVerbose("No change in driver info");
                         // An unchanged driver is skipped but still counted toward failedCount, so
-                        // it is excluded from the success count sent to RestoreComplete.
+                        // it is among the failed drivers reported to RestoreComplete.
                         failedCount = failedCount + 1;
                     }
 
@@ -221,10 +220,9 @@ namespace BrileDor.DriverEngine
                 this.StopKeepAwakeTimer();
                 if (bSilent == false)
                 {
-                    // The reported success count is the list size minus failedCount, so it can go
-                    // negative or include drivers skipped by cancellation, because skipped items
-                    // never add to failedCount.
-                    RestoreComplete(driverBackupList.Count(), true, driverBackupList.Count() - failedCount);
+                    // The reported failed count leaves out drivers skipped by cancellation, because
+                    // skipped items never add to failedCount.
+                    RestoreComplete(driverBackupList.Count(), true, failedCount);
                 }
             }
 

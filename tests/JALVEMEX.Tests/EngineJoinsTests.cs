@@ -124,7 +124,24 @@ namespace JALVEMEX.Tests
             oDrivers.DriverList = new List<DriverInformation> { oDriver };
             BackgroundWorker oWorker = null;
 
+            // With no 7zr.exe the archive can't be made: the driver counts as failed and no index is written.
             oDrivers.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
+            Assert.Empty(Directory.GetFiles(sBackupFolder, "backup.xml", SearchOption.AllDirectories));
+
+            // 7zr.exe, which DriverHelper starts by bare name, as a script first on PATH that writes the archive.
+            string sBin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllText(Path.Combine(sBin, "7zr.exe"), "#!/bin/sh\n: > \"$3\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + sBin + "/7zr.exe").WaitForExit();
+            string sPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", sBin + ":" + sPath);
+            try
+            {
+                oDrivers.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", sPath);
+            }
 
             string sIndex = Assert.Single(Directory.GetFiles(Path.Combine(sBackupFolder, "Backup"), "backup.xml", SearchOption.AllDirectories));
             Backup oBackup = new Backup();

@@ -55,6 +55,7 @@ namespace BrileDor.DriverEngine
                         var selDriverInformation = driverInformationList[i];
                         String backupFolderPath = String.Empty;
                         bool logFailEvt = false;
+                        bool bSkipped = false;
                         try
                         {
                             // Pause is polled every 250 ms before each driver, so a pause takes
@@ -66,6 +67,7 @@ namespace BrileDor.DriverEngine
                             if (workerThread != null && workerThread.CancellationPending)
                             {
                                 GlobalObjects.AppLogger.WriteLogVerbose("Cancellation Pending, exiting the loop");
+                                bSkipped = true;
                                 break;
                             }
                             GlobalObjects.AppLogger.WriteLogVerbose("Backing up Driver Id: {0},Name: {1} InstallId: {2}", selDriverInformation.DriverId, selDriverInformation.DriverName, selDriverInformation.InstallId);
@@ -194,8 +196,8 @@ namespace BrileDor.DriverEngine
                             }
                             else
                             {
-                                // An exception in this block skips the count, so a thrown error is
-                                // logged but neither counted as a failure nor recorded in history.
+                                // An exception in this block is counted as a failure by the catch
+                                // below.
                                 errorCounter = errorCounter + 1;
                                 logFailEvt = true;
                             }
@@ -207,6 +209,11 @@ namespace BrileDor.DriverEngine
                         catch (Exception ex)
                         {
                             GlobalObjects.AppLogger.LogException(string.Format("Error occured bacup Driver Id: {0}", selDriverInformation.DriverId), ex);
+                            if (!logFailEvt)
+                            {
+                                errorCounter = errorCounter + 1;
+                                logFailEvt = true;
+                            }
                         }
                         finally
                         {
@@ -223,7 +230,7 @@ namespace BrileDor.DriverEngine
                                     RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_FAILURE, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                                 }
                             }
-                            else
+                            else if (!bSkipped)
                             {
                                 GlobalObjects.AppLogger.WriteLogVerbose("Backup Driver - 3 Dev Id: {0}", selDriverInformation.DriverId);
                                 AddInformationToHistory(selDriverInformation, OPERATION_TYPE.BACKUP);

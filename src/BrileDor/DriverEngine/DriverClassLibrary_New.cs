@@ -364,9 +364,7 @@ namespace BrileDor.DriverEngine
                                                 new DateTimeFormatInfo { ShortDatePattern = BrileDor.Resources.Class1_PopulateInstalledDriversFromRegKey_M_d_yyyy });
                                         }
 
-                                        // InstalledVersion is written by up to three registry
-                                        // values in turn, and the last one present is what
-                                        // remains.
+                                        // InstalledVersion is read from a single registry value.
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__DeduplicationChoice_, null);
                                         if (nodeVal != null)
                                         {
@@ -382,13 +380,13 @@ namespace BrileDor.DriverEngine
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__Port_, null);
                                         if (nodeVal != null)
                                         {
-                                            driver.InstalledVersion = nodeVal.ToString();
+                                            driver.InstalledPublisher = nodeVal.ToString();
                                         }
 
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers_MatchingDeviceId, null);
                                         if (nodeVal != null)
                                         {
-                                            driver.InstalledVersion = nodeVal.ToString();
+                                            GlobalObjects.AppLogger.WriteLogVerbose(string.Format("MATCHING DEVICE ID : {0}", nodeVal));
                                         }
 
                                         // The return value is ignored. Signing here rests only on
@@ -511,7 +509,7 @@ namespace BrileDor.DriverEngine
                             // get the ignored LIST
                             var idxList = DriverList.Where(_ => _.IsIgnored == true).ToList();
                             var md5List = DriverList.Where(_ => _.IsIgnored == true).Select(_ => new {IID = _.InstallId, ExcludedMd5 = _.Md5}).ToList();
-                            var sigList = DriverList.Where(_ => _.IsIgnored == true).Select(_ => new { DriverName = _.DriverName, LastUpdateDate = _.LastUpdateDate, AvailableDate = _.AvailableDate }).ToList();
+                            var sigList = DriverList.Where(_ => _.IsIgnored == true).Select(_ => new { DriverName = _.DriverName, LastUpdateDate = _.LastUpdateDate, AvailableDate = _.AvailableDate, InstallId = _.InstallId, AvailablePublisher = _.AvailablePublisher }).ToList();
 
                             // save the new driver information here and also transfer the driver ignore status back to the list
                             // first backup and save the LIST
@@ -779,8 +777,8 @@ namespace BrileDor.DriverEngine
                             foreach (var dl in sigList)
                             {
                                 GlobalObjects.AppLogger.WriteLogVerbose(string.Format("Evaluating empty update vendor list..."));
-                                DriverInformation driversExists = DriverList.FirstOrDefault(x => x.DriverName == dl.DriverName);
-                                if (driversExists != null)
+                                DriverInformation driversExists = DriverList.FirstOrDefault(x => x.InstallId == dl.InstallId);
+                                if (driversExists != null && string.IsNullOrEmpty(dl.AvailablePublisher))
                                 {
                                     driversExists.AvailableDate = dl.AvailableDate;
                                     driversExists.AvailableVersion = null;

@@ -20,7 +20,7 @@ namespace BrileDor.DriverEngine.Helper
         private static readonly char[] _valuesDelimiter = new[] { ',' };
         private const string StringsSectionName = "strings";
         private const string ValuesSectionName = "Version";
-        private const string DateSection = "Date";
+        private const string DateSection = "DriverVer";
         #endregion
         #region method
         /// <summary>
@@ -45,7 +45,7 @@ namespace BrileDor.DriverEngine.Helper
                 try
                 {
                     string s;
-                    while ((s = sr.ReadLine()) != null && !s.TrimStart().ToLowerInvariant().StartsWith(ValuesSectionName))
+                    while ((s = sr.ReadLine()) != null && !s.TrimStart().ToLowerInvariant().StartsWith("[" + ValuesSectionName.ToLowerInvariant()))
                     {
                     }
                     if (s != null)
@@ -54,7 +54,7 @@ namespace BrileDor.DriverEngine.Helper
                         // the section found above are looked at.
                         while ((s = sr.ReadLine()) != null && !(s = s.TrimStart()).StartsWith("["))
                         {
-                            if (s.ToLowerInvariant().StartsWith(DateSection))
+                            if (s.ToLowerInvariant().StartsWith(DateSection.ToLowerInvariant()))
                             {
                                 KeyValuePair<string, string> entry = ParseStringLine(s);
                                 if (string.IsNullOrEmpty(entry.Value)) break;

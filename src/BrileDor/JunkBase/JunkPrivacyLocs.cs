@@ -168,11 +168,11 @@ namespace BrileDor.JunkBase
                     GetSystemUsers();
                 }
                 Profiles = new List<string>();
-                string user = Environment.UserName; ;
+                string user = userName; ;
                 foreach (string appusers in SystemUsers)
                 {
                     // The current user's path is rewritten for each other user by swapping the
-                    // account name. For example, alice with bob turns
+                    // profile folder name. For example, alice with bob turns
                     // C:\Users\alice\AppData\Local\Google\Chrome\User Data into
                     // C:\Users\bob\AppData\Local\Google\Chrome\User Data. Replace affects every
                     // occurrence of the name in the path.
@@ -210,8 +210,8 @@ namespace BrileDor.JunkBase
                     // remaining users.
                     try
                     {
-                        // This swap uses userName, the profile folder name, whereas the Chrome
-                        // lookup swaps Environment.UserName.
+                        // This swap uses userName, the profile folder name, as the Chrome
+                        // lookup does.
                         string myprofile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Mozilla\Firefox\Profiles").Replace(userName, appusers);
                         if (Directory.Exists(myprofile))
                         {
@@ -276,7 +276,7 @@ namespace BrileDor.JunkBase
                 // This is a registry key path relative to its hive, not a file path, which is why
                 // PathType is Registry.
                 LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.Address_Bar_History, PathToScan = @"Software\Microsoft\Internet Explorer\TypedURLs", ScanRecursive = true, PathType = ePathType.Registry });
-                LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = ShHistorypath, ScanRecursive = true, PathType = ePathType.Folder });
+                LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = ShCookiespath, ScanRecursive = true, PathType = ePathType.Folder });
                 LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(ShLocalAppDatapath, @"Microsoft\Internet Explorer"), ScanRecursive = true, PathType = ePathType.Folder });
                 LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = ShHistorypath, ScanRecursive = true, PathType = ePathType.Folder });
                 LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_IETrace, TraceType = ePrivacyTraceType.IETrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = SystemIOPath.Combine(ShLocalAppDatapath, @"Microsoft\Windows\History"), ScanRecursive = true, PathType = ePathType.Folder });
@@ -309,19 +309,19 @@ namespace BrileDor.JunkBase
                 // Each x is a "User Data" root, and the sub-paths below are joined onto it.
                 GetChromeProfiles().ForEach(x =>
                 {
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Cookies"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Cookies"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Web Data"), ScanRecursive = true, PathType = ePathType.Sqlite, SqliteTableNames = "token_explanations", SqliteColumns = "token,explanation" });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"Cache\Cache_Data"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"CacheStorage"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"Shared Dictionary\cache"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Visited_links, PathToScan = SystemIOPath.Combine(x, @"Visited Links"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = SystemIOPath.Combine(x, @"Local Storage"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = SystemIOPath.Combine(x, @"Visited Links"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"User Data\Default\User StyleSheets"), ScanRecursive = true, PathType = ePathType.File });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"User Data\Default\User StyleSheets"), ScanRecursive = true, PathType = ePathType.File });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Sessions"), ScanRecursive = true, PathType = ePathType.Folder });
-                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Session Storage"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Default\Cookies"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Default\Cookies"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cookies, PathToScan = SystemIOPath.Combine(x, @"Default\Web Data"), ScanRecursive = true, PathType = ePathType.Sqlite, SqliteTableNames = "token_explanations", SqliteColumns = "token,explanation" });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"Default\Cache\Cache_Data"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"Default\CacheStorage"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Cache, PathToScan = SystemIOPath.Combine(x, @"Default\Shared Dictionary\cache"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Visited_links, PathToScan = SystemIOPath.Combine(x, @"Default\Visited Links"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = SystemIOPath.Combine(x, @"Default\Local Storage"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.History, PathToScan = SystemIOPath.Combine(x, @"Default\Visited Links"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Default\User StyleSheets"), ScanRecursive = true, PathType = ePathType.File });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Default\User StyleSheets"), ScanRecursive = true, PathType = ePathType.File });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Default\Sessions"), ScanRecursive = true, PathType = ePathType.Folder });
+                    LsPrivacyPathList.Add(new cPrivacyScanItem() { SubType = BrileDor.Base.eSubTypes.Disk_CGTrace, TraceType = ePrivacyTraceType.CGTrace, SubTraceType = eSubPrivacyTraceType.Session, PathToScan = SystemIOPath.Combine(x, @"Default\Session Storage"), ScanRecursive = true, PathType = ePathType.Folder });
                 });
                 #endregion
                 // The recycle bin is reached as a shell folder, so it has no file path and is not

@@ -960,6 +960,14 @@ namespace BrileDor.JunkBase
                         switch (mItem.PrivacyFoundItem.PathType)
                         {
                             case ePathType.File:
+                                if (lstFolderPath.Count(Y => Y.ToLower().Equals(mItem.PrivacyFoundItem.FileDetails.ToLower())) > 0)
+                                {
+                                    this.TryDeleteFile(mItem.PrivacyFoundItem.FileDetails);
+                                    mItem.Cleaned = 1;
+                                }
+                                else
+                                    mItem.Cleaned = 0;
+                                break;
                             case ePathType.Folder:
                                 // The paths are sorted in descending order before deleting.
                                 // Entries are matched one by one against lstFolderPath, so only
@@ -1074,10 +1082,16 @@ namespace BrileDor.JunkBase
                                 }
                                 break;
 
-                            // Junk items of type File are marked cleaned without any delete call
-                            // in this overload.
+                            // Junk items of type File are deleted and marked cleaned when their
+                            // path is selected.
                             case ePathType.File:
-                                mItem.Cleaned = 1;
+                                if (lstFolderPath.Count(Y => Y.ToLower().Equals(mItem.JunkFoundItem.FileDetails.ToLower())) > 0)
+                                {
+                                    this.TryDeleteFile(mItem.JunkFoundItem.FileDetails);
+                                    mItem.Cleaned = 1;
+                                }
+                                else
+                                    mItem.Cleaned = 0;
                                 break;
                             case ePathType.Folder:
                                 try
@@ -1187,6 +1201,7 @@ namespace BrileDor.JunkBase
                                 mItem.Cleaned = 1;
                                 break;
                             case ePathType.File:
+                                this.TryDeleteFile(mItem.PrivacyFoundItem.FileDetails);
                                 mItem.Cleaned = 1;
                                 break;
                             case ePathType.Folder:
@@ -1216,6 +1231,7 @@ namespace BrileDor.JunkBase
                                 mItem.Cleaned = 1;
                                 break;
                             case ePathType.File:
+                                this.TryDeleteFile(mItem.JunkFoundItem.FileDetails);
                                 mItem.Cleaned = 1;
 
                                 break;

@@ -76,6 +76,7 @@ namespace BrileDor.MFT
         public void FindAllFiles(string sDriveLetter, ref Dictionary<string, List<string>> dicFiles)
         {
             Dictionary<long, FileMFT> lstFileInfos = null;
+            bool bOwnsScan = false;
             try
             {
                 StartingPointerStruct sFileMftReference = new StartingPointerStruct();
@@ -89,12 +90,13 @@ namespace BrileDor.MFT
 
                 // A non-zero buffer means a scan is already running on this instance, so a second
                 // call returns without scanning.
-                if (m_pInputData.ToInt32() != 0)
+                if (m_pInputData != IntPtr.Zero)
                 {
                     GlobalObjects.AppLogger.WriteLogVerbose("MFT_File_Scanner:FindAllFiles:Invalid drive");
                     return;
                 }
 
+                bOwnsScan = true;
                 m_DataSize = 0x10000;
                 m_pInputData = Marshal.AllocHGlobal(m_DataSize);
                 sDriveLetter = sDriveLetter.TrimEnd(new char[] { '\\' });
@@ -121,7 +123,7 @@ namespace BrileDor.MFT
                     nBytesRead = cbOutBuffer;
                     // The first 8 bytes of the output hold the reference number to resume from;
                     // records follow after it.
-                    IntPtr ptr = new IntPtr(m_pInputData.ToInt32() + 8);
+                    IntPtr ptr = new IntPtr(m_pInputData.ToInt64() + 8);
                     // A read of 8 bytes or fewer holds only that resume value, which ends both
                     // loops.
                     while (cbOutBuffer > 8)
@@ -132,19 +134,20 @@ namespace BrileDor.MFT
                                 break;
 
                             usnRecord = (MFT_ENUM_DATA_V0)Marshal.PtrToStructure(ptr, usnRecord.GetType());
-                            string sFileName = Marshal.PtrToStringUni(new IntPtr(ptr.ToInt32() + usnRecord.FileNameOffset), usnRecord.FileNameLength / 2);
+                            string sFileName = Marshal.PtrToStringUni(new IntPtr(ptr.ToInt64() + usnRecord.FileNameOffset), usnRecord.FileNameLength / 2);
                             bIsFile = !((usnRecord.FileAttributes & Microsoft.VisualBasic.FileAttribute.Directory) == Microsoft.VisualBasic.FileAttribute.Directory);
                             bIsSystem = (bIsFile) ? ((usnRecord.FileAttributes & Microsoft.VisualBasic.FileAttribute.System) == Microsoft.VisualBasic.FileAttribute.System) : false;
                             lstFileInfos.Add(usnRecord.FileReferenceNumber, new FileMFT(usnRecord.FileReferenceNumber, usnRecord.ParentFileReferenceNumber, sFileName, bIsFile, bIsSystem));
                             // Step by RecordLength, since records vary in size with name length;
                             // for example a 40-character name at offset 60 gives a 140-byte record
                             // rounded up to alignment.
-                            ptr = new IntPtr(ptr.ToInt32() + usnRecord.RecordLength);
+                            ptr = new IntPtr(ptr.ToInt64() + usnRecord.RecordLength);
                             cbOutBuffer -= usnRecord.RecordLength;
                         }
                         catch (Exception ex)
                         {
                             GlobalObjects.AppLogger.LogException("MFT_File_Scanner:FindAllFiles:Process Files", ex);
+                            break;
                         }
                     }
                     // The next request resumes where this batch ended, so the table is read in 64
@@ -232,7 +235,8 @@ namespace BrileDor.MFT
                 // The table can hold millions of entries; dropping it and freeing native memory
                 // happens even after errors.
                 lstFileInfos = null;
-                CloseHandleAndDLL();
+                if (bOwnsScan)
+                    CloseHandleAndDLL();
             }
         }
 

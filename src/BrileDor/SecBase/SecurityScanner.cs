@@ -1092,7 +1092,7 @@ namespace BrileDor.SecBase
 
                 // Runs after the task-name pass so that items already marked Infected there are
                 // excluded.
-                this.StartupFolderScanner(lsStartupItems, true);
+                this.StartupFolderScanner(lsStartupItems, bRaiseEvents);
             }
             catch (Exception ex)
             {
@@ -1450,8 +1450,8 @@ namespace BrileDor.SecBase
                     this.lsGCFiles.All(gcFiles =>
                     {
                         // Entries holding this marker are joined with Path.Combine. Every other
-                        // entry is added twice, once with "/" and once with "\", so a file
-                        // reachable through either form is checked.
+                        // entry is added twice, once with "/" and once with "\"; the two forms
+                        // are folded into one "\" path below, so each file is checked once.
                         if (gcFiles.Contains(@"HistoryFavIconsHitsHistoryWebDatabaseFiles"))
                         {
                             mFFFiles.Add(Path.Combine(basePath, gcFiles));
@@ -1465,7 +1465,7 @@ namespace BrileDor.SecBase
                     });
                 }));
 
-                mFFFiles.ForEach(new Action<string>(FullGCFiles => {
+                mFFFiles.Select(p => p.Replace('/', '\\')).Distinct(StringComparer.OrdinalIgnoreCase).ToList().ForEach(new Action<string>(FullGCFiles => {
                     try
                     {
                         if (this.oWorker.CancellationPending)

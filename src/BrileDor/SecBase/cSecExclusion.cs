@@ -25,7 +25,7 @@ namespace BrileDor.SecBase
             {
                 // Reloads from disk before the duplicate check so the file is the source of truth,
                 // not a stale cached list.
-                lsExclusionItems = GetSecExclusionList();
+                lsExclusionItems = ReadSecExclusionListForWrite();
 
                 if (!IsItemInExclusion(Item))
                 {
@@ -61,7 +61,7 @@ namespace BrileDor.SecBase
 
             try
             {
-                items = GetSecExclusionList();
+                items = ReadSecExclusionListForWrite();
 
                 items.RemoveAll(x => x.sGuid == sItem.sGuid);
 
@@ -88,6 +88,15 @@ namespace BrileDor.SecBase
         {
             List<ScanResult> list = null;
             if (!GlobalObjects.SERIALIZE_DATA.DeserializeBinData(ref list, GlobalObjects.GetSecExlcusionListPath())) list = new List<ScanResult>();
+            return list ?? new List<ScanResult>();
+        }
+
+        private List<ScanResult> ReadSecExclusionListForWrite()
+        {
+            List<ScanResult> list = null;
+            string path = GlobalObjects.GetSecExlcusionListPath();
+            if (!GlobalObjects.SERIALIZE_DATA.DeserializeBinData(ref list, path) && System.IO.File.Exists(path))
+                throw new System.IO.IOException("Cannot read security exclusion list");
             return list ?? new List<ScanResult>();
         }
 

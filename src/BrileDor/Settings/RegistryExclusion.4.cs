@@ -71,7 +71,7 @@ namespace BrileDor.Settings
                     {
                         Category = eSubTypes.Uninstall,
                         RegHive = cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE ,
-                        ValueData= Environment.GetEnvironmentVariable("ProgramFiles(x86)").ToLower(),
+                        ValueData= (Environment.GetEnvironmentVariable("ProgramFiles(x86)") ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)).ToLower(),
                         ExclusionType = eExclusionType.OnlyValueDataContains 
                     }
             };

@@ -235,8 +235,8 @@ namespace BrileDor.Settings {
                 //For user level
                 Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\Microsoft\Windows\CurrentVersion\Run", sScheduleName, string.Format(@"{0} {1}", oSettings.FileName, oSettings.Args));
 
-                // bSuccess is never set to true here, so this method returns false even when both
-                // writes succeed.
+                // Both writes succeeded, so success is reported.
+                bSuccess = true;
                 return bSuccess;
             } catch (Exception x) {
                 GlobalObjects.AppLogger.LogException("SetStartupEntryOnXP", x);

@@ -27,7 +27,7 @@ namespace BrileDor.StartupManager
         /// </summary>
         public List<cStartupItem> GetStatupItemsFromReg()
         {
-            foreach (cStartupLocationItems oItem in oStartupLocation.listStartupLocationItems.Where(x => !x.Equals(cEnumsAll.eRegistryType.STARTUPFOLDER)).ToList())
+            foreach (cStartupLocationItems oItem in oStartupLocation.listStartupLocationItems.Where(x => x.regType != cEnumsAll.eRegistryType.STARTUPFOLDER).ToList())
             {
                 oStartupCommonFun.GetStatupItem(oItem.regLocation, oItem.saRegLocation, oItem.regType);
             }

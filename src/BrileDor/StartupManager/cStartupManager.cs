@@ -190,6 +190,7 @@ namespace BrileDor.StartupManager
                         }
                         return true;
                     });
+                    statusResult = true;
                 }
                 else
                 {
@@ -259,6 +260,7 @@ namespace BrileDor.StartupManager
                         }
                         return true;
                     });
+                    statusResult = true;
 
                 }
                 else

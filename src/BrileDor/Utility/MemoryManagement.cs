@@ -10,7 +10,7 @@ namespace BrileDor.Utility
     public class MemoryManagement
     {
         [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-        private static extern int SetProcessWorkingSetSize(IntPtr process, int minimumWorkingSetSize, int maximumWorkingSetSize);
+        private static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minimumWorkingSetSize, IntPtr maximumWorkingSetSize);
 
         public static void FlushMemory()
         {
@@ -25,7 +25,7 @@ namespace BrileDor.Utility
                 {
                     // Passing -1 for both sizes tells Windows to remove as many pages as it can
                     // from the working set; memory is paged out, not freed.
-                    SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                    SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
                 }
             }
             catch(Exception exc)

@@ -167,8 +167,9 @@ namespace BrileDor.Utility {
                 }
                 // Removing a token that expands to empty can leave a doubled separator. For
                 // example, "c:\%windir%\a" becomes "c:\\a", and this collapses it to "c:\a". The
-                // pass runs once, so four backslashes become two.
-                sValTemp = sValTemp.Replace(@"\\", @"\");
+                // pass runs once, so four backslashes become two. A leading pair (a network share
+                // such as \\server\share) is kept as it is.
+                sValTemp = (sValTemp.StartsWith(@"\\") ? @"\" : "") + sValTemp.Replace(@"\\", @"\");
             }
             catch { }
             return sValTemp;

@@ -28,7 +28,7 @@ namespace BrileDor.Utility
                                     NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_SYSTEMX86),
                                     @"regedit.exe");
 
-                            GlobalObjects.oHelper.RunProcess(sRegPath, sPath, false, true, false);
+                            GlobalObjects.oHelper.RunProcess(sRegPath, string.Empty, false, true, false);
                         }
                         else
                         {

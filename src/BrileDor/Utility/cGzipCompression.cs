@@ -78,7 +78,9 @@ namespace BrileDor.Utility
             int fileSize = BitConverter.ToInt32(byteBuffer, 0);
             // Read out the whole file
             byteBuffer = new byte[fileSize];
-            gzStream.Read(byteBuffer, 0, byteBuffer.Length);
+            int offset = 0;
+            while (offset < fileSize && (count = gzStream.Read(byteBuffer, offset, fileSize - offset)) > 0)
+                offset += count;
 
             // Write the file out to disk
             string actualPath = GetExtractionPath(dir, sRelativePath);

@@ -559,9 +559,10 @@ namespace BrileDor.DriverEngine
                     }
             };
             proc.Start();
+            proc.BeginErrorReadLine();
             // Standard output is read to the end before waiting, so a full output pipe cannot
-            // block the child while this waits for it to exit; standard error is redirected but
-            // never read.
+            // block the child while this waits for it to exit; standard error is drained in the
+            // background.
             string output = proc.StandardOutput.ReadToEnd();
             proc.WaitForExit();
             GlobalObjects.AppLogger.WriteLogVerbose("Arguments {0} Output={1}", arg, output);
@@ -597,6 +598,7 @@ namespace BrileDor.DriverEngine
             proc.StartInfo.UseShellExecute = false;
             proc.StartInfo.CreateNoWindow = true;
             proc.Start();
+            proc.BeginErrorReadLine();
             if (bRestore)
             {
                 GlobalObjects.AppLogger.WriteLogVerbose(driverBackupRestoreTimerStarted, null);

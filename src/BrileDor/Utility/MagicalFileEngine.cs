@@ -99,8 +99,9 @@ namespace BrileDor.Utility
                     CreateNoWindow = true,
                 });
 
+                var tError = p.StandardError.ReadToEndAsync();
                 string output = p.StandardOutput.ReadToEnd();
-                output = p.StandardError.ReadToEnd();
+                output = tError.Result;
                 p.WaitForExit();
 
                 if (output.ToLower().Contains("cannot find archive"))

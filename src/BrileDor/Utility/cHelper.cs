@@ -417,6 +417,7 @@ return result;
             processtoRun.StartInfo.RedirectStandardError = true;            
 
             processtoRun.Start();
+            processtoRun.BeginErrorReadLine();
 
 
             var outstream = processtoRun.StandardOutput;
@@ -850,7 +851,7 @@ return result;
                 if (sPath.LastIndexOf("\\") > -1)
                 {
                     var strPath = sPath.Substring(0, sPath.LastIndexOf("\\") + 1);
-                    var strFilePath = sPath.Substring(sPath.LastIndexOf("\\") + 2);
+                    var strFilePath = sPath.Substring(sPath.LastIndexOf("\\") + 1);
 
                     //Let's add x64 special handling
                     if (strPath.ToLower().Contains("program files"))

@@ -305,6 +305,7 @@ namespace BrileDor.DriverEngine.Helper
       startInfo.CreateNoWindow = true;
 
       System.Diagnostics.Process processTemp = System.Diagnostics.Process.Start(startInfo);
+      processTemp.BeginErrorReadLine();
 
       string strOutput = processTemp.StandardOutput.ReadToEnd();
       processTemp.WaitForExit();
@@ -329,6 +330,7 @@ namespace BrileDor.DriverEngine.Helper
       startInfo.CreateNoWindow = true;
 
       System.Diagnostics.Process processTemp = System.Diagnostics.Process.Start(startInfo);
+      processTemp.BeginErrorReadLine();
 
       string strOutput = processTemp.StandardOutput.ReadToEnd();
       processTemp.WaitForExit();
@@ -365,6 +367,7 @@ namespace BrileDor.DriverEngine.Helper
       startInfo.CreateNoWindow = true;
 
       System.Diagnostics.Process processTemp = System.Diagnostics.Process.Start(startInfo);
+      processTemp.BeginErrorReadLine();
 
       string strOutput = processTemp.StandardOutput.ReadToEnd();
       processTemp.WaitForExit();

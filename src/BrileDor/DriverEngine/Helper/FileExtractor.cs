@@ -131,10 +131,9 @@ namespace BrileDor.DriverEngine.Helper
                 CreateNoWindow = true
             });
             // Both streams are drained before waiting so the child cannot block on a full pipe
-            // buffer; stdout is read to its end before stderr, so a child that fills the stderr
-            // pipe first can still stall.
+            // buffer; stderr is drained in the background while stdout is read to its end.
+            process.BeginErrorReadLine();
             process.StandardOutput.ReadToEnd();
-            process.StandardError.ReadToEnd();
             process.WaitForExit();
         }
 

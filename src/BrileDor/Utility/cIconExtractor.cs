@@ -155,7 +155,7 @@ namespace BrileDor.Utility
 		public static string ImageToBase64String(Image image)
 		{
 			MemoryStream ms = new MemoryStream();
-			image.Save(ms, image.RawFormat);
+			image.Save(ms, image.RawFormat.Guid == ImageFormat.MemoryBmp.Guid ? ImageFormat.Png : image.RawFormat);
 			string strbase64 = Convert.ToBase64String(ms.ToArray());
 			ms.Close();
 			return string.Format("data:image/png;base64,{0}", strbase64);

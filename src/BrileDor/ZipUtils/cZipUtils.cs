@@ -95,6 +95,7 @@ namespace BrileDor.ZipUtils
             }
             catch (Exception ex)
             {
+                bFlag = false;
                 GlobalObjects.AppLogger.LogException("Unable to decompress a Zip Stream File", ex);
                 return bFlag;
             }
@@ -134,6 +135,7 @@ namespace BrileDor.ZipUtils
                             }
                             catch (Exception ex)
                             {
+                                bFlag = false;
                                 GlobalObjects.AppLogger.LogException("Unable to decompress" + inflateMemory.FileName, ex);
                             }
                         }
@@ -144,6 +146,7 @@ namespace BrileDor.ZipUtils
             }
             catch (Exception ex)
             {
+                bFlag = false;
                 GlobalObjects.AppLogger.LogException("Unable to decompress a Zip Stream File", ex);
                 return bFlag;
             }

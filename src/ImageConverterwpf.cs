@@ -8,6 +8,7 @@ using BrileDor.Base;
 using System.Windows;
 using System.Windows.Media;
 using System.Drawing.Imaging;
+using System.Text;
 
     /// <summary>
     /// Converts pictures between WPF BitmapImage, GDI+ Bitmap, byte arrays and base64 text. Most
@@ -137,15 +138,15 @@ using System.Drawing.Imaging;
         public byte[] BufferFromImage(BitmapImage imageSource)
         {
             // StreamSource is set only when the image was loaded from a stream, so images from a
-            // URI give null here.
+            // URI give a null buffer, as do images whose source stream is already closed.
             Stream stream = imageSource.StreamSource;
             Byte[] buffer = null;
-            if (stream != null && stream.Length > 0)
+            if (stream != null && stream.CanSeek && stream.Length > 0)
             {
-                // The BinaryReader disposes the image's source stream on exit. Reading starts at
-                // the stream's current position, so a stream already read to the end gives a short
-                // or empty buffer.
-                using (BinaryReader br = new BinaryReader(stream))
+                // The BinaryReader leaves the image's source stream open on exit. Reading starts
+                // at the beginning of the stream, whatever was read from it before.
+                stream.Position = 0;
+                using (BinaryReader br = new BinaryReader(stream, Encoding.UTF8, true))
                 {
                     buffer = br.ReadBytes((Int32)stream.Length);
                 }

@@ -37,15 +37,17 @@ namespace JALVEMEX.Support.OpenFileDialogUni
         /// <returns>User choice on Dialog</returns>
         public DialogResult ShowDialog(IWin32Window window)
         {
+            // Reset restores the dialog's defaults; the FileName set through Path is kept so the
+            // block below can read it.
+            string fileName = _fileOpenDialog.FileName;
+            _fileOpenDialog.Reset();
+            _fileOpenDialog.FileName = fileName;
+
             // With name validation and the file-exists check off, the dialog accepts the
             // placeholder name below, letting the user confirm a folder instead of a file.
             _fileOpenDialog.ValidateNames = false;
             _fileOpenDialog.CheckFileExists = false;
             _fileOpenDialog.CheckPathExists = true;
-
-            // Reset restores the dialog's defaults, clearing the FileName set through Path and the
-            // three flags set above; the block below therefore reads the reset FileName.
-            _fileOpenDialog.Reset();
             // Falls back to the Windows system folder when no usable FileName is found.
             _fileOpenDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.System);
 

@@ -38,9 +38,10 @@ namespace JALVEMEX.ViewModel.FRMS
                 // if not found via lang in general settings, use system default language
                 if (GlobalObjects.GENERAL_SETTINGS.CurrentLanguage == null)
                 {
-                    // This matches the display Name against the culture's native name. If nothing
-                    // matches, CurrentLanguage stays null.
-                    GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = GlobalObjects.GENERAL_SETTINGS.LsLanguageSettings.FirstOrDefault(l => l.Name == System.Globalization.CultureInfo.CurrentCulture.NativeName);
+                    // This matches the FullName against the English name of the system culture's
+                    // language. If nothing matches, CurrentLanguage stays null.
+                    string sSysLangName = System.Globalization.CultureInfo.GetCultureInfo(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName).EnglishName;
+                    GlobalObjects.GENERAL_SETTINGS.CurrentLanguage = GlobalObjects.GENERAL_SETTINGS.LsLanguageSettings.FirstOrDefault(l => l.FullName.StartsWith(sSysLangName, StringComparison.OrdinalIgnoreCase));
                 }
             }
             catch (Exception Ex)
@@ -108,7 +109,9 @@ namespace JALVEMEX.ViewModel.FRMS
             string sRetVal = "";
             try
             {
-                CultureInfo.GetCultures(CultureTypes.SpecificCultures).Select(ri => new RegionInfo(ri.Name)).FirstOrDefault(ri => (string.Equals(ri.TwoLetterISORegionName, sCountryCode) || string.Equals(ri.ThreeLetterISORegionName, sCountryCode)));
+                RegionInfo region = CultureInfo.GetCultures(CultureTypes.SpecificCultures).Select(ri => new RegionInfo(ri.Name)).FirstOrDefault(ri => (string.Equals(ri.TwoLetterISORegionName, sCountryCode) || string.Equals(ri.ThreeLetterISORegionName, sCountryCode)));
+                if (region != null)
+                    sRetVal = region.NativeName;
             }
             catch (Exception ex)
             {

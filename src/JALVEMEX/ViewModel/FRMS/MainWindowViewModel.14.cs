@@ -279,22 +279,22 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
+                // Tooltips longer than 63 characters are cut to 60 characters plus "...",
+                // giving 63 in total; for example, a 70-character text becomes 60 characters
+                // and an ellipsis.
+                if (!string.IsNullOrEmpty(sToolTip) && sToolTip.Length > 63)
+                {
+                    sToolTip = sToolTip.Substring(0, 60) + "...";
+                }
                 if (!GlobalObjects.SILENT_APP)
                 {
-                    // Tooltips longer than 65 characters are cut to 62 characters plus "...",
-                    // giving 65 in total; for example, a 70-character text becomes 62 characters
-                    // and an ellipsis.
-                    if (!string.IsNullOrEmpty(sToolTip) && sToolTip.Length > 65)
-                    {
-                        sToolTip = sToolTip.Substring(0, 62) + "...";
-                    }
                     ShowShellTrayIcon(3, GlobalObjects.GetProductNameDesc(), sToolTip, ToolTipIcon.Info, "");
                 }
 
                 // The animation restarts from frame 1 even in silent mode; only the balloon is
                 // skipped.
                 XUigyQKonh = 1;
-                // In silent mode the text here has not been shortened.
+                // The text here has already been shortened in every mode.
                 JdWgBDIjF1.Text = sToolTip;
                 DMSqEauUXm(true);
                 // Enabling the timer starts the ticks; the handler must already be attached by

@@ -317,6 +317,10 @@ namespace JALVEMEX.ViewModel.FRMS
         #endregion
 
         #region Method : LoadCustomFonts
+        // Holds the loaded font collection for the lifetime of the application so the returned
+        // family stays valid.
+        private static System.Drawing.Text.PrivateFontCollection m_oCustomFontCollection;
+
         System.Drawing.FontFamily LoadFontFromMem(Byte[] arrFont)
         {
             System.Drawing.FontFamily fontFamily = null;
@@ -326,7 +330,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 // through the pointer.
                 System.Runtime.InteropServices.GCHandle fontData = System.Runtime.InteropServices.GCHandle.Alloc(arrFont, System.Runtime.InteropServices.GCHandleType.Pinned);
                 IntPtr pointer = System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement(arrFont, 0);
-                using (System.Drawing.Text.PrivateFontCollection collection = new System.Drawing.Text.PrivateFontCollection())
+                System.Drawing.Text.PrivateFontCollection collection = new System.Drawing.Text.PrivateFontCollection();
+                m_oCustomFontCollection = collection;
                 {
                     collection.AddMemoryFont(pointer, arrFont.Length);
                     // Only the first family is taken. An empty collection throws, which is logged,

@@ -45,9 +45,8 @@ namespace JALVEMEX.ViewModel.FRMS
 
 
         /// <summary>
-        /// IPC marks the scan as maintenance; every step is guarded by one catch, so a failure part
-        /// way leaves the earlier flags, such as SCAN_RUNNING and the disabled tab navigation, as
-        /// they were set.
+        /// IPC marks the scan as maintenance; every step is guarded by one catch, which on a failure
+        /// part way clears SCAN_RUNNING and enables the tab navigation again.
         /// </summary>
         internal void StartScanNow(bool IPC = false)
         {
@@ -94,6 +93,9 @@ namespace JALVEMEX.ViewModel.FRMS
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("Scan Exception", ex);
+
+                GlobalObjects.SCAN_RUNNING = false;
+                MainViewController.MainTabViewChanging(true);
             }
             finally
             {

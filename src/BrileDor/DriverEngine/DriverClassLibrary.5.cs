@@ -317,7 +317,7 @@ namespace BrileDor.DriverEngine
                     }
                     return true;
                 });
-                RaiseInstallCompleteEvent(driversToInstallCount, OutdatedDriversCount, completedInstallCount, isRestore, isStopped, rescanDriver, installedDrivers);
+                RaiseInstallCompleteEvent(driversToInstallCount, OutdatedDriversCount, failedInstallCount, isRestore, isStopped, rescanDriver, installedDrivers);
             }
             catch (Exception ex)
             {

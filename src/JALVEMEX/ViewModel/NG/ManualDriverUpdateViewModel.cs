@@ -978,8 +978,8 @@ namespace JALVEMEX.ViewModel.NG
                         cUIThread.UIThread(Application.Current.Dispatcher, () =>
                         {
                             oManualDriverUpdateModel.IsRestartRequired = true;
+                            StartTimer();
                         });
-                        StartTimer();
                     }
                     else
                     {

@@ -470,11 +470,11 @@ namespace JALVEMEX.ViewModel.NG
                     return;
                 }
 
-                // A member counts as selected when its check box is true or null (indeterminate),
-                // so this can pick up more items than the title count, which counts only true.
+                // A member counts as selected only when its check box is true, matching the
+                // title count.
                 SelectedDrivers = new List<DriverInformation>(oBackupDriverModel.LsBackUpDrivers
                                                         .SelectMany<DriverCategoryModel, DriverItemModel>(d => d.Members)
-                                                        .Where(c => c.bIsSelected == true || !c.bIsSelected.HasValue)
+                                                        .Where(c => c.bIsSelected == true)
                                                         .Select(x => x.Item));
                 if (SelectedDrivers.Count > 0)
                 {
@@ -663,7 +663,7 @@ namespace JALVEMEX.ViewModel.NG
                     oBackupDriverModel.DriverSelectedCount = intSelectedItems;
                     oBackupDriverModel.DriverBackupCount = intTotalBackupDriver;
                     oBackupDriverModel.DriverFailedCount = intTotalSelectedDriverCount;
-                    // Failed count starts as the engine's selected count and is replaced by the
+                    // Failed count starts as the engine's failure count and is replaced by the
                     // difference between items checked in this view and drivers actually backed up
                     // whenever the two differ; with 10 checked and 8 backed up it shows 2.
                     if(intSelectedItems != intTotalBackupDriver)

@@ -645,8 +645,8 @@ namespace JALVEMEX.ViewModel.NG
         {
             try
             {
-                string status = $"Installed {TotalDrivers} error(s) out of {TotalRestoreDriver} Drivers - " +
-                                $"Total Drivers Restored: {CurrentDriverProgress}";
+                string status = $"Installed {FailedCount} error(s) out of {TotalDrivers} Drivers - " +
+                                $"Total Drivers Restored: {this.TotalSelectedDriver - FailedCount}";
 
                 cUIThread.UIThread(Application.Current.Dispatcher, delegate
                 {

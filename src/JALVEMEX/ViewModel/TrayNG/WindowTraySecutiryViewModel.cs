@@ -471,10 +471,9 @@ namespace JALVEMEX.ViewModel.TrayNG
                     IsShowUpgradeNow = true;
                     ViewUpgrade = StringLoader.GetString("SysScanResult_ViewUpgrade");
                     UpgradeNow = StringLoader.GetString("TXT_UpgradeNow");
-                    // The first argument is passed as a literal format string, not looked up
-                    // through StringLoader, so the count and label only appear if that text holds
-                    // placeholders.
-                    SecurityTitle = string.Format("Txt_DetetctedItems", oLastScanSettings.SecCount, StringLoader.GetString("SC_TH"));
+                    // The format string is looked up through StringLoader, so the count and label
+                    // appear where that text holds placeholders.
+                    SecurityTitle = string.Format(StringLoader.GetString("Txt_DetetctedItems"), oLastScanSettings.SecCount, StringLoader.GetString("SC_TH"));
                     SecurityTitleColor = oLastScanSettings.IsPUAPIPItemFound ? "#FFE01B24" : "#FF00AFE0";
                     if (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.SubscriptionExpired)
                     {
@@ -499,7 +498,7 @@ namespace JALVEMEX.ViewModel.TrayNG
                     IsShowUpgradeNow = false;
                     ThreatName = StringLoader.GetString("PCCleaner_Title");
                     ViewUpgrade = StringLoader.GetString("SysScanResult_ViewUpgrade_Upgrade");
-                    SecurityTitle = string.Format("Txt_DetactedItemsForCleaning", ScanCount, StringLoader.GetString("Txt_Found"));
+                    SecurityTitle = string.Format(StringLoader.GetString("Txt_DetactedItemsForCleaning"), ScanCount, StringLoader.GetString("Txt_Found"));
                     SecurityTitleColor = "#FF00AFE0";
                     if (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.SubscriptionExpired)
                     {

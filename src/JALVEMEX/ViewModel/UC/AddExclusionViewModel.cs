@@ -322,9 +322,9 @@ namespace JALVEMEX.ViewModel.UC
                                 }
                                 else if (sExclusionExistingFolder.Length > sExclusionAddFolder.Length)
                                 {
-                                    // Substring test, not a path-segment test: an existing
-                                    // "c:\data2" contains a new "c:\data", so picking a shorter
-                                    // sibling prefix is reported as overlapping too.
+                                    // CreatePath ends both paths in a separator, so an existing
+                                    // "c:\data2\" does not contain a new "c:\data\": a shorter
+                                    // sibling prefix is not reported as overlapping.
                                     if (sExclusionExistingFolder.Contains(sExclusionAddFolder))
                                     {
                                         bIsFolderExist = true;

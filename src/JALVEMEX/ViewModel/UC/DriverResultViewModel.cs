@@ -257,7 +257,7 @@ namespace JALVEMEX.ViewModel.UC
                 this.oDriverResultModel.IsTrialVersion = GlobalObjects.IsShowManualCleanContent();
                 this.oDriverResultModel.FixItemsNow = StringLoader.GetString("str_fix_items_now");
 
-                if (oDriverResultModel.lstResult != null)
+                if (oDriverResultModel.lstResult != null && ReferenceEquals(oList, m_lastSource))
                 {
                     // The list is replaced only when it already exists; if lstResult is null it
                     // stays null, and the Add calls below throw and are logged per item.
@@ -317,7 +317,7 @@ namespace JALVEMEX.ViewModel.UC
                                 // This method runs on the worker thread, so every add is sent to
                                 // the UI dispatcher. The bound BindingList must only be changed on
                                 // the thread that owns the view.
-                                cUIThread.UIThread(Application.Current.Dispatcher, () => oDriverResultModel.lstResult.Add(oDriverResultItem));
+                                cUIThread.UIThread(Application.Current.Dispatcher, () => { if (ReferenceEquals(oList, m_lastSource)) oDriverResultModel.lstResult.Add(oDriverResultItem); });
                             }
                         }
                         catch (Exception ex)
@@ -356,9 +356,9 @@ namespace JALVEMEX.ViewModel.UC
                 // worker.
                 AsyncLoad();
                 oDriverResultModel.IsAppEsteemFlow = GlobalObjects.IsAppEsteemFlow();
-                // The original list, not the copy, is passed to the worker. DoWork ignores any
-                // argument that is not a List<ScanResult>.
-                m_oDriverScanResultWorker.RunWorkerAsync(lstScanResult);
+                // The copy is passed to the worker, so a load whose source is no longer the last
+                // one stops adding items. DoWork ignores any argument that is not a List<ScanResult>.
+                m_oDriverScanResultWorker.RunWorkerAsync(m_lastSource);
             }
             catch (Exception ex)
             {

@@ -209,6 +209,8 @@ namespace JALVEMEX.ViewModel.UC
 
             try
             {
+                // A tick from a timer that has already been stopped or replaced does nothing.
+                if (!ReferenceEquals(sender, myTimer)) return;
                 // The countdown starts at one minute, so there are 60 ticks that each take off a
                 // second, from 0:59 down to 0:00. The restart then fires on the 61st tick, about
                 // 61 seconds after the start.
@@ -256,9 +258,8 @@ namespace JALVEMEX.ViewModel.UC
                 {
                     myTimer.Enabled = false;
                     // Detaches the handler before Dispose. A tick already queued on the thread
-                    // pool can still run after this line. Because that tick calls RestartNow,
-                    // callers that cancel must not rely on this call alone to rule out one last
-                    // tick.
+                    // pool can still run after this line, but it no longer matches myTimer and
+                    // returns without counting down or calling RestartNow.
                     myTimer.Elapsed -= new ElapsedEventHandler(DelayTimer_TickEvent);
                     myTimer.Dispose();
                     myTimer = null;

@@ -262,12 +262,12 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				}
 				// The existence test uses the trimmed path, but the untrimmed value is what gets
 				// stored further down.
-				if (!Directory.Exists(DownloadFolderLoc.Trim()) || DownloadFolderLoc.IndexOf("a") > 0)
+				if (!Directory.Exists(DownloadFolderLoc.Trim()))
 				{
 					cDialogNotifier.InformDialog(StringLoader.GetString("p|&p<k}A4p<B\u007f20p||/4=iP5}P-< k=m\u007f~+( "), string.Format(StringLoader.GetString("-}m6y0<Zi():%\u007fiir|g&{_iNjc8*'i`iR+ii\u007f2_o/j\u007f2d,|/380<8Gs#:;m8~:Gi%Ai6#i,G;BT3=}Ot}~y9k7Vlwx^Ug+iO+o+blyg+o-99w/0i$?med;%N_8}|_,e=}ax+y7xN70=iN]h}:U+~_7iN9wi_q`jzki9[Ix~}4ig]i}08,eiS_K`&+NGi,~-P.iZ9+{M79{g/RWas8:]j_/UNTiR,NAE/x[o;i&N:M,k)x=NL,BY`=0~iz]q&/Cy[|#r]k]wZx7+:,\u00800/:9]Uwi?2y(7F.NY8600=-i9Ni8\u007f}|9w)ii%xi/sYxK_/u6i)N}kd*fE54(:066o{%mi<~+9LhuNj7iNm@9iN+\\hiNM]z6iMNi --m3>2z1btgN@s=ir4M{{ xN2=i{6i]rqi^>)?_=z.:[xm+p.u7~x}m%W9e[xm6+YX`[8xuNP.Bq"), StringLoader.GetString("W5MO6:$~60\u0080@=N6o]g//030))%i4lz*3aQNsw$SA\t1]3-0")), MessageDialogType.OK, E2YTbx8nSo);
 					return;
 				}
-				if (!Directory.Exists(BackupFolderLoc.Trim()) || BackupFolderLoc.IndexOf("w") > 0)
+				if (!Directory.Exists(BackupFolderLoc.Trim()))
 				{
 					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|3[3\u007f|-<\\~5\u007f~14whkA|}{f0<iP5}P=<i\u007f/="), string.Format(StringLoader.GetString("\u007fI<Q;:9y%i~|4/_2zd`.N5u]c]e)F.50iPyD,LP:$8iF)Mv7y@xi_~vP3H&%f.cezbD/>"), StringLoader.GetString("W5MO}|?}8eiS_Qa<ly:}2&1es@Qfkix?Q")), MessageDialogType.OK, E2YTbx8nSo);
 					return;

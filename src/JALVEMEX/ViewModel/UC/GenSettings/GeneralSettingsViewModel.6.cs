@@ -354,7 +354,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 if (oDaysofWeek == DaysOfTheWeek.AllDays)
                 {
-                    result = string.Format("LBL_EVERYWEEKFROM", StringLoader.GetString("LBL_MON"),
+                    result = string.Format(StringLoader.GetString("LBL_EVERYWEEKFROM"), StringLoader.GetString("LBL_MON"),
                           StringLoader.GetString("LBL_TUE"), StringLoader.GetString("LBL_WED"), StringLoader.GetString("LBL_THU")
                          , StringLoader.GetString("LBL_FRI"), StringLoader.GetString("LBL_SAT"), StringLoader.GetString("LBL_SUN")
                           );

@@ -287,7 +287,8 @@ namespace JALVEMEX.ViewModel.UC
                 // APP_BUSY and the disabled top menu stay set until RunWorkerCompleted clears
                 // them, which keeps the user from starting other work while the list is rebuilt.
                 GlobalObjects.APP_BUSY = true;
-                MainWindowViewModel olstrtmgrvm = (MainWindowViewModel)((Window)App.oMainWindowReference).DataContext;
+                MainWindowViewModel olstrtmgrvm = null;
+                JALVEMEX.ViewModel.Utils.cUIThread.UIThread(Application.Current.Dispatcher, () => olstrtmgrvm = (MainWindowViewModel)((Window)App.oMainWindowReference).DataContext);
                 olstrtmgrvm.EnableDisableTopMenuGrid(false);
                 // The old rows are cleared and the loader is shown before the scan, so the view
                 // never shows stale items beside the spinner.
@@ -410,12 +411,12 @@ namespace JALVEMEX.ViewModel.UC
                                 // The last argument selects the action: true enables, false
                                 // disables, as in DisableItemCommand_Execute.
                                 oStartupManager.EnableDisableItem(StartMgrItems, true, false, true);
-                                // The AutoLaunch setting and its registry value are set to false
-                                // here as in the disable and delete paths, so the stored setting
-                                // is written only when it was true.
-                                if (GlobalObjects.GENERAL_SETTINGS.AutoLaunch)
+                                // The AutoLaunch setting and its registry value are set to true
+                                // here, the opposite of the disable and delete paths, so the
+                                // stored setting is written only when it was false.
+                                if (!GlobalObjects.GENERAL_SETTINGS.AutoLaunch)
                                 {
-                                    GlobalObjects.GENERAL_SETTINGS.AutoLaunch = false;
+                                    GlobalObjects.GENERAL_SETTINGS.AutoLaunch = true;
                                     GlobalObjects.SetCommonRegValue("AutoLaunch", Convert.ToInt32(GlobalObjects.GENERAL_SETTINGS.AutoLaunch), Microsoft.Win32.RegistryValueKind.DWord);
                                 }
                             }

@@ -53,7 +53,7 @@ namespace JALVEMEX.ViewModel.Utils
         /// <summary>
         /// Named colours like this one convert through ToSolidColorBrush just as the hex codes do.
         /// </summary>
-        public const string NOTSTARTEDTXT1_COLOR = "Grey";
+        public const string NOTSTARTEDTXT1_COLOR = "Gray";
         public const string ERRORTXT1_COLOR = "#ff4c58";
         public const string SAFETXT1_COLOR = "#0DF4A9";
         /// <summary>
@@ -101,7 +101,7 @@ namespace JALVEMEX.ViewModel.Utils
         {
             try
             {          
-                // BrushConverter also accepts named colours such as "Grey" and "Red", so both the
+                // BrushConverter also accepts named colours such as "Gray" and "Red", so both the
                 // hex constants and the named ones in this class convert; the cast holds because a
                 // colour string always yields a SolidColorBrush.
                 return (System.Windows.Media.SolidColorBrush)

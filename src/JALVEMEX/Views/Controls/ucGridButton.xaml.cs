@@ -134,8 +134,7 @@ namespace JALVEMEX.Views.Controls
             set { SetValue(GridButtonNormalColorProperty, value); }
         }
         /// <summary>
-        /// Stores into a static field shared by every tile. The new brush is seen only at the next
-        /// selection change, not on the current background.
+        /// Stores into this tile's field and applies it to the background while unselected.
         /// </summary>
         private static void OnGridButtonNormalColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -143,7 +142,10 @@ namespace JALVEMEX.Views.Controls
             {
                 // The cast fails when the new value is not a Brush. The exception is traced and
                 // the previous brush is kept.
-                normalBrush = (Brush)e.NewValue;
+                ucGridButton ucGridButtonCurr = (ucGridButton)d;
+                ucGridButtonCurr.normalBrush = (Brush)e.NewValue;
+                if (!ucGridButtonCurr.GridButtonSelected)
+                    ucGridButtonCurr.grdGridButton.Background = ucGridButtonCurr.normalBrush;
             }
             catch (Exception ex)
             {
@@ -158,14 +160,14 @@ namespace JALVEMEX.Views.Controls
             set { SetValue(GridButtonSelectedColorProperty, value); }
         }
         /// <summary>
-        /// Shared across all instances, like the normal brush. It takes effect the next time any
-        /// tile becomes selected.
+        /// Per tile, like the normal brush. It takes effect the next time this tile becomes
+        /// selected.
         /// </summary>
         private static void OnGridButtonSelectedColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
             {
-                selectedBrush = (Brush)e.NewValue;
+                ((ucGridButton)d).selectedBrush = (Brush)e.NewValue;
             }
             catch (Exception ex)
             {
@@ -187,7 +189,10 @@ namespace JALVEMEX.Views.Controls
         {
             try
             {
-                normalTitleBrush = (Brush)e.NewValue;
+                ucGridButton ucGridButtonCurr = (ucGridButton)d;
+                ucGridButtonCurr.normalTitleBrush = (Brush)e.NewValue;
+                if (!ucGridButtonCurr.GridButtonSelected)
+                    ucGridButtonCurr.tbGridButtonTitle.Foreground = ucGridButtonCurr.normalTitleBrush;
             }
             catch (Exception ex)
             {
@@ -208,7 +213,7 @@ namespace JALVEMEX.Views.Controls
         {
             try
             {
-                selectedTextBrush = (Brush)e.NewValue;
+                ((ucGridButton)d).selectedTextBrush = (Brush)e.NewValue;
             }
             catch (Exception ex)
             {
@@ -226,7 +231,7 @@ namespace JALVEMEX.Views.Controls
             }
         }
         /// <summary>
-        /// Restyles the tile from the shared static brushes. Thickness stays 1 in both states, so
+        /// Restyles the tile from its own brushes. Thickness stays 1 in both states, so
         /// selecting does not shift the layout.
         /// </summary>
         private static void OnGridButtonSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -240,21 +245,21 @@ namespace JALVEMEX.Views.Controls
                 // Selected state applies one text brush to all three labels.
                 if ((bool)e.NewValue)
                 {
-                    ucGridButtonCurr.grdGridButton.Background = selectedBrush;
+                    ucGridButtonCurr.grdGridButton.Background = ucGridButtonCurr.selectedBrush;
                     ucGridButtonCurr.grdGridButton.BorderThickness = new Thickness(1, 1, 1, 1);
-                    ucGridButtonCurr.tbGridButtonTitle.Foreground = selectedTextBrush;
-                    ucGridButtonCurr.tbGridButtonDescription.Foreground = selectedTextBrush;
-                    ucGridButtonCurr.tbGridButtonRecommended.Foreground = selectedTextBrush;
+                    ucGridButtonCurr.tbGridButtonTitle.Foreground = ucGridButtonCurr.selectedTextBrush;
+                    ucGridButtonCurr.tbGridButtonDescription.Foreground = ucGridButtonCurr.selectedTextBrush;
+                    ucGridButtonCurr.tbGridButtonRecommended.Foreground = ucGridButtonCurr.selectedTextBrush;
                 }
                 else
                 {
                     // The unselected state restores three separate text brushes, matching the
                     // constructor's initial look.
-                    ucGridButtonCurr.grdGridButton.Background = normalBrush;
+                    ucGridButtonCurr.grdGridButton.Background = ucGridButtonCurr.normalBrush;
                     ucGridButtonCurr.grdGridButton.BorderThickness = new Thickness(1, 1, 1, 1);
-                    ucGridButtonCurr.tbGridButtonTitle.Foreground = normalTitleBrush;
-                    ucGridButtonCurr.tbGridButtonDescription.Foreground = normalDescriptionBrush;
-                    ucGridButtonCurr.tbGridButtonRecommended.Foreground = normalRecommendedBrush;
+                    ucGridButtonCurr.tbGridButtonTitle.Foreground = ucGridButtonCurr.normalTitleBrush;
+                    ucGridButtonCurr.tbGridButtonDescription.Foreground = ucGridButtonCurr.normalDescriptionBrush;
+                    ucGridButtonCurr.tbGridButtonRecommended.Foreground = ucGridButtonCurr.normalRecommendedBrush;
                 }
             }
             catch (Exception ex)
@@ -302,8 +307,7 @@ namespace JALVEMEX.Views.Controls
         }
         public static DependencyProperty GridButtonCommandParameterProperty = DependencyProperty.Register("GridButtonCommandParameter", typeof(object), typeof(ucGridButton), new UIPropertyMetadata(null, OnGridButtonCommandParameterChanged));
         /// <summary>
-        /// Caches the parameter in a per-instance field, unlike the colour brushes, which are
-        /// static.
+        /// Caches the parameter in a per-instance field, like the colour brushes.
         /// </summary>
         private static void OnGridButtonCommandParameterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -325,15 +329,14 @@ namespace JALVEMEX.Views.Controls
         #region Private Members
 
         /// <summary>
-        /// These brushes are static, so every tile reads the same set. Each new tile's constructor
-        /// resets them to the built-in colours.
+        /// These brushes belong to each tile. The constructor sets them to the built-in colours.
         /// </summary>
-        private static System.Windows.Media.Brush normalBrush;
-        private static System.Windows.Media.Brush selectedBrush;
-        private static System.Windows.Media.Brush normalTitleBrush;
-        private static System.Windows.Media.Brush normalDescriptionBrush;
-        private static System.Windows.Media.Brush selectedTextBrush;
-        private static System.Windows.Media.Brush normalRecommendedBrush;
+        private System.Windows.Media.Brush normalBrush;
+        private System.Windows.Media.Brush selectedBrush;
+        private System.Windows.Media.Brush normalTitleBrush;
+        private System.Windows.Media.Brush normalDescriptionBrush;
+        private System.Windows.Media.Brush selectedTextBrush;
+        private System.Windows.Media.Brush normalRecommendedBrush;
         private object commandParameter;
 
         #endregion

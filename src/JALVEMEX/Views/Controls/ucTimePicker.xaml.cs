@@ -14,15 +14,15 @@ namespace JALVEMEX.Views.Controls
     public partial class ucTimePicker : UserControl
     {
         /// <summary>
-        /// Held in a static field, so every ucTimePicker in the process reads and writes this one
-        /// value. DateTime.MinValue stands for "no time set" and is what makes the watermark show.
+        /// Held per instance, so each ucTimePicker reads and writes its own value.
+        /// DateTime.MinValue stands for "no time set" and is what makes the watermark show.
         /// </summary>
-        private static DateTime dtmTime = DateTime.MinValue;
+        private DateTime dtmTime = DateTime.MinValue;
         /// <summary>
-        /// Also static. It holds the IsAmPm value of whichever instance changed last, and key
-        /// navigation, stepping and display in every instance read it.
+        /// Also per instance. It holds this instance's IsAmPm value, and its key navigation,
+        /// stepping and display read it.
         /// </summary>
-        private static bool IsAmPmSet = true;
+        private bool IsAmPmSet = true;
         private static string AM = "AM", PM = "PM";
         private SolidColorBrush _hrColor, _arColor;
 
@@ -41,10 +41,10 @@ namespace JALVEMEX.Views.Controls
             try
             {
                 ucTimePicker _set = (ucTimePicker)d;
-                // Copies the new value into the static flag. Other instances pick it up the next
-                // time they draw or handle keys.
+                // Copies the new value into this instance's flag. It is used the next time the
+                // instance draws or handles keys.
                 _set.IsAmPm = (bool)e.NewValue;
-                IsAmPmSet = _set.IsAmPm;
+                _set.IsAmPmSet = _set.IsAmPm;
             }
             catch (Exception ex)
             {
@@ -79,10 +79,10 @@ namespace JALVEMEX.Views.Controls
 
                 if (!string.IsNullOrEmpty(_set.WaterMarkTextString))
                 {
-                    // A non-empty watermark resets the shared value to "no time set", so the
+                    // A non-empty watermark resets the instance's value to "no time set", so the
                     // watermark is what shows first.
-                    dtmTime = DateTime.MinValue;
-                    if (dtmTime == DateTime.MinValue)
+                    _set.dtmTime = DateTime.MinValue;
+                    if (_set.dtmTime == DateTime.MinValue)
                     {
                         _set.grdTime.Visibility = System.Windows.Visibility.Hidden;
                         _set.grdWatermark.Visibility = System.Windows.Visibility.Visible;
@@ -126,21 +126,21 @@ namespace JALVEMEX.Views.Controls
             {
                 _set = (ucTimePicker)d;
                 _set.CustomDateTime = (string)e.NewValue;
-                // The text is turned into the shared DateTime before anything is drawn. Every
+                // The text is turned into the instance's DateTime before anything is drawn. Every
                 // field below reads from this one value.
-                dtmTime = _set.CustomDateTime.GetStringToDateTime();
-                if (IsAmPmSet)
+                _set.dtmTime = _set.CustomDateTime.GetStringToDateTime();
+                if (_set.IsAmPmSet)
                 {
                     _set.grdAmPm.Visibility = System.Windows.Visibility.Visible;
                     // In AM/PM mode the hour comes from the 12-hour format string. It is parsed to
                     // an int and formatted again with int_format so all three fields share one
                     // look.
-                    _set.txtHours.Text = Convert.ToInt32(dtmTime.ToString(Constants.hh_format)).ToString(Constants.int_format);
-                    _set.txtMinuts.Text = Convert.ToInt32(dtmTime.ToString(Constants.mm_format)).ToString(Constants.int_format);
-                    _set.txtSeconds.Text = Convert.ToInt32(dtmTime.ToString(Constants.ss_format)).ToString(Constants.int_format);
+                    _set.txtHours.Text = Convert.ToInt32(_set.dtmTime.ToString(Constants.hh_format)).ToString(Constants.int_format);
+                    _set.txtMinuts.Text = Convert.ToInt32(_set.dtmTime.ToString(Constants.mm_format)).ToString(Constants.int_format);
+                    _set.txtSeconds.Text = Convert.ToInt32(_set.dtmTime.ToString(Constants.ss_format)).ToString(Constants.int_format);
                     // Uses strictly greater than 12 hours: 12:00:00 shows AM, 12:00:01 and later
                     // show PM, and times before noon show AM.
-                    if (dtmTime.TimeOfDay.TotalHours > 12)
+                    if (_set.dtmTime.TimeOfDay.TotalHours > 12)
                         _set.txtAmPm.Text = PM;
                     else
                         _set.txtAmPm.Text = AM;
@@ -150,15 +150,15 @@ namespace JALVEMEX.Views.Controls
                     _set.grdAmPm.Visibility = System.Windows.Visibility.Hidden;
                     // In 24-hour mode the hour, minute and second are taken straight from the
                     // DateTime fields.
-                    _set.txtHours.Text = dtmTime.Hour.ToString(Constants.int_format);
-                    _set.txtMinuts.Text = dtmTime.Minute.ToString(Constants.int_format);
-                    _set.txtSeconds.Text = dtmTime.Second.ToString(Constants.int_format);
+                    _set.txtHours.Text = _set.dtmTime.Hour.ToString(Constants.int_format);
+                    _set.txtMinuts.Text = _set.dtmTime.Minute.ToString(Constants.int_format);
+                    _set.txtSeconds.Text = _set.dtmTime.Second.ToString(Constants.int_format);
                 }
                 // The display swaps between time and watermark only when watermark text exists.
                 // Without it the time grid stays as it is.
                 if (!string.IsNullOrEmpty(_set.WaterMarkTextString))
                 {
-                    if (dtmTime == DateTime.MinValue)
+                    if (_set.dtmTime == DateTime.MinValue)
                     {
                         _set.grdTime.Visibility = System.Windows.Visibility.Hidden;
                         _set.grdWatermark.Visibility = System.Windows.Visibility.Visible;
@@ -227,8 +227,8 @@ namespace JALVEMEX.Views.Controls
             try
             {
                 this.InitializeComponent();
-                // Starts the shared value at the current time, so the first step or digit works
-                // from now and not from "no time set".
+                // Starts this instance's value at the current time, so the first step or digit
+                // works from now and not from "no time set".
                 dtmTime = DateTime.Now;
                 // KeyDown is handled on the whole control, so keys reach the picker while any of
                 // its toggle buttons has focus.
@@ -471,8 +471,8 @@ namespace JALVEMEX.Views.Controls
                     }));
                 }
                 // Writing CustomDateTime runs OnpaCustomDateTimeChanged, which redraws hours,
-                // minutes, seconds and AM/PM from the shared value. This is the only refresh after
-                // an edit.
+                // minutes, seconds and AM/PM from this instance's value. This is the only refresh
+                // after an edit.
                 CustomDateTime = dtmTime.GetDateTimeToString();
             }
             catch (Exception ex)

@@ -25,7 +25,9 @@ public class cToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem
         try
         {
            
-            oFont = new System.Drawing.Font(GlobalObjects.oAppFontFamily, cDPIHelper.GetDPIDependentSize(12));
+            Font oGlobalFont = new System.Drawing.Font(GlobalObjects.oAppFontFamily, cDPIHelper.GetDPIDependentSize(12));
+            oFont.Dispose();
+            oFont = oGlobalFont;
         }
         catch (Exception ex)
         {
@@ -164,7 +166,8 @@ public class cToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem
                                                this.ContentRectangle.Top,
                                                this.ContentRectangle.Width,
                                                this.ContentRectangle.Height));
-                    g.DrawString(sFontSting, this.GetFontFamiliy(), Brushes.Black, new PointF(this.ContentRectangle.Left + 3, this.ContentRectangle.Top + 10));
+                    using (Font oGlyphFont = this.GetFontFamiliy())
+                        g.DrawString(sFontSting, oGlyphFont, Brushes.Black, new PointF(this.ContentRectangle.Left + 3, this.ContentRectangle.Top + 10));
                     // The text starts at x+35, leaving the strip left of the vertical line at x=30
                     // for sFontSting.
                     g.DrawString(this.Text, this.Font, Brushes.Black, new PointF(this.ContentRectangle.Left + 35, this.ContentRectangle.Top + 8));
@@ -180,7 +183,8 @@ public class cToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem
                                                this.ContentRectangle.Top,
                                                this.ContentRectangle.Width,
                                                this.ContentRectangle.Height));
-                    g.DrawString(sFontSting, GetFontFamiliy(), Brushes.Black, new PointF(this.ContentRectangle.Left + 3, this.ContentRectangle.Top + 10));
+                    using (Font oGlyphFont = GetFontFamiliy())
+                        g.DrawString(sFontSting, oGlyphFont, Brushes.Black, new PointF(this.ContentRectangle.Left + 3, this.ContentRectangle.Top + 10));
                     g.DrawString(this.Text, this.Font, Brushes.Black, new PointF(this.ContentRectangle.Left + 35, this.ContentRectangle.Top + 8));
                     if (bIsDrawLine)
                     {

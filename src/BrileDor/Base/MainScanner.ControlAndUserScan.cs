@@ -16,7 +16,7 @@ namespace BrileDor.Base
   public partial class MainScanner : cCleanerBase
   {
     /// <summary>
-    /// Runs four phases in a fixed order. Each phase first calls bUmtoXTHYca with its sub type and
+    /// Runs four phases in a fixed order. Each phase first calls _LabelChange with its sub type and
     /// result type, and then walks its keys. Cancellation is checked before each key, and any
     /// exception ends all remaining phases. It is logged, never rethrown.
     /// </summary>
@@ -24,7 +24,7 @@ namespace BrileDor.Base
     {
       try
       {
-        this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(unchecked(-1445661116 + -1855670237) ^ 993965487), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1825059993 ^ 1825517421), eSubTypes.Control, REG_RESULT_TYPE.ControlAppID);
+        this._LabelChange(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(unchecked(-1445661116 + -1855670237) ^ 993965487), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1825059993 ^ 1825517421), eSubTypes.Control, REG_RESULT_TYPE.ControlAppID);
         foreach (string name in this._cLightning.EnumKeys(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548712590)))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
@@ -34,8 +34,8 @@ namespace BrileDor.Base
               this.CheckAppIdReference(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1640961154 ^ 1640499398) + name);
               this.CheckServerPaths(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-101268441 ^ -101590941) + name);
               this.CheckTypeLibReference(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-672356855 ^ -672417203) + name);
-              this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2134982241 ^ 2135071507), name);
-              this.bpEto7xGBiU();
+              this._CurrentPath(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2134982241 ^ 2135071507), name);
+              this._KeyCount();
             }
           }
           else
@@ -46,7 +46,7 @@ namespace BrileDor.Base
             return;
           }
         }
-        this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~-1866330524 ^ 1866132943), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1866141210 ^ -1866207856), eSubTypes.Control, REG_RESULT_TYPE.ControlInterfaceType);
+        this._LabelChange(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~-1866330524 ^ 1866132943), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1866141210 ^ -1866207856), eSubTypes.Control, REG_RESULT_TYPE.ControlInterfaceType);
         foreach (string keyName in this._cLightning.EnumKeys(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1891852647 ^ -1891925449)))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
@@ -54,8 +54,8 @@ namespace BrileDor.Base
             if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, keyName))
             {
               this.CheckInterfaceReferences(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~1551738268 ^ -1551546713) + keyName);
-              this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548469194), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(71668496 ^ 1421187247 ^ 1358370683) + keyName);
-              this.bpEto7xGBiU();
+              this._CurrentPath(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548469194), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(71668496 ^ 1421187247 ^ 1358370683) + keyName);
+              this._KeyCount();
             }
           }
           else
@@ -64,15 +64,15 @@ namespace BrileDor.Base
             return;
           }
         }
-        this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1250652141 - 396793629 ^ 853787660), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2064819938 << 2 ^ 330463364), eSubTypes.Control, REG_RESULT_TYPE.ControlTypeLib);
+        this._LabelChange(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1250652141 - 396793629 ^ 853787660), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2064819938 << 2 ^ 330463364), eSubTypes.Control, REG_RESULT_TYPE.ControlTypeLib);
         foreach (string keyName in this._cLightning.EnumKeys(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(unchecked(-1445661116 + -1855670237) ^ 993964837)))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
           {
             // This phase does not consult the exclusion list, unlike the other three.
             this.CheckTypeLibFiles(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1634012046 ^ 1633818330) + keyName);
-            this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1521004816 ^ 1521161314), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 628708941) + keyName);
-            this.bpEto7xGBiU();
+            this._CurrentPath(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1521004816 ^ 1521161314), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 628708941) + keyName);
+            this._KeyCount();
           }
           else
           {
@@ -80,7 +80,7 @@ namespace BrileDor.Base
             return;
           }
         }
-        this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112185096), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1370993802 ^ 1370532120), eSubTypes.Control, REG_RESULT_TYPE.ControlClassSubOpen);
+        this._LabelChange(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112185096), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1370993802 ^ 1370532120), eSubTypes.Control, REG_RESULT_TYPE.ControlClassSubOpen);
         foreach (string str in this.GetSubKeysRecursive(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, ""))
         {
           if (!this._oProcessAsyncBackgroundWorker.CancellationPending)
@@ -88,11 +88,11 @@ namespace BrileDor.Base
             // Entries are lower-cased only for the two pattern tests. The exclusion lookup gets
             // the original casing with its first character dropped by Substring(1), so a
             // one-character-or-longer name is assumed here.
-            if ((this.BFVtoj5QCSj.IsMatch(str.ToLower()) || this.iHhtoh8hfU2.IsMatch(str.ToLower())) && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str.Substring(1)))
+            if ((this.rgxLinkName.IsMatch(str.ToLower()) || this.rgxDirectory.IsMatch(str.ToLower())) && !GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.Control, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str.Substring(1)))
             {
               this.CheckClassCommand(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, str);
-              this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1372644214 ^ -1372800520), str);
-              this.bpEto7xGBiU();
+              this._CurrentPath(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1372644214 ^ -1372800520), str);
+              this._KeyCount();
             }
           }
           else
@@ -158,11 +158,11 @@ namespace BrileDor.Base
             {
               string str = this.CleanPath(path);
               if (!this.FileExists(str))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlClassSubOpen);
+                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlClassSubOpen);
             }
           }
           else if (this.ScanEmptyKey && path.Length == 0 && this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.lkbtow71MRH, MainScanner.WlntorTCj8K, REG_RESULT_TYPE.ControlClassSubOpen);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, MainScanner.sEmptyKeyValue, REG_RESULT_TYPE.ControlClassSubOpen);
         }
       }
       catch (Exception ex)
@@ -183,7 +183,7 @@ namespace BrileDor.Base
         if (sSubKey.StartsWith(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 629016595)))
         {
           if (this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.lkbtow71MRH, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548711970), REG_RESULT_TYPE.ControlClassSubExt);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548711970), REG_RESULT_TYPE.ControlClassSubExt);
         }
         else
         {
@@ -194,7 +194,7 @@ namespace BrileDor.Base
             {
               string path = this.CleanPath(str);
               if (!this.FileExists(path))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916532281 + 1211006916 ^ 294276403), MainScanner.lkbtow71MRH, path, REG_RESULT_TYPE.ControlClassSubOpen);
+                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916532281 + 1211006916 ^ 294276403), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubOpen);
             }
           }
           if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1111646107 ^ 1111835001)))
@@ -206,7 +206,7 @@ namespace BrileDor.Base
               // The second command also requires IsValidPath on the cleaned path, so a missing
               // file alone is not enough here, unlike the first command.
               if (!this.FileExists(path) && this.IsValidPath(path))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.lkbtow71MRH, path, REG_RESULT_TYPE.ControlClassSubEdit);
+                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubEdit);
             }
           }
         }
@@ -239,7 +239,7 @@ namespace BrileDor.Base
               // never examined.
               if (this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1838746956 ^ 1839075352) + str))
                 break;
-              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlInterfaceType);
+              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceType);
               break;
             }
           }
@@ -263,7 +263,7 @@ namespace BrileDor.Base
               // reference ends the pass just as a reported one does.
               if (this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~1551738268 ^ -1551546841) + str))
                 break;
-              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlInterfaceProxy);
+              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceProxy);
               break;
             }
           }
@@ -292,27 +292,27 @@ namespace BrileDor.Base
           // applied only for the existence test, and IsValidPath is given the raw value. The raw
           // value is what gets reported.
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-418424767 ^ -418887769)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1841781625 ^ -1808092488 ^ -100993497), "");
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858272415), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858272415), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 628714303)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916910999 ^ -916575153), "");
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2065905046 >> 2 ^ -516943138), MainScanner.lkbtow71MRH, str, REG_RESULT_TYPE.ControlProcServer);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2065905046 >> 2 ^ -516943138), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1866141210 ^ -1866215036)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(391602692 ^ 391135846), "");
-          // Unlike the other three checks, this one reports the fixed MainScanner.O4MtoyqfOVr text
+          // Unlike the other three checks, this one reports the fixed MainScanner.sDefaultKeyData text
           // instead of the value that was read.
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 46752105), MainScanner.lkbtow71MRH, MainScanner.O4MtoyqfOVr, REG_RESULT_TYPE.ControlProcServer);
+            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 46752105), MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlProcServer);
         }
       }
       catch (Exception ex)
@@ -332,7 +332,7 @@ namespace BrileDor.Base
         // absent is.
         if (subKey.Length <= 0 || this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-332269865 + 1479196458 ^ 1146858325) + subKey))
           return;
-        this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112183990), MainScanner.lkbtow71MRH, subKey, REG_RESULT_TYPE.ControlTypeLib);
+        this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112183990), MainScanner.sNotGiven, subKey, REG_RESULT_TYPE.ControlTypeLib);
       }
       catch (Exception ex)
       {
@@ -360,7 +360,7 @@ namespace BrileDor.Base
               // This tests the parent key sSubKey, not the matched subkey name, so every matching
               // subkey of an empty parent is reported.
               if (this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.lkbtow71MRH, MainScanner.O4MtoyqfOVr, REG_RESULT_TYPE.ControlTypeHelp);
+                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlTypeHelp);
             }
             else if (str1.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2119296919 ^ 2119616165)))
             {
@@ -369,7 +369,7 @@ namespace BrileDor.Base
               {
                 string path = this.CleanPath(str2);
                 if (!this.FileExists(path))
-                  this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.lkbtow71MRH, path, REG_RESULT_TYPE.ControlTypeWin32);
+                  this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlTypeWin32);
               }
             }
           }
@@ -389,11 +389,11 @@ namespace BrileDor.Base
     }
 
     /// <summary>
-    /// bUmtoXTHYca runs outside the try block, so an exception from it is not caught here.
+    /// _LabelChange runs outside the try block, so an exception from it is not caught here.
     /// </summary>
     public void UserScan()
     {
-      this.bUmtoXTHYca(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1681861111 >> 5 ^ 52877375), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(792234559 ^ 792701861), eSubTypes.CurrentUser, REG_RESULT_TYPE.User);
+      this._LabelChange(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1681861111 >> 5 ^ 52877375), JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(792234559 ^ 792701861), eSubTypes.CurrentUser, REG_RESULT_TYPE.User);
       try
       {
         GlobalObjects.AppLogger.WriteLogVerbose(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~-468235603 ^ 468685986));
@@ -457,8 +457,8 @@ namespace BrileDor.Base
                     // Progress is reported once per value, not per key. Excluded values advance no
                     // progress.
                     this.CheckValuePath(folder, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, REG_RESULT_TYPE.User, true);
-                    this.EqNtolMRlYb(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2064819938 << 2 ^ 330695148), lpSubKey);
-                    this.bpEto7xGBiU();
+                    this._CurrentPath(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2064819938 << 2 ^ 330695148), lpSubKey);
+                    this._KeyCount();
                   }
                 }
                 else

@@ -91,16 +91,16 @@ namespace BrileDor.Base
         {
             try
             {
-                y4RtoKOS1DP = Environment.GetFolderPath(Environment.SpecialFolder.System).ToUpper() + Enflawer.Language._("MainScanner.GetOSsystemRootDrive()");
-                lpZto6humwx = Environment.GetFolderPath(Environment.SpecialFolder.Programs).ToUpper() + Enflawer.Language._("MainScanner.GetOSsystemRootDrive(1)");
+                sSystemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System).ToUpper() + Enflawer.Language._("MainScanner.GetOSsystemRootDrive()");
+                sProgramsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Programs).ToUpper() + Enflawer.Language._("MainScanner.GetOSsystemRootDrive(1)");
                 // The text up to the first match of the marker is kept. If the marker is missing,
                 // IndexOf returns -1, Substring throws, and the fields that come after it stay
                 // unset.
-                OBotoa1E3YA = y4RtoKOS1DP.Substring(0, y4RtoKOS1DP.IndexOf(Enflawer.Language._("MainScanner.GetOSsystemRootDrive()2")));
+                sWindowsFolder = sSystemFolder.Substring(0, sSystemFolder.IndexOf(Enflawer.Language._("MainScanner.GetOSsystemRootDrive()2")));
                 // These values are built from upper-cased folder paths, so the comparisons in
                 // FixBlackListKeys work on upper case.
-                P58tod43yms = OBotoa1E3YA + "\\";
-                rpstoGieLA0 = OBotoa1E3YA.Substring(0, OBotoa1E3YA.IndexOf(Enflawer.Language._("MainScanner.GetOSsystemRootDrive(2)")))+ "\\";
+                sWindowsFolderWithSlash = sWindowsFolder + "\\";
+                sSystemDrive = sWindowsFolder.Substring(0, sWindowsFolder.IndexOf(Enflawer.Language._("MainScanner.GetOSsystemRootDrive(2)")))+ "\\";
             }
             catch (Exception ex)
             {
@@ -116,7 +116,7 @@ namespace BrileDor.Base
                 int i = 0;
                 // The array starts with one empty slot, and each existing drive resizes it to the
                 // running count. With no ready drive it stays a single null entry.
-                W41toVQGpBH = new string[1];
+                sLogicalDrives = new string[1];
                 foreach (string driveName in strDrives)
                 {
                     // Drives that are not ready, such as an empty optical drive, fail
@@ -124,8 +124,8 @@ namespace BrileDor.Base
                     if (System.IO.Directory.Exists(driveName))
                     {
                         i++;
-                        Array.Resize(ref W41toVQGpBH, i);
-                        W41toVQGpBH[i - 1] = driveName;
+                        Array.Resize(ref sLogicalDrives, i);
+                        sLogicalDrives[i - 1] = driveName;
                     }
                 }
             }
@@ -147,15 +147,15 @@ namespace BrileDor.Base
                     // key contains more than one.
                     if (up.Contains(Enflawer.Language._("MainScanner.FixBlackListKeys( 1")))
                     {
-                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 1 1"), rpstoGieLA0);
+                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 1 1"), sSystemDrive);
                     }
                     else if (up.Contains(Enflawer.Language._("MainScanner.FixBlackListKeys( 2")))
                     {
-                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 2 1"), y4RtoKOS1DP);
+                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 2 1"), sSystemFolder);
                     }
                     else if (up.Contains(Enflawer.Language._("MainScanner.FixBlackListKeys( 3")))
                     {
-                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 3 1"), OBotoa1E3YA);
+                        up = up.Replace(Enflawer.Language._("MainScanner.FixBlackListKeys( 3 1"), sWindowsFolder);
                     }
                 }
             }
@@ -180,12 +180,12 @@ namespace BrileDor.Base
             try
             {
                 listScan = Data;
-                if (bX8to1Y3sPm != null)
+                if (_StartClean != null)
                 {
                     // The callback gets the total item count before any filtering. A null Data
                     // gives 0, but the Where calls that follow would then throw and land in the
                     // catch.
-                    bX8to1Y3sPm(Data != null ? listScan.Count : 0);
+                    _StartClean(Data != null ? listScan.Count : 0);
                 }
                 listSecurity = new List<ScanResult>(listScan.Where(x => GetSuperCategoryfomSubCategory(x.SubCategory) == eSuperSections.Security));
                 // Junk and privacy items are any that carry a junk or privacy result but no driver
@@ -247,9 +247,9 @@ namespace BrileDor.Base
             {
                 // This runs on every exit path, including cancel and exception, so the caller
                 // always gets exactly one completion call.
-                if (pGKtoAKatl5 != null)
+                if (_CompleteCleanAll != null)
                 {
-                    pGKtoAKatl5(bResult);
+                    _CompleteCleanAll(bResult);
                 }
             }
         }
@@ -280,9 +280,9 @@ namespace BrileDor.Base
             {
                 var completeCounter = 0;
                 bool retVal = false;
-                if (this.M4Pto4PiCVZ != null)
+                if (this._StartRegClean != null)
                 {
-                    this.M4Pto4PiCVZ( scanResults != null ? scanResults.Count : 0 );
+                    this._StartRegClean( scanResults != null ? scanResults.Count : 0 );
                 }
                 // The shared counter restarts at 0 here, so progress numbers for the registry
                 // phase begin again from 1 rather than continuing the security and junk totals.
@@ -416,9 +416,9 @@ namespace BrileDor.Base
                                                 }
                                                 count++;
                                                 regItem.Cleaned = retVal ? 1 : 0; // set check
-                                                if (this.Ik3toDNeael != null)
+                                                if (this._CleanInProgress != null)
                                                 {
-                                                    this.Ik3toDNeael(count, regItem);
+                                                    this._CleanInProgress(count, regItem);
                                                 }
                                                 break;
                             case  REG_RESULT_TYPE.ControlTypeHelp : 
@@ -474,9 +474,9 @@ namespace BrileDor.Base
                                                 }
                                             count++;
                                             regItem.Cleaned = retVal ? 1 : 0; // set check
-                                            if (this.Ik3toDNeael != null)
+                                            if (this._CleanInProgress != null)
                                             {
-                                                this.Ik3toDNeael(count, regItem);
+                                                this._CleanInProgress(count, regItem);
                                             }
                                             break;
 
@@ -489,9 +489,9 @@ namespace BrileDor.Base
                                             regEngine.WriteMulti(regItem.Root, regItem.Key, Enflawer.Language._("MainScanner.CleanRegItems(3)"),"" );
                                             count++;
                                             regItem.Cleaned = retVal ? 1 : 0; // set check
-                                            if (this.Ik3toDNeael != null)
+                                            if (this._CleanInProgress != null)
                                             {
-                                                this.Ik3toDNeael(count, regItem);
+                                                this._CleanInProgress(count, regItem);
                                             }
                                             break;
 
@@ -504,9 +504,9 @@ namespace BrileDor.Base
                                             string filePath = regItem.Key;
                                             retVal = oSecurityScanner.TryDeleteFile(Path.GetDirectoryName(filePath), Path.GetFileName(filePath));
                                             regItem.Cleaned = retVal ? 1 : 0; // set check
-                                            if (this.Ik3toDNeael != null)
+                                            if (this._CleanInProgress != null)
                                             {
-                                                this.Ik3toDNeael(count, regItem);
+                                                this._CleanInProgress(count, regItem);
                                             }
 
                                             break;
@@ -531,11 +531,11 @@ namespace BrileDor.Base
                     }
 
                 }
-                if (this.tC9tofhBeKY != null)
+                if (this._RegCleanComplete != null)
                 {
                     // The callback receives resultVal as it was passed in. It is set true only
                     // after the callback, so the caller sees the value from before this phase.
-                    tC9tofhBeKY(resultVal);
+                    _RegCleanComplete(resultVal);
                 }
 
                 resultVal = true;

@@ -50,17 +50,17 @@ namespace BrileDor.Base
             try
             {
 
-                cb4t3vlrkQO = new List<eSuperSections>();
+                lsQueuedSections = new List<eSuperSections>();
                 DateTime dt = DateTime.Now;
                 // All nine delegates must be set before anything else is touched, because the
                 // section scans and the final callback call them without null checks.
-                if (bUmtoXTHYca == null || EqNtolMRlYb == null || bpEto7xGBiU == null || W9MtoR28rjI == null || FwItox3FHId == null ||
-                    epOtonJrCJG == null || qRmtoqHtHvM == null || l7etogCVFQK == null || a9MtoZmwwt9 == null)
+                if (_LabelChange == null || _CurrentPath == null || _KeyCount == null || _MatchItem == null || _StatusChange == null ||
+                    _ProcessChange == null || _ScanCount == null || _ScanComplete == null || _SubScanComplete == null)
                 {
                     return false;
                 }
 
-                if (QbvtoP3sWGU != null) QbvtoP3sWGU();
+                if (_MainScanInitiated != null) _MainScanInitiated();
 
                 LsExclusionList = GlobalObjects.oRegExclusion.GetExclusionList();
 
@@ -73,10 +73,10 @@ namespace BrileDor.Base
                 InitFileTypeConstants();
 
                 // The count is the weight of the selected registry subsections. It is also
-                // reported through qRmtoqHtHvM, and zero keeps SystemSpeedup out of the run.
+                // reported through _ScanCount, and zero keeps SystemSpeedup out of the run.
                 int sCounter = ScanCounter();
-                O4MtoyqfOVr = StringLoader.GetString("s_DefaultKeyForSoftwarePath");
-                lkbtow71MRH = StringLoader.GetString("s_NotGiven");
+                sDefaultKeyData = StringLoader.GetString("s_DefaultKeyForSoftwarePath");
+                sNotGiven = StringLoader.GetString("s_NotGiven");
                 // This must come after ScanCounter and before any section starts, because it
                 // replaces oScanStatUtils and the sections write their times into the new object.
                 ResetScanOptions();
@@ -84,16 +84,16 @@ namespace BrileDor.Base
                 // A section is queued only if it has at least one selected item and no
                 // cancellation is pending. List order does not fix run order, since the sections
                 // run in parallel.
-                if (!_oProcessAsyncBackgroundWorker.CancellationPending && oSecurityScanner.GetScanSectionCount() > 0) cb4t3vlrkQO.Add(eSuperSections.Security);
-                if (!_oProcessAsyncBackgroundWorker.CancellationPending && JunkScanner.GetScanSectionCount() > 0) cb4t3vlrkQO.Add(eSuperSections.DiskSpeedup);
-                if (sCounter > 0 && !_oProcessAsyncBackgroundWorker.CancellationPending) cb4t3vlrkQO.Add(eSuperSections.SystemSpeedup);
-                if (!_oProcessAsyncBackgroundWorker.CancellationPending && oDriverScanner.GetScanSectionCount() > 0) cb4t3vlrkQO.Add(eSuperSections.DriverScan);
+                if (!_oProcessAsyncBackgroundWorker.CancellationPending && oSecurityScanner.GetScanSectionCount() > 0) lsQueuedSections.Add(eSuperSections.Security);
+                if (!_oProcessAsyncBackgroundWorker.CancellationPending && JunkScanner.GetScanSectionCount() > 0) lsQueuedSections.Add(eSuperSections.DiskSpeedup);
+                if (sCounter > 0 && !_oProcessAsyncBackgroundWorker.CancellationPending) lsQueuedSections.Add(eSuperSections.SystemSpeedup);
+                if (!_oProcessAsyncBackgroundWorker.CancellationPending && oDriverScanner.GetScanSectionCount() > 0) lsQueuedSections.Add(eSuperSections.DriverScan);
 
-                if (cb4t3vlrkQO.Count() > 0)
+                if (lsQueuedSections.Count() > 0)
                 {
                     // Parallel.ForEach blocks until every queued section has returned, so the
                     // total time below is at least as long as the slowest section.
-                    Parallel.ForEach(cb4t3vlrkQO, p =>
+                    Parallel.ForEach(lsQueuedSections, p =>
                     {
                         switch (p)
                         {
@@ -125,7 +125,7 @@ namespace BrileDor.Base
                 GlobalObjects.AppLogger.WriteLogVerbose(StringLoader.GetString("sLog_MainScanner_EntireScanner_TimeRequired"));
 
                 // The completion callback runs only if the scan itself did not throw.
-                l7etogCVFQK();
+                _ScanComplete();
             }
             catch (Exception e)
             {
@@ -184,17 +184,17 @@ namespace BrileDor.Base
                 var dt = DateTime.Now;
                 Thread.Sleep(2000);
 
-                if (V9lto5L4rM7 != null) V9lto5L4rM7();
+                if (_RegScanInitiated != null) _RegScanInitiated();
 
                 #region Control paths
                 if (ScanControl && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
-                    FwItox3FHId(eSubTypes.Control);
+                    _StatusChange(eSubTypes.Control);
                     ControlScan();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_ControlScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_ControlScan"));
                     }
                 }
                 #endregion
@@ -202,12 +202,12 @@ namespace BrileDor.Base
                 if (ScanFont && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //Fonts
-                    FwItox3FHId(eSubTypes.Font);
+                    _StatusChange(eSubTypes.Font);
                     Font(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_FONT_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_FontScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_FontScan"));
                     }
                 }
                 #endregion
@@ -215,18 +215,18 @@ namespace BrileDor.Base
                 if (ScanHelp && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //Help Files
-                    FwItox3FHId(eSubTypes.Help);
+                    _StatusChange(eSubTypes.Help);
                     Help(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                         // The second help pass uses the same path with the "HKEY_LOCAL_MACHINE\"
                         // prefix removed, so both the full and the relative form are scanned. This
                         // is why help counts as 2 in ScanCounter.
                         Help(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_HELP_KEYPATH.Replace(@"HKEY_LOCAL_MACHINE\", string.Empty));
 
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_HelpAndSupportScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_HelpAndSupportScan"));
                     }
                 }
                 #endregion
@@ -234,12 +234,12 @@ namespace BrileDor.Base
                 if (ScanSharedDll && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //SharedDLLs
-                    FwItox3FHId(eSubTypes.Shared);
+                    _StatusChange(eSubTypes.Shared);
                     Shared(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_SHAREDDLL_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_SharedDLLScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_SharedDLLScan"));
                     }
                 }
                 #endregion
@@ -248,12 +248,12 @@ namespace BrileDor.Base
                 if (ScanVDM && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //Virtual Device::
-                    FwItox3FHId(eSubTypes.VirtualDev);
+                    _StatusChange(eSubTypes.VirtualDev);
                     VDMScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_VDM_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_VirtualDevScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_VirtualDevScan"));
                     }
                 }
                 #endregion
@@ -262,14 +262,14 @@ namespace BrileDor.Base
                 {
                     // DeepScan and DeepScanMulcpi run back to back with no cancellation check
                     // between them.
-                    FwItox3FHId(eSubTypes.DeepScan);
+                    _StatusChange(eSubTypes.DeepScan);
                     DeepScan();
 
                     DeepScanMulcpi();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_DeepScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_DeepScan"));
                     }
                 }
                 #endregion
@@ -278,12 +278,12 @@ namespace BrileDor.Base
 
                 if (ScanUser && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 { //Recent
-                    FwItox3FHId(eSubTypes.CurrentUser);
+                    _StatusChange(eSubTypes.CurrentUser);
                     UserScan();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_CurrentUserScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_CurrentUserScan"));
                     }
                 }
 
@@ -291,12 +291,12 @@ namespace BrileDor.Base
                 {
                     // The file scan reports under the CurrentUser subtype, the same as the user
                     // scan.
-                    FwItox3FHId(eSubTypes.CurrentUser);
+                    _StatusChange(eSubTypes.CurrentUser);
                     FileScan();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_FileScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_FileScan"));
                     }
                 }
                 #endregion
@@ -304,12 +304,12 @@ namespace BrileDor.Base
                 if (ScanHistory && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //History
-                    FwItox3FHId(eSubTypes.FileType_SoftwarePath);
+                    _StatusChange(eSubTypes.FileType_SoftwarePath);
                     FileTypes_SoftwarePath();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_FileTypeSoftwarePathScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_FileTypeSoftwarePathScan"));
                     }
                 }
                 #endregion
@@ -317,57 +317,57 @@ namespace BrileDor.Base
                 if (ScanStartupEntries && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //startup
-                    FwItox3FHId(eSubTypes.Startup);
+                    _StatusChange(eSubTypes.Startup);
                     // The startup locations are scanned under both the machine and the user hive.
                     // Progress is reported after each one while not cancelled, but the label only
                     // after the last.
                     Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_STARTUP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_STARTUP_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN4_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN4_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_RUN1_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
+                        _ProcessChange();
                     }
 
                     Startup(ROOT_KEY.HKEY_CURRENT_USER, SC_RUN1_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_StartingUpAndRunningScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_StartingUpAndRunningScan"));
                     }
                 }
                 #endregion
@@ -375,46 +375,46 @@ namespace BrileDor.Base
                 if (ScanUninstallStrings && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
                     //uninstall
-                    FwItox3FHId(eSubTypes.Uninstall);
+                    _StatusChange(eSubTypes.Uninstall);
                     UninstallsScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_UNINSTALL_KEYPATH, true);
 
                     // The WOW6432 uninstall key is scanned only on 64-bit platforms.
                     if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                     {
-                        FwItox3FHId(eSubTypes.Uninstall);
+                        _StatusChange(eSubTypes.Uninstall);
                         UninstallsScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_UNINSTALLWOW6432_KEYPATH, true);
                     }
 
                     // There is no cancellation check between these three scans, so once the
                     // uninstall block starts all of them run.
-                    FwItox3FHId(eSubTypes.Uninstall);
+                    _StatusChange(eSubTypes.Uninstall);
                     OtherAppsUninstallScan(ROOT_KEY.HKEY_CLASSES_ROOT, SC_ALLFILESYSTEMOBJECTS_KEYPATH);
-                    FwItox3FHId(eSubTypes.Uninstall);
+                    _StatusChange(eSubTypes.Uninstall);
                     OtherAppsUninstallScan(ROOT_KEY.HKEY_CLASSES_ROOT, SC_DIRECTORY_KEYPATH);
-                    FwItox3FHId(eSubTypes.Uninstall);
+                    _StatusChange(eSubTypes.Uninstall);
                     OtherAppsUninstallScan(ROOT_KEY.HKEY_LOCAL_MACHINE, SC_APPLICATIONS_KEYPATH);
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_UninstallAndOtherAppsScan"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_UninstallAndOtherAppsScan"));
                     }
                 }
                 #endregion Uninstall
                 #region Sounds
                 if (ScanSound && !_oProcessAsyncBackgroundWorker.CancellationPending)
                 {
-                    FwItox3FHId(eSubTypes.SoundStart);
+                    _StatusChange(eSubTypes.SoundStart);
                     ScanSoundSchemes();
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
                     {
-                        epOtonJrCJG();
-                        a9MtoZmwwt9(StringLoader.GetString("s_SoundEventSound"));
+                        _ProcessChange();
+                        _SubScanComplete(StringLoader.GetString("s_SoundEventSound"));
                     }
                 }
                 #endregion
-                // qnCtoN0Afwx is called only when the registry part ends without a pending
+                // _RegScanComplete is called only when the registry part ends without a pending
                 // cancellation.
-                if (!_oProcessAsyncBackgroundWorker.CancellationPending && qnCtoN0Afwx != null) qnCtoN0Afwx();
+                if (!_oProcessAsyncBackgroundWorker.CancellationPending && _RegScanComplete != null) _RegScanComplete();
 
                 // The registry time is recorded even when the run was cancelled part way.
                 oScanStatUtils.SystemBoostScanTime = Convert.ToInt64((DateTime.Now - dt).TotalSeconds);
@@ -464,7 +464,7 @@ namespace BrileDor.Base
                 if (ScanStartManager) counter++;
                 if (ScanSound) counter++;
 
-                if (qRmtoqHtHvM != null) qRmtoqHtHvM(counter);
+                if (_ScanCount != null) _ScanCount(counter);
             }
             catch (Exception e) { GlobalObjects.AppLogger.LogException(StringLoader.GetString("sScanCounter"), e); }
 
@@ -489,7 +489,7 @@ namespace BrileDor.Base
                 var iFilterType = (int)FilterType;
                 // Empty value data is replaced by the "not given" text before the exclusion
                 // checks, so exclusions match that text rather than an empty string.
-                if (strValueData.Length == 0) strValueData = lkbtow71MRH;
+                if (strValueData.Length == 0) strValueData = sNotGiven;
                 // The category is looked up by the numeric scan id. When several match, the first
                 // one wins.
                 var outerType = LsCatagory_Relations.FirstOrDefault(item => (item.Scan_Id == iFilterType));
@@ -509,9 +509,9 @@ namespace BrileDor.Base
 
                 Data.Add(new ScanResult(rootKey, keyPath, strValueData, valueName, "", MapRecommendedActionForDefaultShown((int)FilterType), GetResultType((int)FilterType), (int)FilterType, outerType.SubCatagory, ""));
 
-                // The item is stored before W9MtoR28rjI is notified, so the listener can already
+                // The item is stored before _MatchItem is notified, so the listener can already
                 // find it in Data.
-                W9MtoR28rjI(rootKey, keyPath, strValueData, valueName, FilterType);
+                _MatchItem(rootKey, keyPath, strValueData, valueName, FilterType);
             }
             catch (Exception e) { GlobalObjects.AppLogger.LogException(StringLoader.GetString("sAddItems"), e); }
         }

@@ -20,7 +20,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Sound Schemes", "Scanning sound schemes", eSubTypes.SoundStart, REG_RESULT_TYPE.SoundStart);
+                _LabelChange("Sound Schemes", "Scanning sound schemes", eSubTypes.SoundStart, REG_RESULT_TYPE.SoundStart);
                 _cLightning.EnumKeys(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, @"Control Panel\Sound\Beep");
                 string s = "";
                 string s2;
@@ -73,8 +73,8 @@ namespace BrileDor.Base
                                         break;
                                     }
                                 }
-                                EqNtolMRlYb("Sound Scheme", k2);
-                                bpEto7xGBiU();
+                                _CurrentPath("Sound Scheme", k2);
+                                _KeyCount();
                             }
                         }
                     }
@@ -113,7 +113,7 @@ namespace BrileDor.Base
                     {
                         return;
                     }
-                    x7xtBF7bP7x(hKey, subKey, WlntorTCj8K, O4MtoyqfOVr, resultType);
+                    x7xtBF7bP7x(hKey, subKey, sEmptyKeyValue, sDefaultKeyData, resultType);
                 }
                 foreach (string sKeyName in oValueNames)
                 {
@@ -302,7 +302,7 @@ namespace BrileDor.Base
                     return Path;
                 }
 
-                Match match = WYatoH1V4RS.Match(Path);
+                Match match = rgxFilePath.Match(Path);
                 // The regex result is used only when it names an existing file. Otherwise the raw
                 // string goes through TryKeepOnly.
                 if (match.Success && FileExists(match.Groups[0].Value))
@@ -379,7 +379,7 @@ namespace BrileDor.Base
                     // Only the first entry of the list found in the path is used, in list order.
                     // Everything after that extension is cut, and the break stops later entries
                     // from cutting again.
-                    foreach (string compoundExtention in yHqtopCMVTq)
+                    foreach (string compoundExtention in sCompoundExtensions)
                     {
                         if (newPath.Contains(compoundExtention))
                         {
@@ -434,7 +434,7 @@ namespace BrileDor.Base
                         newPath = newPath.Substring(newPath.IndexOf(@":", 3) - 1);
                     }
 
-                    foreach (string compoundExtention in yHqtopCMVTq)
+                    foreach (string compoundExtention in sCompoundExtensions)
                     {
                         if (newPath.Contains(compoundExtention))
                         {
@@ -584,7 +584,7 @@ namespace BrileDor.Base
             {
                 // The loop keeps going after a match, and the result is the same for one match or
                 // many.
-                foreach (string extentionStr in yHqtopCMVTq)
+                foreach (string extentionStr in sCompoundExtensions)
                 {
                     if (strPath.Contains(extentionStr))
                     {
@@ -727,7 +727,7 @@ namespace BrileDor.Base
                     // "C:\\X\\A.EXE" gives "C:\\". A drive matches when its entry contains that
                     // root, compared without case.
                     strRoot = strPath.Substring(0, strPath.IndexOf(@"\") + 1);
-                    foreach (string strDrive in W41toVQGpBH)
+                    foreach (string strDrive in sLogicalDrives)
                     {
                         if (strDrive.ToLower().IndexOf(strRoot.ToLower()) > -1)
                         {

@@ -168,7 +168,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("FileTypes / Software Paths", "Checking ...", eSubTypes.FileType_SoftwarePath, REG_RESULT_TYPE.ControlClassSubExt);
+                _LabelChange("FileTypes / Software Paths", "Checking ...", eSubTypes.FileType_SoftwarePath, REG_RESULT_TYPE.ControlClassSubExt);
 
                 // Enumerates the top level of HKEY_CLASSES_ROOT. Names starting with "." are file
                 // extensions; any other name is treated as a class.
@@ -270,8 +270,8 @@ namespace BrileDor.Base
 
                         // Progress is reported once per top-level key that reaches this point.
                         // Keys left early through continue are not counted.
-                        EqNtolMRlYb(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT.ToString(), oKeyName);
-                        bpEto7xGBiU();
+                        _CurrentPath(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT.ToString(), oKeyName);
+                        _KeyCount();
                     }
                     else
                     {
@@ -308,8 +308,8 @@ namespace BrileDor.Base
                     {
                         ScanKeyValues(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, oKeyName, REG_RESULT_TYPE.AppPaths, true, false, true, false, eSubTypes.None, eExclusionType.KeyExact);
 
-                        EqNtolMRlYb(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE.ToString(), oKeyName);
-                        bpEto7xGBiU();
+                        _CurrentPath(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE.ToString(), oKeyName);
+                        _KeyCount();
                     }
                 }
             }
@@ -329,13 +329,13 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Font Core", "Checking ...", eSubTypes.Font, REG_RESULT_TYPE.Font);
+                _LabelChange("Font Core", "Checking ...", eSubTypes.Font, REG_RESULT_TYPE.Font);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
 
                 // Progress is reported once for the whole Fonts pass, not once per value.
-                EqNtolMRlYb("Current folder", @"\Fonts");
-                bpEto7xGBiU();
+                _CurrentPath("Current folder", @"\Fonts");
+                _KeyCount();
 
                 foreach (string oKeyName in oSubKeys)
                 {
@@ -390,11 +390,11 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Help Files", "Checking ...", eSubTypes.Help, REG_RESULT_TYPE.Help);
+                _LabelChange("Help Files", "Checking ...", eSubTypes.Help, REG_RESULT_TYPE.Help);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
-                EqNtolMRlYb("Current Key", SubKey);
-                bpEto7xGBiU();
+                _CurrentPath("Current Key", SubKey);
+                _KeyCount();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
@@ -440,10 +440,10 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Shared Dll's", "Checking ...", eSubTypes.Shared, REG_RESULT_TYPE.Shared);
+                _LabelChange("Shared Dll's", "Checking ...", eSubTypes.Shared, REG_RESULT_TYPE.Shared);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
-                EqNtolMRlYb("Current Key", SubKey);
-                bpEto7xGBiU();
+                _CurrentPath("Current Key", SubKey);
+                _KeyCount();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)
@@ -481,11 +481,11 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Startup", "Checking ...", eSubTypes.Startup, REG_RESULT_TYPE.Startup);
+                _LabelChange("Startup", "Checking ...", eSubTypes.Startup, REG_RESULT_TYPE.Startup);
                 ArrayList oSubKeys = _cLightning.EnumValues(Key, SubKey);
                 string sPath = "";
-                EqNtolMRlYb("Current Key", SubKey);
-                bpEto7xGBiU();
+                _CurrentPath("Current Key", SubKey);
+                _KeyCount();
                 foreach (string oKeyName in oSubKeys)
                 {
                     if (!_oProcessAsyncBackgroundWorker.CancellationPending)

@@ -111,18 +111,18 @@ namespace BrileDor.Base
         /// </summary>
         private BackgroundWorker _oProcessAsyncBackgroundWorker;
 
-        private bool q0HtoISo3nL;
-        private bool GaotoOCs9wy;
+        private bool _PauseClean;
+        private bool _StopClean;
         private bool _IsDriverUpdateFailed;
 
         /// <summary>
         /// The super sections queued for the running scan.
         /// </summary>
-        private List<eSuperSections> cb4t3vlrkQO;
+        private List<eSuperSections> lsQueuedSections;
 
-        private Regex dCBtoEZXhA4;
-        private Regex BFVtoj5QCSj;
-        private Regex iHhtoh8hfU2;
+        private Regex rgxFilter;
+        private Regex rgxLinkName;
+        private Regex rgxDirectory;
 
         /// <summary>
         /// Key paths (lower case, with hive text) that the Current User and the Deep scan leave to
@@ -134,29 +134,29 @@ namespace BrileDor.Base
         /// <summary>
         /// Root folders of the ready logical drives.
         /// </summary>
-        private string[] W41toVQGpBH = new string[0];
+        private string[] sLogicalDrives = new string[0];
 
         /// <summary>
         /// System folder, program menu folder and the Windows folder and drive derived from them
         /// (upper case), filled by GetOSsystemRootDrive.
         /// </summary>
-        private string y4RtoKOS1DP = string.Empty;
-        private string lpZto6humwx = string.Empty;
-        private string OBotoa1E3YA = string.Empty;
-        private string P58tod43yms = string.Empty;
-        private string rpstoGieLA0 = string.Empty;
+        private string sSystemFolder = string.Empty;
+        private string sProgramsFolder = string.Empty;
+        private string sWindowsFolder = string.Empty;
+        private string sWindowsFolderWithSlash = string.Empty;
+        private string sSystemDrive = string.Empty;
 
         /// <summary>
         /// File extensions that end the path part of a command line (upper case, in the order they
         /// are tried).
         /// </summary>
-        private string[] yHqtopCMVTq = new string[] { ".EXE", ".DLL", ".OCX", ".SYS", ".CPL", ".SCR", ".DRV", ".AX", ".TLB", ".OLB", ".HLP", ".CHM", ".ICO", ".BAT", ".CMD", ".MSI", ".LNK" };
+        private string[] sCompoundExtensions = new string[] { ".EXE", ".DLL", ".OCX", ".SYS", ".CPL", ".SCR", ".DRV", ".AX", ".TLB", ".OLB", ".HLP", ".CHM", ".ICO", ".BAT", ".CMD", ".MSI", ".LNK" };
 
         /// <summary>
         /// A drive-qualified file path with an extension inside a longer text, such as a command
         /// line or an icon reference.
         /// </summary>
-        private Regex WYatoH1V4RS = new Regex(@"[A-Za-z]:\\[^""<>|*?\r\n]+?\.[A-Za-z0-9]{2,4}(?=$|[\s"",])", RegexOptions.Compiled);
+        private Regex rgxFilePath = new Regex(@"[A-Za-z]:\\[^""<>|*?\r\n]+?\.[A-Za-z0-9]{2,4}(?=$|[\s"",])", RegexOptions.Compiled);
 
         /// <summary>
         /// The App Paths entries of the 32-bit view, picked from the keys under HKLM\SOFTWARE.
@@ -181,105 +181,105 @@ namespace BrileDor.Base
         /// <summary>
         /// Value name shown for a finding without one ("not given" text, set at scan start).
         /// </summary>
-        private static string lkbtow71MRH = string.Empty;
+        private static string sNotGiven = string.Empty;
 
         /// <summary>
         /// Data shown for a finding that stands for a whole key (set at scan start).
         /// </summary>
-        private static string O4MtoyqfOVr = string.Empty;
+        private static string sDefaultKeyData = string.Empty;
 
         /// <summary>
         /// Value name and data of an empty key: empty.
         /// </summary>
-        private static string WlntorTCj8K = string.Empty;
+        private static string sEmptyKeyValue = string.Empty;
 
         #endregion
 
         #region Callbacks and events
 
-        private MainScanInitiatedDelegate QbvtoP3sWGU;
-        private RegScanInitiatedDelegate V9lto5L4rM7;
-        private KeyCountDelegate bpEto7xGBiU;
-        private LabelChangeDelegate bUmtoXTHYca;
-        private MatchItemDelegate W9MtoR28rjI;
-        private ProcessChangeDelegate epOtonJrCJG;
-        private CurrentPathDelegate EqNtolMRlYb;
-        private StatusChangeDelegate FwItox3FHId;
-        private RegScanCompleteDelegate qnCtoN0Afwx;
-        private SubScanCompleteDelegate a9MtoZmwwt9;
-        private ScanCountDelegate qRmtoqHtHvM;
-        private ScanCompleteDelegate l7etogCVFQK;
-        private delInitCleanErrors bX8to1Y3sPm;
-        private delInitRegCleanErrors M4Pto4PiCVZ;
-        private delCleanErrorsProgress Ik3toDNeael;
-        private delRegCompleteCleanErrors tC9tofhBeKY;
-        private delCompleteCleanErrors pGKtoAKatl5;
-        private ProcessCompletedEventHandler ygHtozmaRPd;
+        private MainScanInitiatedDelegate _MainScanInitiated;
+        private RegScanInitiatedDelegate _RegScanInitiated;
+        private KeyCountDelegate _KeyCount;
+        private LabelChangeDelegate _LabelChange;
+        private MatchItemDelegate _MatchItem;
+        private ProcessChangeDelegate _ProcessChange;
+        private CurrentPathDelegate _CurrentPath;
+        private StatusChangeDelegate _StatusChange;
+        private RegScanCompleteDelegate _RegScanComplete;
+        private SubScanCompleteDelegate _SubScanComplete;
+        private ScanCountDelegate _ScanCount;
+        private ScanCompleteDelegate _ScanComplete;
+        private delInitCleanErrors _StartClean;
+        private delInitRegCleanErrors _StartRegClean;
+        private delCleanErrorsProgress _CleanInProgress;
+        private delRegCompleteCleanErrors _RegCleanComplete;
+        private delCompleteCleanErrors _CompleteCleanAll;
+        private ProcessCompletedEventHandler _ProcessCompleted;
 
         /// <summary>
         /// The scan has started.
         /// </summary>
-        public event MainScanInitiatedDelegate MainScanInitiated { add { QbvtoP3sWGU += value; } remove { QbvtoP3sWGU -= value; } }
+        public event MainScanInitiatedDelegate MainScanInitiated { add { _MainScanInitiated += value; } remove { _MainScanInitiated -= value; } }
 
         /// <summary>
         /// The registry part of the scan has started.
         /// </summary>
-        public event RegScanInitiatedDelegate RegScanInitiated { add { V9lto5L4rM7 += value; } remove { V9lto5L4rM7 -= value; } }
+        public event RegScanInitiatedDelegate RegScanInitiated { add { _RegScanInitiated += value; } remove { _RegScanInitiated -= value; } }
 
         /// <summary>
         /// One more key was scanned.
         /// </summary>
-        public event KeyCountDelegate KeyCount { add { bpEto7xGBiU += value; } remove { bpEto7xGBiU -= value; } }
+        public event KeyCountDelegate KeyCount { add { _KeyCount += value; } remove { _KeyCount -= value; } }
 
         /// <summary>
         /// A registry phase starts (phase label, status text, sub section, result type).
         /// </summary>
-        public event LabelChangeDelegate LabelChange { add { bUmtoXTHYca += value; } remove { bUmtoXTHYca -= value; } }
+        public event LabelChangeDelegate LabelChange { add { _LabelChange += value; } remove { _LabelChange -= value; } }
 
         /// <summary>
         /// A registry finding was added to Data.
         /// </summary>
-        public event MatchItemDelegate MatchItem { add { W9MtoR28rjI += value; } remove { W9MtoR28rjI -= value; } }
+        public event MatchItemDelegate MatchItem { add { _MatchItem += value; } remove { _MatchItem -= value; } }
 
         /// <summary>
         /// One step of the registry scan is done.
         /// </summary>
-        public event ProcessChangeDelegate ProcessChange { add { epOtonJrCJG += value; } remove { epOtonJrCJG -= value; } }
+        public event ProcessChangeDelegate ProcessChange { add { _ProcessChange += value; } remove { _ProcessChange -= value; } }
 
         /// <summary>
         /// The key being scanned (hive, path).
         /// </summary>
-        public event CurrentPathDelegate CurrentPath { add { EqNtolMRlYb += value; } remove { EqNtolMRlYb -= value; } }
+        public event CurrentPathDelegate CurrentPath { add { _CurrentPath += value; } remove { _CurrentPath -= value; } }
 
         /// <summary>
         /// The registry sub section being scanned.
         /// </summary>
-        public event StatusChangeDelegate StatusChange { add { FwItox3FHId += value; } remove { FwItox3FHId -= value; } }
+        public event StatusChangeDelegate StatusChange { add { _StatusChange += value; } remove { _StatusChange -= value; } }
 
         /// <summary>
         /// The registry part of the scan is done.
         /// </summary>
-        public event RegScanCompleteDelegate RegScanComplete { add { qnCtoN0Afwx += value; } remove { qnCtoN0Afwx -= value; } }
+        public event RegScanCompleteDelegate RegScanComplete { add { _RegScanComplete += value; } remove { _RegScanComplete -= value; } }
 
         /// <summary>
         /// A registry sub section is done (its label).
         /// </summary>
-        public event SubScanCompleteDelegate SubScanComplete { add { a9MtoZmwwt9 += value; } remove { a9MtoZmwwt9 -= value; } }
+        public event SubScanCompleteDelegate SubScanComplete { add { _SubScanComplete += value; } remove { _SubScanComplete -= value; } }
 
         /// <summary>
         /// Weight of the selected registry sub sections, reported before the scan.
         /// </summary>
-        public event ScanCountDelegate ScanCount { add { qRmtoqHtHvM += value; } remove { qRmtoqHtHvM -= value; } }
+        public event ScanCountDelegate ScanCount { add { _ScanCount += value; } remove { _ScanCount -= value; } }
 
         /// <summary>
         /// The whole scan is done.
         /// </summary>
-        public event ScanCompleteDelegate ScanComplete { add { l7etogCVFQK += value; } remove { l7etogCVFQK -= value; } }
+        public event ScanCompleteDelegate ScanComplete { add { _ScanComplete += value; } remove { _ScanComplete -= value; } }
 
         /// <summary>
         /// Cleaning starts (number of items found).
         /// </summary>
-        public event delInitCleanErrors StartClean { add { bX8to1Y3sPm += value; } remove { bX8to1Y3sPm -= value; } }
+        public event delInitCleanErrors StartClean { add { _StartClean += value; } remove { _StartClean -= value; } }
 
         #endregion
 
@@ -486,7 +486,7 @@ namespace BrileDor.Base
         /// </summary>
         private bool qeatB6xIMZW(string sExtension)
         {
-            return yHqtopCMVTq.Any(sExt => sExtension.Contains(sExt));
+            return sCompoundExtensions.Any(sExt => sExtension.Contains(sExt));
         }
 
         #endregion
@@ -500,9 +500,9 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Virtual Devices", "Checking ...", eSubTypes.VirtualDev, REG_RESULT_TYPE.Vdf);
-                EqNtolMRlYb(eRoot.ToString(), sSubKey);
-                bpEto7xGBiU();
+                _LabelChange("Virtual Devices", "Checking ...", eSubTypes.VirtualDev, REG_RESULT_TYPE.Vdf);
+                _CurrentPath(eRoot.ToString(), sSubKey);
+                _KeyCount();
 
                 ScanKeyValues(eRoot, sSubKey, REG_RESULT_TYPE.Vdf, true, false, false, false, eSubTypes.VirtualDev);
             }
@@ -524,7 +524,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Deep Scan", "Checking ...", eSubTypes.DeepScan, REG_RESULT_TYPE.DeepMs);
+                _LabelChange("Deep Scan", "Checking ...", eSubTypes.DeepScan, REG_RESULT_TYPE.DeepMs);
                 ScanClassesDeep(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, string.Empty, @"HKEY_CLASSES_ROOT\", REG_RESULT_TYPE.DeepMs);
             }
             catch (Exception ex)
@@ -544,7 +544,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Deep Scan", "Checking ...", eSubTypes.DeepScan, REG_RESULT_TYPE.DeepSft);
+                _LabelChange("Deep Scan", "Checking ...", eSubTypes.DeepScan, REG_RESULT_TYPE.DeepSft);
                 ScanClassesDeep(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SC_MACHINECLASSES_KEYPATH, @"HKEY_LOCAL_MACHINE\", REG_RESULT_TYPE.DeepSft);
             }
             catch (Exception ex)
@@ -590,8 +590,8 @@ namespace BrileDor.Base
                     ScanKeyValues(eRoot, sKey, eResultType, true, true, false, false, eSubTypes.DeepScan);
                 }
 
-                EqNtolMRlYb(eRoot.ToString(), sClassKey);
-                bpEto7xGBiU();
+                _CurrentPath(eRoot.ToString(), sClassKey);
+                _KeyCount();
             }
         }
 
@@ -603,7 +603,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("File Extensions", "Checking ...", eSubTypes.CurrentUser, REG_RESULT_TYPE.User);
+                _LabelChange("File Extensions", "Checking ...", eSubTypes.CurrentUser, REG_RESULT_TYPE.User);
 
                 foreach (string sKey in GetSubKeysRecursive(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, SC_FILEEXTS_KEYPATH, eSubTypes.CurrentUser, true))
                 {
@@ -614,8 +614,8 @@ namespace BrileDor.Base
                     }
 
                     ScanKeyValues(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, sKey, REG_RESULT_TYPE.User, true, false, false, false, eSubTypes.CurrentUser);
-                    EqNtolMRlYb(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER.ToString(), sKey);
-                    bpEto7xGBiU();
+                    _CurrentPath(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER.ToString(), sKey);
+                    _KeyCount();
                 }
             }
             catch (Exception ex)
@@ -637,7 +637,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Uninstall Entries", "Checking ...", eSubTypes.Uninstall, REG_RESULT_TYPE.Uninstall);
+                _LabelChange("Uninstall Entries", "Checking ...", eSubTypes.Uninstall, REG_RESULT_TYPE.Uninstall);
 
                 foreach (string sProgram in _cLightning.EnumKeys(eRoot, sSubKey))
                 {
@@ -662,8 +662,8 @@ namespace BrileDor.Base
                         }
                     }
 
-                    EqNtolMRlYb(eRoot.ToString(), sProgramKey);
-                    bpEto7xGBiU();
+                    _CurrentPath(eRoot.ToString(), sProgramKey);
+                    _KeyCount();
                 }
             }
             catch (Exception ex)
@@ -684,7 +684,7 @@ namespace BrileDor.Base
         {
             try
             {
-                bUmtoXTHYca("Uninstall Entries", "Checking ...", eSubTypes.Uninstall, REG_RESULT_TYPE.Uninstall);
+                _LabelChange("Uninstall Entries", "Checking ...", eSubTypes.Uninstall, REG_RESULT_TYPE.Uninstall);
 
                 foreach (string sKey in GetSubKeysRecursive(eRoot, sSubKey, eSubTypes.Uninstall, true))
                 {
@@ -698,8 +698,8 @@ namespace BrileDor.Base
                     {
                         CheckValuePath(_cLightning.ReadString(eRoot, sKey, sRegNoValueKey), eRoot, sKey, sRegNoValueKey,
                             REG_RESULT_TYPE.Uninstall, true, false, eSubTypes.Uninstall);
-                        EqNtolMRlYb(eRoot.ToString(), sKey);
-                        bpEto7xGBiU();
+                        _CurrentPath(eRoot.ToString(), sKey);
+                        _KeyCount();
                     }
                 }
             }

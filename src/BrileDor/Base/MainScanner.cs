@@ -54,9 +54,9 @@ namespace BrileDor.Base
                 Map_MainCategories_with_results();
                 // The three pattern strings are field initializers, which run before this
                 // constructor body, so they are already set when the regexes are compiled here.
-                dCBtoEZXhA4 = new Regex(sFilterPattern, RegexOptions.Compiled);
-                BFVtoj5QCSj = new Regex(sLinkNamePattern, RegexOptions.Compiled);
-                iHhtoh8hfU2 = new Regex(sDirectoryPattern, RegexOptions.Compiled);
+                rgxFilter = new Regex(sFilterPattern, RegexOptions.Compiled);
+                rgxLinkName = new Regex(sLinkNamePattern, RegexOptions.Compiled);
+                rgxDirectory = new Regex(sDirectoryPattern, RegexOptions.Compiled);
 
                 // set this instance for the extra added utills ( Backup , export )
                 oScanStatUtils = new BrileDor.Base.Scanner.cScanStatUtils();
@@ -83,13 +83,13 @@ namespace BrileDor.Base
             add
             {
                 delInitRegCleanErrors current;
-                delInitRegCleanErrors tmp = M4Pto4PiCVZ;
+                delInitRegCleanErrors tmp = _StartRegClean;
 
                 do
                 {
                     current = tmp;
                     delInitRegCleanErrors combined = (delInitRegCleanErrors)System.Delegate.Combine(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref M4Pto4PiCVZ, combined, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _StartRegClean, combined, current);
                 }
                 while ((object)tmp != (object)current);
             }
@@ -98,13 +98,13 @@ namespace BrileDor.Base
             remove
             {
                 delInitRegCleanErrors current;
-                delInitRegCleanErrors tmp = M4Pto4PiCVZ;
+                delInitRegCleanErrors tmp = _StartRegClean;
 
                 do
                 {
                     current = tmp;
                     delInitRegCleanErrors reduced = (delInitRegCleanErrors)System.Delegate.Remove(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref M4Pto4PiCVZ, reduced, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _StartRegClean, reduced, current);
                 }
                 while ((object)tmp != (object)current);
             }
@@ -121,26 +121,26 @@ namespace BrileDor.Base
             add
             {
                 delCleanErrorsProgress current;
-                delCleanErrorsProgress tmp = Ik3toDNeael;
+                delCleanErrorsProgress tmp = _CleanInProgress;
 
                 do
                 {
                     current = tmp;
                     delCleanErrorsProgress combined = (delCleanErrorsProgress)System.Delegate.Combine(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref Ik3toDNeael, combined, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _CleanInProgress, combined, current);
                 }
                 while ((object)tmp != (object)current);
             }
             remove
             {
                 delCleanErrorsProgress current;
-                delCleanErrorsProgress tmp = Ik3toDNeael;
+                delCleanErrorsProgress tmp = _CleanInProgress;
 
                 do
                 {
                     current = tmp;
                     delCleanErrorsProgress reduced = (delCleanErrorsProgress)System.Delegate.Remove(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref Ik3toDNeael, reduced, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _CleanInProgress, reduced, current);
                 }
                 while ((object)tmp != (object)current);
             }
@@ -157,26 +157,26 @@ namespace BrileDor.Base
             add
             {
                 delRegCompleteCleanErrors current;
-                delRegCompleteCleanErrors tmp = tC9tofhBeKY;
+                delRegCompleteCleanErrors tmp = _RegCleanComplete;
 
                 do
                 {
                     current = tmp;
                     delRegCompleteCleanErrors combined = (delRegCompleteCleanErrors)System.Delegate.Combine(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref tC9tofhBeKY, combined, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _RegCleanComplete, combined, current);
                 }
                 while ((object)tmp != (object)current);
             }
             remove
             {
                 delRegCompleteCleanErrors current;
-                delRegCompleteCleanErrors tmp = tC9tofhBeKY;
+                delRegCompleteCleanErrors tmp = _RegCleanComplete;
 
                 do
                 {
                     current = tmp;
                     delRegCompleteCleanErrors reduced = (delRegCompleteCleanErrors)System.Delegate.Remove(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref tC9tofhBeKY, reduced, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _RegCleanComplete, reduced, current);
                 }
                 while ((object)tmp != (object)current);
             }
@@ -194,26 +194,26 @@ namespace BrileDor.Base
             add
             {
                 delCompleteCleanErrors current;
-                delCompleteCleanErrors tmp = pGKtoAKatl5;
+                delCompleteCleanErrors tmp = _CompleteCleanAll;
 
                 do
                 {
                     current = tmp;
                     delCompleteCleanErrors combined = (delCompleteCleanErrors)System.Delegate.Combine(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref pGKtoAKatl5, combined, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _CompleteCleanAll, combined, current);
                 }
                 while ((object)tmp != (object)current);
             }
             remove
             {
                 delCompleteCleanErrors current;
-                delCompleteCleanErrors tmp = pGKtoAKatl5;
+                delCompleteCleanErrors tmp = _CompleteCleanAll;
 
                 do
                 {
                     current = tmp;
                     delCompleteCleanErrors reduced = (delCompleteCleanErrors)System.Delegate.Remove(current, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref pGKtoAKatl5, reduced, current);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _CompleteCleanAll, reduced, current);
                 }
                 while ((object)tmp != (object)current);
             }
@@ -228,13 +228,13 @@ namespace BrileDor.Base
         /// </value>
         public bool PauseClean
         {
-            get { return q0HtoISo3nL; }
+            get { return _PauseClean; }
             // The single flag is pushed down to the junk, security and driver scanners, so pausing
             // here pauses all of them. Those three fields are initialized at declaration, so they
             // exist before any setter call.
             set
             {
-                q0HtoISo3nL = value;
+                _PauseClean = value;
                 // The chained assignment gives every scanner the same value. The driver scanner
                 // takes it as PauseInstall rather than PauseClean.
                 JunkScanner.PauseClean = oSecurityScanner.PauseClean = oDriverScanner.PauseInstall = value;
@@ -250,12 +250,12 @@ namespace BrileDor.Base
         /// </value>
         public bool StopClean
         {
-            get { return GaotoOCs9wy; }
+            get { return _StopClean; }
             // Setting the flag stops all three sub-scanners at once. The driver scanner receives
             // it as StopInstall.
             set
             {
-                GaotoOCs9wy = value;
+                _StopClean = value;
                 JunkScanner.StopClean = oSecurityScanner.StopClean = oDriverScanner.StopInstall = value;
             }
         }
@@ -469,26 +469,26 @@ namespace BrileDor.Base
             add
             {
                 ProcessCompletedEventHandler _BuildProcessAsyncCompleted;
-                ProcessCompletedEventHandler tmp = ygHtozmaRPd;
+                ProcessCompletedEventHandler tmp = _ProcessCompleted;
 
                 do
                 {
                     _BuildProcessAsyncCompleted = tmp;
                     ProcessCompletedEventHandler value2 = (ProcessCompletedEventHandler)System.Delegate.Combine(_BuildProcessAsyncCompleted, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref ygHtozmaRPd, value2, _BuildProcessAsyncCompleted);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _ProcessCompleted, value2, _BuildProcessAsyncCompleted);
                 }
                 while ((object)tmp != (object)_BuildProcessAsyncCompleted);
             }
             remove
             {
                 ProcessCompletedEventHandler _BuildProcessAsyncCompleted;
-                ProcessCompletedEventHandler tmp = ygHtozmaRPd;
+                ProcessCompletedEventHandler tmp = _ProcessCompleted;
 
                 do
                 {
                     _BuildProcessAsyncCompleted = tmp;
                     ProcessCompletedEventHandler value2 = (ProcessCompletedEventHandler)System.Delegate.Remove(_BuildProcessAsyncCompleted, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref ygHtozmaRPd, value2, _BuildProcessAsyncCompleted);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref _ProcessCompleted, value2, _BuildProcessAsyncCompleted);
                 }
                 while ((object)tmp != (object)_BuildProcessAsyncCompleted);
             }
@@ -624,9 +624,9 @@ namespace BrileDor.Base
                 if (e.Cancelled == false && e.Error == null)
                 {
                     // A null check is needed because the field is null when nobody has subscribed.
-                    if (ygHtozmaRPd != null)
+                    if (_ProcessCompleted != null)
                     {
-                        ygHtozmaRPd(this, e);
+                        _ProcessCompleted(this, e);
                     }
                 }
             }

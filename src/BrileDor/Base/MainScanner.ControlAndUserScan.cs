@@ -117,7 +117,7 @@ namespace BrileDor.Base
 
     /// <summary>
     /// A class key without the value is skipped. One whose referenced key exists is also skipped.
-    /// Only a dangling reference is passed to x7xtBF7bP7x. Exceptions are logged and swallowed, so
+    /// Only a dangling reference is passed to AddFinding. Exceptions are logged and swallowed, so
     /// one bad key does not stop the scan.
     /// </summary>
     private void CheckAppIdReference(cRegMainLight.ROOT_KEY ParentKey, string sSubKey)
@@ -129,7 +129,7 @@ namespace BrileDor.Base
         string appId = this._cLightning.ReadString(ParentKey, sSubKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2115757375 ^ -2115828527));
         if (this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1080861415 ^ 1080802553) + appId))
           return;
-        this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1558230905 << 3 ^ -419256872), appId, REG_RESULT_TYPE.ControlAppID);
+        this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1558230905 << 3 ^ -419256872), appId, REG_RESULT_TYPE.ControlAppID);
       }
       catch (Exception ex)
       {
@@ -158,11 +158,11 @@ namespace BrileDor.Base
             {
               string str = this.CleanPath(path);
               if (!this.FileExists(str))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlClassSubOpen);
+                this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlClassSubOpen);
             }
           }
           else if (this.ScanEmptyKey && path.Length == 0 && this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, MainScanner.sEmptyKeyValue, REG_RESULT_TYPE.ControlClassSubOpen);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, MainScanner.sEmptyKeyValue, REG_RESULT_TYPE.ControlClassSubOpen);
         }
       }
       catch (Exception ex)
@@ -183,7 +183,7 @@ namespace BrileDor.Base
         if (sSubKey.StartsWith(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 629016595)))
         {
           if (this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548711970), REG_RESULT_TYPE.ControlClassSubExt);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey, MainScanner.sNotGiven, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1548248760 ^ 1548711970), REG_RESULT_TYPE.ControlClassSubExt);
         }
         else
         {
@@ -194,7 +194,7 @@ namespace BrileDor.Base
             {
               string path = this.CleanPath(str);
               if (!this.FileExists(path))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916532281 + 1211006916 ^ 294276403), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubOpen);
+                this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916532281 + 1211006916 ^ 294276403), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubOpen);
             }
           }
           if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1111646107 ^ 1111835001)))
@@ -206,7 +206,7 @@ namespace BrileDor.Base
               // The second command also requires IsValidPath on the cleaned path, so a missing
               // file alone is not enough here, unlike the first command.
               if (!this.FileExists(path) && this.IsValidPath(path))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubEdit);
+                this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281861), MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlClassSubEdit);
             }
           }
         }
@@ -239,7 +239,7 @@ namespace BrileDor.Base
               // never examined.
               if (this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1838746956 ^ 1839075352) + str))
                 break;
-              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceType);
+              this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceType);
               break;
             }
           }
@@ -263,7 +263,7 @@ namespace BrileDor.Base
               // reference ends the pass just as a reported one does.
               if (this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(~1551738268 ^ -1551546841) + str))
                 break;
-              this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceProxy);
+              this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlInterfaceProxy);
               break;
             }
           }
@@ -292,19 +292,19 @@ namespace BrileDor.Base
           // applied only for the existence test, and IsValidPath is given the raw value. The raw
           // value is what gets reported.
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1788059057 ^ -1788117621), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-418424767 ^ -418887769)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(1841781625 ^ -1808092488 ^ -100993497), "");
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858272415), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(858722969 ^ 858272415), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(629033753 ^ 628714303)))
         {
           str = this._cLightning.ReadString(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-916910999 ^ -916575153), "");
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2065905046 >> 2 ^ -516943138), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-2065905046 >> 2 ^ -516943138), MainScanner.sNotGiven, str, REG_RESULT_TYPE.ControlProcServer);
         }
         if (this._cLightning.KeyExists(ParentKey, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1866141210 ^ -1866215036)))
         {
@@ -312,7 +312,7 @@ namespace BrileDor.Base
           // Unlike the other three checks, this one reports the fixed MainScanner.sDefaultKeyData text
           // instead of the value that was read.
           if (str.Length > 0 && this.PathContainsWords(str) && !this.FileExists(this.CleanPath(str)) && this.IsValidPath(str))
-            this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 46752105), MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlProcServer);
+            this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 46752105), MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlProcServer);
         }
       }
       catch (Exception ex)
@@ -332,7 +332,7 @@ namespace BrileDor.Base
         // absent is.
         if (subKey.Length <= 0 || this._cLightning.KeyExists(ParentKey, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-332269865 + 1479196458 ^ 1146858325) + subKey))
           return;
-        this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112183990), MainScanner.sNotGiven, subKey, REG_RESULT_TYPE.ControlTypeLib);
+        this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, sSubKey + JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-873524237 << 5 ^ 2112183990), MainScanner.sNotGiven, subKey, REG_RESULT_TYPE.ControlTypeLib);
       }
       catch (Exception ex)
       {
@@ -360,7 +360,7 @@ namespace BrileDor.Base
               // This tests the parent key sSubKey, not the matched subkey name, so every matching
               // subkey of an empty parent is reported.
               if (this._cLightning.KeyIsEmpty(ParentKey, sSubKey))
-                this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlTypeHelp);
+                this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, MainScanner.sDefaultKeyData, REG_RESULT_TYPE.ControlTypeHelp);
             }
             else if (str1.Contains(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(2119296919 ^ 2119616165)))
             {
@@ -369,7 +369,7 @@ namespace BrileDor.Base
               {
                 string path = this.CleanPath(str2);
                 if (!this.FileExists(path))
-                  this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlTypeWin32);
+                  this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, name, MainScanner.sNotGiven, path, REG_RESULT_TYPE.ControlTypeWin32);
               }
             }
           }
@@ -431,7 +431,7 @@ namespace BrileDor.Base
                         // formatted full key path. The empty-string default turns a missing value
                         // into "" rather than null before concatenation.
                         if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName))
-                          this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, "" + Microsoft.Win32.Registry.GetValue(string.Format(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1739264521 << 6 ^ 356129362), cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey), lpValueName, ""), REG_RESULT_TYPE.User);
+                          this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, "" + Microsoft.Win32.Registry.GetValue(string.Format(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-1739264521 << 6 ^ 356129362), cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey), lpValueName, ""), REG_RESULT_TYPE.User);
                         // Once a missing file has been handled, whether reported or excluded, the
                         // value skips the folder check and progress step below.
                         continue;
@@ -442,9 +442,9 @@ namespace BrileDor.Base
                       // This exclusion test passes an empty value name, so it matches on the key
                       // alone, unlike the test above that also passes lpValueName.
                       if (!GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.CurrentUser, eExclusionType.ValueNameContains, cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, ""))
-                        this.x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281853), REG_RESULT_TYPE.User);
-                      // Same skip as above. When a value is rejected by P9itBAIAaZW it is never
-                      // passed on to hh0tB4vvW4a.
+                        this.AddFinding(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, lpSubKey, lpValueName, JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-345657051 + -1531429836 ^ -1877281853), REG_RESULT_TYPE.User);
+                      // Same skip as above. When a value is rejected by DirectoryExists it is never
+                      // passed on to CheckValuePath.
                       continue;
                     }
                   }

@@ -53,14 +53,14 @@ namespace BrileDor.Base
             bool returnValue = false;
             try
             {
-                var getModuleHandle = XmMtBrqgRCd(module);
+                var getModuleHandle = GetModuleHandle(module);
                 if (getModuleHandle == IntPtr.Zero)
                 {
                     returnValue = false;
                 }
                 // This is true only when the named export resolves in the loaded module. Failures
                 // are logged and give false.
-                returnValue = JG3tBy0mOAN(getModuleHandle, method) != IntPtr.Zero;
+                returnValue = GetProcAddress(getModuleHandle, method) != IntPtr.Zero;
             
             }
             catch(Exception ex)

@@ -60,7 +60,7 @@ namespace BrileDor.Base
                                             if (IsOnKnownDrive(s) && !FileExists(CleanPath(s, 0)) && IsPathCandidate(s))
                                             {
 
-                                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, k + @"\" + s3, value, s, REG_RESULT_TYPE.SoundStart);
+                                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_CURRENT_USER, k + @"\" + s3, value, s, REG_RESULT_TYPE.SoundStart);
                                             }
                                         }
                                     }
@@ -113,7 +113,7 @@ namespace BrileDor.Base
                     {
                         return;
                     }
-                    x7xtBF7bP7x(hKey, subKey, sEmptyKeyValue, sDefaultKeyData, resultType);
+                    AddFinding(hKey, subKey, sEmptyKeyValue, sDefaultKeyData, resultType);
                 }
                 foreach (string sKeyName in oValueNames)
                 {
@@ -175,7 +175,7 @@ namespace BrileDor.Base
                                     return;
                                 }
                                 // The original raw value is reported, not the cleaned one.
-                                x7xtBF7bP7x(hKey, subKey, sValueName, sOriginalValue, resultType);
+                                AddFinding(hKey, subKey, sValueName, sOriginalValue, resultType);
                             }
                         }
                         else if (bCheckPath && !FileExists(sValue) && !Directory.Exists(sValue))
@@ -191,13 +191,13 @@ namespace BrileDor.Base
                             {
                                 return;
                             }
-                            x7xtBF7bP7x(hKey, subKey, sValueName, sOriginalValue, resultType);
+                            AddFinding(hKey, subKey, sValueName, sOriginalValue, resultType);
                         }
                     }
                 }
                 else if (checkEmptyValue && ScanEmptyValue)
                 {
-                    x7xtBF7bP7x(hKey, subKey, sValueName, sOriginalValue, resultType);
+                    AddFinding(hKey, subKey, sValueName, sOriginalValue, resultType);
                 }
             }
             catch (System.Exception exception)
@@ -502,13 +502,13 @@ namespace BrileDor.Base
                 }
 
                 // A lookup result of -1 is treated as not found.
-                bExists = !(Kq8tBiIcvPW(File) == -1);
+                bExists = !(GetFileAttributes(File) == -1);
                 if (!bExists && IsOnKnownDrive(File))
                 {
                     // The retry with ".dll" appended is made only for paths on a known drive, so a
                     // value that names a library without its extension is not reported as missing.
                     File += @".dll";
-                    bExists = !(Kq8tBiIcvPW(File) == -1);
+                    bExists = !(GetFileAttributes(File) == -1);
                 }
             }
             catch (System.Exception exception)
@@ -563,7 +563,7 @@ namespace BrileDor.Base
             StringBuilder strResult = new StringBuilder(255);
             try
             {
-                EwFtBWZyF0T(strPath, strResult, 255);
+                ExpandEnvironmentStrings(strPath, strResult, 255);
             }
             catch (System.Exception exception)
             {
@@ -774,7 +774,7 @@ namespace BrileDor.Base
             // Extensions are compared in upper case by substring. Any extension containing ".ASP"
             // already matches, so the ".ASPX" test is never reached with a true result.
             string EXT = strExt.ToUpper();
-            if (qeatB6xIMZW(EXT))
+            if (IsExecutableExtension(EXT))
             {
                 return true;
             }
@@ -830,7 +830,7 @@ namespace BrileDor.Base
                     // called, so systems without that function return false instead of failing.
                     // The result is true only when the call succeeds and the flag it returns is
                     // set.
-                    bIsWow64 = (DynamicApiFound("kernel32.dll", "IsWow64Process") && IsWow64Process(Wg8tBwseyVO(), out bRes)) & bRes;
+                    bIsWow64 = (DynamicApiFound("kernel32.dll", "IsWow64Process") && IsWow64Process(GetCurrentProcess(), out bRes)) & bRes;
                 }
             }
             catch (System.Exception exception)

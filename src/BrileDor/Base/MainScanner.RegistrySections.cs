@@ -189,7 +189,7 @@ namespace BrileDor.Base
                             // progress callbacks.
                             if (_cLightning.KeyIsEmpty(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName))
                             {
-                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, "", REG_RESULT_TYPE.ControlClassSubExt);
+                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, "", REG_RESULT_TYPE.ControlClassSubExt);
                                 continue;
                             }
 
@@ -212,7 +212,7 @@ namespace BrileDor.Base
                                 if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, "", ""))
                                     continue;
 
-                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClassName);
+                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName, sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClassName);
                             }
                         }
                         else if (_cLightning.KeyExists(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID"))
@@ -229,13 +229,13 @@ namespace BrileDor.Base
 
                                     if (!_cLightning.KeyExists(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, @"CLSID\" + sTemp))
                                     {
-                                        x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsid);
+                                        AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsid);
                                     }
                                 }
                             }
                             else if (!_cLightning.KeyHasSubKeys(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID") && ScanEmptyValue)
                             {
-                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsidEmptyRemoveKey);
+                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\CLSID", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullClsidEmptyRemoveKey);
                             }
                         }
                         // DefaultIcon is checked for extension keys and class keys alike. It runs
@@ -256,7 +256,7 @@ namespace BrileDor.Base
                                     if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                         continue;
 
-                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullIcon);
+                                    AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, sTemp, REG_RESULT_TYPE.FullIcon);
                                 }
                             }
                             else if (this.ScanEmptyKey && sTemp.Length == 0)
@@ -264,7 +264,7 @@ namespace BrileDor.Base
                                 if (GlobalObjects.oRegExclusion.AddToExcllist(eSubTypes.FileType_SoftwarePath, eExclusionType.KeyExact, cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", "", ""))
                                     continue;
 
-                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, NullString, REG_RESULT_TYPE.FullIcon);
+                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_CLASSES_ROOT, oKeyName + @"\DefaultIcon", sRegNoValueKey, NullString, REG_RESULT_TYPE.FullIcon);
                             }
                         }
 
@@ -354,7 +354,7 @@ namespace BrileDor.Base
                                 {
                                     // The result always names the HKLM Fonts key, whatever Key and
                                     // SubKey were passed in.
-                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sPath, REG_RESULT_TYPE.Font);
+                                    AddFinding(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sPath, REG_RESULT_TYPE.Font);
                                 }
                             }
                             else
@@ -364,7 +364,7 @@ namespace BrileDor.Base
                                 {
                                     // In this branch the raw value is reported, not the prefixed
                                     // path that was tested.
-                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sKeyValue, REG_RESULT_TYPE.Font);
+                                    AddFinding(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", oKeyName, sKeyValue, REG_RESULT_TYPE.Font);
                                 }
                             }
                         }
@@ -410,12 +410,12 @@ namespace BrileDor.Base
                                 sPath += oKeyName;
                                 if (PathContainsWords(sPath) && FileOrDestinationFolderIsMissing(sPath) && !FileExists(sPath) && IsValidPath(sPath))
                                 {
-                                    x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
+                                    AddFinding(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
                                 }
                             }
                             else if (string.IsNullOrEmpty(sPath))
                             {
-                                x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
+                                AddFinding(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Help);
                             }
                         }
                     }
@@ -456,7 +456,7 @@ namespace BrileDor.Base
                         {
                             // The result always names the HKLM SharedDLLs key, whatever Key was
                             // passed in.
-                            x7xtBF7bP7x(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, sRegNoValueKey, REG_RESULT_TYPE.Shared);
+                            AddFinding(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", oKeyName, sRegNoValueKey, REG_RESULT_TYPE.Shared);
 
                         }
                     }
@@ -494,7 +494,7 @@ namespace BrileDor.Base
                         // An empty startup command is reported with NullString as its data.
                         if (sPath.Length == 0)
                         {
-                            x7xtBF7bP7x(Key, SubKey, oKeyName, NullString, REG_RESULT_TYPE.Startup);
+                            AddFinding(Key, SubKey, oKeyName, NullString, REG_RESULT_TYPE.Startup);
                         }
                         else
                         {
@@ -506,7 +506,7 @@ namespace BrileDor.Base
                             // and to pass FileNameContainsWords.
                             if (FileOrDestinationFolderIsMissing(sPath) && !FileExists(CleanPath(sPath, 0)) && FileNameContainsWords(sPath))
                             {
-                                x7xtBF7bP7x(Key, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Startup);
+                                AddFinding(Key, SubKey, oKeyName, sPath, REG_RESULT_TYPE.Startup);
                             }
                         }
                     }

@@ -286,23 +286,23 @@ namespace BrileDor.Base
         #region Windows calls
 
         [DllImport("kernel32.dll", EntryPoint = "GetFileAttributesW", CharSet = CharSet.Unicode)]
-        private static extern int Kq8tBiIcvPW(string lpFileName);
+        private static extern int GetFileAttributes(string lpFileName);
 
         [DllImport("kernel32.dll", EntryPoint = "ExpandEnvironmentStringsW", CharSet = CharSet.Unicode)]
-        private static extern int EwFtBWZyF0T(string lpSrc, StringBuilder lpDst, int nSize);
+        private static extern int ExpandEnvironmentStrings(string lpSrc, StringBuilder lpDst, int nSize);
 
         [DllImport("kernel32.dll", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool IsWow64Process(IntPtr hProcess, [MarshalAs(UnmanagedType.Bool)] out bool wow64Process);
 
         [DllImport("kernel32.dll", EntryPoint = "GetCurrentProcess")]
-        private static extern IntPtr Wg8tBwseyVO();
+        private static extern IntPtr GetCurrentProcess();
 
         [DllImport("kernel32.dll", EntryPoint = "GetModuleHandleW", CharSet = CharSet.Unicode)]
-        private static extern IntPtr XmMtBrqgRCd(string lpModuleName);
+        private static extern IntPtr GetModuleHandle(string lpModuleName);
 
         [DllImport("kernel32.dll", EntryPoint = "GetProcAddress", CharSet = CharSet.Ansi)]
-        private static extern IntPtr JG3tBy0mOAN(IntPtr hModule, string procName);
+        private static extern IntPtr GetProcAddress(IntPtr hModule, string procName);
 
         #endregion
 
@@ -312,7 +312,7 @@ namespace BrileDor.Base
         /// Adds a registry finding: value name first, then its data. (AddItems takes the data
         /// before the value name.)
         /// </summary>
-        private void x7xtBF7bP7x(cRegMainLight.ROOT_KEY eRoot, string sKey, string sValueName, string sValueData, REG_RESULT_TYPE eResultType)
+        private void AddFinding(cRegMainLight.ROOT_KEY eRoot, string sKey, string sValueName, string sValueData, REG_RESULT_TYPE eResultType)
         {
             AddItems(eRoot, sKey, sValueData, sValueName, eResultType);
         }
@@ -351,7 +351,7 @@ namespace BrileDor.Base
         /// <summary>
         /// The registry keys of the exclusion list (lower case), which the scan ignores.
         /// </summary>
-        private ArrayList fRYtBLNe3J8()
+        private ArrayList GetExcludedRegKeys()
         {
             ArrayList alNames = new ArrayList();
             try
@@ -484,7 +484,7 @@ namespace BrileDor.Base
         /// <summary>
         /// True when the (upper case) extension is one of the executable extensions.
         /// </summary>
-        private bool qeatB6xIMZW(string sExtension)
+        private bool IsExecutableExtension(string sExtension)
         {
             return sCompoundExtensions.Any(sExt => sExtension.Contains(sExt));
         }

@@ -25,7 +25,7 @@ namespace BrileDor.Base
             try
             {
                 //Get Reg Names to ignore
-                alIgnoreRegNames = fRYtBLNe3J8();
+                alIgnoreRegNames = GetExcludedRegKeys();
 
                 //order the list descending so longer to bit matched first
                 List<string> orderedlist = new List<string>((IEnumerable<string>)alIgnoreRegNames.Cast<string>().ToList());
@@ -330,7 +330,7 @@ namespace BrileDor.Base
                     // This runs only over the registry entries added above. The security, disk and
                     // driver entries are added after this call, so they never get it. Moving this
                     // line below the later Add calls would change which entries are processed.
-                    LsCatagory_Relations.ForEach(oRelation => oRelation.DmEoyIo700t());
+                    LsCatagory_Relations.ForEach(oRelation => oRelation.MarkAsRegistryCategory());
 
 #endregion
                    

@@ -146,7 +146,7 @@ namespace BrileDor.Base
 
 		/// <summary>
 		/// The numeric scan id a registry finding carries (its REG_RESULT_TYPE as int); the
-		/// registry scanner finds a finding's category by this id. Set by DmEoyIo700t.
+		/// registry scanner finds a finding's category by this id. Set by MarkAsRegistryCategory.
 		/// </summary>
 		[XmlElement("SID")]
 		public int Scan_Id
@@ -171,7 +171,7 @@ namespace BrileDor.Base
 		/// Marks this entry as a registry category: it belongs to the SystemSpeedup super
 		/// section and its scan id is its result type.
 		/// </summary>
-		public void DmEoyIo700t()
+		public void MarkAsRegistryCategory()
 		{
 			_superCategory = eSuperSections.SystemSpeedup;
 			_scanId = (int)_resultType;

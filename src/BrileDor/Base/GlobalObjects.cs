@@ -18,7 +18,7 @@ namespace BrileDor.Base
     /// The program-wide shared objects, state flags, constants and helpers of the engine: the
     /// logger, settings, licence manager, serializer and the other shared workers; the registry
     /// access on the program's own keys; the App.config access; command-line switches. Paths, URLs
-    /// and flow values are in GlobalObjects.2.cs, members of UI types in
+    /// and flow values are in GlobalObjects.PathsUrlsAndFlows.cs, members of UI types in
     /// JALVEMEX/UIClasses/GlobalObjects.UI.cs.
     /// </summary>
     public static partial class GlobalObjects

@@ -42,77 +42,77 @@ namespace BrileDor.Base.SecScanner
 		{
 			try
 			{
-				pI6tJu612aA = new List<string>();
-				MMbtJ8SfXXv = new List<string>();
+				lDeepScanFolders = new List<string>();
+				lBrowserFolderNames = new List<string>();
 
 
 				// On a machine where SystemRoot is unset, the literal %SystemRoot% text stays in
 				// the path and simply never matches.
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\temp").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\tmp").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporary Internet Files").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Recent").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\history").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Location History").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\cookies").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Cache").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Startup").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporario").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporales").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Templader").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporare").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Fichiers Internet Temporaires").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporanea").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Tymczasowy").ToLower());
-				pI6tJu612aA.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporary").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\temp").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\tmp").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporary Internet Files").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Recent").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\history").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Location History").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\cookies").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Cache").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Startup").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporario").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporales").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Templader").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporare").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Fichiers Internet Temporaires").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporanea").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Tymczasowy").ToLower());
+				lDeepScanFolders.Add(System.Environment.ExpandEnvironmentVariables("%SystemRoot%\\Temporary").ToLower());
 
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office15\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office12\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office11\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office10\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office14\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office13\startup").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office15\xlstart").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office12\xlstart").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office11\xlstart").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office10\xlstart").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office14\xlstart").ToLower());
-				pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office13\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office15\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office12\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office11\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office10\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office14\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office13\startup").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office15\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office12\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office11\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office10\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office14\xlstart").ToLower());
+				lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILES), @"microsoft office\office13\xlstart").ToLower());
 
 
 				// The x86 Program Files locations are added only on 64-bit systems. On 32-bit
 				// systems the list above already covers the single Program Files folder.
 				if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
 				{
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office15\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office12\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office11\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office15\xlstart").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office12\xlstart").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office11\xlstart").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office10\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office14\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office13\startup").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office10\xlstart").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office14\xlstart").ToLower());
-					pI6tJu612aA.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office13\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office15\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office12\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office11\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office15\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office12\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office11\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office10\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office14\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office13\startup").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office10\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office14\xlstart").ToLower());
+					lDeepScanFolders.Add(System.IO.Path.Combine(NativeWin32Calls.GetShFolderPath(cEnumsAll.CSIDL.CSIDL_PROGRAM_FILESX86), @"microsoft office\office13\xlstart").ToLower());
 				}
 
 
-				MMbtJ8SfXXv.Add("msedge".ToLower());
-				MMbtJ8SfXXv.Add("firefox".ToLower());
-				MMbtJ8SfXXv.Add("chrome".ToLower());
-				MMbtJ8SfXXv.Add("bravesoftware".ToLower());
-				MMbtJ8SfXXv.Add("qqbrowser".ToLower());
-				MMbtJ8SfXXv.Add("QQBrowserTemp".ToLower());
-				MMbtJ8SfXXv.Add("Opera Software".ToLower());
-				MMbtJ8SfXXv.Add("UCBrowser".ToLower());
-				MMbtJ8SfXXv.Add("360安全浏览器11久久网".ToLower());
-				MMbtJ8SfXXv.Add("360安全浏览器13锐维网".ToLower());
-				MMbtJ8SfXXv.Add("360安全浏览器10殇冥网".ToLower());
-				MMbtJ8SfXXv.Add("SogouExplorer".ToLower());
-				MMbtJ8SfXXv.Add("The World".ToLower());
-				MMbtJ8SfXXv.Add("Opera Mini for Android".ToLower());
+				lBrowserFolderNames.Add("msedge".ToLower());
+				lBrowserFolderNames.Add("firefox".ToLower());
+				lBrowserFolderNames.Add("chrome".ToLower());
+				lBrowserFolderNames.Add("bravesoftware".ToLower());
+				lBrowserFolderNames.Add("qqbrowser".ToLower());
+				lBrowserFolderNames.Add("QQBrowserTemp".ToLower());
+				lBrowserFolderNames.Add("Opera Software".ToLower());
+				lBrowserFolderNames.Add("UCBrowser".ToLower());
+				lBrowserFolderNames.Add("360安全浏览器11久久网".ToLower());
+				lBrowserFolderNames.Add("360安全浏览器13锐维网".ToLower());
+				lBrowserFolderNames.Add("360安全浏览器10殇冥网".ToLower());
+				lBrowserFolderNames.Add("SogouExplorer".ToLower());
+				lBrowserFolderNames.Add("The World".ToLower());
+				lBrowserFolderNames.Add("Opera Mini for Android".ToLower());
 			}
 			catch (Exception ex)
 			{
@@ -178,53 +178,53 @@ namespace BrileDor.Base.SecScanner
 		private void InstalledMicrosoftDeepScan()
 		{
 			rr scanScope = new rr();
-			scanScope.JrbiSCAReWP = this;
-			scanScope.vVHiSQpJGat = null;
-			scanScope.OJwiSc8aMco = null;
+			scanScope.oScanner = this;
+			scanScope.lSignatures = null;
+			scanScope.lFilesToHash = null;
 			List<string> compressFiles = null;
 			try
 			{
 				rs stopScope = new rs();
-				stopScope.fmbiS8J16lD = scanScope;
+				stopScope.scanScope = scanScope;
 				GlobalObjects.AppLogger.WriteLogVerbose("InstalledMicrofost deep scan start " + DateTime.Now.ToString());
-				stopScope.ILMiSuu2ewn = false;
-				if (C5jtJydmy5m.Count > 0)
+				stopScope.bIsStopped = false;
+				if (dDeepScanTree.Count > 0)
 				{
 					rt hashScope = new rt();
-					hashScope.GRPiS9fwhoE = stopScope;
-					hashScope.u8MiSS0MhdX = 0L;
+					hashScope.stopScope = stopScope;
+					hashScope.lFileCrc = 0L;
 					// The hash database is downloaded only when it is missing or empty. A
 					// populated dictionary from an earlier scan is reused as is.
-					if (SIEtJQITZpc == null || SIEtJQITZpc.Count == 0)
+					if (dHashSignatures == null || dHashSignatures.Count == 0)
 					{
-						SIEtJQITZpc = new Dictionary<int, List<long>>();
-						cUpdates.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
+						dHashSignatures = new Dictionary<int, List<long>>();
+						cUpdates.LoadTable(ref dHashSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash);
 					}
 					// If the download yields nothing, the whole scan is skipped, and the finally
 					// block still logs the end.
-					if (SIEtJQITZpc.Count > 0)
+					if (dHashSignatures.Count > 0)
 					{
 						ru fileScope = new ru();
-						fileScope.f7eiSemUynr = hashScope;
+						fileScope.hashScope = hashScope;
 						// The folder and browser lists must be rebuilt before the file pass that
 						// follows.
 						PrepareListForScannerScreenShot();
-						jawt3R6EWJ3();
-						fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco = new List<string>();
+						LoadDeceptorHashes();
+						fileScope.hashScope.stopScope.scanScope.lFilesToHash = new List<string>();
 						compressFiles = new List<string>();
-						fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.vVHiSQpJGat = new List<long>();
-						SIEtJQITZpc.All((KeyValuePair<int, List<long>> g) => fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.ql8iSwAa4aQ(g));
+						fileScope.hashScope.stopScope.scanScope.lSignatures = new List<long>();
+						dHashSignatures.All((KeyValuePair<int, List<long>> g) => fileScope.hashScope.stopScope.scanScope.AddSignatures(g));
 						// Except keeps only entries not already taken from the database, so the
-						// merged list has no duplicates from bd1tJF8SOrk. Clearing the source
+						// merged list has no duplicates from lDeceptorHashes. Clearing the source
 						// afterwards means a second run does not merge them again.
-						fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.vVHiSQpJGat.AddRange(bd1tJF8SOrk.Except(fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.vVHiSQpJGat));
-						bd1tJF8SOrk.Clear();
+						fileScope.hashScope.stopScope.scanScope.lSignatures.AddRange(lDeceptorHashes.Except(fileScope.hashScope.stopScope.scanScope.lSignatures));
+						lDeceptorHashes.Clear();
 						// Sorting happens once, after every addition. Anything appended later
 						// would leave the list unsorted.
-						fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.vVHiSQpJGat.Sort();
+						fileScope.hashScope.stopScope.scanScope.lSignatures.Sort();
 						MemoryManagement.FlushMemory();
-						C5jtJydmy5m.All((KeyValuePair<string, List<string>> g) => fileScope.f7eiSemUynr.GRPiS9fwhoE.XbPiSsYEifu(g));
-						if (fileScope.f7eiSemUynr.GRPiS9fwhoE.ILMiSuu2ewn)
+						dDeepScanTree.All((KeyValuePair<string, List<string>> g) => fileScope.hashScope.stopScope.AddFolderFiles(g));
+						if (fileScope.hashScope.stopScope.bIsStopped)
 						{
 							return;
 						}
@@ -233,25 +233,25 @@ namespace BrileDor.Base.SecScanner
 						// pass.
 						if (GlobalObjects.GENERAL_SETTINGS.ScanCompressFile)
 						{
-							compressFiles.AddRange(fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.Where((string g) => fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.HVMiSrkIvqr(g)));
-							fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco = fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.Except(compressFiles).ToList();
+							compressFiles.AddRange(fileScope.hashScope.stopScope.scanScope.lFilesToHash.Where((string g) => fileScope.hashScope.stopScope.scanScope.IsArchiveFile(g)));
+							fileScope.hashScope.stopScope.scanScope.lFilesToHash = fileScope.hashScope.stopScope.scanScope.lFilesToHash.Except(compressFiles).ToList();
 						}
-						fileScope.dfqiSJjm2ZU = "";
-						GlobalObjects.AppLogger.WriteLogVerbose("InstalledMicrofost deep scan id: " + fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.Count().ToString());
-						fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.RemoveAll(delegate(string g)
+						fileScope.sFileMd5 = "";
+						GlobalObjects.AppLogger.WriteLogVerbose("InstalledMicrofost deep scan id: " + fileScope.hashScope.stopScope.scanScope.lFilesToHash.Count().ToString());
+						fileScope.hashScope.stopScope.scanScope.lFilesToHash.RemoveAll(delegate(string g)
 						{
-							return fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.HU2iSyLB6Eh(g);
+							return fileScope.hashScope.stopScope.scanScope.IsSkippedFile(g);
 						});
-						GlobalObjects.AppLogger.WriteLogVerbose("Microfost Installed deep scan File Count: " + fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.Count().ToString());
+						GlobalObjects.AppLogger.WriteLogVerbose("Microfost Installed deep scan File Count: " + fileScope.hashScope.stopScope.scanScope.lFilesToHash.Count().ToString());
 						MemoryManagement.FlushMemory();
-						fileScope.m6GiS3PO4u7 = 0;
-						if (fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.Count > 0)
+						fileScope.nCheckedFiles = 0;
+						if (fileScope.hashScope.stopScope.scanScope.lFilesToHash.Count > 0)
 						{
-							// All stops at the first false that GR6iSou2HPo returns, so the
+							// All stops at the first false that ScanFile returns, so the
 							// remaining files are not visited.
-							fileScope.f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD.OJwiSc8aMco.All((string g) => fileScope.GR6iSou2HPo(g));
+							fileScope.hashScope.stopScope.scanScope.lFilesToHash.All((string g) => fileScope.ScanFile(g));
 						}
-						if (fileScope.f7eiSemUynr.GRPiS9fwhoE.ILMiSuu2ewn)
+						if (fileScope.hashScope.stopScope.bIsStopped)
 						{
 							return;
 						}
@@ -266,8 +266,8 @@ namespace BrileDor.Base.SecScanner
 			}
 			finally
 			{
-				scanScope.vVHiSQpJGat = null;
-				scanScope.OJwiSc8aMco = null;
+				scanScope.lSignatures = null;
+				scanScope.lFilesToHash = null;
 				compressFiles = null;
 				MemoryManagement.FlushMemory();
 				GlobalObjects.AppLogger.WriteLogVerbose("InstalledMicrofost deep scan end " + DateTime.Now.ToString());
@@ -299,18 +299,18 @@ namespace BrileDor.Base.SecScanner
 		}
 
 		/// <summary>
-		/// Builds the result through RDeiS2AaFbQ for each file. On an exception the partial list
+		/// Builds the result through AddIfInFolders for each file. On an exception the partial list
 		/// gathered so far is returned.
 		/// </summary>
 		private List<string> FindFileFromFolderArray(List<string> files, List<string> folders)
 		{
 			rw folderScope = new rw();
-			folderScope.x8TiSPH1dir = folders;
+			folderScope.lstFolders = folders;
 			folderScope.lstResult = null;
 			try
 			{
 				folderScope.lstResult = new List<string>();
-				files.All((string v) => folderScope.RDeiS2AaFbQ(v));
+				files.All((string v) => folderScope.AddIfInFolders(v));
 				return folderScope.lstResult;
 			}
 			catch (Exception ex)
@@ -333,12 +333,12 @@ namespace BrileDor.Base.SecScanner
 		private List<string> FindFileFromFileArray(string fileName, List<string> files)
 		{
 			ry fileScope = new ry();
-			fileScope.LtMiS7GlW04 = fileName;
+			fileScope.sFileName = fileName;
 			fileScope.lstResult = null;
 			try
 			{
 				fileScope.lstResult = new List<string>();
-				files.All((string v) => fileScope.G6viSlAjfkq(v));
+				files.All((string v) => fileScope.AddIfNameMatches(v));
 				return fileScope.lstResult;
 			}
 			catch (Exception ex)
@@ -470,7 +470,7 @@ namespace BrileDor.Base.SecScanner
 
 		/// <summary>
 		/// The stop flag is checked before the first step and again between the two steps, so a
-		/// stop requested during HsKt3YkiEYg skips InstalledMicrosoftDeepScan.
+		/// stop requested during BuildDeepScanTree skips InstalledMicrosoftDeepScan.
 		/// </summary>
 		internal void InitializeDownloader()
 		{
@@ -480,7 +480,7 @@ namespace BrileDor.Base.SecScanner
 				{
 					return;
 				}
-				HsKt3YkiEYg();
+				BuildDeepScanTree();
 				if (!bIsScanStop)
 				{
 					InstalledMicrosoftDeepScan();

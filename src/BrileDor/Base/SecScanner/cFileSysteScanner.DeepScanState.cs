@@ -15,23 +15,23 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class rr
         {
-            public cFileSysteScanner JrbiSCAReWP;
-            public List<long> vVHiSQpJGat;
-            public List<string> OJwiSc8aMco;
+            public cFileSysteScanner oScanner;
+            public List<long> lSignatures;
+            public List<string> lFilesToHash;
 
             /// <summary>
             /// Adds the signatures of one malware id.
             /// </summary>
-            internal bool ql8iSwAa4aQ(KeyValuePair<int, List<long>> kvSignatures)
+            internal bool AddSignatures(KeyValuePair<int, List<long>> kvSignatures)
             {
-                vVHiSQpJGat.AddRange(kvSignatures.Value);
+                lSignatures.AddRange(kvSignatures.Value);
                 return true;
             }
 
             /// <summary>
             /// True for an archive file.
             /// </summary>
-            internal bool HVMiSrkIvqr(string sFile)
+            internal bool IsArchiveFile(string sFile)
             {
                 string sExtension = Path.GetExtension(sFile).ToLower();
                 return sExtension == ".zip" || sExtension == ".rar" || sExtension == ".7z" || sExtension == ".cab" || sExtension == ".gz";
@@ -41,10 +41,10 @@ namespace BrileDor.Base.SecScanner
             /// True for a file the deep scan leaves out: not an executable, in OneDrive, or in a
             /// browser folder.
             /// </summary>
-            internal bool HU2iSyLB6Eh(string sFile)
+            internal bool IsSkippedFile(string sFile)
             {
                 string sLower = sFile.ToLower();
-                return !JrbiSCAReWP.rFileName.IsMatch(sLower) || JrbiSCAReWP.IsOneDriveFilePath(sFile) || JrbiSCAReWP.MMbtJ8SfXXv.Any(x => sLower.Contains(x));
+                return !oScanner.rFileName.IsMatch(sLower) || oScanner.IsOneDriveFilePath(sFile) || oScanner.lBrowserFolderNames.Any(x => sLower.Contains(x));
             }
         }
 
@@ -53,20 +53,20 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class rs
         {
-            public rr fmbiS8J16lD;
-            public bool ILMiSuu2ewn;
+            public rr scanScope;
+            public bool bIsStopped;
 
             /// <summary>
             /// Collects the files of one folder; false once the scan is stopped.
             /// </summary>
-            internal bool XbPiSsYEifu(KeyValuePair<string, List<string>> kvFolder)
+            internal bool AddFolderFiles(KeyValuePair<string, List<string>> kvFolder)
             {
-                if (fmbiS8J16lD.JrbiSCAReWP.bIsScanStop)
+                if (scanScope.oScanner.bIsScanStop)
                 {
-                    ILMiSuu2ewn = true;
+                    bIsStopped = true;
                     return false;
                 }
-                fmbiS8J16lD.OJwiSc8aMco.AddRange(kvFolder.Value);
+                scanScope.lFilesToHash.AddRange(kvFolder.Value);
                 return true;
             }
         }
@@ -76,8 +76,8 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class rt
         {
-            public rs GRPiS9fwhoE;
-            public long u8MiSS0MhdX;
+            public rs stopScope;
+            public long lFileCrc;
         }
 
         /// <summary>
@@ -85,36 +85,36 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class ru
         {
-            public rt f7eiSemUynr;
-            public string dfqiSJjm2ZU;
-            public int m6GiS3PO4u7;
+            public rt hashScope;
+            public string sFileMd5;
+            public int nCheckedFiles;
 
             /// <summary>
             /// Hashes one file and reports it when the CRC64 of its bytes is a signature; false
             /// once the scan is stopped.
             /// </summary>
-            internal bool GR6iSou2HPo(string sFile)
+            internal bool ScanFile(string sFile)
             {
-                rr oScan = f7eiSemUynr.GRPiS9fwhoE.fmbiS8J16lD;
-                if (oScan.JrbiSCAReWP.bIsScanStop)
+                rr oScan = hashScope.stopScope.scanScope;
+                if (oScan.oScanner.bIsScanStop)
                 {
-                    f7eiSemUynr.GRPiS9fwhoE.ILMiSuu2ewn = true;
+                    hashScope.stopScope.bIsStopped = true;
                     return false;
                 }
-                m6GiS3PO4u7++;
-                if (m6GiS3PO4u7 % 500 == 0)
+                nCheckedFiles++;
+                if (nCheckedFiles % 500 == 0)
                 {
-                    oScan.JrbiSCAReWP.UIDisplay(sFile);
+                    oScan.oScanner.UIDisplay(sFile);
                 }
-                dfqiSJjm2ZU = oScan.JrbiSCAReWP.GetMD5HashResultForFilesOnlyOneTime(sFile);
-                if (!string.IsNullOrEmpty(dfqiSJjm2ZU))
+                sFileMd5 = oScan.oScanner.GetMD5HashResultForFilesOnlyOneTime(sFile);
+                if (!string.IsNullOrEmpty(sFileMd5))
                 {
-                    f7eiSemUynr.u8MiSS0MhdX = sFile.GetCrcInt64OfFile();
-                    if (oScan.vVHiSQpJGat.BinarySearch(f7eiSemUynr.u8MiSS0MhdX) >= 0)
+                    hashScope.lFileCrc = sFile.GetCrcInt64OfFile();
+                    if (oScan.lSignatures.BinarySearch(hashScope.lFileCrc) >= 0)
                     {
-                        long lCrc = f7eiSemUynr.u8MiSS0MhdX;
-                        int nMalwareId = oScan.JrbiSCAReWP.SIEtJQITZpc.FirstOrDefault(x => x.Value.Contains(lCrc)).Key;
-                        oScan.JrbiSCAReWP.AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.Md5Hash, nMalwareId, sFile, dfqiSJjm2ZU);
+                        long lCrc = hashScope.lFileCrc;
+                        int nMalwareId = oScan.oScanner.dHashSignatures.FirstOrDefault(x => x.Value.Contains(lCrc)).Key;
+                        oScan.oScanner.AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.Md5Hash, nMalwareId, sFile, sFileMd5);
                     }
                 }
                 return true;
@@ -130,13 +130,13 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class rw
         {
-            public List<string> x8TiSPH1dir;
+            public List<string> lstFolders;
             public List<string> lstResult;
 
-            internal bool RDeiS2AaFbQ(string sFile)
+            internal bool AddIfInFolders(string sFile)
             {
                 string sLower = sFile.ToLower();
-                if (x8TiSPH1dir.Any(x => sLower.StartsWith(x.TrimEnd('\\').ToLower() + "\\")))
+                if (lstFolders.Any(x => sLower.StartsWith(x.TrimEnd('\\').ToLower() + "\\")))
                 {
                     lstResult.Add(sFile);
                 }
@@ -149,12 +149,12 @@ namespace BrileDor.Base.SecScanner
         /// </summary>
         private sealed class ry
         {
-            public string LtMiS7GlW04;
+            public string sFileName;
             public List<string> lstResult;
 
-            internal bool G6viSlAjfkq(string sFile)
+            internal bool AddIfNameMatches(string sFile)
             {
-                if (sFile.ToLower().EndsWith(LtMiS7GlW04.ToLower()))
+                if (sFile.ToLower().EndsWith(sFileName.ToLower()))
                 {
                     lstResult.Add(sFile);
                 }

@@ -26,37 +26,37 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Backing delegate of DisplayScanItem.
         /// </summary>
-        private delDisplayScanItem HVitJSf7Nj9;
+        private delDisplayScanItem _displayScanItem;
 
         /// <summary>
         /// Backing delegate of ThreatFound.
         /// </summary>
-        private delThreatFound XlLtJ9jGf14;
+        private delThreatFound _threatFound;
 
         /// <summary>
         /// Folder (lower-cased) to full file paths of the folders the deep hash scan walks.
         /// </summary>
-        private Dictionary<string, List<string>> C5jtJydmy5m = new Dictionary<string, List<string>>();
+        private Dictionary<string, List<string>> dDeepScanTree = new Dictionary<string, List<string>>();
 
         /// <summary>
         /// Hash signatures of the deep scan: malware id to CRC64 values (Md5Hash table).
         /// </summary>
-        private Dictionary<int, List<long>> SIEtJQITZpc = null;
+        private Dictionary<int, List<long>> dHashSignatures = null;
 
         /// <summary>
         /// Extra CRC64 values merged into the deep scan once, then cleared.
         /// </summary>
-        private List<long> bd1tJF8SOrk = new List<long>();
+        private List<long> lDeceptorHashes = new List<long>();
 
         /// <summary>
         /// Folders the deep scan looks in (lower case).
         /// </summary>
-        private List<string> pI6tJu612aA = null;
+        private List<string> lDeepScanFolders = null;
 
         /// <summary>
         /// Browser folder names the deep scan leaves to the browser scanners (lower case).
         /// </summary>
-        private List<string> MMbtJ8SfXXv = null;
+        private List<string> lBrowserFolderNames = null;
 
         /// <summary>
         /// Paths of the files the file walks reported.
@@ -342,19 +342,19 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Builds the folder map of the deep scan from the folders it looks in.
         /// </summary>
-        private void HsKt3YkiEYg()
+        private void BuildDeepScanTree()
         {
             try
             {
                 PrepareListForScannerScreenShot();
-                C5jtJydmy5m = new Dictionary<string, List<string>>();
-                foreach (string sFolder in pI6tJu612aA.Distinct().Where(x => Directory.Exists(x)))
+                dDeepScanTree = new Dictionary<string, List<string>>();
+                foreach (string sFolder in lDeepScanFolders.Distinct().Where(x => Directory.Exists(x)))
                 {
                     if (bIsScanStop)
                     {
                         return;
                     }
-                    CreateFileSystemTree(sFolder, ref C5jtJydmy5m);
+                    CreateFileSystemTree(sFolder, ref dDeepScanTree);
                 }
             }
             catch (Exception ex)
@@ -367,14 +367,14 @@ namespace BrileDor.Base.SecScanner
         /// Queues the hashes of the AppEsteem deceptor files (as CRC64 of their MD5 text) for the
         /// deep scan; the list gives only MD5s, so they cannot match its CRC64 of a file's bytes.
         /// </summary>
-        private void jawt3R6EWJ3()
+        private void LoadDeceptorHashes()
         {
             try
             {
                 cAppEsteemJsonResults oDeceptors = new cAppEsteemAPI().GetAppEsteemDecepterObject();
                 if (oDeceptors != null)
                 {
-                    bd1tJF8SOrk.AddRange(oDeceptors.lstMd5Hash.Select(x => x.ToLower().GetCrcInt64OfString()));
+                    lDeceptorHashes.AddRange(oDeceptors.lstMd5Hash.Select(x => x.ToLower().GetCrcInt64OfString()));
                 }
             }
             catch (Exception ex)

@@ -171,7 +171,7 @@ namespace BrileDor.Base.SecScanner
             {
                 // The callback may be unset. An exception thrown by the handler is logged so the
                 // scan keeps going.
-                if (HVitJSf7Nj9 != null) HVitJSf7Nj9(sDirectory);
+                if (_displayScanItem != null) _displayScanItem(sDirectory);
             }
             catch (Exception ex)
             {
@@ -184,7 +184,7 @@ namespace BrileDor.Base.SecScanner
             {
                 // Results are dropped when no handler is attached. Handler exceptions are logged
                 // rather than passed to the scan.
-                if (XlLtJ9jGf14 != null) XlLtJ9jGf14(iThrKey, oRslt);
+                if (_threatFound != null) _threatFound(iThrKey, oRslt);
 
             }
             catch (Exception ex)

@@ -102,14 +102,14 @@ namespace BrileDor.Base.SecScanner
 
             try
             {
-                SIEtJQITZpc = new Dictionary<int, List<long>>();
+                dHashSignatures = new Dictionary<int, List<long>>();
                 md5List = new List<long>();
                 SearchDirectoryByKeywords = new List<string>();
                 // Unlike the other loaders, this one stores the dictionary in a field rather than
                 // a local, so the lookup at the match below can read it.
-                if (cUpdates.LoadTable(ref SIEtJQITZpc, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
+                if (cUpdates.LoadTable(ref dHashSignatures, cEnumsAll.eDatabaseUpdateTables.Md5Hash))
                 {
-                    SIEtJQITZpc.All(x =>
+                    dHashSignatures.All(x =>
                     {
                         md5List.AddRange(x.Value);
                         return true;
@@ -146,7 +146,7 @@ namespace BrileDor.Base.SecScanner
                                     // finds the key of the first list that holds it, in dictionary
                                     // enumeration order. If the same CRC appears under several
                                     // keys, only that first key is reported.
-                                    var getKey = SIEtJQITZpc.FirstOrDefault(x => x.Value.Contains(crc)).Key;
+                                    var getKey = dHashSignatures.FirstOrDefault(x => x.Value.Contains(crc)).Key;
                                     AddScanResult(eSubTypes.Sec_Services, BrileDor.SecBase.eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Process, getKey, item, GetFileMd5Hash(item));
 
                                 }

@@ -37,9 +37,9 @@ namespace BrileDor.Base.SecScanner
         List<string> lMalwareFolders = null;
         internal List<long> lUserAssistLoop = null;
 
-        public event delDisplayScanItem DisplayScanItem { add { HVitJSf7Nj9 += value; } remove { HVitJSf7Nj9 -= value; } }
+        public event delDisplayScanItem DisplayScanItem { add { _displayScanItem += value; } remove { _displayScanItem -= value; } }
 
-        public event delThreatFound ThreatFound { add { XlLtJ9jGf14 += value; } remove { XlLtJ9jGf14 -= value; } }
+        public event delThreatFound ThreatFound { add { _threatFound += value; } remove { _threatFound -= value; } }
 
         public event delLowDiskSpaceFound LowDiskSpaceFound;
 

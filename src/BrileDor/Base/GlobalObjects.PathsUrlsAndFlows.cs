@@ -693,7 +693,7 @@ namespace BrileDor.Base
     {
         private const int TLS12 = 0x800;
 
-        public bool p5kGbIRjQi()
+        public bool IsTLS12Enabled()
         {
             try
             {

@@ -173,7 +173,7 @@ namespace JALVEMEX.UIClasses
                 // When this check is true, the URL is passed as an argument to the executable from
                 // GetInternetExplorerExe. Otherwise the URL is handed to Process.Start, which
                 // opens it with the shell's default handler.
-                if (GlobalObjects.oSSLTLSUtils.p5kGbIRjQi())
+                if (GlobalObjects.oSSLTLSUtils.IsTLS12Enabled())
                 {
                     string url = GlobalObjects.BuildUrl(GlobalObjects.LicManager.regDetails.IsExprired ? GlobalObjects.GetURLRenewNow() : GlobalObjects.GetURLBuyNow(), true, discountCode, contentType.ToString().ToLower(), source, false, ((int)purchasePlan).ToString());
                     Process.Start(GlobalObjects.GetInternetExplorerExe(), url);
@@ -278,7 +278,7 @@ namespace JALVEMEX.UIClasses
             try
             {
                 string discountCode = GetDiscountCode(discount);
-                if (GlobalObjects.oSSLTLSUtils.p5kGbIRjQi())
+                if (GlobalObjects.oSSLTLSUtils.IsTLS12Enabled())
                 {
                     string url = GlobalObjects.BuildUrl(GlobalObjects.GetRecommendedBuyNow(), true, discountCode, contentType.ToString().ToLower(), source, false, "");
                     Process.Start(GlobalObjects.GetInternetExplorerExe(), url);

@@ -4,7 +4,7 @@
 // c="compatible id" .../></ds></di>. Each device is looked up, by its hardware id, else by its
 // compatible id, in the catalogue of newer drivers "drivercatalogue.xml" in the served folder
 // (<ds><d h="id the driver is for" dt v p f cf u tp/></ds>, u a path under the served folder). The
-// answer, encrypted the same way, holds the matching entries in the form DriverClassLibrary.3.cs
+// answer, encrypted the same way, holds the matching entries in the form DriverClassLibrary.LatestDrivers.cs
 // reads (<ds><d i dt v r p f cf u m tp h c/></ds>): r the rank of the match as GetScanCompatId
 // reads it (0: the first hardware id, 2000: the first compatible id), u the package's URL on this
 // server, m its MD5. Also stands in for ApiUrl + "DeviceLog/PostDevice":

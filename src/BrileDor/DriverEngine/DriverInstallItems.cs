@@ -8,7 +8,7 @@ namespace BrileDor.DriverEngine
     #region OutdatedDriverInformation
 
     /// <summary>
-    /// One driver picked for update by the DPInst install path (DriverClassLibrary.4): the
+    /// One driver picked for update by the DPInst install path (DriverClassLibrary.UpdateDrivers): the
     /// driver, the folder its package is downloaded to under the driver download folder of the
     /// settings, and whether it was downloaded and installed. The package folder is
     /// "download folder\name (id)", as the DPInst XML and the manual update window name it;
@@ -127,7 +127,7 @@ namespace BrileDor.DriverEngine
 
     /// <summary>
     /// One driver picked for download and install by InstallSelectedDrivers
-    /// (DriverClassLibrary.15): the driver, its package folder under the given download path
+    /// (DriverClassLibrary.InstallSelectedDrivers): the driver, its package folder under the given download path
     /// ("download path\name (id)", as the DPInst XML names it), and whether it was
     /// downloaded and installed. The package is extracted to "package folder\Extract", so the
     /// extract path cut at its last "\" is the package folder removed after the install.

@@ -99,7 +99,7 @@ namespace BrileDor.DriverEngine
                     {
                         GlobalObjects.AppLogger.WriteLogVerbose("[DriverRepositoryFile is not available.]");
 
-                        String drvRepository = Path.Combine(X3atyw1aowo.GetDirectoryPath(11), @"DriverStore\FileRepository");
+                        String drvRepository = Path.Combine(oDriverHelper.GetDirectoryPath(11), @"DriverStore\FileRepository");
 
                         //For non "oem" installed inf, file might have been updated in inf repository store, delete oldest files  
                         if (!Path.GetFileName(driverInformation.InstalledInf).StartsWith("oem"))

@@ -214,7 +214,7 @@ namespace BrileDor.DriverEngine
                                                 // enumerated INF name, the path is rebuilt from a
                                                 // directory plus the bare registry name.
                                                 if (!(_infFileName.Contains(_infpath)))
-                                                    _infFileName = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), _infpath);
+                                                    _infFileName = Path.Combine(oDriverHelper.GetDirectoryPath(17), _infpath);
                                             }
 
                                             DateTime _infDate;
@@ -252,7 +252,7 @@ namespace BrileDor.DriverEngine
                                             {
                                                 // Without a registry version, it is derived from the
                                                 // version field of the enumerated driver.
-                                                _driverVersion = X3atyw1aowo.GetVersion(_spdidDriver.DriverVersion).ToString();
+                                                _driverVersion = oDriverHelper.GetVersion(_spdidDriver.DriverVersion).ToString();
                                             }
 
                                             // Keeps the driver with the newest date. Because the
@@ -372,7 +372,7 @@ namespace BrileDor.DriverEngine
                                     object key3 = Registry.GetValue(_driverRegKeyPath, "InfPath", null);
                                     if (key3 != null)
                                     {
-                                        _driverInformation.InstalledInf = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), key3.ToString());
+                                        _driverInformation.InstalledInf = Path.Combine(oDriverHelper.GetDirectoryPath(17), key3.ToString());
                                     }
 
                                     object key4 = Registry.GetValue(_driverRegKeyPath, "InfSection", null);

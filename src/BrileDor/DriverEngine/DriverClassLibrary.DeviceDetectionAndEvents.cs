@@ -274,11 +274,11 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (CAntylZE5U5 != null)
+                if (_driverInstallProgress != null)
                 {
                     // Arguments are forwarded in declaration order, so subscribers rely on this
                     // exact parameter order.
-                    CAntylZE5U5(taskStartId, taskEndId, customStatusMessage, currentInstallStage
+                    _driverInstallProgress(taskStartId, taskEndId, customStatusMessage, currentInstallStage
                         , currentInstallStageProgress, currentTaskProgressPercent
                         , currentTaskDownloadSize, currentDownloadedSize, currentDownloadSpeed
                         , currentTaskEWTInSeconds);
@@ -296,11 +296,11 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (Drdty7kTiFS != null)
+                if (_driverInstallComplete != null)
                 {
                     // The list is handed to subscribers as is, so they see the same instance the
                     // caller holds.
-                    Drdty7kTiFS(iStatusCode, taskCurrentState, taskPreviousState
+                    _driverInstallComplete(iStatusCode, taskCurrentState, taskPreviousState
                         , isIssuesFound, isWarningsFound, isErrorsFound
                         , installedDriversCodes);
                 }
@@ -320,9 +320,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (BLutyROINis != null)
+                if (_driverInstallUntrusted != null)
                 {
-                    BLutyROINis(totalInstallations, currentInstallationNo);
+                    _driverInstallUntrusted(totalInstallations, currentInstallationNo);
                 }
             }
             catch (Exception ex)
@@ -335,9 +335,9 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                if (kCytyx8loIO != null)
+                if (_imgDownloadComplete != null)
                 {
-                    kCytyx8loIO();
+                    _imgDownloadComplete();
                 }
             }
             catch (Exception ex)

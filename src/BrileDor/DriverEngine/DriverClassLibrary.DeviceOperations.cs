@@ -169,7 +169,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
         }
 
@@ -227,7 +227,7 @@ namespace BrileDor.DriverEngine
                                     // the flag is left alone.
                                     if(driver.AvailableDate != DateTime.MinValue && driver.InstalledDate <= driver.AvailableDate)
                                     {
-                                        GlobalObjects.AppLogger.WriteLogVerbose(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5());
+                                        GlobalObjects.AppLogger.WriteLogVerbose(DriverClassLibrary.LogSourceName());
                                         driver.IsOutdated = true;
                                         // LastUpdateDate is cleared because the update it recorded
                                         // has just been undone.
@@ -247,7 +247,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
                 return retVal;
             }
 
@@ -295,7 +295,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
                 return retVal;
             }
 
@@ -346,7 +346,7 @@ namespace BrileDor.DriverEngine
 
                 // The driver snapshot is stored before the history row that refers to it by
                 // InstallId.
-                tHwtys5g3vk.AddDriverInformation(info);
+                oDriverDALayer.AddDriverInformation(info);
 
                 DriverHistory history = new DriverHistory
                 {
@@ -355,12 +355,12 @@ namespace BrileDor.DriverEngine
                     InstallId = driver.InstallId,                
                 };
 
-                tHwtys5g3vk.AddHistory(history);
+                oDriverDALayer.AddHistory(history);
 
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
         }
 
@@ -371,11 +371,11 @@ namespace BrileDor.DriverEngine
         {
             try
             {
-                return tHwtys5g3vk.GetDriverHistory();
+                return oDriverDALayer.GetDriverHistory();
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
             return null;
         }
@@ -398,7 +398,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
 
             return driverInfo;
@@ -416,7 +416,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
         }
 
@@ -462,7 +462,7 @@ namespace BrileDor.DriverEngine
             }
             catch (Exception ex)
             {
-                GlobalObjects.AppLogger.LogException(DriverClassLibrary.class_38f384bd_28f7_4221_8ed8_4134e7b03ab5(), ex);
+                GlobalObjects.AppLogger.LogException(DriverClassLibrary.LogSourceName(), ex);
             }
 
             return success;

@@ -165,7 +165,7 @@ namespace BrileDor.DriverEngine
                                                     // The stored file name is relative, so it is joined
                                                     // to the directory returned for id 17 to form a full
                                                     // path.
-                                                    retVal.InstalledInf = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), installedFile);
+                                                    retVal.InstalledInf = Path.Combine(oDriverHelper.GetDirectoryPath(17), installedFile);
                                                 }
                                                 string version = null;
                                                 var commonKeyInstDate = Microsoft.Win32.Registry.GetValue(keyName, "_DeviceDriverDateName", null);

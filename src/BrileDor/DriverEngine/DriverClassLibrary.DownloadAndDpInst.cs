@@ -98,7 +98,7 @@ namespace BrileDor.DriverEngine
 
 
 
-                    var queryParameters = X3atyw1aowo.ParseQueryString2(queryString);
+                    var queryParameters = oDriverHelper.ParseQueryString2(queryString);
 
                     bool needRefresh = false;
                     // "se" holds an absolute expiry time and is preferred; "ts" is only used when
@@ -107,7 +107,7 @@ namespace BrileDor.DriverEngine
                     {
                         var se = Convert.ToDouble(queryParameters[expiresString]);
 
-                        var utcDateTime = X3atyw1aowo.UnixTimeStampToDateTime(se);
+                        var utcDateTime = oDriverHelper.UnixTimeStampToDateTime(se);
                         // The link is refreshed only after the "se" time has passed, with no early
                         // margin, unlike the "ts" branch.
                         if (DateTime.UtcNow > utcDateTime) // generate url
@@ -286,14 +286,14 @@ namespace BrileDor.DriverEngine
                 int failedInstallCount = drivers.Count(n => n.InstallStatus == 2);
                 // This flag makes the install summary write, the switch to the error log path and
                 // the log upload happen once, on the first progress report after the flag is set.
-                if (h8dtyqmt7qR)
+                if (_installSummaryPending)
                 {
-                    h8dtyqmt7qR = false;
+                    _installSummaryPending = false;
                     GlobalObjects.AppLogger.WriteToFile(strInstallSummary, GlobalObjects.GetInstallLogPath(), true);
                     GlobalObjects.AppLogger.SetLogPath(GlobalObjects.GetErrorLogPath());
-                    PjvtyuH8RA9 = new System.ComponentModel.BackgroundWorker();
-                    PjvtyuH8RA9.DoWork += logWorker_DoWork;
-                    PjvtyuH8RA9.RunWorkerAsync();
+                    _logWorker = new System.ComponentModel.BackgroundWorker();
+                    _logWorker.DoWork += logWorker_DoWork;
+                    _logWorker.RunWorkerAsync();
                 }
                 if (isStopped && driversToInstallCount > 0)
                 {
@@ -428,11 +428,11 @@ namespace BrileDor.DriverEngine
             // The percentage is computed in long before the cast, so large byte counts do not
             // overflow; a zero totalBytes throws DivideByZeroException, which this handler does
             // not catch.
-            RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOADING, (int)(recievedBytes * 100 / totalBytes), EsLtyZoRNOu, totalBytes, recievedBytes, HgVty4wiS98, 0);
+            RaiseInstallProgressEvent(_progressCurrent, _progressTotal, _progressDriverName, INSTALL_STAGES.DOWNLOADING, (int)(recievedBytes * 100 / totalBytes), _progressDriverId, totalBytes, recievedBytes, _progressDownloadSize, 0);
             // Stop requests are passed on to the downloader from each download callback, so a stop
             // set while a download is running takes effect on the next progress, size or
             // completion event.
-            if (iODtyDEi7tt != null)
+            if (_progressWorker != null)
             {
                 if (StopInstall)
                 {
@@ -446,8 +446,8 @@ namespace BrileDor.DriverEngine
             if (downloadResult == eDownloadStatus.Success && File.Exists(iupdate.LocalSavePath))
             {
                 // Overall percentage is the done count over the total, for example 3 of 8 gives
-                // 37; a zero epvtyNRgmXt would throw.
-                RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_SUCCESS, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, 0);
+                // 37; a zero _progressTotal would throw.
+                RaiseInstallProgressEvent(_progressCurrent, _progressTotal, _progressDriverName, INSTALL_STAGES.DOWNLOAD_SUCCESS, (_progressCurrent * 100) / _progressTotal, _progressDriverId, 0, 0, _progressDownloadSize, 0);
             }
             else
             {
@@ -457,9 +457,9 @@ namespace BrileDor.DriverEngine
                 {
                     downloadResult = eDownloadStatus.DownloadAborted;
                 }
-                RaiseInstallProgressEvent(LpOtygFScPh, epvtyNRgmXt, cU3ty1jyT4T, INSTALL_STAGES.DOWNLOAD_FAILURE, (LpOtygFScPh * 100) / epvtyNRgmXt, EsLtyZoRNOu, 0, 0, HgVty4wiS98, (int)downloadResult);
+                RaiseInstallProgressEvent(_progressCurrent, _progressTotal, _progressDriverName, INSTALL_STAGES.DOWNLOAD_FAILURE, (_progressCurrent * 100) / _progressTotal, _progressDriverId, 0, 0, _progressDownloadSize, (int)downloadResult);
             }
-            if (iODtyDEi7tt != null)
+            if (_progressWorker != null)
             {
                 if (StopInstall)
                 {
@@ -470,8 +470,8 @@ namespace BrileDor.DriverEngine
 
         private void fileDownloader_FileDownloadSizeObtained(cUpgrade iupdate, eDownloadStatus downloadResult, int totalSize)
         {
-            HgVty4wiS98 = totalSize;
-            if (iODtyDEi7tt != null)
+            _progressDownloadSize = totalSize;
+            if (_progressWorker != null)
             {
                 if (StopInstall)
                 {
@@ -584,7 +584,7 @@ namespace BrileDor.DriverEngine
             {
                 // A restore run gets a fresh 10-minute limit, counted down one second per timer
                 // tick.
-                RX8tyCwimu2 = TimeSpan.FromMinutes(10);
+                _restoreTimeLeft = TimeSpan.FromMinutes(10);
                 proc.StartInfo.Arguments = exeArgSilent;
             }
             else
@@ -602,13 +602,13 @@ namespace BrileDor.DriverEngine
             if (bRestore)
             {
                 GlobalObjects.AppLogger.WriteLogVerbose(driverBackupRestoreTimerStarted, null);
-                inltyQH0Ogl = new System.Timers.Timer()
+                _restoreProcessTimer = new System.Timers.Timer()
                 {
                     Enabled = true,
                     Interval = 1000
                 };
-                inltyQH0Ogl.Elapsed += new ElapsedEventHandler(_restoreProcessTimer_Elapsed);
-                inltyQH0Ogl.Start();
+                _restoreProcessTimer.Elapsed += new ElapsedEventHandler(_restoreProcessTimer_Elapsed);
+                _restoreProcessTimer.Start();
                 // The timer handler reads this field to kill the process once the limit runs out.
                 currentRestoreProcess = proc;
 
@@ -619,10 +619,10 @@ namespace BrileDor.DriverEngine
             proc.WaitForExit();
             if (bRestore)
             {
-                inltyQH0Ogl.Stop();
+                _restoreProcessTimer.Stop();
                 // The limit is reset to 10 minutes after each run so the next restore starts with
                 // the full time.
-                RX8tyCwimu2 = TimeSpan.FromMinutes(10);
+                _restoreTimeLeft = TimeSpan.FromMinutes(10);
             }
             // Eight hexadecimal digits, two per field of the DPInst exit code, as the callers
             // read it: exit code 256 becomes "00000100".
@@ -639,17 +639,17 @@ namespace BrileDor.DriverEngine
         {
             // Each one-second tick takes one second off the remaining limit; when it reaches zero
             // the timer is stopped and unhooked, the limit reset and the process killed.
-            if (RX8tyCwimu2 > TimeSpan.Zero)
+            if (_restoreTimeLeft > TimeSpan.Zero)
             {
-                RX8tyCwimu2 = RX8tyCwimu2.Subtract(TimeSpan.FromSeconds(1));
+                _restoreTimeLeft = _restoreTimeLeft.Subtract(TimeSpan.FromSeconds(1));
             }
             else
             {
                 GlobalObjects.AppLogger.WriteLogVerbose("Stopping Driver Backup Restore timer", null);
                 GlobalObjects.AppLogger.WriteLogVerbose("Time Limit Exceeded... Killing the process", null);
-                inltyQH0Ogl.Stop();
-                inltyQH0Ogl.Elapsed -= new ElapsedEventHandler(_restoreProcessTimer_Elapsed);
-                RX8tyCwimu2 = TimeSpan.FromMinutes(10);
+                _restoreProcessTimer.Stop();
+                _restoreProcessTimer.Elapsed -= new ElapsedEventHandler(_restoreProcessTimer_Elapsed);
+                _restoreTimeLeft = TimeSpan.FromMinutes(10);
                 if (currentRestoreProcess != null)
                 {
                     currentRestoreProcess.Kill();

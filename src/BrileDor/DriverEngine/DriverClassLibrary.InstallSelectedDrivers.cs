@@ -46,7 +46,7 @@ namespace BrileDor.DriverEngine
                     ScanStatus lastScanStaus = GlobalObjects.GENERAL_SETTINGS.GetLastScanStaus();
                     if (lastScanStaus == null || !lastScanStaus.UpdateDate.HasValue || lastScanStaus.UpdateDate.Value == DateTime.MinValue)
                     {
-                        this.h8dtyqmt7qR = true;
+                        this._installSummaryPending = true;
                         this.strInstallSummary = Environment.NewLine + "Driver auto update started" + Environment.NewLine;
                         this.strInstallSummary = this.strInstallSummary + "The following driver packs needed updating" + Environment.NewLine + Environment.NewLine;
                         this.strInstallSummary = this.strInstallSummary + StringLoader.GetString("SYSTEM_SUMMARY_BEFORE_UPDATE_STRING") + "Computer Name: " + GlobalObjects.oHardwareDetails.ComputerName + Environment.NewLine;

@@ -21,24 +21,24 @@ namespace BrileDor.DriverEngine
     {
         #region Event backing fields
 
-        private InstallProgressDelegate CAntylZE5U5;
-        private InstallCompleteDelegate Drdty7kTiFS;
-        private InstallUntrustedDelegate BLutyROINis;
-        private ImageDownloadComplete kCytyx8loIO;
+        private InstallProgressDelegate _driverInstallProgress;
+        private InstallCompleteDelegate _driverInstallComplete;
+        private InstallUntrustedDelegate _driverInstallUntrusted;
+        private ImageDownloadComplete _imgDownloadComplete;
 
         #endregion
 
         #region Install state
 
-        private bool nQLtyAhVlT8;
-        private bool ycdtyHxxMxe;
+        private bool _installUntrustedConfirmed;
+        private bool _installUntrustedDrivers;
 
         /// <summary>
         /// Set when an install run starts a new install summary; the first progress report after
         /// it writes the summary and uploads the logs once.
         /// </summary>
-        private bool h8dtyqmt7qR;
-        private BackgroundWorker PjvtyuH8RA9;
+        private bool _installSummaryPending;
+        private BackgroundWorker _logWorker;
 
         /// <summary>
         /// Progress of the running install: the number of the current driver, the number of
@@ -46,23 +46,23 @@ namespace BrileDor.DriverEngine
         /// worker of the run. The download handlers read these fields; UpdateDrivers and
         /// InstallSelectedDrivers write them under their own names below.
         /// </summary>
-        private int LpOtygFScPh;
-        private int epvtyNRgmXt;
-        private string cU3ty1jyT4T = string.Empty;
-        private int EsLtyZoRNOu;
-        private int HgVty4wiS98;
-        private BackgroundWorker iODtyDEi7tt;
+        private int _progressCurrent;
+        private int _progressTotal;
+        private string _progressDriverName = string.Empty;
+        private int _progressDriverId;
+        private int _progressDownloadSize;
+        private BackgroundWorker _progressWorker;
 
-        private ref int nCompletedInstallIndex => ref LpOtygFScPh;
-        private ref int iTaskCompleted => ref LpOtygFScPh;
-        private ref int lSelectedDriversCount => ref epvtyNRgmXt;
-        private ref int TotalToInstall => ref epvtyNRgmXt;
-        private ref string sDriversOriginalName => ref cU3ty1jyT4T;
-        private ref string currentDriverName => ref cU3ty1jyT4T;
-        private ref int lDriverIdBeingInstalled => ref EsLtyZoRNOu;
-        private ref int installCardId => ref EsLtyZoRNOu;
-        private ref BackgroundWorker backgroundWorkerRef => ref iODtyDEi7tt;
-        private ref BackgroundWorker currentWorker => ref iODtyDEi7tt;
+        private ref int nCompletedInstallIndex => ref _progressCurrent;
+        private ref int iTaskCompleted => ref _progressCurrent;
+        private ref int lSelectedDriversCount => ref _progressTotal;
+        private ref int TotalToInstall => ref _progressTotal;
+        private ref string sDriversOriginalName => ref _progressDriverName;
+        private ref string currentDriverName => ref _progressDriverName;
+        private ref int lDriverIdBeingInstalled => ref _progressDriverId;
+        private ref int installCardId => ref _progressDriverId;
+        private ref BackgroundWorker backgroundWorkerRef => ref _progressWorker;
+        private ref BackgroundWorker currentWorker => ref _progressWorker;
 
         private string strInstallRestoreLog = string.Empty;
         private string InstallStatus = string.Empty;
@@ -78,9 +78,9 @@ namespace BrileDor.DriverEngine
 
         #region Helpers and history
 
-        private DriverHelper X3atyw1aowo = new DriverHelper();
+        private DriverHelper oDriverHelper = new DriverHelper();
         private DriverHelper wgetinfo = new DriverHelper();
-        private cDriverDALayer tHwtys5g3vk = cDriverDALayer.Instance;
+        private cDriverDALayer oDriverDALayer = cDriverDALayer.Instance;
 
         /// <summary>
         /// File name of the helper, beside the program, that prints where the driver store keeps
@@ -103,8 +103,8 @@ namespace BrileDor.DriverEngine
         /// <summary>
         /// Time a restore run of DPInst may take before it is killed.
         /// </summary>
-        private TimeSpan RX8tyCwimu2 = TimeSpan.FromMinutes(10);
-        private Timer inltyQH0Ogl;
+        private TimeSpan _restoreTimeLeft = TimeSpan.FromMinutes(10);
+        private Timer _restoreProcessTimer;
 
         #endregion
 
@@ -113,7 +113,7 @@ namespace BrileDor.DriverEngine
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern uint SetThreadExecutionState(EXECUTION_STATE esFlags);
 
-        private Timer grntynOlTko;
+        private Timer _keepAwakeTimer;
 
         /// <summary>
         /// Resets the system idle timer, so the machine does not sleep during a long run.
@@ -134,7 +134,7 @@ namespace BrileDor.DriverEngine
 
         #region Log names
 
-        internal static string class_38f384bd_28f7_4221_8ed8_4134e7b03ab5()
+        internal static string LogSourceName()
         {
             return "class_38f384bd_28f7_4221_8ed8_4134e7b03ab5";
         }
@@ -151,10 +151,10 @@ namespace BrileDor.DriverEngine
         {
             PauseInstall = false;
             StopInstall = false;
-            LpOtygFScPh = 0;
-            cU3ty1jyT4T = string.Empty;
-            EsLtyZoRNOu = 0;
-            HgVty4wiS98 = 0;
+            _progressCurrent = 0;
+            _progressDriverName = string.Empty;
+            _progressDriverId = 0;
+            _progressDownloadSize = 0;
         }
 
         /// <summary>

@@ -25,11 +25,11 @@ namespace BrileDor.DriverEngine
         {
             get
             {
-                return nQLtyAhVlT8;
+                return _installUntrustedConfirmed;
             }
             set
             {
-                nQLtyAhVlT8 = value;
+                _installUntrustedConfirmed = value;
             }
         }
 
@@ -37,11 +37,11 @@ namespace BrileDor.DriverEngine
         {
             get
             {
-                return ycdtyHxxMxe;
+                return _installUntrustedDrivers;
             }
             set
             {
-                ycdtyHxxMxe = value;
+                _installUntrustedDrivers = value;
             }
         }
 
@@ -125,7 +125,7 @@ namespace BrileDor.DriverEngine
                 string source = GlobalObjects.GetUTMSource();
                 SystemDrivers driverList = new SystemDrivers();
                 // The target string is "Win" followed directly by the OS version text.
-                driverList.target = "Win" + X3atyw1aowo.GetTargetOSVersion;
+                driverList.target = "Win" + oDriverHelper.GetTargetOSVersion;
                 driverList.source = source;
                 driverList.productID = 103;
                 driverList.Drivers = drivers.Select(x => new Driver()
@@ -259,7 +259,7 @@ namespace BrileDor.DriverEngine
                                 // date throws and stops the whole loop. Drivers updated before the
                                 // failure keep their new values.
                                 worker.AvailableDate = Convert.ToDateTime(resDriver.DrvDate);
-                                worker.AvailableVersion = X3atyw1aowo.FormatVersionString(resDriver.Version, false);
+                                worker.AvailableVersion = oDriverHelper.FormatVersionString(resDriver.Version, false);
                                 worker.AvailablePublisher = resDriver.Provider;
                                 worker.AvailableInf = resDriver.inf;
                                 worker.AvailableCatFile = resDriver.CatalogFile;

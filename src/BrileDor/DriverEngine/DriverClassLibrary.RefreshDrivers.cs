@@ -21,30 +21,30 @@ namespace BrileDor.DriverEngine
         [System.ComponentModel.Description("Installation Progress")]
         public event InstallProgressDelegate DriverInstallProgress
         {
-            add { CAntylZE5U5 += value; }
-            remove { CAntylZE5U5 -= value; }
+            add { _driverInstallProgress += value; }
+            remove { _driverInstallProgress -= value; }
         }
 
         [System.ComponentModel.Description("Installation Complete")]
         public event InstallCompleteDelegate DriverInstallComplete
         {
-            add { Drdty7kTiFS += value; }
-            remove { Drdty7kTiFS -= value; }
+            add { _driverInstallComplete += value; }
+            remove { _driverInstallComplete -= value; }
         }
 
         [System.ComponentModel.Description("Install Untrusted")]
         public event InstallUntrustedDelegate DriverInstallUntrusted
         {
-            add { BLutyROINis += value; }
-            remove { BLutyROINis -= value; }
+            add { _driverInstallUntrusted += value; }
+            remove { _driverInstallUntrusted -= value; }
         }
         #region Declaration added 17/11/11
 
         [System.ComponentModel.Description("Image Download Complete")]
         public event ImageDownloadComplete ImgDownloadComplete
         {
-            add { kCytyx8loIO += value; }
-            remove { kCytyx8loIO -= value; }
+            add { _imgDownloadComplete += value; }
+            remove { _imgDownloadComplete -= value; }
         }
 
         #endregion
@@ -249,7 +249,7 @@ namespace BrileDor.DriverEngine
                                                 // The registry InfPath holds only a file name. It is
                                                 // combined with the directory returned for id 17 to
                                                 // form the full path.
-                                                di.InstalledInf = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), sInfFileName);
+                                                di.InstalledInf = Path.Combine(oDriverHelper.GetDirectoryPath(17), sInfFileName);
                                             }
 
                                             string sInfVersion = null;

@@ -101,7 +101,7 @@ namespace BrileDor.DriverEngine
                             GlobalObjects.AppLogger.WriteLogVerbose("CPT File : " + cptPath);
                             // The backup is extracted into the path without its ".cpt" extension
                             // before the INF location below is resolved.
-                            X3atyw1aowo.ExtractBackup(cptPath.Substring(0, cptPath.LastIndexOf('.')));
+                            oDriverHelper.ExtractBackup(cptPath.Substring(0, cptPath.LastIndexOf('.')));
                             GlobalObjects.AppLogger.WriteLogVerbose("Restoring driverfile :" + cptPath);
 
                             // An INF value with no dot is treated as a directory, and the first
@@ -555,13 +555,13 @@ namespace BrileDor.DriverEngine
                 GlobalObjects.AppLogger.WriteLogVerbose("CLibDriver.StartKeepAwakeTimer");
                 // Every 10 seconds the tick handler runs; calling start again without stopping
                 // replaces the field and leaves the earlier timer running.
-                grntynOlTko = new Timer()
+                _keepAwakeTimer = new Timer()
                 {
                     Enabled = true,
                     Interval = 10 * 1000
                 };
-                grntynOlTko.Elapsed += new ElapsedEventHandler(KeepAwakeTimer_Tick);
-                grntynOlTko.Start();
+                _keepAwakeTimer.Elapsed += new ElapsedEventHandler(KeepAwakeTimer_Tick);
+                _keepAwakeTimer.Start();
                 GlobalObjects.AppLogger.WriteLogVerbose("CLibDriver.KeepAwakeTimer started");
             }
             catch (Exception ex)
@@ -575,13 +575,13 @@ namespace BrileDor.DriverEngine
             try
             {
                 GlobalObjects.AppLogger.WriteLogVerbose("CLibDriver.StopKeepAwakeTimer");
-                if (grntynOlTko != null)
+                if (_keepAwakeTimer != null)
                 {
-                    grntynOlTko.Stop();
-                    grntynOlTko.Dispose();
+                    _keepAwakeTimer.Stop();
+                    _keepAwakeTimer.Dispose();
                     // The field is cleared so a second stop only logs, and a later start creates a
                     // new timer.
-                    grntynOlTko = null;
+                    _keepAwakeTimer = null;
                     GlobalObjects.AppLogger.WriteLogVerbose("CLibDriver.KeepAwakeTimer stopped");
                 }
                 else

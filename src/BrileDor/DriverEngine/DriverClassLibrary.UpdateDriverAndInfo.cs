@@ -336,7 +336,7 @@ namespace BrileDor.DriverEngine
                                     // kept and joined to directory 17, so InstalledInf follows
                                     // what the registry records.
                                     if (string.Compare(System.IO.Path.GetFileName(infFilePath), installedDriverInf, true) != 0)
-                                        infFilePath = System.IO.Path.Combine(X3atyw1aowo.GetDirectoryPath(17), installedDriverInf);
+                                        infFilePath = System.IO.Path.Combine(oDriverHelper.GetDirectoryPath(17), installedDriverInf);
                                 }
 
                                 string installedDriverVersion = string.Empty;
@@ -365,7 +365,7 @@ namespace BrileDor.DriverEngine
                                 }
                                 else
                                 {
-                                    installedVersion = (X3atyw1aowo.GetVersion(driverInfoData.DriverVersion)).ToString();
+                                    installedVersion = (oDriverHelper.GetVersion(driverInfoData.DriverVersion)).ToString();
                                 }
 
                                 object installedInfSection = Microsoft.Win32.Registry.GetValue(driverClassesPath, "InfSectionInstalled", null);
@@ -411,7 +411,7 @@ namespace BrileDor.DriverEngine
                             if (infPathObj != null)
                             {
                                 String infPath = infPathObj.ToString();
-                                driverInformation.InstalledInf = System.IO.Path.Combine(X3atyw1aowo.GetDirectoryPath(17), infPath);
+                                driverInformation.InstalledInf = System.IO.Path.Combine(oDriverHelper.GetDirectoryPath(17), infPath);
                             }
                             GlobalObjects.AppLogger.WriteLogVerbose("Found driverinfpath {0}", driverInformation.InstalledInf);
 

@@ -38,7 +38,7 @@ namespace BrileDor.DriverEngine
                 bTriggerRescan = ss == null || !ss.UpdateDate.HasValue || ss.UpdateDate.Value == DateTime.MinValue;
                 if (bTriggerRescan)
                 {
-                    h8dtyqmt7qR = true;
+                    _installSummaryPending = true;
 
                     strInstallSummary = Environment.NewLine + "Installation Details" + Environment.NewLine;
                     strInstallSummary += "------------------------" + Environment.NewLine + Environment.NewLine;
@@ -347,7 +347,7 @@ namespace BrileDor.DriverEngine
                                 string sFullPath = Path.Combine(extractPath, Path.Combine(sRelativeInfPath, sCatFile));
                                 if (File.Exists(sFullPath))
                                 {
-                                    bool bTrusted = X3atyw1aowo.bIsCatFileTrusted(sFullPath);
+                                    bool bTrusted = oDriverHelper.bIsCatFileTrusted(sFullPath);
                                     driverInformation.GetDriverInfo().bTrustedPublisher = bTrusted;
                                     GlobalObjects.AppLogger.WriteLogVerbose($"{driverInformation.GetDriverInfo().DriverName} - bTrusted = {bTrusted.ToString()}");
                                 }
@@ -393,8 +393,8 @@ namespace BrileDor.DriverEngine
                 }
                 #endregion
 
-                string sDPInstLog = Path.Combine(X3atyw1aowo.GetDirectoryPath(10), GlobalObjects.GetDevoInstallLogFile());
-                string sDPInstLatestLog = Path.Combine(X3atyw1aowo.GetDirectoryPath(10), "treHandlerLogs.log");
+                string sDPInstLog = Path.Combine(oDriverHelper.GetDirectoryPath(10), GlobalObjects.GetDevoInstallLogFile());
+                string sDPInstLatestLog = Path.Combine(oDriverHelper.GetDirectoryPath(10), "treHandlerLogs.log");
 
                 GlobalObjects.oHelper.MoveFile(sDPInstLog, sDPInstLatestLog);
 

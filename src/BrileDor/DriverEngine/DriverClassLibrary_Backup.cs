@@ -80,7 +80,7 @@ namespace BrileDor.DriverEngine
                             }
                             else
                             {
-                                RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_PROGRESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                RaiseInstallProgressEvent(counter++, _progressTotal, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_PROGRESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                             }
 
                             if (!string.IsNullOrEmpty(selDriverInformation.ClassGUID))
@@ -185,7 +185,7 @@ namespace BrileDor.DriverEngine
                                 {
                                     zipFileName = backupFolderPath.TrimEnd('\\') + "_" + Guid.NewGuid().ToString() + ".cpt";
                                 }
-                                X3atyw1aowo.CompressBackup(zipFileName.Substring(0, zipFileName.LastIndexOf('.')), backupFolderPath);
+                                oDriverHelper.CompressBackup(zipFileName.Substring(0, zipFileName.LastIndexOf('.')), backupFolderPath);
                                 GlobalObjects.AppLogger.WriteLogVerbose("Compression Successful for - 1 Dev Id: {0} Zip File Path: {1}", selDriverInformation.DriverId, zipFileName);
                                 // The recorded INF path is the INF inside the folder the archive
                                 // extracts to, from which the restore finds the archive again.
@@ -227,7 +227,7 @@ namespace BrileDor.DriverEngine
                                 backupFolderPath = backupFolderPath.Replace(@"*", "_");
                                 if (bSilentBackup)
                                 {
-                                    RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_FAILURE, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                    RaiseInstallProgressEvent(counter++, _progressTotal, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_FAILURE, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                                 }
                             }
                             else if (!bSkipped)
@@ -236,7 +236,7 @@ namespace BrileDor.DriverEngine
                                 AddInformationToHistory(selDriverInformation, OPERATION_TYPE.BACKUP);
                                 if (bSilentBackup)
                                 {
-                                    RaiseInstallProgressEvent(counter++, epvtyNRgmXt, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_SUCCESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
+                                    RaiseInstallProgressEvent(counter++, _progressTotal, selDriverInformation.DriverName, INSTALL_STAGES.BACKUP_SUCCESS, 0, selDriverInformation.DriverId, 0, 0, 0, 0);
                                 }
                             }
                             // The uncompressed folder is always deleted, whether the backup failed

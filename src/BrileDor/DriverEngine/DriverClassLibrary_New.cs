@@ -233,7 +233,7 @@ namespace BrileDor.DriverEngine
                                             // directory returned by GetDirectoryPath(17) instead.
                                             if (!fileName.Contains(shortFileName))
                                             {
-                                                fileName = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), shortFileName);
+                                                fileName = Path.Combine(oDriverHelper.GetDirectoryPath(17), shortFileName);
                                             }
                                         }
 
@@ -267,7 +267,7 @@ namespace BrileDor.DriverEngine
                                         }
                                         else
                                         {
-                                            version = X3atyw1aowo.GetVersion(driverInfoData.DriverVersion).ToString();
+                                            version = oDriverHelper.GetVersion(driverInfoData.DriverVersion).ToString();
                                         }
 
 
@@ -374,7 +374,7 @@ namespace BrileDor.DriverEngine
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__ServiceName_, null);
                                         if (nodeVal != null)
                                         {
-                                            driver.InstalledInf = Path.Combine(X3atyw1aowo.GetDirectoryPath(17), nodeVal.ToString());
+                                            driver.InstalledInf = Path.Combine(oDriverHelper.GetDirectoryPath(17), nodeVal.ToString());
                                         }
 
                                         nodeVal = Registry.GetValue(regInstallDateStr, BrileDor.Resources.DriverClassLibrary_ScanDrivers__Port_, null);

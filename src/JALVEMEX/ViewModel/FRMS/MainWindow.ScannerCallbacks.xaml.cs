@@ -24,7 +24,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                JdWgBDIjF1.Text = GlobalObjects.GetProductNameDesc();
+                _trayIcon.Text = GlobalObjects.GetProductNameDesc();
                 GlobalObjects.AppMinimizedToShellTray = false;
             }
             catch (Exception ex)
@@ -100,7 +100,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // after each refresh, so it never grows past 5000.
                 if (cnt % 5000 == 0)
                 {
-                    iCJgxHEY2c.CurrentScanPath = string.Format("{0} {1}", path, reg);
+                    _scanViewModel.CurrentScanPath = string.Format("{0} {1}", path, reg);
                     cnt = 0;
                 }
             }
@@ -115,8 +115,8 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // The registry counter is incremented before it is passed on, so the sub-section
                 // always receives the count that includes this hit.
-                this.iCJgxHEY2c.RegTotalValue++;
-                iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.SystemSpeedup, iCJgxHEY2c.RegTotalValue);
+                this._scanViewModel.RegTotalValue++;
+                _scanViewModel.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.SystemSpeedup, _scanViewModel.RegTotalValue);
 
             }
             catch (Exception ex)
@@ -132,11 +132,11 @@ namespace JALVEMEX.ViewModel.FRMS
                 // FirstOrDefault gives null when no relation matches the sub-type, and reading
                 // MainCatagory then throws. That exception is caught and logged, and the remaining
                 // section fields are not updated.
-                this.iCJgxHEY2c.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubCatagory == sub_type).MainCatagory;
+                this._scanViewModel.MainScanSection = oMainScanner.LsCatagory_Relations.FirstOrDefault(n => n.SubCatagory == sub_type).MainCatagory;
 
-                this.iCJgxHEY2c.eRegScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                this.iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(scanServiceType));
-                this.iCJgxHEY2c.ScanSubSection = sub_type;
+                this._scanViewModel.eRegScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                this._scanViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(scanServiceType));
+                this._scanViewModel.ScanSubSection = sub_type;
             }
             catch (Exception ex)
             {
@@ -147,7 +147,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                this.iCJgxHEY2c.TotalItemsScanned = this.iCJgxHEY2c.TotalItemsScanned + 1;
+                this._scanViewModel.TotalItemsScanned = this._scanViewModel.TotalItemsScanned + 1;
             }
             catch (Exception ex)
             {

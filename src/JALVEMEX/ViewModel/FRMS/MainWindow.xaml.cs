@@ -83,7 +83,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     GlobalObjects.SILENT_APP = true;
                     // Marks a startup launch. MainWindow_Loaded reads this flag to recreate the
                     // logon task and to listen for the trial pop-up.
-                    u3PZWia6Hb = true;
+                    _isStartupLaunch = true;
                     CheckForAdminPrivilege(false);
                 }
                 else if (oCLArgs.Contains(BrileDor.Base.GlobalObjects.CMDLINE_UNINSTALL))
@@ -190,8 +190,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 #endregion
                 #endregion
 
-                sdsgFjwkDu = new BrileDor.Base.cRegMainLight();
-                vPwg9CnVmZ = new BrileDor.Upgrader.UpgradeManager();
+                _regMainLight = new BrileDor.Base.cRegMainLight();
+                _upgradeManager = new BrileDor.Upgrader.UpgradeManager();
 
                 ///Driver Init
                 oMainScanner.oDriverScanner.LoadDriverList();
@@ -205,35 +205,35 @@ namespace JALVEMEX.ViewModel.FRMS
                 #region BackgroundWorker
 
                 TsBgWDL215 = new BackgroundWorker();
-                XeQgUt6E6V = new BackgroundWorker();
-                IMjgmyxHSG = new BackgroundWorker();
+                _uninstallFeedbackWorker = new BackgroundWorker();
+                _autoRunWorker = new BackgroundWorker();
 
                 // The upgrade worker is the only one with a completion handler for upgrades.
                 // MainWindow_Loaded starts it only while it is idle.
                 TsBgWDL215.DoWork += new DoWorkEventHandler(CheckUpdateAndActivation);
                 TsBgWDL215.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CheckUpdateAndActivationWorkerCompleted);
 
-                XeQgUt6E6V.DoWork += new DoWorkEventHandler(bwUninstallationFeedbackWorker_DoWork);
+                _uninstallFeedbackWorker.DoWork += new DoWorkEventHandler(bwUninstallationFeedbackWorker_DoWork);
 
-                IMjgmyxHSG.DoWork += new DoWorkEventHandler(bwAutoRunWorker_DoWork);
-                IhdgwKUbDt = new BackgroundWorker();
+                _autoRunWorker.DoWork += new DoWorkEventHandler(bwAutoRunWorker_DoWork);
+                _cleanWorker = new BackgroundWorker();
 
                 // The clean worker: MainScreenOpener starts it for the Cleaning and PurchaseNag screens.
-                IhdgwKUbDt.DoWork += new DoWorkEventHandler(CleanWorker_DoWork);
-                IhdgwKUbDt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CleanWorker_RunWorkerCompleted);
+                _cleanWorker.DoWork += new DoWorkEventHandler(CleanWorker_DoWork);
+                _cleanWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CleanWorker_RunWorkerCompleted);
 
-                tGtgrlf7Hh = new BackgroundWorker();
-                tGtgrlf7Hh.DoWork += new DoWorkEventHandler(RestorePointWorker_DoWork);
-                tGtgrlf7Hh.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RestorePointWorker_RunWorkerCompleted);
+                _restorePointWorker = new BackgroundWorker();
+                _restorePointWorker.DoWork += new DoWorkEventHandler(RestorePointWorker_DoWork);
+                _restorePointWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RestorePointWorker_RunWorkerCompleted);
 
                 #endregion BackgroundWorker
 
                 #region Timer Control
 
-                mrQNzrcIk6 = new System.Timers.Timer();
+                _trayAnimationTimer = new System.Timers.Timer();
                 IHLgtA24qe = new System.Windows.Forms.Timer();
                 P3UgiNrx4e = new System.Windows.Forms.Timer();
-                zDqgv7xH06 = new System.Windows.Forms.Timer();
+                _deviceDetectTimer = new System.Windows.Forms.Timer();
 
                 P3UgiNrx4e.Tick += new EventHandler(m_tmrSmartReminder_Tick);
                 P3UgiNrx4e.Enabled = false;
@@ -247,10 +247,10 @@ namespace JALVEMEX.ViewModel.FRMS
                 // 7200000 ms is 2 hours.
                 IHLgtA24qe.Interval = 7200000;
 
-                zDqgv7xH06.Tick += new EventHandler(DeviceDetectTimer_Tick);
-                zDqgv7xH06.Enabled = false;
+                _deviceDetectTimer.Tick += new EventHandler(DeviceDetectTimer_Tick);
+                _deviceDetectTimer.Enabled = false;
                 // 12000 ms is 12 seconds.
-                zDqgv7xH06.Interval = 12000;
+                _deviceDetectTimer.Interval = 12000;
 
                 Y5DgM4KQMd = new System.Windows.Forms.Timer();
                 Y5DgM4KQMd.Tick += new EventHandler(timerSmartNags_Elapsed);
@@ -268,49 +268,49 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 #region UserControl
 
-                ewWgoJnEtO = new JALVEMEX.Views.UC.ucOverview();
-                yisg3ENjtA = new JALVEMEX.Views.UC.ucScaning();
-                zDJglXFdAU = new JALVEMEX.Views.UC.ucBackupRestore();
-                RXTgJu463b = new JALVEMEX.Views.UC.ucScanResult();
-                BQSgeYGhDJ = new JALVEMEX.Views.UC.ucFinish();
+                _ucOverview = new JALVEMEX.Views.UC.ucOverview();
+                _ucScanning = new JALVEMEX.Views.UC.ucScaning();
+                _ucBackupRestore = new JALVEMEX.Views.UC.ucBackupRestore();
+                _ucScanResult = new JALVEMEX.Views.UC.ucScanResult();
+                _ucFinish = new JALVEMEX.Views.UC.ucFinish();
                 QytgTG4ObQ = new JALVEMEX.Views.UC.ucActivateNow();
-                S0IgbWJ1hJ = new JALVEMEX.Views.UC.ucAboutUs();
-                zCBg2C8PDZ = new JALVEMEX.Views.UC.ucCleaning();
-                E6agPTohJM = new JALVEMEX.Views.UC.ucToolBox();
-                nNkg5nJ2Tn = new JALVEMEX.Views.UC.ucStartupManager();
+                _ucAboutUs = new JALVEMEX.Views.UC.ucAboutUs();
+                _ucCleaning = new JALVEMEX.Views.UC.ucCleaning();
+                _ucToolBox = new JALVEMEX.Views.UC.ucToolBox();
+                _ucStartupManager = new JALVEMEX.Views.UC.ucStartupManager();
 
                 #endregion
 
                 #region Event Handlers
                 // Each user control's DataContext is cast to its view model. The cast throws if a
                 // view sets a different type, and that ends construction in the catch below.
-                JqUg7Qra4w = (OverviewViewModel)ewWgoJnEtO.DataContext;
+                _overviewViewModel = (OverviewViewModel)_ucOverview.DataContext;
                 // All screens route navigation requests through Event_MessageChanged.
-                JqUg7Qra4w.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                iCJgxHEY2c = (ScanViewModel)yisg3ENjtA.DataContext;
-                iCJgxHEY2c.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                rUUg47631y = (BackupRestoreViewModel)zDJglXFdAU.DataContext;
-                rUUg47631y.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _overviewViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _scanViewModel = (ScanViewModel)_ucScanning.DataContext;
+                _scanViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _backupRestoreViewModel = (BackupRestoreViewModel)_ucBackupRestore.DataContext;
+                _backupRestoreViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
 
-                yhdgRolypU = (ScanResultViewModel)RXTgJu463b.DataContext;
-                yhdgRolypU.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                yhdgRolypU.eManualDriverUpdated += new ScanResultViewModel.delManualDriverUpdated(MarkDriverResultCleaned);
-                yhdgRolypU.eTrialCleanCompleted += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delTrialCleanCompleted(RefreshLastScanResults);
-                yhdgRolypU.eIgnoreDriverComplete += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delIgnoreDriverComplete(HandleUserIgnoreListScenario);
+                _scanResultViewModel = (ScanResultViewModel)_ucScanResult.DataContext;
+                _scanResultViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _scanResultViewModel.eManualDriverUpdated += new ScanResultViewModel.delManualDriverUpdated(MarkDriverResultCleaned);
+                _scanResultViewModel.eTrialCleanCompleted += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delTrialCleanCompleted(RefreshLastScanResults);
+                _scanResultViewModel.eIgnoreDriverComplete += new JALVEMEX.ViewModel.UC.ScanResultViewModel.delIgnoreDriverComplete(HandleUserIgnoreListScenario);
 
-                Asrg1tsoUk = (AboutUsViewModel)S0IgbWJ1hJ.DataContext;
-                Asrg1tsoUk.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                x5EgNPaFOO = (ToolBoxViewModel)E6agPTohJM.DataContext;
-                x5EgNPaFOO.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _aboutUsViewModel = (AboutUsViewModel)_ucAboutUs.DataContext;
+                _aboutUsViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _toolBoxViewModel = (ToolBoxViewModel)_ucToolBox.DataContext;
+                _toolBoxViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
                 nBQgnOyjHn = (ActivateNowViewModel)QytgTG4ObQ.DataContext;
                 nBQgnOyjHn.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                VZBggfJFkc = (StartupManagerViewModel)nNkg5nJ2Tn.DataContext;
-                VZBggfJFkc.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                DdLgqTlaDi = (CleaningViewModel)zCBg2C8PDZ.DataContext;
-                DdLgqTlaDi.eStopCleaning += new CleaningViewModel.delStopCleaning(CB_objCleaningModel_eStopCleaning);
-                DdLgqTlaDi.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
-                cbagZ7c5IS = (FinishViewModel)BQSgeYGhDJ.DataContext;
-                cbagZ7c5IS.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _startupManagerViewModel = (StartupManagerViewModel)_ucStartupManager.DataContext;
+                _startupManagerViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _cleaningViewModel = (CleaningViewModel)_ucCleaning.DataContext;
+                _cleaningViewModel.eStopCleaning += new CleaningViewModel.delStopCleaning(CB_objCleaningModel_eStopCleaning);
+                _cleaningViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
+                _finishViewModel = (FinishViewModel)_ucFinish.DataContext;
+                _finishViewModel.CallMainWindowEvent += new EventHandler(Event_MessageChanged);
 
                 // These are static events, so this instance stays subscribed for the life of the
                 // process.
@@ -396,7 +396,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // On a startup launch the logon task is always deleted, so the check below
                     // finds no task and recreates it from the current settings.
-                    if (u3PZWia6Hb)
+                    if (_isStartupLaunch)
                     {
                         BrileDor.Base.GlobalObjects.oTaskScheduler.DeleteSchedule(GlobalObjects.GetLogonScheduleName(), true);
                         // The one-second pause gives the deletion time to take effect before the
@@ -483,7 +483,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             ProceedToSfPorcess(cEnumsAll.eMainScreen.Scan, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                         }
                     }
-                    else if (u6AZU48vWQ)
+                    else if (_showRegistryCleanerOnLoad)
                     {
                         ShowRegsitryCleaner();
                     }
@@ -501,7 +501,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // The uninstall feedback worker is only run when the build is not preregistered.
                 if (!GlobalObjects.PREREGISTEREDBUILD)
                 {
-                    XeQgUt6E6V.RunWorkerAsync();
+                    _uninstallFeedbackWorker.RunWorkerAsync();
                 }
                 HandleIconDisplayOperations();
 
@@ -527,7 +527,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     RebootMyMachineSilently();
                 }
                 // Only a startup launch listens for the trial pop-up.
-                if (u3PZWia6Hb)
+                if (_isStartupLaunch)
                 {
                     UpdateNotifierSettings();
                 }

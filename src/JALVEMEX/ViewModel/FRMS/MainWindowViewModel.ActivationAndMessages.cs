@@ -20,7 +20,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                RedIconCount = x5EgNPaFOO.GetStartUpManagerDataCount();
+                RedIconCount = _toolBoxViewModel.GetStartUpManagerDataCount();
                 // True only when at least one startup item is counted. A count of 0 or less clears
                 // the flag.
                 IsStartupManager_RedIconMove = ((RedIconCount > 0) ? true : false);
@@ -53,10 +53,10 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // Show the overview page behind the uninstall nag
                     MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.Overview);
-                    JqUg7Qra4w.LoadLanguageStrings(null);
+                    _overviewViewModel.LoadLanguageStrings(null);
 
                     //Hide Sytem Tray Icon and show the Uninstall nag.
-                    JdWgBDIjF1.Visible = false;
+                    _trayIcon.Visible = false;
                     // The tray icon is hidden before this call so it is not visible while the
                     // uninstall nag is open.
                     eResult = JALVEMEX.UIClasses.UIGlobalObjects.oNotificationManager.ShowUninstallNag(true);
@@ -200,9 +200,9 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                // Acts only when the parameter is an eSmartAppNag and yhdgRolypU is set. Any other
+                // Acts only when the parameter is an eSmartAppNag and _scanResultViewModel is set. Any other
                 // parameter, including a bool, does nothing here.
-                if ((ResetPassParams is BrileDor.Base.cEnumsAll.eSmartAppNag) && yhdgRolypU != null)
+                if ((ResetPassParams is BrileDor.Base.cEnumsAll.eSmartAppNag) && _scanResultViewModel != null)
                 {
                     BrileDor.Base.cEnumsAll.eAppScanSection oUpdatedSection = JALVEMEX.UIClasses.UIGlobalObjects.GetAppSectionFromSmartNag((BrileDor.Base.cEnumsAll.eSmartAppNag)ResetPassParams);
                     // DownloadUpdate opens the driver updater. Every other section passes its enum
@@ -213,7 +213,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     }
                     else
                     {
-                        yhdgRolypU.ViewDetailCommand.Execute(oUpdatedSection.ToString());
+                        _scanResultViewModel.ViewDetailCommand.Execute(oUpdatedSection.ToString());
                     }
                 }
             }

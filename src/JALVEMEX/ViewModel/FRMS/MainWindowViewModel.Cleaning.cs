@@ -60,10 +60,10 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 // A fresh progress object is created for every run. The progress handlers return
                 // early while it is null, so none of them report anything until this line has run.
-                this.lCpZtfchMi = new cProgressArgs();
+                this._cleanProgressArgs = new cProgressArgs();
 
                 //reset values...
-                this.DdLgqTlaDi.ResetStateCleanning();
+                this._cleaningViewModel.ResetStateCleanning();
 
                 if (GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore)
                 {
@@ -132,13 +132,13 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
                 // The shared progress value and path are reset at the start of each section, so a
                 // new section never shows the previous section's last item.
-                this.lCpZtfchMi.CurrentProgressValue = 0;
-                this.lCpZtfchMi.CurrentScanPath = string.Empty;
+                this._cleanProgressArgs.CurrentProgressValue = 0;
+                this._cleanProgressArgs.CurrentScanPath = string.Empty;
 
                 // The scanner raises these events off the UI thread, so the refresh is marshalled
                 // onto the application dispatcher.
@@ -158,11 +158,11 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
-                this.lCpZtfchMi.RegTotaltValue = nTotalCount;
-                this.lCpZtfchMi.RegCurrentValue = 0;
+                this._cleanProgressArgs.RegTotaltValue = nTotalCount;
+                this._cleanProgressArgs.RegCurrentValue = 0;
 
                 UpdateCleanProgress(eClProgType.RegClean_Start);
             }
@@ -176,19 +176,19 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
-                this.lCpZtfchMi.RegCurrentValue = nCurrentCount;
+                this._cleanProgressArgs.RegCurrentValue = nCurrentCount;
 
-                this.lCpZtfchMi.ScanSubSection = oScanResult.SubCategory;
-                this.lCpZtfchMi.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
-                this.lCpZtfchMi.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
+                this._cleanProgressArgs.ScanSubSection = oScanResult.SubCategory;
+                this._cleanProgressArgs.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
+                this._cleanProgressArgs.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
 
                 // The path is built as Root\Key\Value. For example, a root of HKEY_CURRENT_USER, a
                 // key of Software\App and a value of Path give
                 // "HKEY_CURRENT_USER\Software\App\Path".
-                this.lCpZtfchMi.CurrentScanPath = string.Format(@"{0}\{1}\{2}", oScanResult.Root.ToString(), oScanResult.Key, oScanResult.Value);
+                this._cleanProgressArgs.CurrentScanPath = string.Format(@"{0}\{1}\{2}", oScanResult.Root.ToString(), oScanResult.Key, oScanResult.Value);
 
                 UpdateCleanProgress(eClProgType.RegClean_Progress);
             }
@@ -202,7 +202,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
                 UpdateCleanProgress(eClProgType.RegClean_Complete);
@@ -221,10 +221,10 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
-                this.lCpZtfchMi.SecurityTotalValue = nTotalCount;
+                this._cleanProgressArgs.SecurityTotalValue = nTotalCount;
 
                 UpdateCleanProgress(eClProgType.SecClean_Start);
             }
@@ -238,17 +238,17 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (lCpZtfchMi == null)
+                if (_cleanProgressArgs == null)
                     return;
 
-                this.lCpZtfchMi.SecurityCurrentValue = nCurrentCount;
+                this._cleanProgressArgs.SecurityCurrentValue = nCurrentCount;
 
                 // The security count also drives the shared progress value. Registry and disk
                 // progress never write it, so it reflects only security items.
-                this.lCpZtfchMi.CurrentProgressValue = nCurrentCount;
-                this.lCpZtfchMi.ScanSubSection = oScanResult.SubCategory;
-                this.lCpZtfchMi.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
-                this.lCpZtfchMi.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
+                this._cleanProgressArgs.CurrentProgressValue = nCurrentCount;
+                this._cleanProgressArgs.ScanSubSection = oScanResult.SubCategory;
+                this._cleanProgressArgs.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
+                this._cleanProgressArgs.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
 
                 // Subcategories not listed here leave CurrentScanPath holding the previous item's
                 // path.
@@ -260,12 +260,12 @@ namespace JALVEMEX.ViewModel.FRMS
                     case eSubTypes.Sec_IE:
                     case eSubTypes.Sec_FF:
                     case eSubTypes.Sec_GC:
-                        this.lCpZtfchMi.CurrentScanPath = string.Format(@"{0}", oScanResult.FullPath);
+                        this._cleanProgressArgs.CurrentScanPath = string.Format(@"{0}", oScanResult.FullPath);
                         break;
 
                     case eSubTypes.Sec_Softwares:
                     case eSubTypes.Sec_Registry:
-                        this.lCpZtfchMi.CurrentScanPath = string.Format(@"{0}\{1}\{2}", oScanResult.Root.ToString(), oScanResult.Key, oScanResult.Value);
+                        this._cleanProgressArgs.CurrentScanPath = string.Format(@"{0}\{1}\{2}", oScanResult.Root.ToString(), oScanResult.Key, oScanResult.Value);
                         break;
                 }
 
@@ -296,11 +296,11 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             // Unlike the other handlers, this one has no try/catch, so an exception here
             // propagates to the scanner that raised the event.
-            if (this.lCpZtfchMi != null)
+            if (this._cleanProgressArgs != null)
             {
-                this.lCpZtfchMi.JunkTotaltSize = TotalSize;
+                this._cleanProgressArgs.JunkTotaltSize = TotalSize;
 
-                this.lCpZtfchMi.JunkCurrentSize = 0;
+                this._cleanProgressArgs.JunkCurrentSize = 0;
 
                 UpdateCleanProgress(eClProgType.DiskClean_Start);
             }
@@ -310,38 +310,38 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                if (this.lCpZtfchMi != null)
+                if (this._cleanProgressArgs != null)
                 {
-                    this.lCpZtfchMi.ScanSubSection = oScanResult.SubCategory;
-                    this.lCpZtfchMi.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
-                    this.lCpZtfchMi.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
+                    this._cleanProgressArgs.ScanSubSection = oScanResult.SubCategory;
+                    this._cleanProgressArgs.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(oScanResult.SubCategory);
+                    this._cleanProgressArgs.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(oScanResult.SubCategory);
 
                     // An item without a junk entry is counted as a privacy item, so
                     // PrivacyFoundItem is expected to be set whenever JunkFoundItem is null. If it
                     // is not, the exception is logged and that item adds nothing to the totals.
                     if (oScanResult.JunkFoundItem != null)
                     {
-                        this.lCpZtfchMi.CurrentScanPath = oScanResult.JunkFoundItem.FileDetails;
+                        this._cleanProgressArgs.CurrentScanPath = oScanResult.JunkFoundItem.FileDetails;
 
                         // The counters accumulate across the whole run and are zeroed only by
                         // ResetProperties in CleanWorker_DoWork. TotalItem is narrowed to int
                         // here.
-                        DdLgqTlaDi.JunkValue += (int)oScanResult.JunkFoundItem.TotalItem;
-                        DdLgqTlaDi.JunkSize += oScanResult.JunkFoundItem.FileSize;
+                        _cleaningViewModel.JunkValue += (int)oScanResult.JunkFoundItem.TotalItem;
+                        _cleaningViewModel.JunkSize += oScanResult.JunkFoundItem.FileSize;
                     }
                     else
                     {
-                        this.lCpZtfchMi.CurrentScanPath = oScanResult.PrivacyFoundItem.FileDetails;
+                        this._cleanProgressArgs.CurrentScanPath = oScanResult.PrivacyFoundItem.FileDetails;
 
-                        DdLgqTlaDi.PrivValue += (int)oScanResult.PrivacyFoundItem.TotalItem;
-                        DdLgqTlaDi.PrivSize += oScanResult.PrivacyFoundItem.FileSize;
+                        _cleaningViewModel.PrivValue += (int)oScanResult.PrivacyFoundItem.TotalItem;
+                        _cleaningViewModel.PrivSize += oScanResult.PrivacyFoundItem.FileSize;
                     }
 
                     // The displayed totals add junk and privacy together. For example, 3 junk
                     // items of 1000 bytes plus 2 privacy items of 500 bytes show 5 items and 1500
                     // bytes.
-                    this.lCpZtfchMi.JunkCurrentValue = DdLgqTlaDi.JunkValue + DdLgqTlaDi.PrivValue;
-                    this.lCpZtfchMi.JunkCurrentSize = DdLgqTlaDi.JunkSize + DdLgqTlaDi.PrivSize;
+                    this._cleanProgressArgs.JunkCurrentValue = _cleaningViewModel.JunkValue + _cleaningViewModel.PrivValue;
+                    this._cleanProgressArgs.JunkCurrentSize = _cleaningViewModel.JunkSize + _cleaningViewModel.PrivSize;
 
                     UpdateCleanProgress(eClProgType.DiskClean_Progress);
                 }
@@ -412,11 +412,11 @@ namespace JALVEMEX.ViewModel.FRMS
                         if (oLastScanSet.TotalErrorCount > 0)
                         {
                             // SetSelectedPanelAfterScanning has already called SetErrorDetails
-                            // without this null check. If yhdgRolypU were null, that call would
+                            // without this null check. If _scanResultViewModel were null, that call would
                             // have been caught and logged there.
-                            if (this.yhdgRolypU != null)
+                            if (this._scanResultViewModel != null)
                             {
-                                this.yhdgRolypU.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
+                                this._scanResultViewModel.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                             }
 
                             UIGlobalObjects.BuyNow("", null, eUtmContentType.Unknown, AppPurchasePlan.None);
@@ -447,9 +447,9 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // This runs before the licence check, so both registered and trial paths see the
                 // same panel state.
-                this.JqUg7Qra4w.IsNormalScanSelected = false;
+                this._overviewViewModel.IsNormalScanSelected = false;
 
-                this.yhdgRolypU.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
+                this._scanResultViewModel.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
             }
             catch (Exception err)
             {

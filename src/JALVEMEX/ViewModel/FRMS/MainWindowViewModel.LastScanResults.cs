@@ -136,21 +136,21 @@ namespace JALVEMEX.ViewModel.FRMS
 
                         // The summary values are assigned before the percentages are read back
                         // from the same object below. Keep this order.
-                        iCJgxHEY2c.JunkSize = oLs.JunkSize;
-                        iCJgxHEY2c.JunkValue = oLs.JunkCount;
-                        iCJgxHEY2c.PrivSize = oLs.PrivacySize;
-                        iCJgxHEY2c.PrivValue = oLs.PrivacyCount;
-                        iCJgxHEY2c.JunkTotalSize = oLs.JunkSize + oLs.PrivacySize;
-                        iCJgxHEY2c.JunkTotalValue = oLs.JunkCount + oLs.PrivacyCount;
-                        iCJgxHEY2c.RegTotalValue = oLs.RegCount;
-                        iCJgxHEY2c.SecurityTotalValue = oLs.SecCount;
+                        _scanViewModel.JunkSize = oLs.JunkSize;
+                        _scanViewModel.JunkValue = oLs.JunkCount;
+                        _scanViewModel.PrivSize = oLs.PrivacySize;
+                        _scanViewModel.PrivValue = oLs.PrivacyCount;
+                        _scanViewModel.JunkTotalSize = oLs.JunkSize + oLs.PrivacySize;
+                        _scanViewModel.JunkTotalValue = oLs.JunkCount + oLs.PrivacyCount;
+                        _scanViewModel.RegTotalValue = oLs.RegCount;
+                        _scanViewModel.SecurityTotalValue = oLs.SecCount;
 
                         // The percentages are truncated to int, so fractional parts are dropped,
                         // not rounded.
-                        oLs.RegPercent = (int)iCJgxHEY2c.RegFoundPercent;
-                        oLs.JunkPercent = (int)iCJgxHEY2c.JunkFoundPercent;
-                        oLs.SecurityPercent = (int)iCJgxHEY2c.SecurityFoundPercent;
-                        oLs.DriverPercent = (int)iCJgxHEY2c.DriverFoundPercent;
+                        oLs.RegPercent = (int)_scanViewModel.RegFoundPercent;
+                        oLs.JunkPercent = (int)_scanViewModel.JunkFoundPercent;
+                        oLs.SecurityPercent = (int)_scanViewModel.SecurityFoundPercent;
+                        oLs.DriverPercent = (int)_scanViewModel.DriverFoundPercent;
 
                         #region checking clean status flag
                         // A section is marked NoItemFound only if nothing remains in it and it was
@@ -208,14 +208,14 @@ namespace JALVEMEX.ViewModel.FRMS
 
                         oLs.DriverOutdatedCount = 0;
 
-                        iCJgxHEY2c.JunkSize = oLs.JunkSize;
-                        iCJgxHEY2c.JunkValue = oLs.JunkCount;
-                        iCJgxHEY2c.PrivSize = oLs.PrivacySize;
-                        iCJgxHEY2c.PrivValue = oLs.PrivacyCount;
-                        iCJgxHEY2c.JunkTotalSize = oLs.JunkSize + oLs.PrivacySize;
-                        iCJgxHEY2c.JunkTotalValue = oLs.JunkCount + oLs.PrivacyCount;
-                        iCJgxHEY2c.RegTotalValue = oLs.RegCount;
-                        iCJgxHEY2c.SecurityTotalValue = oLs.SecCount;
+                        _scanViewModel.JunkSize = oLs.JunkSize;
+                        _scanViewModel.JunkValue = oLs.JunkCount;
+                        _scanViewModel.PrivSize = oLs.PrivacySize;
+                        _scanViewModel.PrivValue = oLs.PrivacyCount;
+                        _scanViewModel.JunkTotalSize = oLs.JunkSize + oLs.PrivacySize;
+                        _scanViewModel.JunkTotalValue = oLs.JunkCount + oLs.PrivacyCount;
+                        _scanViewModel.RegTotalValue = oLs.RegCount;
+                        _scanViewModel.SecurityTotalValue = oLs.SecCount;
 
                         // With nothing found, the four sections share the view equally, at 25
                         // each, for a total of 100.

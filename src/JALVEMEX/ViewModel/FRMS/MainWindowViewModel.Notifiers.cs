@@ -411,8 +411,8 @@ namespace JALVEMEX.ViewModel.FRMS
                               {
                                   if (result.PatchConfig != null)
                                   {
-                                      if (vPwg9CnVmZ == null)
-                                          vPwg9CnVmZ = new BrileDor.Upgrader.UpgradeManager();
+                                      if (_upgradeManager == null)
+                                          _upgradeManager = new BrileDor.Upgrader.UpgradeManager();
 
                                       result.PatchConfig.LSRegPatch.All(UpdateRegistryPatch);
                                   }

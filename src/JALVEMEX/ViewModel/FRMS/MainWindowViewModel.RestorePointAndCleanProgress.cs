@@ -167,11 +167,11 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             get
             {
-                return XRaZwr5aIp;
+                return _isBusy;
             }
             set
             {
-                XRaZwr5aIp = value;
+                _isBusy = value;
             }
         }
         private void UpdateCleanProgress(eClProgType eProgType)
@@ -180,7 +180,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Every case reads from this object, so when it is null no progress is shown at
                 // all and the call returns without effect.
-                if (lCpZtfchMi != null)
+                if (_cleanProgressArgs != null)
                 {
                     // The stop flag is read once at entry, so all later checks in this call see
                     // the same value even if it changes meanwhile.
@@ -188,95 +188,95 @@ namespace JALVEMEX.ViewModel.FRMS
 
                     // This is set first for every progress type. The restore-point cases then
                     // overwrite it with their own text.
-                    DdLgqTlaDi.MainScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.SuperScanSection));
+                    _cleaningViewModel.MainScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.SuperScanSection));
 
                     switch (eProgType)
                     {
                         case eClProgType.SysRest_Start:
-                            DdLgqTlaDi.ScanSectionText = string.Empty;
-                            DdLgqTlaDi.MainScanSectionText = StringLoader.GetString("");
-                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                            _cleaningViewModel.ScanSectionText = string.Empty;
+                            _cleaningViewModel.MainScanSectionText = StringLoader.GetString("");
+                            _cleaningViewModel.CurrentScanPath = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.CurrentAction = StringLoader.GetString("");
                             break;
                         case eClProgType.SysRest_Complete:
-                            DdLgqTlaDi.MainScanSectionText = StringLoader.GetString("");
-                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                            _cleaningViewModel.MainScanSectionText = StringLoader.GetString("");
+                            _cleaningViewModel.CurrentScanPath = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.CurrentAction = StringLoader.GetString("");
                             // When cleaning was stopped, the texts just set are replaced with the
                             // stopped-state text.
                             if (IsStopped)
                             {
-                                DdLgqTlaDi.MainScanSectionText = DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
-                                DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("");
+                                _cleaningViewModel.MainScanSectionText = _cleaningViewModel.CurrentScanPath = StringLoader.GetString("");
+                                _cleaningViewModel.oCleaningModel.CurrentAction = StringLoader.GetString("");
                             }
                             break;
                         case eClProgType.SecClean_Start:
-                            DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.CleanStarted;
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
+                            _cleaningViewModel.SecurityStatusText = StringLoader.GetString("");
+                            _cleaningViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
                             // The figure shown is what is still left to clean, not what was found.
                             // With a total of 40 and 15 already cleaned, 25 is shown, and it drops
                             // to 0 as cleaning reaches the total.
-                            DdLgqTlaDi.SecurityTotalValue = lCpZtfchMi.SecurityTotalValue - lCpZtfchMi.SecurityCurrentValue;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
-                            DdLgqTlaDi.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oMalware.IsScanRunning = true;
+                            _cleaningViewModel.SecurityTotalValue = _cleanProgressArgs.SecurityTotalValue - _cleanProgressArgs.SecurityCurrentValue;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oMalware.ItemCount = Convert.ToString(_cleanProgressArgs.SecurityCurrentValue);
+                            _cleaningViewModel.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oMalware.IsScanRunning = true;
                             break;
                         case eClProgType.SecClean_Progress:
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                            DdLgqTlaDi.SecurityTotalValue = lCpZtfchMi.SecurityTotalValue - lCpZtfchMi.SecurityCurrentValue;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                            _cleaningViewModel.SecurityTotalValue = _cleanProgressArgs.SecurityTotalValue - _cleanProgressArgs.SecurityCurrentValue;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oMalware.ItemCount = Convert.ToString(_cleanProgressArgs.SecurityCurrentValue);
                             break;
                         case eClProgType.SecClean_Complete:
                             // On completion, the security count is reset to how many scanner rows
                             // are still selected. The count covers every module, not just security
                             // rows, so any selected row from another stage keeps it above zero.
-                            DdLgqTlaDi.SecurityTotalValue = oMainScanner.Data.Count(x => x.Check);
+                            _cleaningViewModel.SecurityTotalValue = oMainScanner.Data.Count(x => x.Check);
                             // The finished state and clean level are applied only when that count
                             // is zero. If it is not zero, nothing in this case runs beyond the
                             // count itself, and the malware row stays marked as running.
-                            if (DdLgqTlaDi.SecurityTotalValue == 0)
+                            if (_cleaningViewModel.SecurityTotalValue == 0)
                             {
-                                DdLgqTlaDi.SecurityStatusText = StringLoader.GetString("");
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                                DdLgqTlaDi.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                                DdLgqTlaDi.CurrentScanPath = UIGlobalObjects.ShortenText(lCpZtfchMi.CurrentScanPath);
+                                _cleaningViewModel.SecurityStatusText = StringLoader.GetString("");
+                                _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                                _cleaningViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                _cleaningViewModel.CurrentScanPath = UIGlobalObjects.ShortenText(_cleanProgressArgs.CurrentScanPath);
                                 // The clean level depends on licence state. Registered users get
                                 // the registered-completed level, and every other status gets the
                                 // trial level.
-                                DdLgqTlaDi.SecurityScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
-                                DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                                DdLgqTlaDi.oCleaningModel.oMalware.ItemCount = Convert.ToString(lCpZtfchMi.SecurityCurrentValue);
-                                DdLgqTlaDi.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
-                                DdLgqTlaDi.oCleaningModel.oMalware.IsScanRunning = false;
+                                _cleaningViewModel.SecurityScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                                _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                                _cleaningViewModel.oCleaningModel.oMalware.ItemCount = Convert.ToString(_cleanProgressArgs.SecurityCurrentValue);
+                                _cleaningViewModel.oCleaningModel.oMalware.ScanStatus = StringLoader.GetString("");
+                                _cleaningViewModel.oCleaningModel.oMalware.IsScanRunning = false;
                             }
                             break;
                         case eClProgType.DiskClean_Start:
-                            DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.CleanStarted;
-                            DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            _cleaningViewModel.DiskSpeedupStatusText = StringLoader.GetString("");
+                            _cleaningViewModel.eJunkScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            _cleaningViewModel.ScanSubSection = _cleanProgressArgs.ScanSubSection;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
                             // Same remaining-work rule as the security stage, but in bytes. A 500
                             // MB total with 120 MB cleaned shows 380 MB left.
-                            DdLgqTlaDi.JunkTotalSize = lCpZtfchMi.JunkTotaltSize - lCpZtfchMi.JunkCurrentSize;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.IsScanRunning = true;
+                            _cleaningViewModel.JunkTotalSize = _cleanProgressArgs.JunkTotaltSize - _cleanProgressArgs.JunkCurrentSize;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(_cleanProgressArgs.JunkCurrentSize);
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.IsScanRunning = true;
                             break;
                         case eClProgType.DiskClean_Progress:
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                            DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.JunkTotalSize = lCpZtfchMi.JunkTotaltSize - lCpZtfchMi.JunkCurrentSize;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
-                            Trace.WriteLine(string.Format("{0} {1}", NativeWin32Calls.GetFormattedSize(DdLgqTlaDi.JunkTotalSize), DdLgqTlaDi.JunkFoundPercent));
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                            _cleaningViewModel.ScanSubSection = _cleanProgressArgs.ScanSubSection;
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.JunkTotalSize = _cleanProgressArgs.JunkTotaltSize - _cleanProgressArgs.JunkCurrentSize;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(_cleanProgressArgs.JunkCurrentSize);
+                            Trace.WriteLine(string.Format("{0} {1}", NativeWin32Calls.GetFormattedSize(_cleaningViewModel.JunkTotalSize), _cleaningViewModel.JunkFoundPercent));
                             break;
                         case eClProgType.DiskClean_Complete:
                             // On completion the junk figure is rebuilt from the scanner's selected
@@ -285,95 +285,95 @@ namespace JALVEMEX.ViewModel.FRMS
                             // For example, 300 MB of selected junk plus 50 MB of selected privacy
                             // gives 350 MB.
                             long IsSelRegSize = oMainScanner.Data.Where(x => x.Check && x.JunkFoundItem != null).Sum(x => x.JunkFoundItem.FileSize);
-                            DdLgqTlaDi.JunkTotalSize = IsSelRegSize + oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.FileSize);
+                            _cleaningViewModel.JunkTotalSize = IsSelRegSize + oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.FileSize);
                             // Item counts are summed the same way and cast to int. A sum above int
                             // range would wrap, so the zero test below depends on counts staying
                             // within int.
                             int IsSelRegValue = (int)oMainScanner.Data.Where(x => x.Check && x.JunkFoundItem != null).Sum(x => x.JunkFoundItem.TotalItem);
-                            DdLgqTlaDi.JunkTotalValue = IsSelRegValue + (int)oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.TotalItem);
+                            _cleaningViewModel.JunkTotalValue = IsSelRegValue + (int)oMainScanner.Data.Where(x => x.Check && x.PrivacyFoundItem != null).Sum(x => x.PrivacyFoundItem.TotalItem);
                             // The completed-state texts, status and clean level are set only when
                             // no selected junk or privacy items remain. Otherwise the earlier
                             // state stays, while the cleaning model fields below are still updated
                             // either way.
-                            if (DdLgqTlaDi.JunkTotalValue == 0)
+                            if (_cleaningViewModel.JunkTotalValue == 0)
                             {
-                                DdLgqTlaDi.DiskSpeedupStatusText = StringLoader.GetString("");
-                                DdLgqTlaDi.eJunkScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                                DdLgqTlaDi.ScanSubSection = lCpZtfchMi.ScanSubSection;
-                                DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                                Trace.WriteLine(string.Format("{0} {1}", DdLgqTlaDi.JunkTotalSize, DdLgqTlaDi.JunkFoundPercent));
-                                DdLgqTlaDi.JunkPrivacyScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                                _cleaningViewModel.DiskSpeedupStatusText = StringLoader.GetString("");
+                                _cleaningViewModel.eJunkScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                                _cleaningViewModel.ScanSubSection = _cleanProgressArgs.ScanSubSection;
+                                _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
+                                Trace.WriteLine(string.Format("{0} {1}", _cleaningViewModel.JunkTotalSize, _cleaningViewModel.JunkFoundPercent));
+                                _cleaningViewModel.JunkPrivacyScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
                             }
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(lCpZtfchMi.JunkCurrentSize);
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oJunkPrivacy.IsScanRunning = false;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.ItemCount = NativeWin32Calls.GetFormattedSize(_cleanProgressArgs.JunkCurrentSize);
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oJunkPrivacy.IsScanRunning = false;
                             break;
                         case eClProgType.RegClean_Start:
-                            DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                            DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.CleanStarted;
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+                            _cleaningViewModel.RegistryStatusText = StringLoader.GetString("");
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                            _cleaningViewModel.eRegScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
                             // Remaining registry items are total minus current. With 200 found and
                             // 50 cleaned, 150 is shown.
-                            DdLgqTlaDi.RegTotalValue = lCpZtfchMi.RegTotaltValue - lCpZtfchMi.RegCurrentValue;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
-                            DdLgqTlaDi.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oRegistry.IsScanRunning = true;
+                            _cleaningViewModel.RegTotalValue = _cleanProgressArgs.RegTotaltValue - _cleanProgressArgs.RegCurrentValue;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oRegistry.ItemCount = Convert.ToString(_cleanProgressArgs.RegCurrentValue);
+                            _cleaningViewModel.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oRegistry.IsScanRunning = true;
                             break;
                         case eClProgType.RegClean_Progress:
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.RegTotalValue = lCpZtfchMi.RegTotaltValue - lCpZtfchMi.RegCurrentValue;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.RegTotalValue = _cleanProgressArgs.RegTotaltValue - _cleanProgressArgs.RegCurrentValue;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oRegistry.ItemCount = Convert.ToString(_cleanProgressArgs.RegCurrentValue);
                             break;
                         case eClProgType.RegClean_Complete:
                             // The registry count also counts every selected row across modules.
                             // Only a zero count switches the section to its completed state. The
                             // cleaning model fields after the if block are updated regardless.
-                            DdLgqTlaDi.RegTotalValue = oMainScanner.Data.Count(x => x.Check);
-                            if (DdLgqTlaDi.RegTotalValue == 0)
+                            _cleaningViewModel.RegTotalValue = oMainScanner.Data.Count(x => x.Check);
+                            if (_cleaningViewModel.RegTotalValue == 0)
                             {
-                                DdLgqTlaDi.RegistryStatusText = StringLoader.GetString("");
-                                DdLgqTlaDi.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(lCpZtfchMi.ScanSubSection));
-                                DdLgqTlaDi.eRegScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                                DdLgqTlaDi.RegistryScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
+                                _cleaningViewModel.RegistryStatusText = StringLoader.GetString("");
+                                _cleaningViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_cleanProgressArgs.ScanSubSection));
+                                _cleaningViewModel.eRegScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                                _cleaningViewModel.RegistryScanCleanLevel = GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.RegisterCleanCompleted : cUIEnum.eScanCleanLevel.TrialCleanCompleted;
                             }
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oRegistry.ItemCount = Convert.ToString(lCpZtfchMi.RegCurrentValue);
-                            DdLgqTlaDi.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oRegistry.IsScanRunning = false;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oRegistry.ItemCount = Convert.ToString(_cleanProgressArgs.RegCurrentValue);
+                            _cleaningViewModel.oCleaningModel.oRegistry.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oRegistry.IsScanRunning = false;
                             break;
                         case eClProgType.DriverUpdate_Start:
-                            DdLgqTlaDi.WebProtectionStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
-                            DdLgqTlaDi.CurrentScanPath = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
-                            DdLgqTlaDi.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oDriver.IsScanRunning = true;
+                            _cleaningViewModel.WebProtectionStatusText = StringLoader.GetString("");
+                            _cleaningViewModel.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString("");
+                            _cleaningViewModel.CurrentScanPath = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oDriver.ItemCount = Convert.ToString(_cleanProgressArgs.DriverCurrentValue);
+                            _cleaningViewModel.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oDriver.IsScanRunning = true;
                             break;
                         case eClProgType.DriverUpdate_Progress:
-                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
+                            _cleaningViewModel.eWebScanStatus = cUIEnum.eScanStatus.CleanStarted;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oDriver.ItemCount = Convert.ToString(_cleanProgressArgs.DriverCurrentValue);
                             break;
                         case eClProgType.DriverUpdate_Complete:
-                            DdLgqTlaDi.WebProtectionStatusText = StringLoader.GetString("");
-                            DdLgqTlaDi.eWebScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
-                            DdLgqTlaDi.ScanSectionText = StringLoader.GetString("");
+                            _cleaningViewModel.WebProtectionStatusText = StringLoader.GetString("");
+                            _cleaningViewModel.eWebScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                            _cleaningViewModel.ScanSectionText = StringLoader.GetString("");
                             // Unlike the other stages, the driver stage always reports the
                             // registered-completed level, whatever the licence state.
-                            DdLgqTlaDi.WebProtectionScanCleanLevel = cUIEnum.eScanCleanLevel.RegisterCleanCompleted;
-                            DdLgqTlaDi.oCleaningModel.CurrentAction = lCpZtfchMi.CurrentScanPath;
-                            DdLgqTlaDi.oCleaningModel.oDriver.ItemCount = Convert.ToString(lCpZtfchMi.DriverCurrentValue);
-                            DdLgqTlaDi.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
-                            DdLgqTlaDi.oCleaningModel.oDriver.IsScanRunning = false;
+                            _cleaningViewModel.WebProtectionScanCleanLevel = cUIEnum.eScanCleanLevel.RegisterCleanCompleted;
+                            _cleaningViewModel.oCleaningModel.CurrentAction = _cleanProgressArgs.CurrentScanPath;
+                            _cleaningViewModel.oCleaningModel.oDriver.ItemCount = Convert.ToString(_cleanProgressArgs.DriverCurrentValue);
+                            _cleaningViewModel.oCleaningModel.oDriver.ScanStatus = StringLoader.GetString("");
+                            _cleaningViewModel.oCleaningModel.oDriver.IsScanRunning = false;
                             break;
                         default: break;
                     }

@@ -139,8 +139,8 @@ namespace JALVEMEX.ViewModel.FRMS
         private void Update_Action_CleanView()
         {
             // The label shown here is "analyzing" even while cleaning runs. It reads through
-            // DdLgqTlaDi, so that reference must be set before this is called.
-            DdLgqTlaDi.oCleaningModel.CurrentAction = StringLoader.GetString("id_Label_Analyzing");
+            // _cleaningViewModel, so that reference must be set before this is called.
+            _cleaningViewModel.oCleaningModel.CurrentAction = StringLoader.GetString("id_Label_Analyzing");
         }
 
         private bool GetCaGroup(ScanResult b)

@@ -146,21 +146,21 @@ namespace JALVEMEX.ViewModel.FRMS
                         lastScanSettings.PrivacyCount = (int)oMainScanner.Data.Where(r => GlobalObjects.ScanResultsFilterPredicatePrivacy(r)).Sum(item => FoundItemCount(item));
                         lastScanSettings.PrivacySize = oMainScanner.Data.Where(r => (GlobalObjects.ScanResultsFilterPredicateJunk(r) || GlobalObjects.ScanResultsFilterPredicatePrivacy(r))).Sum(item => FoundItemSize(item));
                         lastScanSettings.DriverOutdatedCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null && r.DriverFoundItem.IsOutdated)).Count();
-                        iCJgxHEY2c.JunkSize = lastScanSettings.JunkSize;
-                        iCJgxHEY2c.JunkValue = lastScanSettings.JunkCount;
-                        iCJgxHEY2c.PrivSize = lastScanSettings.PrivacySize;
-                        iCJgxHEY2c.PrivValue = lastScanSettings.PrivacyCount;
-                        iCJgxHEY2c.JunkTotalSize = lastScanSettings.JunkSize + lastScanSettings.PrivacySize;
-                        iCJgxHEY2c.JunkTotalValue = lastScanSettings.JunkCount + lastScanSettings.PrivacyCount;
-                        iCJgxHEY2c.RegTotalValue = lastScanSettings.RegCount;
-                        iCJgxHEY2c.SecurityTotalValue = lastScanSettings.SecCount;
+                        _scanViewModel.JunkSize = lastScanSettings.JunkSize;
+                        _scanViewModel.JunkValue = lastScanSettings.JunkCount;
+                        _scanViewModel.PrivSize = lastScanSettings.PrivacySize;
+                        _scanViewModel.PrivValue = lastScanSettings.PrivacyCount;
+                        _scanViewModel.JunkTotalSize = lastScanSettings.JunkSize + lastScanSettings.PrivacySize;
+                        _scanViewModel.JunkTotalValue = lastScanSettings.JunkCount + lastScanSettings.PrivacyCount;
+                        _scanViewModel.RegTotalValue = lastScanSettings.RegCount;
+                        _scanViewModel.SecurityTotalValue = lastScanSettings.SecCount;
                         // These percentages are read back from the scan view model after its
-                        // values were set just above, so the assignments to iCJgxHEY2c must
+                        // values were set just above, so the assignments to _scanViewModel must
                         // come first.
-                        lastScanSettings.RegPercent = (int)iCJgxHEY2c.RegFoundPercent;
-                        lastScanSettings.JunkPercent = (int)iCJgxHEY2c.JunkFoundPercent;
-                        lastScanSettings.SecurityPercent = (int)iCJgxHEY2c.SecurityFoundPercent;
-                        lastScanSettings.DriverPercent = (int)iCJgxHEY2c.DriverFoundPercent;
+                        lastScanSettings.RegPercent = (int)_scanViewModel.RegFoundPercent;
+                        lastScanSettings.JunkPercent = (int)_scanViewModel.JunkFoundPercent;
+                        lastScanSettings.SecurityPercent = (int)_scanViewModel.SecurityFoundPercent;
+                        lastScanSettings.DriverPercent = (int)_scanViewModel.DriverFoundPercent;
 
                         lastScanSettings.TotalDriverScanCount = oMainScanner.Data.Where(r => (r.DriverFoundItem != null)).Count();
                         // TotalErrorCount is the number that the trial free-clean check compares
@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // activation flow.
                 if (!IsScan && GlobalObjects.AppActivationFlow == cEnumsAll.eActivationFlow.PricePlan && GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Trial)
                 {
-                    yhdgRolypU.ShowManualRepair(true);
+                    _scanResultViewModel.ShowManualRepair(true);
                 }
 
                 SetOTSVisibility();

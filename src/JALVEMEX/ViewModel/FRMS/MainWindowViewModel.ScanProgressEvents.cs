@@ -194,21 +194,21 @@ namespace JALVEMEX.ViewModel.FRMS
                     if (oMainScanner.oDriverScanner != null)
                         oMainScanner.oDriverScanner.strInstallSummary += installSummary + Environment.NewLine;
                 }
-                lCpZtfchMi.CurrentScanPath = string.Format("{0}", summary);
+                _cleanProgressArgs.CurrentScanPath = string.Format("{0}", summary);
                 // Only the two terminal install outcomes count as a finished driver, so the
                 // counter rises once per driver whether it succeeded or failed.
                 if (stage == BrileDor.DriverEngine.INSTALL_STAGES.INSTALL_SUCCESS ||
                     stage == BrileDor.DriverEngine.INSTALL_STAGES.INSTALL_FAILURE)
                 {
-                    lCpZtfchMi.DriverCurrentValue++;
-                    lCpZtfchMi.CurrentProgressValue = lCpZtfchMi.DriverCurrentValue;
+                    _cleanProgressArgs.DriverCurrentValue++;
+                    _cleanProgressArgs.CurrentProgressValue = _cleanProgressArgs.DriverCurrentValue;
                     // All is used only to visit every driver-scan row. The lambda always returns
                     // true, so no row is skipped.
                     oMainScanner.Data.Where(x => x.DriverFoundItem != null).All(e =>
                     {
                         // The percentage uses integer division, for example 3 * 100 / 8 = 37. A
                         // total of zero or less shows 100 instead of dividing by zero.
-                        e.CurrentProgress = driverUpdateTotal > 0 ? (int)(lCpZtfchMi.DriverCurrentValue * 100 / driverUpdateTotal) : 100;
+                        e.CurrentProgress = driverUpdateTotal > 0 ? (int)(_cleanProgressArgs.DriverCurrentValue * 100 / driverUpdateTotal) : 100;
                         return true;
                     });
                 }
@@ -269,12 +269,12 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.MainScanSection = BrileDor.Base.eBaseSections.Disk_Junk_Cleaner;
-                iCJgxHEY2c.eJunkScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanStarted;
+                _scanViewModel.MainScanSection = BrileDor.Base.eBaseSections.Disk_Junk_Cleaner;
+                _scanViewModel.eJunkScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanStarted;
                 // Need to clear the junk logs before a new scan is started.
                 System.IO.Directory.GetFiles(BrileDor.Base.GlobalObjects.GetJunkLogPath()).ToList().ForEach(File.Delete);
-                iCJgxHEY2c.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_JunkFile");
-                iCJgxHEY2c.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
+                _scanViewModel.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_JunkFile");
+                _scanViewModel.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
             }
             catch (Exception ex)
             {
@@ -287,31 +287,31 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.eJunkScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanCompletedFound;
+                _scanViewModel.eJunkScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanCompletedFound;
                 // This self-assignment presumably re-triggers the property's setter so that
                 // bindings refresh. The same pattern appears for RegTotalValue.
-                iCJgxHEY2c.JunkTotalSize = iCJgxHEY2c.JunkTotalSize;
+                _scanViewModel.JunkTotalSize = _scanViewModel.JunkTotalSize;
 
                 // Only a registered licence gets the read-only clean level. Every other
                 // registration state disables cleaning.
-                iCJgxHEY2c.JunkPrivacyScanCleanLevel = BrileDor.Base.GlobalObjects.LicManager.regDetails.RegStatus == BrileDor.Base.eRegStats.Registered ?
+                _scanViewModel.JunkPrivacyScanCleanLevel = BrileDor.Base.GlobalObjects.LicManager.regDetails.RegStatus == BrileDor.Base.eRegStats.Registered ?
                    JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.ReadOnly : JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.Disabled;
 
-                iCJgxHEY2c.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Level_Card_Manual_Clean");
+                _scanViewModel.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Level_Card_Manual_Clean");
 
                 bool hasError = false;
                 // Any non-zero junk size counts as a found problem for the result card.
-                if (iCJgxHEY2c.JunkTotalSize > 0)
+                if (_scanViewModel.JunkTotalSize > 0)
                 {
                     hasError = true;
                 }
 
-                iCJgxHEY2c.SetScanDetailsUpdate(
+                _scanViewModel.SetScanDetailsUpdate(
                BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
-               iCJgxHEY2c.JunkTotalValue,
+               _scanViewModel.JunkTotalValue,
                BrileDor.Utility.NativeWin32Calls.GetFormattedSize(
-            iCJgxHEY2c.JunkTotalSize), hasError);
-                iCJgxHEY2c.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
+            _scanViewModel.JunkTotalSize), hasError);
+                _scanViewModel.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup);
 
             }
             catch (Exception ex)
@@ -333,7 +333,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.ScanSectionText = BrileDor.Base.StringLoader.GetString(BrileDor.Base.EnumHelper.TitleOf(sections));
+                _scanViewModel.ScanSectionText = BrileDor.Base.StringLoader.GetString(BrileDor.Base.EnumHelper.TitleOf(sections));
             }
             catch (Exception ex)
             {
@@ -345,7 +345,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.CurrentScanPath = path;
+                _scanViewModel.CurrentScanPath = path;
             }
             catch (Exception ex)
             {
@@ -364,28 +364,28 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (sResult.JunkFoundItem != null)
                 {
                     // TotalItem is narrowed to int, so counts beyond int range wrap.
-                    iCJgxHEY2c.JunkValue += (int)sResult.JunkFoundItem.TotalItem;
-                    iCJgxHEY2c.JunkSize += sResult.JunkFoundItem.FileSize;
+                    _scanViewModel.JunkValue += (int)sResult.JunkFoundItem.TotalItem;
+                    _scanViewModel.JunkSize += sResult.JunkFoundItem.FileSize;
                 }
                 else
                 {
-                    iCJgxHEY2c.PrivValue += (int)sResult.PrivacyFoundItem.TotalItem;
-                    iCJgxHEY2c.PrivSize += sResult.PrivacyFoundItem.FileSize;
+                    _scanViewModel.PrivValue += (int)sResult.PrivacyFoundItem.TotalItem;
+                    _scanViewModel.PrivSize += sResult.PrivacyFoundItem.FileSize;
                 }
                 // The displayed totals always combine the junk and privacy running sums, so both
                 // partial sums must be reset before a new scan.
-                iCJgxHEY2c.JunkTotalValue = iCJgxHEY2c.JunkValue + iCJgxHEY2c.PrivValue;
-                iCJgxHEY2c.JunkTotalSize = iCJgxHEY2c.JunkSize + iCJgxHEY2c.PrivSize;
+                _scanViewModel.JunkTotalValue = _scanViewModel.JunkValue + _scanViewModel.PrivValue;
+                _scanViewModel.JunkTotalSize = _scanViewModel.JunkSize + _scanViewModel.PrivSize;
 
                 bool hasError = false;
-                if (iCJgxHEY2c.JunkTotalSize > 0)
+                if (_scanViewModel.JunkTotalSize > 0)
                 {
                     hasError = true;
                 }
-                iCJgxHEY2c.SetScanDetailsUpdate(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
-               iCJgxHEY2c.JunkTotalValue, BrileDor.Utility.NativeWin32Calls.GetFormattedSize(iCJgxHEY2c.JunkTotalSize), hasError);
+                _scanViewModel.SetScanDetailsUpdate(BrileDor.Base.cEnumsAll.eFreeCleanSection.DiskSpeedup,
+               _scanViewModel.JunkTotalValue, BrileDor.Utility.NativeWin32Calls.GetFormattedSize(_scanViewModel.JunkTotalSize), hasError);
 
-                zSgZMvhF6e++;
+                _diskResultCount++;
             }
             catch (Exception ex)
             {
@@ -396,9 +396,9 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.eRegScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanStarted;
-                iCJgxHEY2c.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_InResgy");
-                iCJgxHEY2c.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
+                _scanViewModel.eRegScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanStarted;
+                _scanViewModel.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning_InResgy");
+                _scanViewModel.SetScanDetailsStart(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
             }
             catch (Exception ex)
             {
@@ -416,15 +416,15 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 Trace.WriteLine("ScanPercentValue Starting: " + totalItems.ToString());
-                iCJgxHEY2c.CurrentProgressValue = 0;
-                iCJgxHEY2c.TotalProgressValue = totalItems;
+                _scanViewModel.CurrentProgressValue = 0;
+                _scanViewModel.TotalProgressValue = totalItems;
 
-                iCJgxHEY2c.SecurityStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
+                _scanViewModel.SecurityStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
                 //Disk
-                iCJgxHEY2c.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
+                _scanViewModel.DiskSpeedupStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
                 //Registry
-                iCJgxHEY2c.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
-                iCJgxHEY2c.WebProtectionStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
+                _scanViewModel.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
+                _scanViewModel.WebProtectionStatusText = BrileDor.Base.StringLoader.GetString("Header_Scanning");
 
             }
             catch (Exception ex)
@@ -437,7 +437,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.CurrentProgressValue += 1;
+                _scanViewModel.CurrentProgressValue += 1;
             }
             catch (Exception ex)
             {
@@ -448,14 +448,14 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.eRegScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanCompletedFound;
-                iCJgxHEY2c.RegTotalValue = iCJgxHEY2c.RegTotalValue;
+                _scanViewModel.eRegScanStatus = JALVEMEX.ViewModel.Utils.cUIEnum.eScanStatus.ScanCompletedFound;
+                _scanViewModel.RegTotalValue = _scanViewModel.RegTotalValue;
 
-                iCJgxHEY2c.RegistryScanCleanLevel = BrileDor.Base.GlobalObjects.LicManager.regDetails.RegStatus == BrileDor.Base.eRegStats.Registered ?
+                _scanViewModel.RegistryScanCleanLevel = BrileDor.Base.GlobalObjects.LicManager.regDetails.RegStatus == BrileDor.Base.eRegStats.Registered ?
                    JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.ReadOnly : JALVEMEX.ViewModel.Utils.cUIEnum.eScanCleanLevel.Disabled;
 
-                iCJgxHEY2c.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Level_Card_Manual_Clean");
-                iCJgxHEY2c.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
+                _scanViewModel.RegistryStatusText = BrileDor.Base.StringLoader.GetString("Level_Card_Manual_Clean");
+                _scanViewModel.SetScanDetailsStop(BrileDor.Base.cEnumsAll.eFreeCleanSection.SystemSpeedup);
             }
             catch (Exception ex)
             {
@@ -482,7 +482,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // error counts would come from the previous scan.
                 SaveLastScanResults(true, false);
                 JALVEMEX.ViewModel.Utils.cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new Action(ShowErrorDetails));
-                iCJgxHEY2c.OnScanFinished();
+                _scanViewModel.OnScanFinished();
                 oMainWindowModel.oFooterModel.ToggleFooter(true);
                 MainScreenOpener(BrileDor.Base.cEnumsAll.eMainScreen.ScanResult, JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview, true, null, true);
                 Scan = BrileDor.Base.GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();

@@ -63,14 +63,14 @@ using JALVEMEX.ViewModel;
                     if (_ucSlideDlg != null)
                     {
                         cAppDialogState.CanShowUCDliagWithBlur(true);
-                        DFGgXfxGnU = _ucSlideDlg;
+                        _slideDialogControl = _ucSlideDlg;
                     }
-                    cSliderUtils.RestoreSlideDialog(DFGgXfxGnU);
+                    cSliderUtils.RestoreSlideDialog(_slideDialogControl);
                 }
                 
                 // Blur is reapplied behind a still-open slide dialog, except for Cleaning and
                 // popup screens.
-                if (cSliderUtils.IsSlideDialogOpen && DFGgXfxGnU != null && oNewKey != cEnumsAll.eMainScreen.Cleaning && !isEmainScreenPopup(oNewKey))
+                if (cSliderUtils.IsSlideDialogOpen && _slideDialogControl != null && oNewKey != cEnumsAll.eMainScreen.Cleaning && !isEmainScreenPopup(oNewKey))
                 {
                     SetBlurEffect(true);
                 }
@@ -80,7 +80,7 @@ using JALVEMEX.ViewModel;
                     UserControl _ucNotifierDlg = cSliderUtils.GetSlideWithBlurUc();
                     if (_ucNotifierDlg != null && oNewKey != cEnumsAll.eMainScreen.Cleaning && !isEmainScreenPopup(oNewKey))
                     {
-                        DFGgXfxGnU = _ucNotifierDlg;
+                        _slideDialogControl = _ucNotifierDlg;
                         SetBlurEffect(true);
                     }
                 }
@@ -89,10 +89,10 @@ using JALVEMEX.ViewModel;
                 // for that screen.
                 if (oNewKey != cEnumsAll.eMainScreen.Finish)
                 {
-                    this.cbagZ7c5IS.KillRestartTimer();
+                    this._finishViewModel.KillRestartTimer();
                 }
 
-                aC3gs6oxsK = oNewKey;
+                _currentMainScreen = oNewKey;
                 SetMainMenuSelection(oNewKey);
 
                 switch (oNewKey)
@@ -101,27 +101,27 @@ using JALVEMEX.ViewModel;
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Unknown;
 
                         {
-                            this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
-                            JqUg7Qra4w.LoadLanguageStrings(null);
+                            this.ShowUserControl = new List<object> { this._ucOverview };
+                            _overviewViewModel.LoadLanguageStrings(null);
                             break;
                         }
                 case cEnumsAll.eMainScreen.Overview:
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
 
-                        this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+                        this.ShowUserControl = new List<object> { this._ucOverview };
 
                         this.LoadLastScanResults();
 
-                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
+                        _overviewViewModel.UpdateOverviewResult(bShowScanResults);
                         ShowTitleDialog(eNotifierDialogName.Overview);
 
                         break;
                     case cEnumsAll.eMainScreen.Scan:
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Scan;
-                        this.ShowUserControl = new List<object> { this.yisg3ENjtA };
+                        this.ShowUserControl = new List<object> { this._ucScanning };
 
-                        iCJgxHEY2c.StartScanning();
-                        iCJgxHEY2c.LoadLanguageStrings(null);
+                        _scanViewModel.StartScanning();
+                        _scanViewModel.LoadLanguageStrings(null);
 
                         ShowHideSwithUserControl(false);
 
@@ -142,10 +142,10 @@ using JALVEMEX.ViewModel;
                                     {
                                         
                                         ShowTitleDialog(eNotifierDialogName.ScanResult);
-                                        yhdgRolypU.SetErrorDetails(eCallFromWhere);
-                                        this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+                                        _scanResultViewModel.SetErrorDetails(eCallFromWhere);
+                                        this.ShowUserControl = new List<object> { this._ucOverview };
                                         this.LoadLastScanResults();
-                                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
+                                        _overviewViewModel.UpdateOverviewResult(bShowScanResults);
                                         break;
                                     }
 								
@@ -155,13 +155,13 @@ using JALVEMEX.ViewModel;
 						            if(bShowScanResults == true)
 						            {
 						                this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
-						                this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+						                this.ShowUserControl = new List<object> { this._ucOverview };
 						                this.LoadLastScanResults();
-						                JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
+						                _overviewViewModel.UpdateOverviewResult(bShowScanResults);
 						            }
 						            else
 						            {
-						                yhdgRolypU.SetErrorDetails(eCallFromWhere);
+						                _scanResultViewModel.SetErrorDetails(eCallFromWhere);
 						                ShowTitleDialog(eNotifierDialogName.ScanResult);
 						            }
 						            
@@ -190,11 +190,11 @@ using JALVEMEX.ViewModel;
                                 SetBlurEffect(true);
                                 
                                 this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Cleaning;
-                                this.ShowUserControl = new List<object> { this.zCBg2C8PDZ };
-                                DdLgqTlaDi.LoadLanguageStrings(null);
+                                this.ShowUserControl = new List<object> { this._ucCleaning };
+                                _cleaningViewModel.LoadLanguageStrings(null);
                                 // The worker receives All here, while the PurchaseNag screen
                                 // passes only the free clean section.
-                                IhdgwKUbDt.RunWorkerAsync(cEnumsAll.eFreeCleanSection.All);
+                                _cleanWorker.RunWorkerAsync(cEnumsAll.eFreeCleanSection.All);
                                 break;
                             }
                         }
@@ -242,9 +242,9 @@ using JALVEMEX.ViewModel;
                             SetBlurEffect(true);
                             
                             this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Cleaning;
-                            this.ShowUserControl = new List<object> { this.zCBg2C8PDZ };
-                            DdLgqTlaDi.LoadLanguageStrings(null);
-                            IhdgwKUbDt.RunWorkerAsync(GlobalObjects.GetFreeCleanSection());
+                            this.ShowUserControl = new List<object> { this._ucCleaning };
+                            _cleaningViewModel.LoadLanguageStrings(null);
+                            _cleanWorker.RunWorkerAsync(GlobalObjects.GetFreeCleanSection());
                             break;
                         }
                     case cEnumsAll.eMainScreen.CloseNag:
@@ -281,7 +281,7 @@ using JALVEMEX.ViewModel;
                         break;
                     case cEnumsAll.eMainScreen.Help:
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Help;
-                        this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+                        this.ShowUserControl = new List<object> { this._ucOverview };
 
                         break;
                     case cEnumsAll.eMainScreen.AboutUs:
@@ -315,9 +315,9 @@ using JALVEMEX.ViewModel;
                         break;
                     case cEnumsAll.eMainScreen.OverviewWithPurchaseNag:
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
-                        this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+                        this.ShowUserControl = new List<object> { this._ucOverview };
                         this.LoadLastScanResults();
-                        JqUg7Qra4w.UpdateOverviewResult(bShowScanResults);
+                        _overviewViewModel.UpdateOverviewResult(bShowScanResults);
                         UIGlobalObjects.BuyNow(eAppUtmCampaignType.SC_APP_OverviewPage_JALVEMEX.ToDescription(), null, eUtmContentType.Unknown, AppPurchasePlan.None);
                         break;
                    
@@ -335,7 +335,7 @@ using JALVEMEX.ViewModel;
                         break;
                     default:
                         this.oLeftMenuMainScreen = cEnumsAll.eMainScreen.Overview;
-                        this.ShowUserControl = new List<object> { this.ewWgoJnEtO };
+                        this.ShowUserControl = new List<object> { this._ucOverview };
                         break;
 
                 }
@@ -362,7 +362,7 @@ using JALVEMEX.ViewModel;
                 {
                     // Showing free clenining Used
                     eNotifierDlgResult _result = cDialogNotifier.ShowDialog(eNotifierDialogName.TrialNag);
-                    yhdgRolypU.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
+                    _scanResultViewModel.SetErrorDetails(JALVEMEX.ViewModel.Utils.cEventHandler.eResultChildScreen.Overview);
                     if (_result == eNotifierDlgResult.Continue)
                     {
                         try
@@ -497,7 +497,7 @@ using JALVEMEX.ViewModel;
         {
             // The current dialog reference is cleared first. For names not handled below, the
             // method returns early and the reference stays null.
-            this.DFGgXfxGnU = null;
+            this._slideDialogControl = null;
             try
             {
                 bool _bUpgradePopup = false;
@@ -507,36 +507,36 @@ using JALVEMEX.ViewModel;
                 {
                     case eNotifierDialogName.ActivateNow:
                         diplayMargin = cSliderUtils.eDiplayMargin.TopMarginOnly;
-                        DFGgXfxGnU = QytgTG4ObQ;
+                        _slideDialogControl = QytgTG4ObQ;
                         break;
                     case eNotifierDialogName.AboutUs:
-                        this.DFGgXfxGnU = this.S0IgbWJ1hJ;
-                        Asrg1tsoUk.LoadWebContent();
+                        this._slideDialogControl = this._ucAboutUs;
+                        _aboutUsViewModel.LoadWebContent();
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.Finish:
-                        this.DFGgXfxGnU = this.BQSgeYGhDJ;
-                        this.cbagZ7c5IS.InitData();
+                        this._slideDialogControl = this._ucFinish;
+                        this._finishViewModel.InitData();
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.ToolBox:
-                        DFGgXfxGnU = this.E6agPTohJM;
-                        x5EgNPaFOO.InitData();
+                        _slideDialogControl = this._ucToolBox;
+                        _toolBoxViewModel.InitData();
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.BackupRestore:
-                        DFGgXfxGnU = this.zDJglXFdAU;
-                        rUUg47631y.CallRefreshDrivers(oMainScanner.oDriverScanner.BackupDrivers);
+                        _slideDialogControl = this._ucBackupRestore;
+                        _backupRestoreViewModel.CallRefreshDrivers(oMainScanner.oDriverScanner.BackupDrivers);
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.StartupManager:
-                        DFGgXfxGnU = this.nNkg5nJ2Tn;
-                        VZBggfJFkc.LoadStartupItemsData();
+                        _slideDialogControl = this._ucStartupManager;
+                        _startupManagerViewModel.LoadStartupItemsData();
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
                         break;
                     case eNotifierDialogName.ScanResult:
                         diplayMargin = cSliderUtils.eDiplayMargin.TopBottomMargin;
-                        this.DFGgXfxGnU = this.RXTgJu463b;
+                        this._slideDialogControl = this._ucScanResult;
                         break;
                     // Unknown still reaches the show call, with a null control and no margin.
                     case eNotifierDialogName.Unknown:
@@ -546,7 +546,7 @@ using JALVEMEX.ViewModel;
                 }
 
                 // Only the cases with a break reach this call; the default case returned above.
-                cSliderUtils.ShowSlideDialogWithCustomContent(this.DFGgXfxGnU, _bUpgradePopup, diplayMargin, oParameter:null,localSetting:_allowAccumulationOverlap);
+                cSliderUtils.ShowSlideDialogWithCustomContent(this._slideDialogControl, _bUpgradePopup, diplayMargin, oParameter:null,localSetting:_allowAccumulationOverlap);
                 cAppDialogState.CanShowUCDliagWithBlur(true);
             }
             catch (Exception _exp)
@@ -584,7 +584,7 @@ using JALVEMEX.ViewModel;
                 else
                 {
                     this.MainScreenOpener(cEnumsAll.eMainScreen.Overview);
-                    JqUg7Qra4w.LoadLanguageStrings(_oScanSettings);
+                    _overviewViewModel.LoadLanguageStrings(_oScanSettings);
                 }
             }
             catch (Exception _EInit)
@@ -825,9 +825,9 @@ using JALVEMEX.ViewModel;
                 }
 
                 // An open slide dialog is repositioned to match the new window size.
-                if (this.DFGgXfxGnU != null)
+                if (this._slideDialogControl != null)
                 {
-                    cSliderUtils.UpdateContentPosition(this.DFGgXfxGnU);
+                    cSliderUtils.UpdateContentPosition(this._slideDialogControl);
                 }
             }
             catch (Exception _exp)

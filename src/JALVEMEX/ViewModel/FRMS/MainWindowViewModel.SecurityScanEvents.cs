@@ -110,8 +110,8 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.ScanSectionText = StringLoader.GetString("MSG_SCAN_STARTED");
-                iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                _scanViewModel.ScanSectionText = StringLoader.GetString("MSG_SCAN_STARTED");
+                _scanViewModel.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
             }
             catch (Exception ex)
             {
@@ -130,13 +130,13 @@ namespace JALVEMEX.ViewModel.FRMS
                 Scan_Type_Results _Catogory =
                     oMainScanner.LsCatagory_Relations.FirstOrDefault(x => (x != null));
 
-                iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
-                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
-                iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
+                _scanViewModel.MainScanSection = _Catogory.MainCatagory;
+                _scanViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                _scanViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                _scanViewModel.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                _scanViewModel.ScanSubSection = _Catogory.SubCatagory;
 
-                iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
+                _scanViewModel.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
             }
             catch (Exception ex)
             {
@@ -152,7 +152,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.CurrentScanPath = sPath;                
+                _scanViewModel.CurrentScanPath = sPath;                
             }
             catch (Exception ex)
             {
@@ -174,14 +174,14 @@ namespace JALVEMEX.ViewModel.FRMS
                      where _category.SecSubCatagory == eScanType
                      select _category).FirstOrDefault();
 
-                iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
+                _scanViewModel.MainScanSection = _Catogory.MainCatagory;
                
 
 
                 //Add Translation
-                iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf ( _Catogory.SubCatagory) );
+                _scanViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf ( _Catogory.SubCatagory) );
 
-                iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
+                _scanViewModel.ScanSubSection = _Catogory.SubCatagory;
 
 
             }
@@ -197,7 +197,7 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Each found item moves the progress bar by one step.
-                iCJgxHEY2c.CurrentProgressValue++;
+                _scanViewModel.CurrentProgressValue++;
             }
             catch (Exception ex)
             {
@@ -210,7 +210,7 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Counts scan progress events, not found items, in the security total.
-                iCJgxHEY2c.SecurityTotalValue++;
+                _scanViewModel.SecurityTotalValue++;
             }
             catch (Exception ex)
             {
@@ -226,13 +226,13 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Assigns the property to itself, which only matters if the setter raises a change
                 // notice.
-                iCJgxHEY2c.SecurityTotalValue = iCJgxHEY2c.SecurityTotalValue;
+                _scanViewModel.SecurityTotalValue = _scanViewModel.SecurityTotalValue;
 
-                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                _scanViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
 
                 // Registered licences get the Security clean level; any other status gets
                 // AntiVirus.
-                iCJgxHEY2c.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
+                _scanViewModel.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
                  
             }
             catch(Exception ex)
@@ -247,15 +247,15 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Same self-assignment as in the summary handler, here followed by the completion
                 // text and status update.
-                iCJgxHEY2c.SecurityTotalValue = iCJgxHEY2c.SecurityTotalValue;
+                _scanViewModel.SecurityTotalValue = _scanViewModel.SecurityTotalValue;
 
-                iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
+                _scanViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.ScanCompletedFound;
 
-                iCJgxHEY2c.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
+                _scanViewModel.SecurityScanCleanLevel = (GlobalObjects.LicManager.regDetails.RegStatus == eRegStats.Registered ? cUIEnum.eScanCleanLevel.Security : cUIEnum.eScanCleanLevel.AntiVirus);
 
 
-                iCJgxHEY2c.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_COMPLETED");
-                iCJgxHEY2c.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.Security);
+                _scanViewModel.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_COMPLETED");
+                _scanViewModel.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.Security);
             }
             catch (Exception ex)
             {
@@ -270,8 +270,8 @@ namespace JALVEMEX.ViewModel.FRMS
              {
                  // The counter is raised before it is passed on, so the first found item shows as
                  // the previous total plus one.
-                 iCJgxHEY2c.SecurityTotalValue++;
-                 iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.Security, iCJgxHEY2c.SecurityTotalValue, "", false);
+                 _scanViewModel.SecurityTotalValue++;
+                 _scanViewModel.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.Security, _scanViewModel.SecurityTotalValue, "", false);
 
              }
              catch (Exception ex)
@@ -287,7 +287,7 @@ namespace JALVEMEX.ViewModel.FRMS
          {
              try
              {
-                 iCJgxHEY2c.CurrentScanPath = sFilePath;
+                 _scanViewModel.CurrentScanPath = sFilePath;
 
              }
              catch (Exception ex)
@@ -309,9 +309,9 @@ namespace JALVEMEX.ViewModel.FRMS
                       where _category.SecSubCatagory == eScanType
                       select _category).FirstOrDefault();
 
-                 iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
-                 iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                 iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
+                 _scanViewModel.MainScanSection = _Catogory.MainCatagory;
+                 _scanViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                 _scanViewModel.ScanSubSection = _Catogory.SubCatagory;
              }
              catch (Exception ex)
              {
@@ -324,7 +324,7 @@ namespace JALVEMEX.ViewModel.FRMS
          {
              try
              {
-                 iCJgxHEY2c.CurrentProgressValue++;
+                 _scanViewModel.CurrentProgressValue++;
              }
              catch (Exception ex)
              {
@@ -342,14 +342,14 @@ namespace JALVEMEX.ViewModel.FRMS
                  Scan_Type_Results _Catogory =
                      oMainScanner.LsCatagory_Relations.FirstOrDefault(x => (x != null));
 
-                 iCJgxHEY2c.MainScanSection = _Catogory.MainCatagory;
-                 iCJgxHEY2c.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
-                 iCJgxHEY2c.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
-                 iCJgxHEY2c.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
-                 iCJgxHEY2c.ScanSubSection = _Catogory.SubCatagory;
-                 iCJgxHEY2c.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_STARTED");
+                 _scanViewModel.MainScanSection = _Catogory.MainCatagory;
+                 _scanViewModel.eSecurityScanStatus = cUIEnum.eScanStatus.ScanStarted;
+                 _scanViewModel.ScanSectionText = StringLoader.GetString(EnumHelper.TitleOf(_Catogory.SubCatagory));
+                 _scanViewModel.CurrentScanPath = StringLoader.GetString("MSG_STARTING_SCAN");
+                 _scanViewModel.ScanSubSection = _Catogory.SubCatagory;
+                 _scanViewModel.SecurityStatusText = StringLoader.GetString("MSG_SECURITY_SCAN_STARTED");
 
-                 iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
+                 _scanViewModel.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.Security);
              }
              catch (Exception ex)
              {
@@ -373,15 +373,15 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                // Clean progress is relayed only while an argument object exists; otherwise the
                // event is dropped.
-               if (lCpZtfchMi == null) return;
+               if (_cleanProgressArgs == null) return;
 
-                lCpZtfchMi.SecurityCurrentValue = iCurrentValue;
+                _cleanProgressArgs.SecurityCurrentValue = iCurrentValue;
                 // The same value drives both the security counter and the overall progress bar.
-                lCpZtfchMi.CurrentProgressValue = iCurrentValue;
+                _cleanProgressArgs.CurrentProgressValue = iCurrentValue;
 
-                lCpZtfchMi.ScanSubSection = objScanResult.SubCategory;
-                lCpZtfchMi.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(objScanResult.SubCategory);
-                lCpZtfchMi.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(objScanResult.SubCategory);
+                _cleanProgressArgs.ScanSubSection = objScanResult.SubCategory;
+                _cleanProgressArgs.MainScanSection = oMainScanner.GetMainCategoryfomSubCategory(objScanResult.SubCategory);
+                _cleanProgressArgs.SuperScanSection = oMainScanner.GetSuperCategoryfomSubCategory(objScanResult.SubCategory);
 
                 //Set Path
                 switch (objScanResult.SubCategory)
@@ -392,11 +392,11 @@ namespace JALVEMEX.ViewModel.FRMS
                     case eSubTypes.Sec_IE:
                     case eSubTypes.Sec_FF:
                     case eSubTypes.Sec_GC:
-                        lCpZtfchMi.CurrentScanPath = string.Format("CLEAN - ({0})", objScanResult.FullPath);
+                        _cleanProgressArgs.CurrentScanPath = string.Format("CLEAN - ({0})", objScanResult.FullPath);
                         break;
                     case eSubTypes.Sec_Softwares:
                     case eSubTypes.Sec_Registry:
-                        lCpZtfchMi.CurrentScanPath = string.Format("CLEAN - ({0} - {1} - {2})", 
+                        _cleanProgressArgs.CurrentScanPath = string.Format("CLEAN - ({0} - {1} - {2})", 
                             objScanResult.Root.ToString(), objScanResult.Key, objScanResult.Value);
                        break;
                 }
@@ -413,10 +413,10 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Without an argument object the start total is not sent.
-                if (lCpZtfchMi == null) return;
+                if (_cleanProgressArgs == null) return;
 
 
-                lCpZtfchMi.SecurityTotalValue = iSecTotalItems;
+                _cleanProgressArgs.SecurityTotalValue = iSecTotalItems;
 
                 UpdateCleanProgress(eClProgType.SecClean_Start);                
             }
@@ -430,7 +430,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                // Sent even when isCompleted is false, and without checking lCpZtfchMi.
+                // Sent even when isCompleted is false, and without checking _cleanProgressArgs.
                 UpdateCleanProgress(eClProgType.SecClean_Complete);
             }
             catch (Exception ex)
@@ -447,7 +447,7 @@ namespace JALVEMEX.ViewModel.FRMS
         {
             try
             {
-                iCJgxHEY2c.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.DriverUpdater);
+                _scanViewModel.SetScanDetailsStart(cEnumsAll.eFreeCleanSection.DriverUpdater);
             }
             catch (Exception ex)
             {
@@ -464,8 +464,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (oMainScanner.oDriverScanner.LsDriversFoundItems != null)
                     iFoundCount = oMainScanner.oDriverScanner.LsDriversFoundItems.Count(x => x != null);
 
-                iCJgxHEY2c.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.DriverUpdater, iFoundCount, "", false);
-                iCJgxHEY2c.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.DriverUpdater);                
+                _scanViewModel.SetScanDetailsUpdate(cEnumsAll.eFreeCleanSection.DriverUpdater, iFoundCount, "", false);
+                _scanViewModel.SetScanDetailsStop(cEnumsAll.eFreeCleanSection.DriverUpdater);                
             }
             catch (Exception ex)
             {
@@ -486,7 +486,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {                
                 // Empty messages are skipped so the last shown path stays on screen.
                 if (!string.IsNullOrEmpty(sProgressMessage))
-                    iCJgxHEY2c.CurrentScanPath = sProgressMessage;
+                    _scanViewModel.CurrentScanPath = sProgressMessage;
                     
             }
             catch (Exception ex)
@@ -510,15 +510,15 @@ namespace JALVEMEX.ViewModel.FRMS
             cLastScanSettings objSettings = null;
             try
             {
-                if (lCpZtfchMi == null) return;
+                if (_cleanProgressArgs == null) return;
 
                 // The total comes from the saved last scan, so it reflects the outdated driver
                 // count found then, not a fresh count.
                 objSettings =  GlobalObjects.GENERAL_SETTINGS.GetLastScanDetails();
 
                 // The counter restarts at zero for each update run.
-                lCpZtfchMi.DriverCurrentValue = 0;
-                lCpZtfchMi.DriverTotalValue = objSettings.DriverOutdatedCount;
+                _cleanProgressArgs.DriverCurrentValue = 0;
+                _cleanProgressArgs.DriverTotalValue = objSettings.DriverOutdatedCount;
 
                 UpdateCleanProgress(eClProgType.DriverUpdate_Start);
             }

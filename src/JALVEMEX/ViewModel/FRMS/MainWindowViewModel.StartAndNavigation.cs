@@ -192,17 +192,17 @@ namespace JALVEMEX.ViewModel.FRMS
         /// </summary>
         private void HandleIconDisplayOperations()
         {
-            DMSqEauUXm(GlobalObjects.AppMinimizedToShellTray);
+            SetTrayIconVisible(GlobalObjects.AppMinimizedToShellTray);
         }
 
         /// <summary>
         /// Shows or hides the tray icon.
         /// </summary>
-        private void DMSqEauUXm(bool bVisible)
+        private void SetTrayIconVisible(bool bVisible)
         {
             try
             {
-                JdWgBDIjF1.Visible = bVisible;
+                _trayIcon.Visible = bVisible;
             }
             catch (Exception ex)
             {
@@ -217,7 +217,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
         private void OnCloseWindow()
         {
-            DMSqEauUXm(false);
+            SetTrayIconVisible(false);
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace JALVEMEX.ViewModel.FRMS
         /// </summary>
         private void CreateDelegates()
         {
-            zSgZMvhF6e = 0;
+            _diskResultCount = 0;
             cnt = 0;
         }
 
@@ -567,7 +567,7 @@ namespace JALVEMEX.ViewModel.FRMS
         /// </summary>
         private void RefreshCleaningProgress()
         {
-            DdLgqTlaDi.CurrentScanPath = lCpZtfchMi.CurrentScanPath;
+            _cleaningViewModel.CurrentScanPath = _cleanProgressArgs.CurrentScanPath;
         }
 
         #endregion

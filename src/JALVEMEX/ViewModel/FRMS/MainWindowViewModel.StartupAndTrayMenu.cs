@@ -241,7 +241,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     GlobalObjects.SILENT_APP = false;
                 }
                 // Start Main Window
-                JdWgBDIjF1.Text = GlobalObjects.GetProductNameDesc();
+                _trayIcon.Text = GlobalObjects.GetProductNameDesc();
                 // This is cleared before the window is shown, so code that checks it during the
                 // show already sees the app as restored.
                 GlobalObjects.AppMinimizedToShellTray = false;
@@ -361,13 +361,13 @@ namespace JALVEMEX.ViewModel.FRMS
 
 
                 // Add the Notify Icon Tray
-                JdWgBDIjF1 = new System.Windows.Forms.NotifyIcon();
+                _trayIcon = new System.Windows.Forms.NotifyIcon();
                 // A 16x16 size is requested so the icon resource is drawn at the standard tray
                 // size instead of being scaled from a larger frame.
-                JdWgBDIjF1.Icon = new System.Drawing.Icon(Properties.Resources.application, new System.Drawing.Size(16, 16));
-                JdWgBDIjF1.BalloonTipClicked += new EventHandler(TrayIconClickHandler);
-                JdWgBDIjF1.DoubleClick += new EventHandler(TrayIconDoubleClickHandler);
-                JdWgBDIjF1.MouseClick += new System.Windows.Forms.MouseEventHandler(TrayIconMouseClickHandler);
+                _trayIcon.Icon = new System.Drawing.Icon(Properties.Resources.application, new System.Drawing.Size(16, 16));
+                _trayIcon.BalloonTipClicked += new EventHandler(TrayIconClickHandler);
+                _trayIcon.DoubleClick += new EventHandler(TrayIconDoubleClickHandler);
+                _trayIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(TrayIconMouseClickHandler);
 
                 // Passing true both shows the icon and hides the main window, so the app starts
                 // minimized to the tray.
@@ -393,7 +393,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     try
                     {
                         // Show the Icon when a Notification Should Happen
-                        JdWgBDIjF1.Visible = true;
+                        _trayIcon.Visible = true;
 
                         // Show the icon to user
                         if (bMinimized)
@@ -567,7 +567,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 if (!GlobalObjects.IsAppBusy())
                 {
                     // Delete the SysTray Icon
-                    JdWgBDIjF1 = null;
+                    _trayIcon = null;
 
                     // Shutdown is dispatched to the UI thread, because WPF requires
                     // Application.Shutdown to run there.

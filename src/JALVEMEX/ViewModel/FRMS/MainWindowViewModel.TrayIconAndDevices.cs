@@ -159,18 +159,18 @@ namespace JALVEMEX.ViewModel.FRMS
                 {
                     // The tray icon is made visible before the balloon is set up, because a
                     // balloon cannot show from a hidden icon.
-                    DMSqEauUXm(true);
+                    SetTrayIconVisible(true);
                     if (!string.IsNullOrEmpty(sNotifyToolTopText))
                     {
-                        JdWgBDIjF1.SetNotifyIconText(sNotifyToolTopText);
+                        _trayIcon.SetNotifyIconText(sNotifyToolTopText);
                     }
-                    JdWgBDIjF1.BalloonTipText = sText;
-                    JdWgBDIjF1.BalloonTipTitle = sTitle;
-                    JdWgBDIjF1.BalloonTipIcon = oIcon;
+                    _trayIcon.BalloonTipText = sText;
+                    _trayIcon.BalloonTipTitle = sTitle;
+                    _trayIcon.BalloonTipIcon = oIcon;
                     // Windows Forms takes this timeout in milliseconds, so callers passing 3 ask
                     // for a 3 ms balloon and the operating system's minimum display time applies
                     // instead.
-                    JdWgBDIjF1.ShowBalloonTip(timeout);
+                    _trayIcon.ShowBalloonTip(timeout);
                 }
             }
             catch (Exception ex)
@@ -185,12 +185,12 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // If the tray icon does not exist, nothing is hidden and the minimised flag is
                 // left unchanged.
-                if (JdWgBDIjF1 != null)
+                if (_trayIcon != null)
                 {
                     if (!GlobalObjects.SILENT_APP)
                     {
                         App.oMainWindowReference.Hide();
-                        DMSqEauUXm(true);
+                        SetTrayIconVisible(true);
                         if (bShowNotification)
                         {
                             ShowShellTrayIcon(3, GlobalObjects.GetProductNameDesc(), StringLoader.GetString(Constants.Language.Message_Alert_Golfball_ClickToOpenTweakingTechnician), ToolTipIcon.Info, StringLoader.GetString(Constants.Language.Message_Appname_MinToTray));
@@ -207,12 +207,12 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
                             if (App.LOCAL_CURR_PARAMS.Contains("/FB"))
                             {
-                                DMSqEauUXm(true);
+                                SetTrayIconVisible(true);
                             }
                         }
                         else
                         {
-                            DMSqEauUXm(false);
+                            SetTrayIconVisible(false);
                         }
 
                         GlobalObjects.AppMinimizedToShellTray = true;
@@ -230,13 +230,13 @@ namespace JALVEMEX.ViewModel.FRMS
             try
             {
                 // Reset the frame counter so the first tick shows frame _2.
-                XUigyQKonh = 1;
+                _trayAnimationFrame = 1;
                 // Ticks roughly every 298 ms, so one full three-frame cycle takes about 0.9
                 // seconds.
-                mrQNzrcIk6.Interval = 298;
+                _trayAnimationTimer.Interval = 298;
                 // Each call adds another Elapsed handler, so calling this more than once makes
                 // every tick advance the animation several times.
-                mrQNzrcIk6.Elapsed += new System.Timers.ElapsedEventHandler(AnimationEvntHdlr);
+                _trayAnimationTimer.Elapsed += new System.Timers.ElapsedEventHandler(AnimationEvntHdlr);
             }
             catch (Exception ex)
             {
@@ -251,21 +251,21 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Cycles the tray icon through three frames in the order _2, _1, _3 and then back
                 // to _2; a state outside 1 to 3 leaves the icon as it is and is never advanced.
-                switch (XUigyQKonh)
+                switch (_trayAnimationFrame)
                 {
                     case 1:
                         // This handler runs on a System.Timers thread rather than the UI thread,
                         // so the icon is swapped from a worker thread on every tick.
-                        JdWgBDIjF1.Icon = JALVEMEX.Properties.Resources._2;
-                        XUigyQKonh = 2;
+                        _trayIcon.Icon = JALVEMEX.Properties.Resources._2;
+                        _trayAnimationFrame = 2;
                         break;
                     case 2:
-                        JdWgBDIjF1.Icon = JALVEMEX.Properties.Resources._1;
-                        XUigyQKonh = 3;
+                        _trayIcon.Icon = JALVEMEX.Properties.Resources._1;
+                        _trayAnimationFrame = 3;
                         break;
                     case 3:
-                        JdWgBDIjF1.Icon = JALVEMEX.Properties.Resources._3;
-                        XUigyQKonh = 1;
+                        _trayIcon.Icon = JALVEMEX.Properties.Resources._3;
+                        _trayAnimationFrame = 1;
                         break;
                 }
             }
@@ -293,13 +293,13 @@ namespace JALVEMEX.ViewModel.FRMS
 
                 // The animation restarts from frame 1 even in silent mode; only the balloon is
                 // skipped.
-                XUigyQKonh = 1;
+                _trayAnimationFrame = 1;
                 // The text here has already been shortened in every mode.
-                JdWgBDIjF1.Text = sToolTip;
-                DMSqEauUXm(true);
+                _trayIcon.Text = sToolTip;
+                SetTrayIconVisible(true);
                 // Enabling the timer starts the ticks; the handler must already be attached by
                 // InitializeShellTrayForAnimation, or the icon will not change.
-                mrQNzrcIk6.Enabled = true;
+                _trayAnimationTimer.Enabled = true;
             }
             catch (Exception ex)
             {
@@ -313,12 +313,12 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // Stop the timer before resetting the icon, so a late tick is less likely to
                 // overwrite the static icon set below.
-                mrQNzrcIk6.Enabled = false;
+                _trayAnimationTimer.Enabled = false;
                 // The tooltip depends on whether the window was hidden to the tray, matching the
                 // text set in MinimizeToShellTray.
-                JdWgBDIjF1.Text = GlobalObjects.AppMinimizedToShellTray ? StringLoader.GetString(Constants.Language.Message_Appname_MinToTray) : GlobalObjects.GetProductNameDesc();
+                _trayIcon.Text = GlobalObjects.AppMinimizedToShellTray ? StringLoader.GetString(Constants.Language.Message_Appname_MinToTray) : GlobalObjects.GetProductNameDesc();
                 // Restores the normal application icon at 16x16, the small tray size.
-                JdWgBDIjF1.Icon = new System.Drawing.Icon(JALVEMEX.Properties.Resources.application, new System.Drawing.Size(16, 16));
+                _trayIcon.Icon = new System.Drawing.Icon(JALVEMEX.Properties.Resources.application, new System.Drawing.Size(16, 16));
             }
             catch (Exception ex)
             {
@@ -338,8 +338,8 @@ namespace JALVEMEX.ViewModel.FRMS
                 // stops the worker from being started twice.
                 if (oLastScanSettings.ScanDate == null || oLastScanSettings.ScanDate == DateTime.MinValue)
                 {
-                    if (!tGtgrlf7Hh.IsBusy)
-                        tGtgrlf7Hh.RunWorkerAsync();
+                    if (!_restorePointWorker.IsBusy)
+                        _restorePointWorker.RunWorkerAsync();
                 }
 
                 return;
@@ -452,8 +452,8 @@ namespace JALVEMEX.ViewModel.FRMS
                         // This only arms the timer; the popup is shown later by
                         // DeviceDetectTimer_Tick, so bursts of arrival messages collapse into a
                         // single check.
-                        if (!GlobalObjects.APP_BUSY && !zDqgv7xH06.Enabled)
-                            zDqgv7xH06.Enabled = true;
+                        if (!GlobalObjects.APP_BUSY && !_deviceDetectTimer.Enabled)
+                            _deviceDetectTimer.Enabled = true;
                     }
                 }
             }
@@ -483,7 +483,7 @@ namespace JALVEMEX.ViewModel.FRMS
                     }
 
                     // The timer is switched off only after a check that had entries.
-                    zDqgv7xH06.Enabled = false;
+                    _deviceDetectTimer.Enabled = false;
                 }
                 return;
             }
@@ -577,7 +577,7 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // The result is always true, even when the registry update throws; failures are
                 // only logged.
-                vPwg9CnVmZ.UpdateAppRegistry(oRegPatch);
+                _upgradeManager.UpdateAppRegistry(oRegPatch);
             }
             catch (Exception ex)
             {
@@ -589,13 +589,13 @@ namespace JALVEMEX.ViewModel.FRMS
         private void ShowUpgraderScreen()
         {
             ShowMainWindow();
-            UtilsWindows.ShowUpgraderDialog(vPwg9CnVmZ);
+            UtilsWindows.ShowUpgraderDialog(_upgradeManager);
         }
 
         private void ShowUpgraderScreenFromTray()
         {
             ShowMainWindow();
-            UtilsWindows.ShowUpgraderDialog(vPwg9CnVmZ);
+            UtilsWindows.ShowUpgraderDialog(_upgradeManager);
         }
         #endregion "Upgrader"
 
@@ -666,7 +666,7 @@ namespace JALVEMEX.ViewModel.FRMS
                             // is then also called directly on the current thread, so it can run
                             // twice.
                             cUIThread.UIThread(System.Windows.Application.Current.Dispatcher, new Action(ShowErrorDetails));
-                            yhdgRolypU.SetErrorDetails(cEventHandler.eResultChildScreen.Overview);
+                            _scanResultViewModel.SetErrorDetails(cEventHandler.eResultChildScreen.Overview);
                         }
                         else
                         {
@@ -692,9 +692,9 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // This null check guards only the dispatched call, not the direct call in
                 // ShowTrialNag.
-                if (yhdgRolypU != null)
+                if (_scanResultViewModel != null)
                 {
-                    yhdgRolypU.SetErrorDetails(cEventHandler.eResultChildScreen.Overview);
+                    _scanResultViewModel.SetErrorDetails(cEventHandler.eResultChildScreen.Overview);
                 }
             }
             catch (Exception ex)
@@ -725,7 +725,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
         private void ClearCurrentScanPath()
         {
-            iCJgxHEY2c.CurrentScanPath = "";
+            _scanViewModel.CurrentScanPath = "";
         }
 
         private bool IsUncleanedSpeedupResult(BrileDor.Base.ScanResult oScanResult)

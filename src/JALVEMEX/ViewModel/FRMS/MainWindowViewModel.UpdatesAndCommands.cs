@@ -204,7 +204,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         return;
                     }
                 }
-                eUpgradeStats CheckForUpdatesResult = vPwg9CnVmZ.CheckForUpdates(false, true);
+                eUpgradeStats CheckForUpdatesResult = _upgradeManager.CheckForUpdates(false, true);
 
                 if (_isManualUpdateAndActivation)
                 {
@@ -216,7 +216,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 bool registeredStatus = false;
                 // registeredStatus is written to the registry on every run, even when no phone
                 // value comes back. The phone value is written only when it is not empty.
-                string oMobileStatus = vPwg9CnVmZ.CheckPhoneNo(out registeredStatus);
+                string oMobileStatus = _upgradeManager.CheckPhoneNo(out registeredStatus);
                 if (!string.IsNullOrEmpty(oMobileStatus))
                 {
                     GlobalObjects.SetCommonRegValue<string>(Strings.Decrypt(-1692958995 << 3 ^ -658912842), oMobileStatus, Microsoft.Win32.RegistryValueKind.String);
@@ -230,7 +230,7 @@ namespace JALVEMEX.ViewModel.FRMS
                 // even when update prompts are skipped.
                 SetScreenAccordingToActivationStatus();
 
-                vPwg9CnVmZ.PatchApplication();
+                _upgradeManager.PatchApplication();
 
                 // While the app is busy no update or activation prompt is shown for this run.
                 if (GlobalObjects.IsAppBusy())
@@ -244,7 +244,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         // Only the first pending update decides between a mandatory install and
                         // the optional notifier slider. An empty list throws here and is logged by
                         // the outer catch.
-                        if (vPwg9CnVmZ.LsUpdatesToDownload.First().IsMandtory)
+                        if (_upgradeManager.LsUpdatesToDownload.First().IsMandtory)
                         {
                             isMandatoryUpdateAvailable = true;
                         }
@@ -267,9 +267,9 @@ namespace JALVEMEX.ViewModel.FRMS
                             // Updates of the open-in-URL type install with no prompt. Other
                             // mandatory updates ask Yes/No first, and InstallPendingUpdate handles
                             // the answer.
-                            if (vPwg9CnVmZ.LsUpdatesToDownload.First().UpdateType == eUpgradeType.AppOpenInUrl)
+                            if (_upgradeManager.LsUpdatesToDownload.First().UpdateType == eUpgradeType.AppOpenInUrl)
                             {
-                                vPwg9CnVmZ.InstallUpdates();
+                                _upgradeManager.InstallUpdates();
                             }
                             else
                             {
@@ -300,7 +300,7 @@ namespace JALVEMEX.ViewModel.FRMS
                         {
 							// Only the first PhoneNo-type entry counts. With none, nothing happens
 							// for this result.
-							downloadedOfferImg = vPwg9CnVmZ.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.Phone);
+							downloadedOfferImg = _upgradeManager.LsUpdatesToDownload.FirstOrDefault(m => m.UpdateType == eUpgradeType.Phone);
 
 							if (null != downloadedOfferImg)
 							{
@@ -440,7 +440,7 @@ namespace JALVEMEX.ViewModel.FRMS
                                         
                                                 eMainMenuTabVisited = cEnumsAll.eMainMenuTabs.Customize;
                                                
-                                                vPwg9CnVmZ.InstallUpdates();
+                                                _upgradeManager.InstallUpdates();
                                                 break;
                                             case "RE9O":
                                         

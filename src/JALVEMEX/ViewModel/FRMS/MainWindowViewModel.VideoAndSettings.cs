@@ -315,11 +315,11 @@ namespace JALVEMEX.ViewModel.FRMS
                 oMainWindowModel.LangIndex = oMainWindowModel.LangCollection.IndexOf(oMainWindowModel.LangCollection.Single<CountryNameModel>(lang => lang.sCulture_Name == GlobalObjects.GENERAL_SETTINGS.CurrentLanguage.sCulture_Name));
 
                 // Only the overview screen reloads content here; every other case does nothing.
-                switch (this.aC3gs6oxsK)
+                switch (this._currentMainScreen)
                 {
                     case eMainScreen.Overview:
                         {
-                            this.JqUg7Qra4w.UpdateOverviewResult(false);
+                            this._overviewViewModel.UpdateOverviewResult(false);
                         }
                         break;
                     case eMainScreen.Unknown:
@@ -471,11 +471,11 @@ namespace JALVEMEX.ViewModel.FRMS
             {
                 // The shown warning is closed once and the reference cleared, so a second call
                 // does nothing.
-                if (DFGgXfxGnU != null)
+                if (_slideDialogControl != null)
                 {
-                    cSliderUtils.CloseOrHideWarning(DFGgXfxGnU, true, cSliderUtils.eDiplayMargin.None, null, isAllowed);
+                    cSliderUtils.CloseOrHideWarning(_slideDialogControl, true, cSliderUtils.eDiplayMargin.None, null, isAllowed);
 
-                    DFGgXfxGnU = null;
+                    _slideDialogControl = null;
                 }
             }
             catch (Exception ex)

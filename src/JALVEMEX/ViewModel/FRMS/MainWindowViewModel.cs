@@ -402,61 +402,61 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private System.Windows.Forms.Timer P3UgiNrx4e;
 
-		private System.Windows.Forms.Timer zDqgv7xH06;
+		private System.Windows.Forms.Timer _deviceDetectTimer;
 
 		private System.Windows.Forms.Timer Y5DgM4KQMd;
 
 		private cNagBase KJBg8db5MB = null;
 
-		private BrileDor.Base.cRegMainLight sdsgFjwkDu;
+		private BrileDor.Base.cRegMainLight _regMainLight;
 
 		private cGetSystemImage _systemImage;
 
-		private UpgradeManager vPwg9CnVmZ = null;
+		private UpgradeManager _upgradeManager = null;
 
-		private NotifyIcon JdWgBDIjF1 = null;
+		private NotifyIcon _trayIcon = null;
 
-		private ucOverview ewWgoJnEtO;
+		private ucOverview _ucOverview;
 
-		private ucScaning yisg3ENjtA;
+		private ucScaning _ucScanning;
 
-		private ucScanResult RXTgJu463b;
+		private ucScanResult _ucScanResult;
 
-		private ucFinish BQSgeYGhDJ;
+		private ucFinish _ucFinish;
 
 		private ucActivateNow QytgTG4ObQ;
 
-		private ucAboutUs S0IgbWJ1hJ;
+		private ucAboutUs _ucAboutUs;
 
-		private ucCleaning zCBg2C8PDZ;
+		private ucCleaning _ucCleaning;
 
-		private ucToolBox E6agPTohJM;
+		private ucToolBox _ucToolBox;
 
-		private ucStartupManager nNkg5nJ2Tn;
+		private ucStartupManager _ucStartupManager;
 
-		private System.Windows.Controls.UserControl DFGgXfxGnU;
+		private System.Windows.Controls.UserControl _slideDialogControl;
 
-		private ucBackupRestore zDJglXFdAU;
+		private ucBackupRestore _ucBackupRestore;
 
-		private OverviewViewModel JqUg7Qra4w;
+		private OverviewViewModel _overviewViewModel;
 
-		private ScanResultViewModel yhdgRolypU;
+		private ScanResultViewModel _scanResultViewModel;
 
-		private ScanViewModel iCJgxHEY2c;
+		private ScanViewModel _scanViewModel;
 
 		private ActivateNowViewModel nBQgnOyjHn;
 
-		private CleaningViewModel DdLgqTlaDi;
+		private CleaningViewModel _cleaningViewModel;
 
-		private ToolBoxViewModel x5EgNPaFOO;
+		private ToolBoxViewModel _toolBoxViewModel;
 
-		private StartupManagerViewModel VZBggfJFkc;
+		private StartupManagerViewModel _startupManagerViewModel;
 
-		private FinishViewModel cbagZ7c5IS;
+		private FinishViewModel _finishViewModel;
 
-		private AboutUsViewModel Asrg1tsoUk;
+		private AboutUsViewModel _aboutUsViewModel;
 
-		private BackupRestoreViewModel rUUg47631y;
+		private BackupRestoreViewModel _backupRestoreViewModel;
 
 		private int _mainMenuTabIndex = 0;
 
@@ -466,7 +466,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		internal eNotifierDlgResult _notifierDlgResult;
 
-		private cEnumsAll.eMainScreen aC3gs6oxsK;
+		private cEnumsAll.eMainScreen _currentMainScreen;
 
 		private cEnumsAll.eMainScreen _leftMenuMainScreen;
 
@@ -478,17 +478,17 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		public MainScanner oMainScanner;
 
-		private System.Timers.Timer mrQNzrcIk6;
+		private System.Timers.Timer _trayAnimationTimer;
 
 		private BackgroundWorker TsBgWDL215;
 
-		private BackgroundWorker XeQgUt6E6V;
+		private BackgroundWorker _uninstallFeedbackWorker;
 
-		private BackgroundWorker IMjgmyxHSG;
+		private BackgroundWorker _autoRunWorker;
 
-		private BackgroundWorker IhdgwKUbDt;
+		private BackgroundWorker _cleanWorker;
 
-		private BackgroundWorker tGtgrlf7Hh;
+		private BackgroundWorker _restorePointWorker;
 
 		private CountryNameModel _selectedLanguage;
 
@@ -496,9 +496,9 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private cEnumsAll.ePhoneTabStatus _offerType;
 
-		private bool u3PZWia6Hb = false;
+		private bool _isStartupLaunch = false;
 
-		private bool u6AZU48vWQ = false;
+		private bool _showRegistryCleanerOnLoad = false;
 
 		private bool _isTrialVersion;
 
@@ -522,11 +522,11 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private string _totalIssueCount = null;
 
-		private cProgressArgs lCpZtfchMi = null;
+		private cProgressArgs _cleanProgressArgs = null;
 
-		private int zSgZMvhF6e = 0;
+		private int _diskResultCount = 0;
 
-		private int XUigyQKonh;
+		private int _trayAnimationFrame;
 
 		private cDateRangeConfig oRangeConfig = null;
 
@@ -534,7 +534,7 @@ namespace JALVEMEX.ViewModel.FRMS
 
 		private bool t8DgCjfjZs;
 
-		private bool XRaZwr5aIp = false;
+		private bool _isBusy = false;
 
 		public delegate void delShowHideRightSlider();
 	}

@@ -467,7 +467,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 		private void InitiateCancel(object? SomeParam)
 		{
 			// Closes the settings window; nothing is saved.
-			Window_Close(E2YTbx8nSo);
+			Window_Close(cCurrentWindow);
 		}
 
 		private void InitiateSave(object? SomeParam)
@@ -712,7 +712,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				SpeedBoosterStateControl(null);
 				// The window closes only when every step above succeeded. If an exception occurs,
 				// it is logged and the window stays open.
-				Window_Close(E2YTbx8nSo);
+				Window_Close(cCurrentWindow);
 			}
 			catch (Exception ex)
 			{

@@ -259,7 +259,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 SetSidePanel();
                 // The owner window is stored so that later message dialogs, such as the one shown
                 // after a save, can be parented to this screen.
-                E2YTbx8nSo = this.GetCurrentWindow();
+                cCurrentWindow = this.GetCurrentWindow();
                 // A null argument keeps tab 1. Otherwise the argument must be an eGeneralSetting
                 // value boxed as an object, because it is unboxed by a direct cast and then turned
                 // into the tab index.
@@ -523,7 +523,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 if (!bLanguageChanged)
                 {
                     GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
-                    cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 47098067)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-284480884 ^ 424395189 ^ -163468937)), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(47071511 ^ 47098067)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(-284480884 ^ 424395189 ^ -163468937)), MessageDialogType.OK, cCurrentWindow);
                 }
                 else
                 {
@@ -567,7 +567,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 // Any failure in saving shows an error dialog to the user and also logs the
                 // exception.
-                cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(968504018 >> 4 ^ 60482063)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(286724021 ^ 286674379)), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(968504018 >> 4 ^ 60482063)), StringLoader.GetString(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(286724021 ^ 286674379)), MessageDialogType.OK, cCurrentWindow);
                 GlobalObjects.AppLogger.LogException(JOVeF9ieGdOoZdieyk5M.nf6JhiieKAHTBbDgE1qe.UMPiTFmHVBI(910230668 ^ 1203318852 ^ 1912174204), ex);
             }
             finally { oLSettings = null; }

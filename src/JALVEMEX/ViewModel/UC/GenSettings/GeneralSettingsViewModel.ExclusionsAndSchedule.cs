@@ -32,7 +32,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 {
                     if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                         (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                       MessageDialogType.YesNo, E2YTbx8nSo))
+                       MessageDialogType.YesNo, cCurrentWindow))
                     {
                         List<int> lsDeleteIndexes = new List<int>();
                         // lnNumber is one-based, so subtracting one turns each selected row into
@@ -53,7 +53,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 else
                 {
                     cDialogNotifier.InformDialog(StringLoader.GetString("MSG_YOU_HAVENT_SELECTED"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                          MessageDialogType.OK, E2YTbx8nSo);
+                          MessageDialogType.OK, cCurrentWindow);
                 }                
             }
             catch (Exception ex)
@@ -67,7 +67,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                     (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                   MessageDialogType.YesNo, E2YTbx8nSo))
+                   MessageDialogType.YesNo, cCurrentWindow))
                 {
                     
                     List<int> lsDeleteIndexes = new List<int>();                    
@@ -146,13 +146,13 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 
         public ObservableCollection<exclusionDataCombined> LsExclusiondata
         {
-            get { return FGYbZkob7O; }
-            set { FGYbZkob7O = value; OnPropertyChanged("LsExclusiondata"); }
+            get { return _LsExclusiondata; }
+            set { _LsExclusiondata = value; OnPropertyChanged("LsExclusiondata"); }
         }
         public exclusionDataCombined SelectedExItem
         {
-            get { return GCHb1DQuyj; }
-            set { GCHb1DQuyj = value; OnPropertyChanged("SelectedExItem"); }
+            get { return _SelectedExItem; }
+            set { _SelectedExItem = value; OnPropertyChanged("SelectedExItem"); }
         }
 
         public void LoadExclusionList()
@@ -247,7 +247,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                   {
                       if (MessageDialogResult.Yes == cDialogNotifier.InformDialog
                                    (StringLoader.GetString("CNF_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                                  MessageDialogType.YesNo, E2YTbx8nSo))
+                                  MessageDialogType.YesNo, cCurrentWindow))
                       {
                           GlobalObjects.oRegExclusion.RemoveItemfromExlcusion(oExcludeFile);
                           LoadExclusionList();
@@ -256,14 +256,14 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                   else
                   {
                       cDialogNotifier.InformDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                               MessageDialogType.OK, E2YTbx8nSo);
+                               MessageDialogType.OK, cCurrentWindow);
                   }
             }
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException("MSG_NO_SELCTION_ITEM_DELETE_EXCLUSION", ex);
                 cDialogNotifier.InformDialog(StringLoader.GetString("MSG_SELECT_TO_DELETE"), StringLoader.GetString("MSG_PAYLOAD_CAPTION"),
-                            MessageDialogType.OK, E2YTbx8nSo);
+                            MessageDialogType.OK, cCurrentWindow);
             }
         }
 

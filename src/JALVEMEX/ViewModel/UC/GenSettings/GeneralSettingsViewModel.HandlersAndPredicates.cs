@@ -31,19 +31,19 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         #region ignoreList
         public ObservableCollection<RegBackupDetails> LstRegistryBackup
         {
-            get { return OIobfGpTO8; }
+            get { return _LstRegistryBackup; }
             set
             {
-                OIobfGpTO8 = value;
+                _LstRegistryBackup = value;
                 OnPropertyChanged("LstRegistryBackup");
             }
         }
         public RegBackupDetails SelectedBkpItem
         {
-            get { return JEobA6R67k; }
+            get { return _SelectedBkpItem; }
             set
             {
-                JEobA6R67k = value;
+                _SelectedBkpItem = value;
                 OnPropertyChanged("SelectedBkpItem");
             }
         }
@@ -85,12 +85,12 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 if (GlobalObjects.GENERAL_SETTINGS.SetUpdateSettings(GlobalObjects.GENERAL_SETTINGS.oUpdateSettings) == true)
                 {
                     cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
-                  StringLoader.GetString("drvSettingsNotifySave"), MessageDialogType.OK, E2YTbx8nSo);
+                  StringLoader.GetString("drvSettingsNotifySave"), MessageDialogType.OK, cCurrentWindow);
                 }
                 else
                 {
                     cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
-                  StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, E2YTbx8nSo);
+                  StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, cCurrentWindow);
                     // When saving fails, the stored settings are reloaded so the in-memory copy
                     // matches what was actually persisted.
                     GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
@@ -103,7 +103,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
             {
                 // Any exception is reported to the user as a save error and logged.
                 cDialogNotifier.InformDialog(StringLoader.GetString("drvSettingsNotifyHeader"),
-                   StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, E2YTbx8nSo);
+                   StringLoader.GetString("drvSettingsNotifySaveError"), MessageDialogType.OK, cCurrentWindow);
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:MakeSettingsChange :: ", ex);
             }
         }
@@ -201,7 +201,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         //this will clear '+' button text
         private void OnaddToExcludeTxtFocusCH()
         {
-            Jvsbesp3XK = "";
+            _txtAddExclude = "";
             OnPropertyChanged("txtAddExclude");
         }
 

@@ -100,11 +100,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				{
 					if (GlobalObjects.GENERAL_SETTINGS.SetScanSettings(list))
 					{
-						cDialogNotifier.InformDialog(StringLoader.GetString("T+07ihUIaiiRIGaK0#koq2kz qw!F+\u003c"), isDefault ? StringLoader.GetString("r+07ihUIaiiU0rnXdiixWi8wioifowtiiajYiia;VibD/i6kInRFsXMrXo7ZobwpwYi+cai9eBSico6Cijl0}=") : StringLoader.GetString("r'07ihUIaiiU0rnXdiixWi8wioifowtiiajYiia;VibD/i6kInRFsXMrXo7ZobwpwYi+cai9dBSico6Cijl0}="), MessageDialogType.OK, E2YTbx8nSo);
+						cDialogNotifier.InformDialog(StringLoader.GetString("T+07ihUIaiiRIGaK0#koq2kz qw!F+\u003c"), isDefault ? StringLoader.GetString("r+07ihUIaiiU0rnXdiixWi8wioifowtiiajYiia;VibD/i6kInRFsXMrXo7ZobwpwYi+cai9eBSico6Cijl0}=") : StringLoader.GetString("r'07ihUIaiiU0rnXdiixWi8wioifowtiiajYiia;VibD/i6kInRFsXMrXo7ZobwpwYi+cai9dBSico6Cijl0}="), MessageDialogType.OK, cCurrentWindow);
 					}
 					else
 					{
-						cDialogNotifier.InformDialog(StringLoader.GetString("H'07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>"), isDefault ? StringLoader.GetString("a<07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>") : StringLoader.GetString("\"'07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>"), MessageDialogType.OK, E2YTbx8nSo);
+						cDialogNotifier.InformDialog(StringLoader.GetString("H'07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>"), isDefault ? StringLoader.GetString("a<07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>") : StringLoader.GetString("\"'07ihUIaiiq@EiiSg@nviiM/M9x/c4viinieJohK~zuADdriKeqcnQsanbjvig=x\u007fiiI7MXwfD.VdD>"), MessageDialogType.OK, cCurrentWindow);
 					}
 				}
 				else
@@ -113,7 +113,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 					// refreshed afterwards, so the view shows exactly what remains stored.
 					GlobalObjects.GENERAL_SETTINGS.LoadScanSettings();
 					LoadScanSettings(false);
-					cDialogNotifier.InformDialog(StringLoader.GetString("xn07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g+08;"), StringLoader.GetString("w:07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g08+<"), MessageDialogType.OK, E2YTbx8nSo);
+					cDialogNotifier.InformDialog(StringLoader.GetString("xn07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g+08;"), StringLoader.GetString("w:07ihUIaiiXUmT.rrDJ3HiiIiiw5ix@ihiiLgivkvff@g08+<"), MessageDialogType.OK, cCurrentWindow);
 				}
 				return;
 			}
@@ -121,7 +121,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 			{
 				// Any exception in building or saving the list ends here: the user sees the
 				// message for the default or normal save, and the exception is logged.
-				cDialogNotifier.InformDialog(StringLoader.GetString("4i07ihUIaiiC3pfH||d/2in$ihi7+x\u003c"), isDefault ? StringLoader.GetString("m307ihUIaiiC3pfH||d/2in$ihilt+e?#i{n7Dgh4aT<") : StringLoader.GetString("L%07ihUIaiiC3pfH||d/2in$ihilt+e?#i{n7Dgh4aT"), MessageDialogType.OK, E2YTbx8nSo);
+				cDialogNotifier.InformDialog(StringLoader.GetString("4i07ihUIaiiC3pfH||d/2in$ihi7+x\u003c"), isDefault ? StringLoader.GetString("m307ihUIaiiC3pfH||d/2in$ihilt+e?#i{n7Dgh4aT<") : StringLoader.GetString("L%07ihUIaiiC3pfH||d/2in$ihilt+e?#i{n7Dgh4aT"), MessageDialogType.OK, cCurrentWindow);
 				GlobalObjects.AppLogger.LogException("JUi9qH.d:$9g0-eFi/88..ZSZe3?iQi08+P", ex);
 				return;
 			}
@@ -252,24 +252,24 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				// up in the catch below.
 				if (DownloadFolderLoc.Trim().Length <= 0)
 				{
-					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|4\u007f<~234z\u007f\u007f3E \u0080v|z\u007f@2a|ldT02=pT"), string.Format(StringLoader.GetString("PqoziKiZ:g[ziioMh+(+x/i?i9iN+\\hiNM]z6iMNi ))i,?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeAG+iDb*Ly?AG+iCbiioMh)\u0080.i$?med;%N10\u00808.Gi6#i;G-[zkw/Ji/XlQkNsTk9}i+N7r{M:0i+Nq]z{ci.N924611zi???z9i;R2qiR4@=N=i(9i)i5eNC_Y{c8,Ni+*i2,_i5eMn@t9x_N=i(9i)i7 N`i;q9@U/fi?pi}{zZN?i;__P9<21005/+iR,{B78/6T,y_ue~_h78f}N80Xi4Ro+,@=i;|/qW8iP290i+*iP??G+Ra_AFmZ !zi%Bq8b@+G~:Gi]-!]w1i?5:zsxlz__pM8},9|i3Pi2i4i1:?G1fi:_Ai6#i,G;BTg,yhaGk7xw~|{FI.9?fsN0\u0080z,UlQkNFT08Fq,AUc|/}6.gjw..o9;?\u007f995"), StringLoader.GetString("W5MO88ciea(E5I\u0080,2lNRN.u]1800>>?=)")), MessageDialogType.OK, E2YTbx8nSo);
+					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|4\u007f<~234z\u007f\u007f3E \u0080v|z\u007f@2a|ldT02=pT"), string.Format(StringLoader.GetString("PqoziKiZ:g[ziioMh+(+x/i?i9iN+\\hiNM]z6iMNi ))i,?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeAG+iDb*Ly?AG+iCbiioMh)\u0080.i$?med;%N10\u00808.Gi6#i;G-[zkw/Ji/XlQkNsTk9}i+N7r{M:0i+Nq]z{ci.N924611zi???z9i;R2qiR4@=N=i(9i)i5eNC_Y{c8,Ni+*i2,_i5eMn@t9x_N=i(9i)i7 N`i;q9@U/fi?pi}{zZN?i;__P9<21005/+iR,{B78/6T,y_ue~_h78f}N80Xi4Ro+,@=i;|/qW8iP290i+*iP??G+Ra_AFmZ !zi%Bq8b@+G~:Gi]-!]w1i?5:zsxlz__pM8},9|i3Pi2i4i1:?G1fi:_Ai6#i,G;BTg,yhaGk7xw~|{FI.9?fsN0\u0080z,UlQkNFT08Fq,AUc|/}6.gjw..o9;?\u007f995"), StringLoader.GetString("W5MO88ciea(E5I\u0080,2lNRN.u]1800>>?=)")), MessageDialogType.OK, cCurrentWindow);
 					return;
 				}
 				if (BackupFolderLoc.Trim().Length <= 0)
 				{
-					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|3[3\u007f|-<\\~5\u007f~14whkA|}{f0<iP5}P=<i\u007f/="), string.Format(StringLoader.GetString("PqoziKiZ:g[ziioM&jx_Yx\u007fp\u007f~/:wih`/i+i]-!]w1i?!.kP+i7iN+\\hiNM]z6iMNi -mi;g-fiz&i2yeAG+iDb*L\u007f_7AG+iCbiioM&jx_Yx\u007fp\u007f/0i$?med;%N1}%i&;3bN7iMn@9iN+\\hiNM]z6iMNi ))i,?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeAG+iDb*LsbAG+iCbiioM&jx_Yx\u007fp\u007f|3i$?med;%N9u,q?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeA7@/{~Pyi~+hvhu0i8.Gi6#i;G-[zkw/Ji/XlQkNsTk9}i+N7r{M:?=#j_FPJVNi*'iN42~_i+/-!l_AG+<' .i$?med;%Nk=l1kca`y9i)i5eNC_Y{c8,Ni+*i.und$^TyK7M9bi89i)i7 N`i;q_@Ii,e?5i*'iN42a_Y=><.7K7M9Axi,e?8;kE]}}4.\u007f:?,81fjiP5}P00008g,UlQkNFT309T)i)NNz;=?7G`}-=0'"), StringLoader.GetString("DRIVER_BACKUP_FOLDER")), MessageDialogType.OK, E2YTbx8nSo);
+					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|3[3\u007f|-<\\~5\u007f~14whkA|}{f0<iP5}P=<i\u007f/="), string.Format(StringLoader.GetString("PqoziKiZ:g[ziioM&jx_Yx\u007fp\u007f~/:wih`/i+i]-!]w1i?!.kP+i7iN+\\hiNM]z6iMNi -mi;g-fiz&i2yeAG+iDb*L\u007f_7AG+iCbiioM&jx_Yx\u007fp\u007f/0i$?med;%N1}%i&;3bN7iMn@9iN+\\hiNM]z6iMNi ))i,?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeAG+iDb*LsbAG+iCbiioM&jx_Yx\u007fp\u007f|3i$?med;%N9u,q?~/96oKms/Xi%N9wvj/zgglm,+xw|{}i;g-fiz&i2yeA7@/{~Pyi~+hvhu0i8.Gi6#i;G-[zkw/Ji/XlQkNsTk9}i+N7r{M:?=#j_FPJVNi*'iN42~_i+/-!l_AG+<' .i$?med;%Nk=l1kca`y9i)i5eNC_Y{c8,Ni+*i.und$^TyK7M9bi89i)i7 N`i;q_@Ii,e?5i*'iN42a_Y=><.7K7M9Axi,e?8;kE]}}4.\u007f:?,81fjiP5}P00008g,UlQkNFT309T)i)NNz;=?7G`}-=0'"), StringLoader.GetString("DRIVER_BACKUP_FOLDER")), MessageDialogType.OK, cCurrentWindow);
 					return;
 				}
 				// The existence test uses the trimmed path, but the untrimmed value is what gets
 				// stored further down.
 				if (!Directory.Exists(DownloadFolderLoc.Trim()))
 				{
-					cDialogNotifier.InformDialog(StringLoader.GetString("p|&p<k}A4p<B\u007f20p||/4=iP5}P-< k=m\u007f~+( "), string.Format(StringLoader.GetString("-}m6y0<Zi():%\u007fiir|g&{_iNjc8*'i`iR+ii\u007f2_o/j\u007f2d,|/380<8Gs#:;m8~:Gi%Ai6#i,G;BT3=}Ot}~y9k7Vlwx^Ug+iO+o+blyg+o-99w/0i$?med;%N_8}|_,e=}ax+y7xN70=iN]h}:U+~_7iN9wi_q`jzki9[Ix~}4ig]i}08,eiS_K`&+NGi,~-P.iZ9+{M79{g/RWas8:]j_/UNTiR,NAE/x[o;i&N:M,k)x=NL,BY`=0~iz]q&/Cy[|#r]k]wZx7+:,\u00800/:9]Uwi?2y(7F.NY8600=-i9Ni8\u007f}|9w)ii%xi/sYxK_/u6i)N}kd*fE54(:066o{%mi<~+9LhuNj7iNm@9iN+\\hiNM]z6iMNi --m3>2z1btgN@s=ir4M{{ xN2=i{6i]rqi^>)?_=z.:[xm+p.u7~x}m%W9e[xm6+YX`[8xuNP.Bq"), StringLoader.GetString("W5MO6:$~60\u0080@=N6o]g//030))%i4lz*3aQNsw$SA\t1]3-0")), MessageDialogType.OK, E2YTbx8nSo);
+					cDialogNotifier.InformDialog(StringLoader.GetString("p|&p<k}A4p<B\u007f20p||/4=iP5}P-< k=m\u007f~+( "), string.Format(StringLoader.GetString("-}m6y0<Zi():%\u007fiir|g&{_iNjc8*'i`iR+ii\u007f2_o/j\u007f2d,|/380<8Gs#:;m8~:Gi%Ai6#i,G;BT3=}Ot}~y9k7Vlwx^Ug+iO+o+blyg+o-99w/0i$?med;%N_8}|_,e=}ax+y7xN70=iN]h}:U+~_7iN9wi_q`jzki9[Ix~}4ig]i}08,eiS_K`&+NGi,~-P.iZ9+{M79{g/RWas8:]j_/UNTiR,NAE/x[o;i&N:M,k)x=NL,BY`=0~iz]q&/Cy[|#r]k]wZx7+:,\u00800/:9]Uwi?2y(7F.NY8600=-i9Ni8\u007f}|9w)ii%xi/sYxK_/u6i)N}kd*fE54(:066o{%mi<~+9LhuNj7iNm@9iN+\\hiNM]z6iMNi --m3>2z1btgN@s=ir4M{{ xN2=i{6i]rqi^>)?_=z.:[xm+p.u7~x}m%W9e[xm6+YX`[8xuNP.Bq"), StringLoader.GetString("W5MO6:$~60\u0080@=N6o]g//030))%i4lz*3aQNsw$SA\t1]3-0")), MessageDialogType.OK, cCurrentWindow);
 					return;
 				}
 				if (!Directory.Exists(BackupFolderLoc.Trim()))
 				{
-					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|3[3\u007f|-<\\~5\u007f~14whkA|}{f0<iP5}P=<i\u007f/="), string.Format(StringLoader.GetString("\u007fI<Q;:9y%i~|4/_2zd`.N5u]c]e)F.50iPyD,LP:$8iF)Mv7y@xi_~vP3H&%f.cezbD/>"), StringLoader.GetString("W5MO}|?}8eiS_Qa<ly:}2&1es@Qfkix?Q")), MessageDialogType.OK, E2YTbx8nSo);
+					cDialogNotifier.InformDialog(StringLoader.GetString("\u007f|3[3\u007f|-<\\~5\u007f~14whkA|}{f0<iP5}P=<i\u007f/="), string.Format(StringLoader.GetString("\u007fI<Q;:9y%i~|4/_2zd`.N5u]c]e)F.50iPyD,LP:$8iF)Mv7y@xi_~vP3H&%f.cezbD/>"), StringLoader.GetString("W5MO}|?}8eiS_Qa<ly:}2&1es@Qfkix?Q")), MessageDialogType.OK, cCurrentWindow);
 					return;
 				}
 				// Only reached once both folders have passed every check; driver settings are
@@ -281,11 +281,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore = IsCreateSystemRestore;
 				GlobalObjects.GENERAL_SETTINGS.SetDriverSettings(GlobalObjects.GENERAL_SETTINGS.oDriverSetting);
 				SaveMalwareSettings();
-				cDialogNotifier.InformDialog(StringLoader.GetString("XVz[y{x1^a:>"), StringLoader.GetString("s}-s/.7<<*L9\\g`iD+10;"), MessageDialogType.OK, E2YTbx8nSo);
+				cDialogNotifier.InformDialog(StringLoader.GetString("XVz[y{x1^a:>"), StringLoader.GetString("s}-s/.7<<*L9\\g`iD+10;"), MessageDialogType.OK, cCurrentWindow);
 			}
 			catch (Exception ex)
 			{
-				cDialogNotifier.InformDialog(StringLoader.GetString(":--:qOir+=/h=.?<.B`jw-|Ni8<?7.,"), StringLoader.GetString("?<*Qm-.=/p4iT7}.@{"), MessageDialogType.OK, E2YTbx8nSo);
+				cDialogNotifier.InformDialog(StringLoader.GetString(":--:qOir+=/h=.?<.B`jw-|Ni8<?7.,"), StringLoader.GetString("?<*Qm-.=/p4iT7}.@{"), MessageDialogType.OK, cCurrentWindow);
 				GlobalObjects.AppLogger.LogException("{1=-sr!s!q!\"e+14;&5X%80.qhu;q9P", ex);
 			}
 		}
@@ -311,7 +311,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
 				// Malware defaults are applied within the same reset, so a single action restores
 				// both groups.
 				ResetMalwareSettings();
-				cDialogNotifier.InformDialog(StringLoader.GetString("\u007f7Sn%7i<7ii\u007fi#}|{{+i87xJxh&?m~0N1~011"), StringLoader.GetString("s}-s/.7<<*L9\\g`iD+*,11"), MessageDialogType.OK, E2YTbx8nSo);
+				cDialogNotifier.InformDialog(StringLoader.GetString("\u007f7Sn%7i<7ii\u007fi#}|{{+i87xJxh&?m~0N1~011"), StringLoader.GetString("s}-s/.7<<*L9\\g`iD+*,11"), MessageDialogType.OK, cCurrentWindow);
 			}
 			catch (Exception ex)
 			{

@@ -11,16 +11,16 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
     public partial class GeneralSettingsViewModel : cBaseWindowModel
     {
         #region Fields behind the properties
-        private Window E2YTbx8nSo;
-        private int cWoTl15tbx;
-        private bool? FNpTfl2jQr;
-        private bool? R0ibqegsf2;
-        private bool uZ3bPwgYJ1;
-        private ObservableCollection<RegBackupDetails> OIobfGpTO8;
-        private RegBackupDetails JEobA6R67k;
-        private ObservableCollection<exclusionDataCombined> FGYbZkob7O;
-        private exclusionDataCombined GCHb1DQuyj;
-        private string Jvsbesp3XK;
+        private Window cCurrentWindow;
+        private int _SelectedTab;
+        private bool? _IsBackupCheckAll;
+        private bool? _IsIgnoreListCheckAll;
+        private bool _IsSkipOneDrive;
+        private ObservableCollection<RegBackupDetails> _LstRegistryBackup;
+        private RegBackupDetails _SelectedBkpItem;
+        private ObservableCollection<exclusionDataCombined> _LsExclusiondata;
+        private exclusionDataCombined _SelectedExItem;
+        private string _txtAddExclude;
         #endregion
 
         public enum eFileType { FT_FILE, FT_DIR }

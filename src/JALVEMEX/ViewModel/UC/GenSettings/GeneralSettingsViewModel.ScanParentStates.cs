@@ -43,15 +43,15 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // stored settings match the defaults.
                 GlobalObjects.GENERAL_SETTINGS.SetGeneralSettings();
 
-                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_GeneralSettingsUndoCompleteMessage"), MessageDialogType.OK, cCurrentWindow);
 
                 // The settings view closes only after the confirmation dialog returns. Any failure
                 // above skips the close and leaves the screen open.
-                Window_Close(E2YTbx8nSo);
+                Window_Close(cCurrentWindow);
             }
             catch (Exception ex)
             {
-                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("Str_MsgHeader"), StringLoader.GetString("Str_ErrorSettings"), MessageDialogType.OK, cCurrentWindow);
 
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel", ex);
             }

@@ -35,7 +35,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // skips this because its date is never used.
                 if ((startTime.Subtract(DateTime.Now).Days < 0) && (!IsRadioButtonNon))
                 {
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strDateError"), StringLoader.GetString("strDateErrorTitle"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strDateError"), StringLoader.GetString("strDateErrorTitle"), MessageDialogType.OK, cCurrentWindow);
                     return;
                 }
 
@@ -53,7 +53,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     // weekly triggers may start in the past because they repeat.
                     if (startTime.Subtract(DateTime.Now).TotalMinutes < 0)
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strRunonceScheduleTimeError"), StringLoader.GetString("strRunonceScheduleTimeErrorTitle"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strRunonceScheduleTimeError"), StringLoader.GetString("strRunonceScheduleTimeErrorTitle"), MessageDialogType.OK, cCurrentWindow);
                         return;
                     }
 
@@ -107,7 +107,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     // weekday is required.
                     if (weekDays == 0)
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strWeekdaynotchecked"), StringLoader.GetString("strWeekdaynotcheckedMessage"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strWeekdaynotchecked"), StringLoader.GetString("strWeekdaynotcheckedMessage"), MessageDialogType.OK, cCurrentWindow);
                         return;
                     }
 
@@ -134,7 +134,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 {
                     if (GlobalObjects.oTaskScheduler.SetSchedule(scheduleSettings))
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSuccessful"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSuccessful"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, cCurrentWindow);
                         ScheduleString = GetScheduleString(scheduleSettings);
                     }
                 }
@@ -145,7 +145,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     GlobalObjects.SetCommonRegValue<int>(KeyNameConstants.StrRegValueScheduled, 1, RegistryValueKind.DWord);
                     GlobalObjects.oTaskScheduler.DeleteSchedule(GlobalObjects.GetScheduleName(), false);
                     ScheduleString = StringLoader.GetString("strNotSceduled");
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleted"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleted"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, cCurrentWindow);
                 }
 
                 return;
@@ -156,11 +156,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // the date or time, with any option selected, is reported as a delete failure.
                 if (isScheduled)
                 {
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSchduleErr"), StringLoader.GetString("strSaveSchdules"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSchduleErr"), StringLoader.GetString("strSaveSchdules"), MessageDialogType.OK, cCurrentWindow);
                 }
                 else
                 {
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleteedException"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleteedException"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, cCurrentWindow);
                 }
 
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:SaveSchedule", ex);
@@ -185,11 +185,11 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 GlobalObjects.SetCommonRegValue<int>(KeyNameConstants.StrRegValueScheduled, 1, RegistryValueKind.DWord);
                 GlobalObjects.oTaskScheduler.DeleteSchedule(GlobalObjects.GetScheduleName(), false);
                 ScheduleString = StringLoader.GetString("strNotSceduled");
-                cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleted"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("strTaskDeleted"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, cCurrentWindow);
             }
             catch (Exception ex)
             {
-                cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSchduleErr"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("strSaveSchduleErr"), StringLoader.GetString("strSaveSchdule"), MessageDialogType.OK, cCurrentWindow);
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:DeleteSchedule", ex);
             }
         }
@@ -362,21 +362,21 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     // Both empty and proxy-only empty show the same text; only the title differs.
                     if (string.IsNullOrEmpty(Proxy) && string.IsNullOrEmpty(Port))
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyemptyError"), StringLoader.GetString("strInfomation"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyemptyError"), StringLoader.GetString("strInfomation"), MessageDialogType.OK, cCurrentWindow);
                         GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                         return;
                     }
 
                     if (string.IsNullOrEmpty(Proxy))
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyemptyError"), StringLoader.GetString("strError"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyemptyError"), StringLoader.GetString("strError"), MessageDialogType.OK, cCurrentWindow);
                         GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                         return;
                     }
 
                     if (string.IsNullOrEmpty(Port))
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyportemptyError"), StringLoader.GetString("strError"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyportemptyError"), StringLoader.GetString("strError"), MessageDialogType.OK, cCurrentWindow);
                         GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                         return;
                     }
@@ -395,7 +395,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     }
                     else
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyportError"), StringLoader.GetString("strError"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyportError"), StringLoader.GetString("strError"), MessageDialogType.OK, cCurrentWindow);
                         GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                         return;
                     }
@@ -407,14 +407,14 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                     {
                         if (!IPAddress.TryParse(Proxy, out proxyAddress))
                         {
-                            cDialogNotifier.InformDialog(StringLoader.GetString("strWrongIP"), StringLoader.GetString("strProxyHwErr"), MessageDialogType.OK, E2YTbx8nSo);
+                            cDialogNotifier.InformDialog(StringLoader.GetString("strWrongIP"), StringLoader.GetString("strProxyHwErr"), MessageDialogType.OK, cCurrentWindow);
                             GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                             return;
                         }
                     }
                     else
                     {
-                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyEnterIP"), StringLoader.GetString("strProxyIPError"), MessageDialogType.OK, E2YTbx8nSo);
+                        cDialogNotifier.InformDialog(StringLoader.GetString("strProxyEnterIP"), StringLoader.GetString("strProxyIPError"), MessageDialogType.OK, cCurrentWindow);
                         GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                         return;
                     }
@@ -427,7 +427,7 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                         string password = Password ?? "";
                         if (string.IsNullOrEmpty(userName.Trim()) || string.IsNullOrEmpty(password.Trim()))
                         {
-                            cDialogNotifier.InformDialog(StringLoader.GetString("strUSerName_Password_empty"), StringLoader.GetString("strErrorUserNameEmpty"), MessageDialogType.OK, E2YTbx8nSo);
+                            cDialogNotifier.InformDialog(StringLoader.GetString("strUSerName_Password_empty"), StringLoader.GetString("strErrorUserNameEmpty"), MessageDialogType.OK, cCurrentWindow);
                             GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                             return;
                         }
@@ -443,17 +443,17 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
                 // stay as they were.
                 if (GlobalObjects.GENERAL_SETTINGS.SetUpdateSettings(GlobalObjects.GENERAL_SETTINGS.oUpdateSettings))
                 {
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strFileUpdateSchdule"), StringLoader.GetString("strTitleSavedSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strFileUpdateSchdule"), StringLoader.GetString("strTitleSavedSettings"), MessageDialogType.OK, cCurrentWindow);
                 }
                 else
                 {
-                    cDialogNotifier.InformDialog(StringLoader.GetString("strErrorSaving"), StringLoader.GetString("strErrorUnsavedSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                    cDialogNotifier.InformDialog(StringLoader.GetString("strErrorSaving"), StringLoader.GetString("strErrorUnsavedSettings"), MessageDialogType.OK, cCurrentWindow);
                     GlobalObjects.GENERAL_SETTINGS.GetUpdateSettings();
                 }
             }
             catch (Exception ex)
             {
-                cDialogNotifier.InformDialog(StringLoader.GetString("strErrorSave"), StringLoader.GetString("strErrorUnsavedSettings"), MessageDialogType.OK, E2YTbx8nSo);
+                cDialogNotifier.InformDialog(StringLoader.GetString("strErrorSave"), StringLoader.GetString("strErrorUnsavedSettings"), MessageDialogType.OK, cCurrentWindow);
                 GlobalObjects.AppLogger.LogException("GeneralSettingsViewModel:SaveUpdateSettings", ex);
             }
         }

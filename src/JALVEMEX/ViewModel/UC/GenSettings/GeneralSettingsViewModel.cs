@@ -134,10 +134,10 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         /// </summary>
         public int SelectedTab
         {
-            get { return cWoTl15tbx; }
+            get { return _SelectedTab; }
             set
             {
-                cWoTl15tbx = value;
+                _SelectedTab = value;
                 OnPropertyChanged("SelectedTab");
                 SetActiveTab(value);
             }
@@ -252,10 +252,10 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         /// </summary>
         public Nullable<bool> IsBackupCheckAll
         {
-            get { return FNpTfl2jQr; }
+            get { return _IsBackupCheckAll; }
             set
             {
-                FNpTfl2jQr = value;
+                _IsBackupCheckAll = value;
                 OnPropertyChanged("IsBackupCheckAll");
             }
         }
@@ -814,10 +814,10 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         /// </summary>
         public bool IsSkipOneDrive
         {
-            get { return uZ3bPwgYJ1; }
+            get { return _IsSkipOneDrive; }
             set
             {
-                uZ3bPwgYJ1 = value;
+                _IsSkipOneDrive = value;
                 OnPropertyChanged("IsSkipOneDrive");
             }
         }
@@ -890,10 +890,10 @@ namespace JALVEMEX.ViewModel.UC.GenSettings
         /// </summary>
         public Nullable<bool> IsIgnoreListCheckAll
         {
-            get { return R0ibqegsf2; }
+            get { return _IsIgnoreListCheckAll; }
             set
             {
-                R0ibqegsf2 = value;
+                _IsIgnoreListCheckAll = value;
                 OnPropertyChanged("IsIgnoreListCheckAll");
             }
         }

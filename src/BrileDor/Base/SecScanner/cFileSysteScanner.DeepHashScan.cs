@@ -177,20 +177,20 @@ namespace BrileDor.Base.SecScanner
 		/// </summary>
 		private void InstalledMicrosoftDeepScan()
 		{
-			rr scanScope = new rr();
+			DeepScanScope scanScope = new DeepScanScope();
 			scanScope.oScanner = this;
 			scanScope.lSignatures = null;
 			scanScope.lFilesToHash = null;
 			List<string> compressFiles = null;
 			try
 			{
-				rs stopScope = new rs();
+				FolderCollectScope stopScope = new FolderCollectScope();
 				stopScope.scanScope = scanScope;
 				GlobalObjects.AppLogger.WriteLogVerbose("InstalledMicrofost deep scan start " + DateTime.Now.ToString());
 				stopScope.bIsStopped = false;
 				if (dDeepScanTree.Count > 0)
 				{
-					rt hashScope = new rt();
+					FileCrcScope hashScope = new FileCrcScope();
 					hashScope.stopScope = stopScope;
 					hashScope.lFileCrc = 0L;
 					// The hash database is downloaded only when it is missing or empty. A
@@ -204,7 +204,7 @@ namespace BrileDor.Base.SecScanner
 					// block still logs the end.
 					if (dHashSignatures.Count > 0)
 					{
-						ru fileScope = new ru();
+						FileHashScope fileScope = new FileHashScope();
 						fileScope.hashScope = hashScope;
 						// The folder and browser lists must be rebuilt before the file pass that
 						// follows.
@@ -304,7 +304,7 @@ namespace BrileDor.Base.SecScanner
 		/// </summary>
 		private List<string> FindFileFromFolderArray(List<string> files, List<string> folders)
 		{
-			rw folderScope = new rw();
+			FolderFilter folderScope = new FolderFilter();
 			folderScope.lstFolders = folders;
 			folderScope.lstResult = null;
 			try
@@ -332,7 +332,7 @@ namespace BrileDor.Base.SecScanner
 		/// </summary>
 		private List<string> FindFileFromFileArray(string fileName, List<string> files)
 		{
-			ry fileScope = new ry();
+			FileNameFilter fileScope = new FileNameFilter();
 			fileScope.sFileName = fileName;
 			fileScope.lstResult = null;
 			try

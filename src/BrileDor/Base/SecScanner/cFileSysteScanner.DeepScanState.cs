@@ -13,7 +13,7 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Deep scan state: the scanner, the sorted CRC64 signatures and the files to hash.
         /// </summary>
-        private sealed class rr
+        private sealed class DeepScanScope
         {
             public cFileSysteScanner oScanner;
             public List<long> lSignatures;
@@ -51,9 +51,9 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Deep scan state and whether the scan was stopped while files were collected or hashed.
         /// </summary>
-        private sealed class rs
+        private sealed class FolderCollectScope
         {
-            public rr scanScope;
+            public DeepScanScope scanScope;
             public bool bIsStopped;
 
             /// <summary>
@@ -74,18 +74,18 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Deep scan state and the CRC64 of the file being checked.
         /// </summary>
-        private sealed class rt
+        private sealed class FileCrcScope
         {
-            public rs stopScope;
+            public FolderCollectScope stopScope;
             public long lFileCrc;
         }
 
         /// <summary>
         /// Deep scan state, the MD5 of the file being checked and the count of checked files.
         /// </summary>
-        private sealed class ru
+        private sealed class FileHashScope
         {
-            public rt hashScope;
+            public FileCrcScope hashScope;
             public string sFileMd5;
             public int nCheckedFiles;
 
@@ -95,7 +95,7 @@ namespace BrileDor.Base.SecScanner
             /// </summary>
             internal bool ScanFile(string sFile)
             {
-                rr oScan = hashScope.stopScope.scanScope;
+                DeepScanScope oScan = hashScope.stopScope.scanScope;
                 if (oScan.oScanner.bIsScanStop)
                 {
                     hashScope.stopScope.bIsStopped = true;
@@ -128,7 +128,7 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Keeps the files that lie in one of the folders.
         /// </summary>
-        private sealed class rw
+        private sealed class FolderFilter
         {
             public List<string> lstFolders;
             public List<string> lstResult;
@@ -147,7 +147,7 @@ namespace BrileDor.Base.SecScanner
         /// <summary>
         /// Keeps the files whose path ends with the file name.
         /// </summary>
-        private sealed class ry
+        private sealed class FileNameFilter
         {
             public string sFileName;
             public List<string> lstResult;

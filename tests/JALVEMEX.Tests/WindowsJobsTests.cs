@@ -55,11 +55,11 @@ namespace JALVEMEX.Tests
             {
                 Assert.Equal(new[] { "kept" }, oKey.GetValueNames());
             }
-            // The value that was already gone is reported like the others: a progress step and
-            // Cleaned set.
+            // The value that was already gone still takes a progress step, but nothing was deleted,
+            // so it is not reported as cleaned.
             Assert.Equal(3, lstProgress.Count);
             Assert.Contains(lstProgress, X => X.Contains("already"));
-            Assert.All(lstResult, X => Assert.Equal(1, X.Cleaned));
+            Assert.Equal(new[] { 1, 1, 0 }, lstResult.Select(X => X.Cleaned));
             Assert.Equal(0, lstScanResult[2].Cleaned);
         }
 

@@ -532,8 +532,8 @@ namespace BrileDor.Base
                                 // raise clean progress event
                                 this.RaiseProgressEvent(post_clean_entries, oEntry);
                                 break;
-                            // Unknown Ids are neither counted nor reported as progress, but the
-                            // finally block still marks them Cleaned = 1.
+                            // Unknown Ids are neither counted nor reported as progress, and keep
+                            // their Cleaned value.
                             default:
                                 Trace.WriteLine("Unhandled path in case statement !!! - cSecStartupCleaner -> CleanSystemSpeedupTraces");
                                 break;
@@ -542,12 +542,6 @@ namespace BrileDor.Base
                     catch (Exception ex)
                     {
                         GlobalObjects.AppLogger.LogException("cSecStartupCleaner -> Delete registry value failed", ex);
-                    }
-                    finally
-                    {
-
-                        // set entry to cleaned
-                        oEntry.Cleaned = 1;
                     }
                 }
 

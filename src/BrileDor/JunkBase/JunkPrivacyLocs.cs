@@ -342,7 +342,7 @@ namespace BrileDor.JunkBase
         /// Rebuilds LsJunkPathList from scratch on each call. Failures are logged, and the entries
         /// added before the failure are kept.
         /// </summary>
-        public static List<cPrivacyScanItem> GetJunkPathsToScan()  //return paths
+        public static List<cJunkScanItem> GetJunkPathsToScan()  //return paths
         {
             LsJunkPathList = null;
             try
@@ -397,7 +397,7 @@ namespace BrileDor.JunkBase
 
                 GlobalObjects.AppLogger.LogException("GetJunkPathsToScan", Ex);
             }
-            return LsPrivacyPathList;
+            return LsJunkPathList;
         }
 
         /// <summary>

@@ -232,10 +232,9 @@ namespace JALVEMEX.ViewModel.FRMS
                             _cleaningViewModel.oCleaningModel.oMalware.ItemCount = Convert.ToString(_cleanProgressArgs.SecurityCurrentValue);
                             break;
                         case eClProgType.SecClean_Complete:
-                            // On completion, the security count is reset to how many scanner rows
-                            // are still selected. The count covers every module, not just security
-                            // rows, so any selected row from another stage keeps it above zero.
-                            _cleaningViewModel.SecurityTotalValue = oMainScanner.Data.Count(x => x.Check);
+                            // On completion, the security count is reset to how many security
+                            // rows are still selected in the scanner.
+                            _cleaningViewModel.SecurityTotalValue = oMainScanner.Data.Count(x => x.Check && GlobalObjects.ScanResultsFilterPredicateSecurity(x));
                             // The finished state and clean level are applied only when that count
                             // is zero. If it is not zero, nothing in this case runs beyond the
                             // count itself, and the malware row stays marked as running.
@@ -331,10 +330,10 @@ namespace JALVEMEX.ViewModel.FRMS
                             _cleaningViewModel.oCleaningModel.oRegistry.ItemCount = Convert.ToString(_cleanProgressArgs.RegCurrentValue);
                             break;
                         case eClProgType.RegClean_Complete:
-                            // The registry count also counts every selected row across modules.
-                            // Only a zero count switches the section to its completed state. The
-                            // cleaning model fields after the if block are updated regardless.
-                            _cleaningViewModel.RegTotalValue = oMainScanner.Data.Count(x => x.Check);
+                            // The registry count counts the registry rows still selected. Only a
+                            // zero count switches the section to its completed state. The cleaning
+                            // model fields after the if block are updated regardless.
+                            _cleaningViewModel.RegTotalValue = oMainScanner.Data.Count(x => x.Check && GlobalObjects.ScanResultsFilterPredicateRegistry(x));
                             if (_cleaningViewModel.RegTotalValue == 0)
                             {
                                 _cleaningViewModel.RegistryStatusText = StringLoader.GetString("");

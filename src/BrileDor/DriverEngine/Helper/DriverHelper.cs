@@ -73,7 +73,10 @@ namespace BrileDor.DriverEngine.Helper
         outStream.Position = 0;
         using (GZipStream decompress = new GZipStream(outStream, CompressionMode.Decompress))
         {
-          decompress.Read(uncompressedFileData, 0, uncompressedFileData.Length);
+          // A read may return fewer bytes than asked, so read until the whole length is filled.
+          int iOffset = 0, iRead;
+          while (iOffset < uncompressedFileData.Length && (iRead = decompress.Read(uncompressedFileData, iOffset, uncompressedFileData.Length - iOffset)) > 0)
+            iOffset += iRead;
         }
         // Convert the uncompressed bytes to the original string representation.       
         return UTF8Encoding.UTF8.GetString(uncompressedFileData);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using BrileDor.Base;
+using BrileDor.DriverEngine.Helper;
 using BrileDor.Settings;
 using Xunit;
 
@@ -26,6 +27,13 @@ namespace JALVEMEX.Tests
             {
                 File.Move(sLangDb + ".shipped", sLangDb);
             }
+        }
+
+        [Fact]
+        public void TheDriverLinkQueryGivesEachParameterUnderItsOwnName()
+        {
+            Dictionary<string, string> dictQuery = new DriverHelper().ParseQueryString2("?file=net%20card.exe&category=network&amp%3bosversion=10");
+            Assert.Equal(new Dictionary<string, string> { { "file", "net card.exe" }, { "category", "network" }, { "amp%3bosversion", "10" } }, dictQuery);
         }
     }
 }

@@ -405,9 +405,9 @@ namespace BrileDor.DriverEngine.Helper
     /// <returns>A dictionary that provides the matched query string keys and their decoded values.</returns>
     public Dictionary<string, string> ParseQueryString2(string query)
     {
-      return Regex.Matches(query, @"(?:\?|&(?=amp;)|&(?=amp%3b)|&(?=(?!amp;)(?!amp%3b)))((?:file))((?:=)([^&<]*))|((?:category))((?:=)([^&<]*))|((?:amp%3bosversion))((?:=)([^&<]*))")
+      return Regex.Matches(query, @"(?:\?|&(?=amp;)|&(?=amp%3b)|&(?=(?!amp;)(?!amp%3b)))(?<key>(?:file))((?:=)(?<value>[^&<]*))|(?<key>(?:category))((?:=)(?<value>[^&<]*))|(?<key>(?:amp%3bosversion))((?:=)(?<value>[^&<]*))")
         .Cast<Match>()
-        .ToDictionary(x => x.Groups[1].Value, x => HttpUtility.UrlDecode(x.Groups[3].Value));
+        .ToDictionary(x => x.Groups["key"].Value, x => HttpUtility.UrlDecode(x.Groups["value"].Value));
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ namespace BrileDor.DriverEngine.Helper
     public void SetPermssDrvStorePath(string DirectoryPath)
     {
       WindowsPrincipal pricipal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-      DirectorySecurity dirInfo = Directory.GetAccessControl(this.GetDirectoryPath(11));
+      DirectorySecurity dirInfo = Directory.GetAccessControl(DirectoryPath);
       dirInfo.AddAccessRule(new FileSystemAccessRule(pricipal.Identity.Name,
                         FileSystemRights.FullControl,
                         AccessControlType.Allow));

@@ -184,8 +184,8 @@ namespace BrileDor.Utility
                 if (!Directory.Exists(strFilePath))
                 {
                     ExpandAnExecutableZip(strExpansionPath, strFilePath);
-                    strExpansionPath = strFilePath;
                 }
+                strExpansionPath = strFilePath;
             }
             ExpandRequestedFilePath(strExpansionPath);
         }

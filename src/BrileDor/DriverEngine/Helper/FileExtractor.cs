@@ -253,12 +253,12 @@ namespace BrileDor.DriverEngine.Helper
                     // resolved inside that folder.
                     string destinition = currentDirectory.Substring(0, currentDirectory.LastIndexOf('.'));
                     // If that folder already exists it is not re-extracted, and the next segment
-                    // is resolved against the archive's own path instead.
+                    // is resolved inside it all the same.
                     if (!Delimon.Win32.IO.Directory.Exists(destinition))
                     {
                         this.ExtractFile(currentDirectory, destinition);
-                        currentDirectory = destinition;
                     }
+                    currentDirectory = destinition;
                 }
                 this.ExtractRelativePath(currentDirectory);
             }

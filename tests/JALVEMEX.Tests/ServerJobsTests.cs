@@ -215,6 +215,17 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
+        public void ADownloadStoppedMidwayIsReportedAsAborted()
+        {
+            File.WriteAllBytes(Path.Combine(sFolder, "driver.cab"), new byte[8000000]);
+            string sSave = Path.Combine(sFolder, "saved.cab");
+            DownloadManager oDownloader = new DownloadManager();
+            oDownloader.DownloadProgress += (nTotal, nDone) => oDownloader.StopDownload = true;
+            Assert.Equal(eDownloadStatus.DownloadAborted, oDownloader.DownloadResumableFile(new cUpgrade { UpgradeUrl = sServer + "driver.cab", LocalSavePath = sSave, Md5Hash = "" }, true, false, false));
+            Assert.True(new FileInfo(sSave).Length < 8000000);
+        }
+
+        [Fact]
         public void WithTheServerStoppedEachJobTakesItsNoConnectionPath()
         {
             oServer.Dispose();

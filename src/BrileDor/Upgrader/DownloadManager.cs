@@ -299,6 +299,10 @@ namespace BrileDor.Upgrader
                         }
 
                     }
+                    else if (StopDownload)
+                    {
+                        DownloadStatus = eDownloadStatus.DownloadAborted;
+                    }
                     else
                     {
                         DownloadStatus = eDownloadStatus.Success;

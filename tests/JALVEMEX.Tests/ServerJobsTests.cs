@@ -9,7 +9,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using BrileDor.Base;
 using BrileDor.DriverEngine;
 using BrileDor.Upgrader;
@@ -223,6 +225,35 @@ namespace JALVEMEX.Tests
             oDownloader.DownloadProgress += (nTotal, nDone) => oDownloader.StopDownload = true;
             Assert.Equal(eDownloadStatus.DownloadAborted, oDownloader.DownloadResumableFile(new cUpgrade { UpgradeUrl = sServer + "driver.cab", LocalSavePath = sSave, Md5Hash = "" }, true, false, false));
             Assert.True(new FileInfo(sSave).Length < 8000000);
+        }
+
+        [Fact]
+        public void ADownloadWhoseConnectionClosesUnansweredIsTriedAgain()
+        {
+            // A server of this test's own: it closes the first connection without an answer and answers the next.
+            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
+            oListener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    oListener.AcceptTcpClient().Close();
+                    using (TcpClient oClient = oListener.AcceptTcpClient())
+                    {
+                        StreamReader oRequest = new StreamReader(oClient.GetStream());
+                        while (oRequest.ReadLine() != "") { }
+                        byte[] aAnswer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 6\r\nConnection: close\r\n\r\ndriver");
+                        oClient.GetStream().Write(aAnswer, 0, aAnswer.Length);
+                    }
+                    oListener.Stop();
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+
+            string sSave = Path.Combine(sFolder, "saved.cab");
+            cUpgrade oUpgrade = new cUpgrade { UpgradeUrl = "http://127.0.0.1:" + ((IPEndPoint)oListener.LocalEndpoint).Port + "/driver.cab", LocalSavePath = sSave, Md5Hash = "" };
+            Assert.Equal(eDownloadStatus.Success, new DownloadManager().DownloadResumableFileWithRetry(oUpgrade, true, false));
+            Assert.Equal("driver", File.ReadAllText(sSave));
         }
 
         [Fact]

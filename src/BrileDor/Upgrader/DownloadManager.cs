@@ -316,6 +316,8 @@ namespace BrileDor.Upgrader
                 }
                 catch (WebException wex)
                 {
+                    // A network failure not named below is retried as an unknown one.
+                    DownloadStatus = eDownloadStatus.FailedNoInternetUnknown;
                     if (wex.Status == WebExceptionStatus.ProtocolError)
                     {
                         DownloadStatus = eDownloadStatus.FailedNoInternetProtocalErr;

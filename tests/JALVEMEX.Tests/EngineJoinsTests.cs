@@ -110,6 +110,37 @@ namespace JALVEMEX.Tests
         }
 
         /// <summary>
+        /// ManualDriverUpdateViewModel's install-only run, with the prompt for unsigned drivers answered no.
+        /// </summary>
+        [Fact]
+        public void UnsignedDriversAreAllSkippedWhenTheUserDeclinesThem()
+        {
+            DriverClassLibrary oDrivers = DriversWithPackages(new DriverInformation { DriverId = 31, DriverName = "Cam" }, new DriverInformation { DriverId = 32, DriverName = "Mic" });
+            oDrivers.DriverInstallUntrusted += (nUntrusted, nTrusted) => { oDrivers.InstallUntrustedDrivers = false; oDrivers.InstallUntrustedConfirmed = true; };
+            List<int> lsTried = new List<int>();
+            oDrivers.DriverInstallProgress += (nPos, nTotal, sName, eStage, nPercent, nDriverId, lSize, lDone, nRetry, nError) => { if (nDriverId != 0) lsTried.Add(nDriverId); };
+            BackgroundWorker oWorker = null;
+            oDrivers.InstallSelectedDrivers(new List<int> { 31, 32 }, false, true, ref oWorker);
+            Assert.Empty(lsTried);
+        }
+
+        /// <summary>
+        /// Each driver's package in its folder under the install path, as a finished download leaves it.
+        /// </summary>
+        private static DriverClassLibrary DriversWithPackages(params DriverInformation[] arrDrivers)
+        {
+            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateFullDriverBackup = false;
+            GlobalObjects.GENERAL_SETTINGS.oDriverSetting.IsCreateSystemRestore = false;
+            foreach (DriverInformation oDriver in arrDrivers)
+            {
+                InstallCard oCard = new InstallCard(oDriver, GlobalObjects.GetInstallTempPath());
+                Directory.CreateDirectory(oCard.GetDownloadFolder());
+                File.WriteAllText(Path.Combine(oCard.GetDownloadFolder(), oCard.GetFileName()), "package");
+            }
+            return new DriverClassLibrary { DriverList = arrDrivers.ToList() };
+        }
+
+        /// <summary>
         /// WindowBackupDriverViewModel hands the chosen drivers to BackupSelectedDrivers;
         /// WindowRestoreDriverViewModel lists every backup.xml under the backup folder by its date.
         /// </summary>

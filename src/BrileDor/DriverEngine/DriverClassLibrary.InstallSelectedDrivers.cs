@@ -412,11 +412,10 @@ namespace BrileDor.DriverEngine
                             {
                                 Thread.Sleep(250);
                             }
-                            if (!this.InstallUntrustedDrivers)
-                            {
-                                continue;
-                            }
-
+                        }
+                        if (!installCard.ThisDriver.bTrustedPublisher && !this.InstallUntrustedDrivers)
+                        {
+                            continue;
                         }
                         if (installCard.IsDownloaded())
                         {

@@ -124,6 +124,16 @@ namespace JALVEMEX.Tests
             Assert.Empty(lsTried);
         }
 
+        [Fact]
+        public void DriversSharingADriverKeyAreInstalledInOneRun()
+        {
+            string sKey = @"{4d36e96f-e325-11ce-bfc1-08002be10318}\0001";
+            DriverClassLibrary oDrivers = DriversWithPackages(new DriverInformation { DriverId = 33, DriverName = "Pad", DriverKey = sKey, bTrustedPublisher = true },
+                new DriverInformation { DriverId = 34, DriverName = "Pen", DriverKey = sKey, bTrustedPublisher = true });
+            BackgroundWorker oWorker = null;
+            Assert.True(oDrivers.InstallSelectedDrivers(new List<int> { 33, 34 }, false, true, ref oWorker));
+        }
+
         /// <summary>
         /// Each driver's package in its folder under the install path, as a finished download leaves it.
         /// </summary>

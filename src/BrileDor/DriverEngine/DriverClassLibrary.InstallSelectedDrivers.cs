@@ -429,7 +429,7 @@ namespace BrileDor.DriverEngine
                             {
                                 GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Duplicate driver pack found", new object[0]);
                                 GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Checking if it was installed", new object[0]);
-                                object value = Registry.GetValue(Path.Combine("SOFTWARE\\JALVEMEX_Driverpack", installCard.ThisDriver.DriverKey), "InstallationDate", null);
+                                object value = Registry.GetValue(Path.Combine("HKEY_LOCAL_MACHINE\\SOFTWARE\\JALVEMEX_Driverpack", installCard.ThisDriver.DriverKey), "InstallationDate", null);
                                 if (value != null)
                                 {
                                     if (Convert.ToDateTime(value, new DateTimeFormatInfo

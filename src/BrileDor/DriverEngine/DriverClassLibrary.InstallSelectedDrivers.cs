@@ -496,7 +496,7 @@ namespace BrileDor.DriverEngine
                                         installStatus.Substring(2, 2);
                                         string strStatus = installStatus.Substring(4, 2);
                                         string strStatus2 = installStatus.Substring(6, 2);
-                                        if ((a == "OK" && strStatus2 == "OK") || (strStatus != "OK" && strStatus2 == "OK") || installStatus == "Nonetrusted")
+                                        if ((a == "03" && strStatus2 == "00") || (strStatus != "00" && strStatus2 == "00") || installStatus == "Nonetrusted")
                                         {
                                             GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> ExitCodeBasedLogic was OK in {0}", new object[]
                                             {
@@ -533,7 +533,7 @@ namespace BrileDor.DriverEngine
                                                 }
                                             }
                                         }
-                                        else if (a == "NA" || a == "E2")
+                                        else if (a == "40" || a == "E2")
                                         {
                                             needsReboot = true;
                                         }

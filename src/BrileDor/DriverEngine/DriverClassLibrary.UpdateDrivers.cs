@@ -486,7 +486,7 @@ namespace BrileDor.DriverEngine
                                     {
                                         GlobalObjects.AppLogger.WriteLogVerbose($"Skiping install because {driverInformation.GetDriverInfo().DriverName} is not signed.");
                                         GlobalObjects.AppLogger.WriteLogVerbose($"Custom install for not signed driver will be taken soon");
-                                        nRet = "S1L1002I";
+                                        nRet = "03000000";
                                     }
                                     else
                                     {
@@ -512,7 +512,7 @@ namespace BrileDor.DriverEngine
                                     string sOemCodeTxt = nRet.Substring(4, 2);
                                     string sState = nRet.Substring(6, 2);
 
-                                    if (sInstallReturnValue == "S" && sState == "I" || (sOemCodeTxt != "I" && sState == "I") || nRet == "2000")
+                                    if (sInstallReturnValue == "03" && sState == "00" || (sOemCodeTxt != "00" && sState == "00") || nRet == "FFFFFFFF")
                                     {
                                         GlobalObjects.AppLogger.WriteLogVerbose($"Driver install success for {driverInformation.GetDriverInfo().DriverName}");
                                         GlobalObjects.AppLogger.WriteLogVerbose("Treat as success");
@@ -557,7 +557,7 @@ namespace BrileDor.DriverEngine
                                     }
                                     else
                                     {
-                                        if (sInstallReturnValue == "H" || sInstallReturnValue == "02")
+                                        if (sInstallReturnValue == "40" || sInstallReturnValue == "02")
                                         {
                                             bIsRebootRequired = true;
                                         }

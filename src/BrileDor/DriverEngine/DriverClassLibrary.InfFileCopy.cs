@@ -431,7 +431,7 @@ namespace BrileDor.DriverEngine
                 }
             }
 
-            string[] _RepoDir = Directory.GetFiles(filePath, filter, SearchOption.AllDirectories);
+            string[] _RepoDir = Directory.GetFiles(filePath, "*.*", SearchOption.AllDirectories).Where(y => filter.Split(';').Contains("*" + Path.GetExtension(y).ToLowerInvariant())).ToArray();
 
             foreach (string file in _RepoDir)
             {

@@ -41,10 +41,10 @@ namespace BrileDor.DriverEngine
 
                 InfFile _InfFile = InfFileParser.ParseInfFile(sourceFile);
 
-                // This name match ignores case, unlike the SourceDisksNames lookup further down.
-                // If no section matches, _CopyFileSection is null, and the next line throws into
-                // the catch at the end, skipping every later step.
-                InfSection _CopyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.ToLower() == "sourcedisksfiles");
+                // The parser gives section names in brackets and lower case, so each lookup
+                // below asks for that form. If no section matches, _CopyFileSection is null, and
+                // the next line throws into the catch at the end, skipping every later step.
+                InfSection _CopyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.ToLower() == "[sourcedisksfiles]");
                 // Only entries with exactly one value are taken as plain file names to look up in
                 // the driver store.
                 IEnumerable<InfEntry> _CopyFileEntries = _CopyFileSection.InfEntries.Where(x => x.Values.Count == 1);
@@ -80,7 +80,7 @@ namespace BrileDor.DriverEngine
                 Dictionary<string, string> _DirFileEntries = null;
                 List<string> _Dirkeys = null;
 
-                InfSection _sdDirSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.Equals("SourceDisksNames"));
+                InfSection _sdDirSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.Equals("[sourcedisksnames]"));
 
                 if (_sdDirSection != null)
                 {
@@ -142,8 +142,8 @@ namespace BrileDor.DriverEngine
 
                 if (!string.IsNullOrEmpty(installLocation))
                 {
-                    // The name is lowercased here, but FindFiles compares section names with a
-                    // case-sensitive ==. Sections only match if their names use the same case.
+                    // The name is lowercased here, as the parser gives section names; FindFiles
+                    // adds the brackets.
                     installLocation = installLocation.Trim().ToLowerInvariant();
 
                     // This call always runs. The next statement's || runs the ".6.2.w10" variant
@@ -170,8 +170,8 @@ namespace BrileDor.DriverEngine
             string _targetSectionName = installLocation + ".ntamd64.10.0.Settings";
             string _sourceSectionName = "SourceDisksNames." + installLocation + ".amd64";
 
-            InfSection _targetInstallSection = infFile.InfSections.FirstOrDefault(x => x.Name == _targetSectionName);
-            InfSection _srcInstallSection = infFile.InfSections.FirstOrDefault(x => x.Name == _sourceSectionName);
+            InfSection _targetInstallSection = infFile.InfSections.FirstOrDefault(x => x.Name == "[" + _targetSectionName.ToLowerInvariant() + "]");
+            InfSection _srcInstallSection = infFile.InfSections.FirstOrDefault(x => x.Name == "[" + _sourceSectionName.ToLowerInvariant() + "]");
 
             // The method returns false only when the settings section is missing or no install
             // entries are found. Otherwise it returns true, even if no file was copied.
@@ -276,7 +276,7 @@ namespace BrileDor.DriverEngine
 
         private void FindAllCopyFiles(InfFile _InfFile, List<string> infFilePaths, string destDir)
         {
-            InfSection _copyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.Equals("CopyFiles"));
+            InfSection _copyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.Equals("[copyfiles]"));
             // if the inf have copy section
             if (_copyFileSection != null)
             {

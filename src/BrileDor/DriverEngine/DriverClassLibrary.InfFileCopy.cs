@@ -42,9 +42,9 @@ namespace BrileDor.DriverEngine
                 InfFile _InfFile = InfFileParser.ParseInfFile(sourceFile);
 
                 // The parser gives section names in brackets and lower case, so each lookup
-                // below asks for that form. If no section matches, _CopyFileSection is null, and
-                // the next line throws into the catch at the end, skipping every later step.
-                InfSection _CopyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.ToLower() == "[sourcedisksfiles]");
+                // below asks for that form. A file without this section, such as a nested one,
+                // gets an empty section, so the later steps still run.
+                InfSection _CopyFileSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.ToLower() == "[sourcedisksfiles]") ?? new InfSection();
                 // Only entries with exactly one value are taken as plain file names to look up in
                 // the driver store.
                 IEnumerable<InfEntry> _CopyFileEntries = _CopyFileSection.InfEntries.Where(x => x.Values.Count == 1);
@@ -78,7 +78,7 @@ namespace BrileDor.DriverEngine
 
                 string _sdFileDir = null;
                 Dictionary<string, string> _DirFileEntries = null;
-                List<string> _Dirkeys = null;
+                List<string> _Dirkeys = new List<string>();
 
                 InfSection _sdDirSection = _InfFile.InfSections.FirstOrDefault(x => x.Name.Equals("[sourcedisksnames]"));
 

@@ -82,6 +82,24 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
+        public void StartPageOfTheUrlTableIsFoundInInternetExplorerSettings()
+        {
+            PlantSecurityDb("CREATE TABLE URLS (MalwareId INTEGER, Content BLOB); INSERT INTO URLS VALUES (9, @p);",
+                new List<string> { "http://bad.example/home" }.ObjectToByteArray());
+            File.Delete(Path.Combine(GlobalObjects.GetDatabasePath(), "URLS.bin"));
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main"))
+            {
+                // The scanner reads value names lowercased, and Mono's registry tells case apart.
+                oKey.SetValue("start page", "http://bad.example/home");
+            }
+
+            cMalwareScanner oScanner = new cMalwareScanner { bIsScan_BrowserThreat = true, bIsScan_InternetExplorer = true };
+            oScanner.StartMalwareSection();
+
+            Assert.Contains(oScanner.LsFoundData, x => x.oSecurityScanResult.nMalwareId == 9 && x.oSecurityScanResult.oRegistryItem.sRegistryValueName == "start page");
+        }
+
+        [Fact]
         public void DefinitionListsAreReadFromTheTablesTheirScanTypesName()
         {
             PlantSecurityDb("CREATE TABLE regkeyvalues (Value TEXT); INSERT INTO regkeyvalues VALUES ('HKCU\\Software\\Bad');", null);

@@ -1200,8 +1200,8 @@ namespace BrileDor.Base.SecScanner
         private void ScanIE_URLs()
         {
             // Downloads the URLS table, builds one regex from all URLs, and flags registry values
-            // whose data matches for UpdateValue. Only values whose names pass the skip filter are
-            // read.
+            // whose data matches for UpdateValue. Values whose data matches the skip pattern are
+            // not read.
             Dictionary<int, List<string>> lstIEUrls = null;
             Dictionary<string, string> lstValueData = null;
             System.Text.RegularExpressions.Regex oRegExp = null;
@@ -1233,8 +1233,8 @@ namespace BrileDor.Base.SecScanner
                         sRegExp = sRegExp.Substring(0, sRegExp.Length - 1);
                         oRegExp = new Regex(sRegExp);
 
-                        // Passed to GetRegistryValueData and tested against lowercased value
-                        // names, not URLs. Only names matching this pattern are collected.
+                        // Passed to GetRegistryValueData and tested against the value data.
+                        // Values whose data is one of these Microsoft URLs are not collected.
                         oRegExpSkip = new Regex(@"^http(s)?://[a-z]+\.(microsoft|(microsoftupdate|windows)\.com)/", RegexOptions.Compiled);
                         Action<string, string, Dictionary<string, string>, bool> ScanIEUrlsRegistry = (sRegistryHive, sRegistryKey, lstValueData2, bIsScanIn32View) =>
                         {
@@ -1582,9 +1582,9 @@ namespace BrileDor.Base.SecScanner
         }
 
         /// <summary>
-        /// Collects lowercased value name → data for the names matching oRegExp. It appends to the
-        /// caller's dictionary without clearing it. Returns true whenever the key opened, even if
-        /// nothing matched.
+        /// Collects lowercased value name → data for the values whose data does not match oRegExp,
+        /// the skip pattern. It appends to the caller's dictionary without clearing it. Returns true
+        /// whenever the key opened, even if nothing was collected.
         /// </summary>
         private bool GetRegistryValueData(ref Dictionary<string, string> lstValueData, cRegMainLight.ROOT_KEY oRootKey, string sRegKey, bool bIsScanIn32View, Regex oRegExp)
         {
@@ -1599,7 +1599,7 @@ namespace BrileDor.Base.SecScanner
                 {
                     var ValueNames = oKey.GetValueNames().Select(X => X.ToLower());
                     // ToList snapshots the filtered names before any Add runs.
-                    foreach (var oVal in ValueNames.Where(y => oRegExp.IsMatch(y)).ToList())
+                    foreach (var oVal in ValueNames.Where(y => !oRegExp.IsMatch(Convert.ToString(oKey.GetValue(y)))).ToList())
                     {
                         try
                         {

@@ -91,12 +91,14 @@ namespace JALVEMEX.Tests
             {
                 // The scanner reads value names lowercased, and Mono's registry tells case apart.
                 oKey.SetValue("start page", "http://bad.example/home");
+                oKey.SetValue("search page", "http://www.good.example/");
             }
 
             cMalwareScanner oScanner = new cMalwareScanner { bIsScan_BrowserThreat = true, bIsScan_InternetExplorer = true };
             oScanner.StartMalwareSection();
 
             Assert.Contains(oScanner.LsFoundData, x => x.oSecurityScanResult.nMalwareId == 9 && x.oSecurityScanResult.oRegistryItem.sRegistryValueName == "start page");
+            Assert.DoesNotContain(oScanner.LsFoundData, x => x.oSecurityScanResult.oRegistryItem.sRegistryValueName == "search page");
         }
 
         [Fact]

@@ -1222,7 +1222,7 @@ namespace BrileDor.Base.SecScanner
                             // Each URL is lowercased and escaped so that dots and other characters
                             // match literally. The pieces are joined with "|" into one
                             // alternation.
-                            X.Value.ForEach(IE => { sRegExp = sRegExp + "|" + Regex.Escape(IE.ToLower()) + "|"; });
+                            X.Value.ForEach(IE => { sRegExp = sRegExp + Regex.Escape(IE.ToLower()) + "|"; });
                             return true;
                         });
 

@@ -82,6 +82,26 @@ namespace JALVEMEX.Tests
         }
 
         [Fact]
+        public void OnlyCookieFilesNamedByTheDefinitionsAreReported()
+        {
+            PlantSecurityDb("CREATE TABLE FileNames (MalwareId INTEGER, Content BLOB); INSERT INTO FileNames VALUES (7, @p);",
+                new List<string> { "bad.cookie" }.ObjectToByteArray());
+            File.Delete(Path.Combine(GlobalObjects.GetDatabasePath(), "FileNames.bin"));
+            string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            List<string> lsCookies = new List<string> { Path.Combine(sDir, "bad.cookie"), Path.Combine(sDir, "plain.txt") };
+            lsCookies.ForEach(x => File.WriteAllText(x, "x"));
+
+            cFileSysteScanner oScanner = new cFileSysteScanner();
+            List<string> lsFound = new List<string>();
+            oScanner.ThreatFound += (nMalwareId, oResult) => { lock (lsFound) lsFound.Add(nMalwareId + " " + oResult.sDisplayLocation); };
+            oScanner.ScanFileCookies(ref lsCookies);
+            // By full path, only files in the Cookies folder can match.
+            oScanner.ScanFileCookies(ref lsCookies, 0);
+
+            Assert.Equal(new List<string> { "7 " + lsCookies[0] }, lsFound);
+        }
+
+        [Fact]
         public void StartPageOfTheUrlTableIsFoundInInternetExplorerSettings()
         {
             PlantSecurityDb("CREATE TABLE URLS (MalwareId INTEGER, Content BLOB); INSERT INTO URLS VALUES (9, @p);",

@@ -136,10 +136,13 @@ namespace BrileDor.Base.SecScanner
                             UIDisplay(FileNames);
                         }
                         // Matches on the bare file name. With no matching definition,
-                        // FirstOrDefault yields a default pair whose Key is 0, and that 0 is still
-                        // passed to AddScanResult.
-                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Contains(Path.GetFileName(FileNames))).Key;
-                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
+                        // FirstOrDefault yields a default pair whose Value is null, and the file
+                        // is not reported.
+                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Contains(Path.GetFileName(FileNames)));
+                        if (matchFileNameWithThreatName.Value != null)
+                        {
+                            AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FileNames, matchFileNameWithThreatName.Key, FileNames, GetFileMd5Hash(FileNames));
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -180,8 +183,11 @@ namespace BrileDor.Base.SecScanner
                         }
                         // Each definition name is joined to the Cookies folder and lowered before
                         // comparing, so a match needs FileNames to be the lowercase full path.
-                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames)).Key;
-                        AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName, FileNames, GetFileMd5Hash(FileNames));
+                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames));
+                        if (matchFileNameWithThreatName.Value != null)
+                        {
+                            AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName.Key, FileNames, GetFileMd5Hash(FileNames));
+                        }
                     }
                     catch (Exception ex)
                     {

@@ -48,16 +48,22 @@ namespace BrileDor.Base.SecScanner
                     // PLINQ, so the order of reports across files is not fixed.
                     excffw.AsParallel().ForAll(delegate (string X)
                     {
-                        // ForAll runs this body on several threads at once, so these shared lists
-                        // receive concurrent Add calls.
-                        filesWithThreats.Add(X);
-                        filesWithFullPathOnly.Add(X);
+                        // ForAll runs this body on several threads at once, so the shared lists
+                        // are added to under a lock.
+                        lock (filesWithFullPathOnly)
+                        {
+                            filesWithThreats.Add(X);
+                            filesWithFullPathOnly.Add(X);
+                        }
                         AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
                     });
                     excffl.AsParallel().ForAll(delegate (string X)
                     {
-                        filesWithThreats.Add(X);
-                        filesWithFullPathOnly.Add(X);
+                        lock (filesWithFullPathOnly)
+                        {
+                            filesWithThreats.Add(X);
+                            filesWithFullPathOnly.Add(X);
+                        }
                         AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
                     });
                 }

@@ -94,15 +94,21 @@ namespace BrileDor.Base.SecScanner
 
                 (bIsScanStop ? () => { } : (Action)(() => excffw.AsParallel().ForAll(delegate (string X)
                 {
-                    filesWithThreats.Add(X);
-                    filesWithFullPathOnly.Add(X);
+                    lock (filesWithFullPathOnly)
+                    {
+                        filesWithThreats.Add(X);
+                        filesWithFullPathOnly.Add(X);
+                    }
                     AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FileNames, 91, X, "");
                 })))();
 
                 (bIsScanStop ? () => { } : (Action)(() => excffl.AsParallel().ForAll(delegate (string X)
                 {
-                    filesWithThreats.Add(X);
-                    filesWithFullPathOnly.Add(X);
+                    lock (filesWithFullPathOnly)
+                    {
+                        filesWithThreats.Add(X);
+                        filesWithFullPathOnly.Add(X);
+                    }
                     AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.CommonDirs, cEnumsAll.eDatabaseUpdateTables.FilesPath, 92, X, "");
                 })))();
 

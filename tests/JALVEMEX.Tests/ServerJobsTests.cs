@@ -219,7 +219,7 @@ namespace JALVEMEX.Tests
         [Fact]
         public void ADownloadStoppedMidwayIsReportedAsAborted()
         {
-            File.WriteAllBytes(Path.Combine(sFolder, "driver.cab"), new byte[8000000]);
+            Serve("driver.cab", new string('d', 8000000));
             string sSave = Path.Combine(sFolder, "saved.cab");
             DownloadManager oDownloader = new DownloadManager();
             oDownloader.DownloadProgress += (nTotal, nDone) => oDownloader.StopDownload = true;

@@ -155,6 +155,10 @@ namespace JALVEMEX.Tests
         [Fact]
         public void UnsignedDriversAreAllSkippedWhenTheUserDeclinesThem()
         {
+            // The file set aside for the run, in the Windows folder.
+            string sWindows = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            Environment.SetEnvironmentVariable("SystemRoot", sWindows);
+            File.WriteAllText(Path.Combine(sWindows, "drvload.exe"), "x");
             DriverClassLibrary oDrivers = DriversWithPackages(new DriverInformation { DriverId = 31, DriverName = "Cam" }, new DriverInformation { DriverId = 32, DriverName = "Mic" });
             oDrivers.DriverInstallUntrusted += (nUntrusted, nTrusted) => { oDrivers.InstallUntrustedDrivers = false; oDrivers.InstallUntrustedConfirmed = true; };
             List<int> lsTried = new List<int>();
@@ -162,14 +166,18 @@ namespace JALVEMEX.Tests
             BackgroundWorker oWorker = null;
             oDrivers.InstallSelectedDrivers(new List<int> { 31, 32 }, false, true, ref oWorker);
             Assert.Empty(lsTried);
+            Assert.Equal(new[] { "drvload.exe" }, Directory.GetFiles(sWindows).Select(Path.GetFileName));
         }
 
         [Fact]
         public void DriversSharingADriverKeyAreInstalledInOneRun()
         {
             string sKey = @"{4d36e96f-e325-11ce-bfc1-08002be10318}\0001";
-            DriverClassLibrary oDrivers = DriversWithPackages(new DriverInformation { DriverId = 33, DriverName = "Pad", DriverKey = sKey, bTrustedPublisher = true },
-                new DriverInformation { DriverId = 34, DriverName = "Pen", DriverKey = sKey, bTrustedPublisher = true });
+            // The pack was installed before: its date is the one both drivers offer.
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\JALVEMEX_Driverpack\" + sKey, "InstallationDate", "20261101");
+            DateTime oDate = new DateTime(2026, 11, 1);
+            DriverClassLibrary oDrivers = DriversWithPackages(new DriverInformation { DriverId = 33, DriverName = "Pad", DriverKey = sKey, bTrustedPublisher = true, AvailableDate = oDate },
+                new DriverInformation { DriverId = 34, DriverName = "Pen", DriverKey = sKey, bTrustedPublisher = true, AvailableDate = oDate });
             BackgroundWorker oWorker = null;
             Assert.True(oDrivers.InstallSelectedDrivers(new List<int> { 33, 34 }, false, true, ref oWorker));
         }

@@ -432,10 +432,7 @@ namespace BrileDor.DriverEngine
                                 object value = Registry.GetValue(Path.Combine("HKEY_LOCAL_MACHINE\\SOFTWARE\\JALVEMEX_Driverpack", installCard.ThisDriver.DriverKey), "InstallationDate", null);
                                 if (value != null)
                                 {
-                                    if (Convert.ToDateTime(value, new DateTimeFormatInfo
-                                    {
-                                        ShortDatePattern = "yyyMMdd"
-                                    }) == installCard.ThisDriver.AvailableDate)
+                                    if (DateTime.ParseExact(Convert.ToString(value), "yyyyMMdd", DateTimeFormatInfo.InvariantInfo) == installCard.ThisDriver.AvailableDate)
                                     {
                                         GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Already Installed", new object[0]);
                                         alreadyInstalled = true;
@@ -471,6 +468,7 @@ namespace BrileDor.DriverEngine
                                         }
                                         else
                                         {
+                                            GlobalObjects.oHelper.MoveFile(originalFile, backupFile);
                                             installStatus = this.ExecuteDpInst(dpDestinationPath, false);
                                             if (File.Exists(GlobalObjects.GetInstallRestoreLogPath()))
                                             {
@@ -536,6 +534,10 @@ namespace BrileDor.DriverEngine
                                         else if (a == "40" || a == "E2")
                                         {
                                             needsReboot = true;
+                                        }
+                                        else if (a != "00")
+                                        {
+                                            installResult = 0;
                                         }
                                     }
                                     else
@@ -620,6 +622,7 @@ namespace BrileDor.DriverEngine
                         installCard.ThisDriver.DriverName
                         });
                     }
+                    GlobalObjects.oHelper.MoveFile(backupFile, originalFile);
                     if (!installStarted && Enumerable.Count<InstallCard>(selectedCards, card => !card.IsInstalled()) == 0)
                     {
                         Enumerable.ToList<InstallCard>(Enumerable.Where<InstallCard>(selectedCards, card => card.IsInstalled())).ForEach(new Action<InstallCard>(this.UpdateInstalledDriver));

@@ -490,6 +490,7 @@ namespace BrileDor.DriverEngine
                                     }
                                     else
                                     {
+                                        GlobalObjects.oHelper.MoveFile(sDPInstLog, sDPInstLatestLog);
                                         nRet = ExecuteDpInst(destinationDPPath, false);
 
                                         if (File.Exists(GlobalObjects.GetInstallRestoreLogPath()))
@@ -560,6 +561,10 @@ namespace BrileDor.DriverEngine
                                         if (sInstallReturnValue == "40" || sInstallReturnValue == "02")
                                         {
                                             bIsRebootRequired = true;
+                                        }
+                                        else if (sInstallReturnValue != "00")
+                                        {
+                                            iRetVal = 0;
                                         }
                                     }
                                 }
@@ -635,6 +640,7 @@ namespace BrileDor.DriverEngine
                     nCompletedInstallIndex++;
                     GlobalObjects.AppLogger.WriteLogVerbose($"Install completed {driverInformation.GetDriverInfo().DriverName}");
                 }
+                GlobalObjects.oHelper.MoveFile(sDPInstLatestLog, sDPInstLog);
 
                 if (!bIsExitOnUser)
                 {

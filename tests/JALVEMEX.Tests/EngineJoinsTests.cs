@@ -223,9 +223,16 @@ namespace JALVEMEX.Tests
             System.Diagnostics.Process.Start("chmod", "+x " + sBin + "/7zr.exe").WaitForExit();
             string sPath = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", sBin + ":" + sPath);
+            int nFailed = 0;
+            oDrivers.BackupComplete += (nCount, sDate, nFail, nDone, bAbort) => nFailed = nFail;
             try
             {
                 oDrivers.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
+                Assert.Equal(0, nFailed);
+                // A backup folder that can't be made (here: below a file) fails the driver.
+                GlobalObjects.GENERAL_SETTINGS.oDriverSetting.DriverBackupFolder = Path.Combine(oDriver.InstalledInf, "x");
+                oDrivers.BackupSelectedDrivers(ref oWorker, new List<DriverInformation> { oDriver }, false);
+                Assert.Equal(1, nFailed);
             }
             finally
             {

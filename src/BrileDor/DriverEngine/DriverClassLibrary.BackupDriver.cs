@@ -38,9 +38,8 @@ namespace BrileDor.DriverEngine
         private string BackupDriver(DriverInformation driverInformation, string driverBackUpPath, int drivercount, string drvRepositoryPathINFFile)
         {
             // Backs up one driver into its own subfolder of driverBackUpPath. Returns that
-            // subfolder path, or null when no source files can be found or the device was found
-            // unplugged. Exceptions are logged and swallowed, so the subfolder path is still
-            // returned after a failure part way through.
+            // subfolder path, or null when no source files can be found, the device was found
+            // unplugged or an exception stopped the backup part way through (it is logged).
             try
             {
                 GlobalObjects.AppLogger.WriteLogVerbose("[Start][Driver information] Id: {0}; Name: {1}", driverInformation.DriverId, driverInformation.DriverName);
@@ -412,6 +411,7 @@ namespace BrileDor.DriverEngine
             catch (Exception ex)
             {
                 GlobalObjects.AppLogger.LogException(string.Format("Error on BackUpDriver method. Id: {0}; Name: {1}", driverInformation.DriverId, driverInformation.DriverName), ex);
+                driverBackUpPath = null;
             }
             finally
             {

@@ -162,10 +162,17 @@ namespace JALVEMEX.Tests
         {
             Version oCurrent = new Version(GlobalObjects.GetApplicationVersion());
             // Only the second update address answers: the first one that does is used.
-            Serve("update/update2.xml", "<UDETAILS><NCONF><UpdateUrl>" + sServer + "setup.exe</UpdateUrl><UpdateType>ApplicationUpdate</UpdateType><UpdateVersion>" +
-                new Version(oCurrent.Major + 1, 0, 0, 0) + "</UpdateVersion><Key>setup.exe</Key></NCONF></UDETAILS>");
+            string sManifest = "<UDETAILS><NCONF><UpdateUrl>" + sServer + "setup.exe</UpdateUrl><UpdateType>ApplicationUpdate</UpdateType><UpdateVersion>" +
+                new Version(oCurrent.Major + 1, 0, 0, 0) + "</UpdateVersion><Key>setup.exe</Key>{0}</NCONF></UDETAILS>";
+            // Held back while the capping file of the day is there.
+            Serve("update/update2.xml", string.Format(sManifest, "<CAP><ISCAP>true</ISCAP><CAPTXT>" + sServer + "cap{0}.txt</CAPTXT></CAP>"));
+            Serve("cap" + DateTime.Now.ToString("yyyyMMdd") + ".txt", "");
 
             UpgradeManager oManager = new UpgradeManager();
+            for (int i = 0; i < 2; i++)
+                Assert.Equal(eUpgradeStats.UptoDate, oManager.CheckForUpdates(false, false));
+            // The next check is answered, not left waiting for a connection the capping checks hold.
+            Serve("update/update2.xml", string.Format(sManifest, ""));
             Assert.Equal(eUpgradeStats.AppAvailable, oManager.CheckForUpdates(false, true));
             Assert.Equal(sServer + "setup.exe", oManager.LsUpdatesToDownload.Single().UpgradeUrl);
         }

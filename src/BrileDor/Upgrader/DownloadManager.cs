@@ -666,8 +666,10 @@ namespace BrileDor.Upgrader
             try
             {
                 var request = (HttpWebRequest)WebRequest.Create(sWebURL);
-                var response = (HttpWebResponse)request.GetResponse();
-                return response.StatusCode;
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    return response.StatusCode;
+                }
             }
             catch(Exception exp)
             {

@@ -97,8 +97,11 @@ namespace JALVEMEX.Tests
             oScanner.ScanFileCookies(ref lsCookies);
             // By full path, only files in the Cookies folder can match.
             oScanner.ScanFileCookies(ref lsCookies, 0);
+            // There, whatever the case of its name.
+            List<string> lsInCookies = new List<string> { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Cookies), "Bad.Cookie") };
+            oScanner.ScanFileCookies(ref lsInCookies, 0);
 
-            Assert.Equal(new List<string> { "7 " + lsCookies[0] }, lsFound);
+            Assert.Equal(new List<string> { "7 " + lsCookies[0], "7 " + lsInCookies[0] }, lsFound);
         }
 
         [Fact]

@@ -194,8 +194,8 @@ namespace BrileDor.Base.SecScanner
                             UIDisplay(FileNames);
                         }
                         // Each definition name is joined to the Cookies folder and lowered before
-                        // comparing, so a match needs FileNames to be the lowercase full path.
-                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames));
+                        // comparing with the lowered full path.
+                        var matchFileNameWithThreatName = secData.ScanDefinitions.cookiesFiles.FirstOrDefault(X => X.Value.Select(Y => Path.Combine(secData.sCommonDirs.Cookies, Y).ToLower()).Contains(FileNames.ToLower()));
                         if (matchFileNameWithThreatName.Value != null)
                         {
                             AddScanResult(eSubTypes.Sec_File_Folders, eSecScanType.Files, eBaseSections.Security_Filefolder, cEnumsAll.eScanItemType.File, cEnumsAll.eScanSection.FileFolderCookies, cEnumsAll.eDatabaseUpdateTables.FilesPath, matchFileNameWithThreatName.Key, FileNames, GetFileMd5Hash(FileNames));
@@ -328,10 +328,8 @@ namespace BrileDor.Base.SecScanner
                             if (!string.IsNullOrEmpty(ServiceName))
                             {
 
-                                // Contains here is case-sensitive against the raw definition
-                                // lists. An entry stored with uppercase letters matches above but
-                                // yields Key 0 here.
-                                int threatName = secData.ScanDefinitions.hashs.FirstOrDefault(Ser => Ser.Value.Contains(ServiceName)).Key;
+                                // The definition lists are lowered as above before the lookup.
+                                int threatName = secData.ScanDefinitions.hashs.FirstOrDefault(Ser => Ser.Value.Select(Y => Y.ToLower()).Contains(ServiceName)).Key;
 
                                 ReportItemThreat(eSubTypes.Sec_Services, eSecScanType.Services, eBaseSections.Security_Services, cEnumsAll.eScanItemType.Services, cEnumsAll.eScanSection.SystemMemory, cEnumsAll.eDatabaseUpdateTables.Services, threatName, new cServiceItem
                                 {

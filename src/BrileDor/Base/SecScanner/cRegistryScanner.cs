@@ -718,8 +718,8 @@ namespace BrileDor.Base.SecScanner
                         });
 
                         // The 32-bit pass reuses the HKLM software locations with the 32-bit view.
-                        // The flag passed for the result is false, so these hits keep the path
-                        // without Wow6432Node.
+                        // The flag passed for the result is true, so these hits show the path
+                        // with Wow6432Node and are cleaned in the 32-bit view.
                         if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64)
                         {
                             cScanLocations.Ls_HKLM_SoftwareKeys.ForEach(regLocation =>
@@ -727,7 +727,7 @@ namespace BrileDor.Base.SecScanner
                                 try
                                 {
                                     var key = regLocation.EndsWith(@"\") || regLocation.EndsWith("/") ? regLocation : $@"{regLocation}\";
-                                    ScanSoftwares(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, key, eRegWow64Options.KEY_WOW64_32KEY, false);
+                                    ScanSoftwares(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, key, eRegWow64Options.KEY_WOW64_32KEY, true);
                                 }
                                 catch (Exception ex)
                                 {
@@ -873,7 +873,7 @@ namespace BrileDor.Base.SecScanner
                                 try
                                 {
                                     var key = regLocation.EndsWith(@"\") || regLocation.EndsWith("/") ? regLocation : $@"{regLocation}\";
-                                    ScanSoftwares(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, key, eRegWow64Options.KEY_WOW64_32KEY, false);
+                                    ScanSoftwares(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, key, eRegWow64Options.KEY_WOW64_32KEY, true);
                                 }
                                 catch (Exception ex)
                                 {
@@ -1436,10 +1436,10 @@ namespace BrileDor.Base.SecScanner
                                     sIE_SearchList.Clear();
                                 }
                                 // The 32-bit view pass runs only on a 64-bit OS. Its hits are
-                                // passed with a false 32-bit flag.
+                                // passed with a true 32-bit flag.
                                 if (NativeWin32Calls.GetPlatform() == cEnumsAll.PROC_ARCHITECTURE.AMD64 && this.GetRegistrySubKeys(ref sIE_SearchList, cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, true))
                                 {
-                                    ScanIE_Search(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, sIE_SearchList, false);
+                                    ScanIE_Search(cRegMainLight.ROOT_KEY.HKEY_LOCAL_MACHINE, sRegLocation, sIE_SearchList, true);
                                     sIE_SearchList.Clear();
                                 }
                             }
@@ -1470,7 +1470,7 @@ namespace BrileDor.Base.SecScanner
         private bool RegistryValueDataMatches(cRegMainLight.ROOT_KEY oRootKey, string sRegKey, string sRegistryValName, string sRegistryValueBadData)
         {
             // Returns true only when the key opens, the value exists and the data equals the
-            // lowercased bad data. Any exception is logged and returns false.
+            // bad data, ignoring case. Any exception is logged and returns false.
             bool bReturnValue = false;
             try
             {
@@ -1480,8 +1480,8 @@ namespace BrileDor.Base.SecScanner
                     if (oReg.ValueExists(oRootKey, sRegKey, sRegistryValName))
                     {
                         string sValueInReg = Convert.ToString(oKey.GetValue(sRegistryValName));
-                        // Only the database side is lowercased before the comparison.
-                        if (sRegistryValueBadData.ToLower().Equals(sValueInReg))
+                        // Both sides are lowercased before the comparison.
+                        if (sRegistryValueBadData.ToLower().Equals(sValueInReg.ToLower()))
                         {
                             bReturnValue = true;
                         }
@@ -1810,8 +1810,8 @@ namespace BrileDor.Base.SecScanner
 
         /// <summary>
         /// Walks a found key recursively. Each named value is reported for DeleteValue, and each
-        /// subkey is reported for DeleteKey and then walked. The hive is always opened in the X86
-        /// view here; oView is only passed on to the recursion.
+        /// subkey is reported for DeleteKey and then walked. The hive is opened in the X86 view for
+        /// a 32-bit hit and in the default view otherwise; oView is only passed on to the recursion.
         /// </summary>
         private void AddRegistryTreeToScanResult(eSubTypes mSubTypes, eSecScanType mSecScanType, eScanSection mScanSection,
             eDatabaseUpdateTables mSubScanSection, cRegMainLight.ROOT_KEY mRootKey, string sRegistryKey,
@@ -1820,7 +1820,7 @@ namespace BrileDor.Base.SecScanner
             RegistryKey oKey = null;
             try
             {
-                oKey = OpenBaseKey(GlobalObjects.oHelper.GetRootRegHiveFromEnumROOT(mRootKey), RegistryHiveType.X86).OpenSubKey(sRegistryKey, false);
+                oKey = OpenBaseKey(GlobalObjects.oHelper.GetRootRegHiveFromEnumROOT(mRootKey), bIsScanIn32View ? RegistryHiveType.X86 : RegistryHiveType.Default).OpenSubKey(sRegistryKey, false);
                 if (oKey != null)
                 {
                     foreach (var sValueName in oKey.GetValueNames())

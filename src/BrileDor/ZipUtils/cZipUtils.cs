@@ -91,6 +91,8 @@ namespace BrileDor.ZipUtils
                     z.ExtractAll(strZipFilePath, strDecompressPath, blnOverWrite);
                     z.CloseZipFile();
                 }
+                else
+                    bFlag = false;
                 return bFlag;
             }
             catch (Exception ex)
@@ -142,6 +144,8 @@ namespace BrileDor.ZipUtils
                     }
                     oInflateZip.CloseZipFile();
                 }
+                else
+                    bFlag = false;
                 return bFlag;
             }
             catch (Exception ex)

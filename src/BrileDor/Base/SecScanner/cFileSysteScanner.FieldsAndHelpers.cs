@@ -74,6 +74,7 @@ namespace BrileDor.Base.SecScanner
         private Action<cStartupItem> scanItemCallback = null;
 
         private cStructs.cSecurityData oSecData = null;
+        private readonly object oSecDataLock = new object();
         private List<cStartupItem> lsAllStartupItems = null;
         private List<string> lsBasicStartupItemFolders = null;
 
@@ -82,15 +83,19 @@ namespace BrileDor.Base.SecScanner
         #region Loaded data
 
         /// <summary>
-        /// Definitions and common folders, loaded on first use.
+        /// Definitions and common folders, loaded on first use, once, also when the first use is
+        /// from several threads of a parallel scan.
         /// </summary>
         private cStructs.cSecurityData secData
         {
             get
             {
-                if (oSecData == null)
+                lock (oSecDataLock)
                 {
-                    oSecData = LoadSecurityData();
+                    if (oSecData == null)
+                    {
+                        oSecData = LoadSecurityData();
+                    }
                 }
                 return oSecData;
             }

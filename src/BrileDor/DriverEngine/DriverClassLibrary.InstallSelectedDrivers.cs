@@ -432,7 +432,7 @@ namespace BrileDor.DriverEngine
                                 object value = Registry.GetValue(Path.Combine("HKEY_LOCAL_MACHINE\\SOFTWARE\\JALVEMEX_Driverpack", installCard.ThisDriver.DriverKey), "InstallationDate", null);
                                 if (value != null)
                                 {
-                                    if (DateTime.ParseExact(Convert.ToString(value), "yyyyMMdd", DateTimeFormatInfo.InvariantInfo) == installCard.ThisDriver.AvailableDate)
+                                    if (DateTime.ParseExact(Convert.ToString(value), "yyyyMMdd", CultureInfo.InvariantCulture) == installCard.ThisDriver.AvailableDate)
                                     {
                                         GlobalObjects.AppLogger.WriteLogVerbose("InstallSelectedDrivers -> Already Installed", new object[0]);
                                         alreadyInstalled = true;
